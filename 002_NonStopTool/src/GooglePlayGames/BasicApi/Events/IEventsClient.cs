@@ -1,0 +1,18 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+namespace GooglePlayGames.BasicApi.Events
+{	
+	public interface IEventsClient
+	{
+        void FetchAllEvents(DataSource source, Action<ResponseStatus, List<IEvent>> callback);
+        void FetchEvent(DataSource source, string eventId,
+                               Action<ResponseStatus, IEvent> callback);
+        /// <summary>
+        /// stepsToIncrement is unsigned, so an event count can only rise.
+        /// </summary>
+        void IncrementEvent(string eventId, uint stepsToIncrement);
+	}
+
+}

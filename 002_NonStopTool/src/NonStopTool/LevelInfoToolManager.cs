@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using UnityEngine;
+
+namespace NonStopTool
+{
+    public class LevelInfoToolManager : MonoBehaviour
+    {
+        public LevelInfoToolManager()
+        {
+        }
+
+        void Start()
+        {
+
+        }
+
+        void Update()
+        {
+
+        }
+
+        /// <summary>
+        /// Every spawn unit with a matching index is updated across all groups, so duplicate
+        /// indices all change together.
+        /// </summary>
+        public void SetSpawnPosition(int nTUID, Vector3 vPos)
+        {
+            foreach (var spGroup in Singleton<LevelInfoManager>.Instance.GetLevelInfo().m_listSpawnGroup)
+            {
+                foreach(var spUnit in spGroup.m_listSpawn)
+                {
+                    if (spUnit.m_nIndex== nTUID)
+                    {
+                        spUnit.m_vPos = vPos;
+                    }
+                }
+            }
+        }
+
+        public void SetSpawnDirection(int nTUID, Vector3 vDir)
+        {
+            foreach (var spGroup in Singleton<LevelInfoManager>.Instance.GetLevelInfo().m_listSpawnGroup)
+            {
+                foreach (var spUnit in spGroup.m_listSpawn)
+                {
+                    if (spUnit.m_nIndex == nTUID)
+                    {
+                        spUnit.m_vDir = vDir;
+                    }
+                }
+            }
+        }
+
+        public void SetSpawnScale(int nTUID, float fScale)
+        {
+            foreach (var spGroup in Singleton<LevelInfoManager>.Instance.GetLevelInfo().m_listSpawnGroup)
+            {
+                foreach (var spUnit in spGroup.m_listSpawn)
+                {
+                    if (spUnit.m_nIndex == nTUID)
+                    {
+                        spUnit.m_fScale = fScale;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Removes only the first matching unit. The return right after Remove is required, because
+        /// continuing the foreach over a list it just changed would throw.
+        /// </summary>
+        public void DelSpawnUnit(int nTUID)
+        {
+            foreach (var spGroup in Singleton<LevelInfoManager>.Instance.GetLevelInfo().m_listSpawnGroup)
+            {
+
+                foreach (var spUnit in spGroup.m_listSpawn)
+                {
+                    if (spUnit.m_nIndex == nTUID)
+                    {
+                        spGroup.m_listSpawn.Remove(spUnit);
+                        return;
+                    }
+                }
+            }
+        }
+
+        public void NewStageLevelInfo()
+        {
+            // Replaces the current level with an empty one; the caller fills in names afterwards.
+            Singleton<LevelInfoManager>.Instance.ChangeLevelInfo(new StageLevelInfo());
+        }
+
+        public void LoadStageLevelInfo(string strPathAndName)
+        {
+        }
+
+        public void SaveStageLevelInfo(string strPath,string strName)
+        {
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using nonstopCommon.CommDefine;
+using nonstopCommon.Data;
+using nonstopCommon.Data.Engine;
+
+public class QuestRevival : QuestInfo
+{
+  public QuestRevival()
+  {
+    
+  }
+  
+  public override QuestType GetQuestType()
+  {
+    return QuestType.Revival;
+  }
+  
+  protected override void NextQeust()
+  {
+    NextQeustForAccrue();
+  }
+  
+  public override double GetQuestTargetConditonCount()
+  {
+    return m_QuestData.m_ConditionCount;
+  }
+}

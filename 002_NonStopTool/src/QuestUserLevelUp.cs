@@ -1,0 +1,48 @@
+using UnityEngine;
+using nonstopCommon.CommDefine;
+using nonstopCommon.Data;
+using nonstopCommon.Data.Engine;
+
+public class QuestUserLevelUp : QuestInfo
+{
+  public QuestUserLevelUp()
+  {
+  }
+  
+  public override QuestType GetQuestType()
+  {
+    return QuestType.UserLevelUp;
+  }
+
+  public override bool AddConditionCount(double dCount,int nConditionParam)
+  {
+    m_AssignmentInfo.m_dCurConditionCount = dCount;
+    
+    if(m_AssignmentInfo.m_dCurConditionCount >= m_QuestData.m_ConditionCount)
+      m_bDone = true;
+    
+    return true;
+  }
+  
+  protected override void NextQeust()
+  {
+    NextQeustForAccrue();
+  }
+
+  public override void OpenSocialAchievement(rtDataAchievement achievementData)
+  {
+    string strAchievementID = GlobalFuntion.GetAchievementIDByPlatform(achievementData);
+    
+    if(strAchievementID == string.Empty)
+      return;
+  }
+
+  public override double GetQuestTargetConditonCount()
+  {
+    return m_QuestData.m_ConditionCount;
+  }
+
+  public override void SendSocialAchievement()
+  {
+  }
+}

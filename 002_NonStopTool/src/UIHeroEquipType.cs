@@ -1,0 +1,12 @@
+using UnityEngine;
+
+using nonstopCommon.CommDefine;
+using nonstopCommon.CommData;
+
+/// <summary>
+/// Marks a scene object with the equipment slot it stands for.
+/// </summary>
+public class UIHeroEquipType : MonoBehaviour
+{
+    public EQUIP_DETAIL_TYPE m_EquipType;
+}
