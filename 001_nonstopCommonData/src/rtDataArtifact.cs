@@ -1,6 +1,5 @@
 using nonstopCommon;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.String;
 
 namespace nonstopCommon.Data
 {	

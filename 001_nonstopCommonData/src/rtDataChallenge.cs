@@ -1,7 +1,6 @@
 using nonstopCommon;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.Data.Method;
 
 namespace nonstopCommon.Data
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using nonstopCommon.Data.EnumClass;
 
 namespace nonstopCommon.Data.Engine 
 {

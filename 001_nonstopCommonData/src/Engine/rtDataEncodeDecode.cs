@@ -1,6 +1,5 @@
 using System;
 using Newtonsoft.Json;
-using nonstopCommon.Data.EnumClass;
 
 namespace nonstopCommon.Data.Engine 
 {

@@ -647,7 +647,7 @@ namespace nonstopCommon.Data.Engine
             foreach (KeyValuePair<rtDataEnum.TABLE, Dictionary<int, rtData>> dicTable in m_dicTable)
             {
                 rtDataEnum.TABLE eTable = dicTable.Key;
-                if (eTable > rtDataEnum.TABLE.LanguageBegin && eTable < rtDataEnum.TABLE.LanguageEnd)
+                if (eTable > rtDataEnum.TABLE.LanguageBegin && eTable < rtDataEnum.TABLE.LanguageMax)
                 {
                     List<rtData> listLanguage = new List<rtData>();
                     if (listLanguage == null)
@@ -893,7 +893,7 @@ namespace nonstopCommon.Data.Engine
 
 
             m_dicLanguageAll = new Dictionary<string, string>();
-            for (rtDataEnum.TABLE eTable = rtDataEnum.TABLE.LanguageEnglish; eTable < rtDataEnum.TABLE.LanguageEnd; eTable++)
+            for (rtDataEnum.TABLE eTable = rtDataEnum.TABLE.LanguageEnglish; eTable < rtDataEnum.TABLE.LanguageMax; eTable++)
             {
                 string strFilename = string.Format("{0}{1}_{2}.{3}", strFilePath, theManagerData.DefaultFileName, eTable, theManagerData.DefaultFileExt);
 
