@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using UnityEngine;
+using nonstopCommon;
 
 /// <summary>
 /// Base combat AI. Each tick OnUpdate runs the handler for the owner's current state. OnPostUpdate
@@ -234,7 +235,7 @@ public abstract class AI
         if (state.GetStateType() == STATES_TYPE.UST_ATTACK)
         {
             StateAttack stateAttack = (StateAttack)state;
-            if (stateAttack.GetCurSkillType() == CommDefine.SKILL_TYPE.ATTACKTYPE_ACTIVE)
+            if (stateAttack.GetCurSkillType() == CommDefine.SKILL_TYPE.ST_ACTIVE)
             {
                 return;
             }
@@ -267,7 +268,7 @@ public abstract class AI
         if (state.GetStateType() == STATES_TYPE.UST_ATTACK)
         {
             StateAttack stateAttack = (StateAttack)state;
-            if (stateAttack.GetCurSkillType() == CommDefine.SKILL_TYPE.ATTACKTYPE_ACTIVE)
+            if (stateAttack.GetCurSkillType() == CommDefine.SKILL_TYPE.ST_ACTIVE)
             {
                 return false;
             }
@@ -289,7 +290,7 @@ public abstract class AI
                     if (distance > m_skillAttack.GetAttackRange())
                     {
                         m_unitAttackTarget = null;
-                        if (skillInfo.GetSkillDetailType() == CommDefine.SKILL_DETAIL_TYPE.ATTACKTYPE_ACTIVE_DASHATTACK)
+                        if (skillInfo.GetSkillDetailType() == CommDefine.SKILL_DETAIL_TYPE.SDT_DASH)
                         {
                             m_skillAttack = null;
                             m_unitAttackTarget = null;
@@ -425,11 +426,11 @@ public abstract class AI
         if (m_skillAttack == null)
             return;
 
-        if (m_skillAttack.GetAttackTargetType() == CommDefine.SKILL_ATTACK_TARGET_TYPE.ATTACKTARGET_SELF)
+        if (m_skillAttack.GetAttackTargetType() == CommDefine.SKILL_ATTACK_TARGET_TYPE.SATT_MINE)
         {
             m_unitAttackTarget = m_ownerUnit;
         }
-        else if (m_skillAttack.GetAttackTargetType() == CommDefine.SKILL_ATTACK_TARGET_TYPE.ATTACKTARGET_ALLY)
+        else if (m_skillAttack.GetAttackTargetType() == CommDefine.SKILL_ATTACK_TARGET_TYPE.SATT_ALLY)
         {
             m_unitAttackTarget = FindAlly();
         }

@@ -72,7 +72,7 @@ public class AIPlayer : AI
 
         if(m_listAutoActiveSkill.Count > 0)
         {
-            return m_listAutoActiveSkill.ToArray().Random();
+            return TelrariaFuntion.Random(m_listAutoActiveSkill.ToArray());
         }
 
         return null;

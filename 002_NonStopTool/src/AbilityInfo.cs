@@ -312,73 +312,72 @@ public class AbilityInfo
 	{
         // Each ability type adds its value to exactly one field. A type with no matching check
         // changes nothing.
-        if(info.m_eAbilityType == CommDefine.AbilityType.AttackUp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_ATTACK_ABILITY_UP)
             m_fAttackUp += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.SkillAttackUp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP)
             m_fSkillAttackUp += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.DefenceUp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_DEFENCE_UP)
             m_fDefenceUp += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.HpUp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_HP_UP)
             m_fHpUp += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.CriticalDamageRateUp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_CRITICAL_DAMAGE_RATE_UP)
             m_fCriticalDamageRateUp += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.CriticalUsableRateUp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP)
             m_fCriticalUsableRateUp += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.LongDistanceDamageDown)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_LONG_DISTANCE_DAMAGE_DOWN)
             m_fLongDistanceDamageDown += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.ShortDistanceDamageDown)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_SHORT_DISTANCE_DAMAGE_DOWN)
             m_fShortDistanceDamageDown += info.m_fValue;
 
-        // The BleedingProubability type is routed into m_fBleedingResist.
-        if(info.m_eAbilityType == CommDefine.AbilityType.BleedingProubability)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_BLEEDING_RESIST)
             m_fBleedingResist += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.FreezingResist)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_FREEZING_RESIST)
             m_fFreezingResist += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.StunResist)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_STUN_RESIST)
             m_fStunResist += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.KnockBackResist)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_KNOCK_BACK_RESIST)
             m_fKnockBackResist += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.MoveSpeedUp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_MOVE_SPEED_UP)
             m_fMoveSpeedUp += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.AttackSpeedUp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_ATTACK_SPEED_UP)
             m_fAttackSpeedUp += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.HitGetHp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_HIT_GET_HP)
             m_fHitGetHp += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.DeadGetHp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_DEAD_GET_HP)
             m_fDeadGetHp += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.RecoveryPerSecond)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_RECOVERY_PER_SECOND)
             m_fRecoveryPerSecond += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.BossMonsterDamageUp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_BOSS_DAMAGE_UP)
             m_fBossDamageUp += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.ShiningBulletDamageUp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_HOLY_BULLET_DAMAGE_UP)
             m_fHolyBulletDamageUp += info.m_fValue;
 
         // The probability-up fields for bleeding, freezing, stun and knockback are never written
         // by this overload.
-        if(info.m_eAbilityType == CommDefine.AbilityType.SkillCooltimeDown)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_SKILL_COOLTIME_DOWN)
             m_fSkillCoolTimeDown += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.GoldGainUp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_GOLD_GAIN_UP)
             m_fGoldGainUp += info.m_fValue;
 
-        if(info.m_eAbilityType == CommDefine.AbilityType.TokenGainUp)
+        if(info.m_eAbilityType == CommDefine.AbilityType.AT_TOKEN_GAIN_UP)
             m_fTokenGainUp += info.m_fValue;
 	}
 }

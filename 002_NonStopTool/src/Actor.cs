@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -95,9 +95,9 @@ public class Actor : Unit
             return;
         }
 
-        // Movement and AI run only in phases from Ready to BatterySwitch; AI only in Play. State,
+        // Movement and AI run only in phases from Ready to Warp; AI only in Play. State,
         // skill and buff managers still tick outside that range.
-        if ((modePhase >= GameModePhase.GMP_Ready) && (modePhase <= GameModePhase.GMP_BatterySwitch))
+        if ((modePhase >= GameModePhase.GMP_Ready) && (modePhase <= GameModePhase.GMP_Warp))
         {
             m_MoveManager.OnUpdate();
             if (m_AI != null && modePhase == GameModePhase.GMP_Play)
@@ -265,7 +265,7 @@ public class Actor : Unit
         }
 
         // Buff skills and skills with no damage type only apply buffs and never reduce HP.
-        if ((hitInfo.skill.GetSkillType() == SKILL_TYPE.ST_BUFF)
+        if ((hitInfo.skill.GetSkillType() == SKILL_TYPE.ST_PASSIVE)
             || (hitInfo.skill.GetSkillDamageType() == SKILL_ATTACK_DAMAGE_TYPE.SADT_NONE))
         {
             OnBuff(hitInfo);
@@ -331,12 +331,12 @@ public class Actor : Unit
     {
         // Only the first buff entry's target type decides whether the buff lands on this unit or
         // on the attacker.
-        List<Engine.rtData> listBuffInfo = hitInfo.skill.GetBuffInfo();
+        List<rtData> listBuffInfo = hitInfo.skill.GetBuffInfo();
         if ((listBuffInfo != null)
             && (listBuffInfo.Count > 0))
         {
             rtDataBuff buffInfo = (rtDataBuff)listBuffInfo[0];
-            if (buffInfo.m_buffTargetType == BUFF_TARGET_TYPE.BTT_SELF)
+            if (buffInfo.m_buffTargetType == BUFF_TARGET_TYPE.BTT_ENEMY)
             {
                 m_BuffManager.AddBuff(hitInfo);
             }
@@ -433,31 +433,31 @@ public class Actor : Unit
         //피격시 회복
         if (m_UnitInfo.GetAbilityHitGetHpValue() > 0)
         {
-            m_BuffManager.AddPassiveBuff(BUFF_TYPE.BT_ATTACKEDHEAL);
+            m_BuffManager.AddPassiveBuff(BUFF_TYPE.BT_HIT_GET_HP);
         }
         else
         {
-            m_BuffManager.DelPassiveBuff(BUFF_TYPE.BT_ATTACKEDHEAL);
+            m_BuffManager.DelPassiveBuff(BUFF_TYPE.BT_HIT_GET_HP);
         }
 
         //사망시 회복
         if (m_UnitInfo.GetAbilityDeadGetHpValue() > 0)
         {
-            m_BuffManager.AddPassiveBuff(BUFF_TYPE.BT_DEADHEAL);
+            m_BuffManager.AddPassiveBuff(BUFF_TYPE.BT_DEAD_GET_HP);
         }
         else
         {
-            m_BuffManager.DelPassiveBuff(BUFF_TYPE.BT_DEADHEAL);
+            m_BuffManager.DelPassiveBuff(BUFF_TYPE.BT_DEAD_GET_HP);
         }
 
         //주기적인 회복
         if (m_UnitInfo.GetAbilityRecoveryPerSecondValue() > 0)
         {
-            m_BuffManager.AddPassiveBuff(BUFF_TYPE.BT_REGENERATION);
+            m_BuffManager.AddPassiveBuff(BUFF_TYPE.BT_RECOVERY_PER_SECOND);
         }
         else
         {
-            m_BuffManager.DelPassiveBuff(BUFF_TYPE.BT_REGENERATION);
+            m_BuffManager.DelPassiveBuff(BUFF_TYPE.BT_RECOVERY_PER_SECOND);
         }
     }
 

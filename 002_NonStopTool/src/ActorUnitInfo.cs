@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Stats are kept in two layers: own values in m_UnitAbilityInfo and m_AbilityInfo, and totals
@@ -98,7 +98,7 @@ public class ActorUnitInfo : UnitInfo
 			{
 				m_listUseGameItem.Remove(info);
 				// A used-up item of this type also turns off the holy bullet effect it showed.
-				if (info.GetGameItemType() == GAMEITEM_TYPE.GIT_HOLLYBULLETSIZE)
+				if (info.GetGameItemType() == GAMEITEM_TYPE.GAT_HOLYBULLET)
 				{
 					ownerUnit.ShowHolyBulletEffect(HollyBulletEffectUse.HBEU_GameItem, false);
 				}

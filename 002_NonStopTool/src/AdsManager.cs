@@ -53,7 +53,7 @@ public class AdsManager : UnitySingleton<AdsManager>
     private bool m_bADSReady = true;
     private bool m_bShowADS = false;
 
-    public bool ShowAds(rtDataShop rewardItem, NonStopEventListenerShopItemDataIntParam finishedEvent, NonStopEventListener skippedEvent, NonStopEventListener failedEvent)
+    public bool ShowAds(rtDataShop rewardItem, NonStopEventListenerShopItemDataIntParam finishedEvent, NonStopEventListener skippedEvent = null, NonStopEventListener failedEvent = null)
     {
         // Callbacks are overwritten on every call, so only the latest request receives a result.
         OnFinishedEvent = finishedEvent;

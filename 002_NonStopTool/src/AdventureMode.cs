@@ -487,7 +487,7 @@ public class AdventureMode : GameMode {
 
 		bool isUseSkill = m_Player.UseActiveSkill(skillSlotInfo.m_nSelectRuneIndex);
 		if (isUseSkill) {
-			UnitySingleton<QuestManager>.Instance.SetQuestFullFill(1, skillSlotInfo.m_nSkillIndex,CommDefine.QuestType.AchievementUseSkill);
+			UnitySingleton<QuestManager>.Instance.SetQuestFullFill(1, skillSlotInfo.m_nSkillIndex,CommDefine.QuestType.QT_SkillUse);
 		}
 	}
 
@@ -554,7 +554,7 @@ public class AdventureMode : GameMode {
 		m_nGamePoint += unit.GetUnitInfo().GetUnitGamePoint();
 		AddMonsterKillCount(unit);
 
-		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(unit, 1, CommDefine.QuestType.AchievementUseMonsterAppear);
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(unit, 1, CommDefine.QuestType.QT_MonsterKill);
 		SetStageClearGamePoint();
 		MonsterReward(unit, hitInfo);
 		CheckStageClear();
@@ -581,7 +581,7 @@ public class AdventureMode : GameMode {
 			m_UnitManager.HideUnit(m_UnitManager.GetMonsters()[i]);
 		}
 
-		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(unit, 1, CommDefine.QuestType.AchievementUseMonsterAppear);
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(unit, 1, CommDefine.QuestType.QT_MonsterKill);
 		BossClear();
 	}
 
@@ -654,7 +654,7 @@ public class AdventureMode : GameMode {
 		}
 	}
 
-	protected void MonsterItemReward(Unit unit, int nUnitRewardGroupIndex, float fUnitRewardRate, int nUnitRewardCount, rtDataEnum.TABLE eRewardTable = rtDataEnum.TABLE.REWARD_GROUP) {
+	protected void MonsterItemReward(Unit unit, int nUnitRewardGroupIndex, float fUnitRewardRate, int nUnitRewardCount, rtDataEnum.TABLE eRewardTable = rtDataEnum.TABLE.UnitReward) {
 		float rewardRate = UnityEngine.Random.Range(0f, 100f);
 		if (rewardRate < fUnitRewardRate) {
 			List<CItemBaseInfo> listReward = new List<CItemBaseInfo>();
@@ -663,7 +663,7 @@ public class AdventureMode : GameMode {
 			int rewardCount = listReward.Count;
 			for (int i=0; i<rewardCount; i++) {
 				rtDataItem rewardRefData = m_UIAdventureMode.AddRewardItem(listReward[i], unit, unit.GetPosition());
-				if (rewardRefData != null && rewardRefData.m_itemType == CommDefine.ITEM_TYPE.EQUIP && m_Player != null) {
+				if (rewardRefData != null && rewardRefData.m_itemType == CommDefine.ITEM_TYPE.IT_EQUIP && m_Player != null) {
 					PlayerUnitInfo playerInfo = (PlayerUnitInfo)m_Player.GetUnitInfo();
 					playerInfo.SetTitleItem(UnitySingleton<PlayerGameInfo>.Instance.m_dicTitleName);
 				}
@@ -748,7 +748,7 @@ public class AdventureMode : GameMode {
 
 	protected virtual void BossClearReward() {
 		StageClear();
-		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(1, 0, CommDefine.QuestType.CompleteStage);
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(1, 0, CommDefine.QuestType.QT_StageClear);
 	}
 
 	protected virtual void StageReward() {
@@ -761,7 +761,7 @@ public class AdventureMode : GameMode {
 		}
 
 		List<CItemBaseInfo> listReward = new List<CItemBaseInfo>();
-		RewardManager.CalReward(rtDataEnum.TABLE.STAGE_REWARD_GROUP, stage.m_StageRewardGroupIndex, stage.m_StageRewardMaxCount, ref listReward);
+		RewardManager.CalReward(rtDataEnum.TABLE.StageReward, stage.m_StageRewardGroupIndex, stage.m_StageRewardMaxCount, ref listReward);
 		UnitySingleton<PlayerGameInfo>.Instance.SetUnconfirmedRewardInfo(listReward);
 
 		UIRewardBox uiRewardBox = (UIRewardBox)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_REWARD_BOX, false);
@@ -818,11 +818,11 @@ public class AdventureMode : GameMode {
 			rtDataStage stage = UnitySingleton<PlayerGameInfo>.Instance.GetCurStageData();
 			if (stage.m_nIndexBoss > 0) {
 				// 보스 전투로 넘어감
-				rtDataEnemy bossData = (rtDataEnemy)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.CHARACTER_ENEMY, stage.m_nIndexBoss);
+				rtDataEnemy bossData = (rtDataEnemy)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Enemy, stage.m_nIndexBoss);
 				m_UIAdventureMode.ShowBossBtn(true, GetBossLevelOfDifficulty(bossData, GetMonsterLevel()));
 			} else {
 				StageClear();
-				UnitySingleton<QuestManager>.Instance.SetQuestFullFill(1, 0, CommDefine.QuestType.CompleteStage);
+				UnitySingleton<QuestManager>.Instance.SetQuestFullFill(1, 0, CommDefine.QuestType.QT_StageClear);
 
 				m_Player.OnWin();
 			}

@@ -7,7 +7,7 @@ public static class AlramData
 	static stAlramData CreateAlramData()
 	{
 		stAlramData alramData;
-		alramData.m_eUIID = PopUpUIManager.UI_ID.UI_NONE;
+		alramData.m_eUIID = UI_ID.UI_NONE;
 		alramData.m_eOpenType = AlramOpenAniType.AOAT_Base;
 		alramData.m_rtData = null;
 		alramData.m_strIconName = string.Empty;
@@ -26,7 +26,7 @@ public static class AlramData
 	public static stAlramData CreateAlramLevelUpData(int nLevel, int nRewardCount, NonStopEventListenerUIAlramParam closeEvent)
     {
 		stAlramData alramData = CreateAlramData();
-		alramData.m_eUIID = PopUpUIManager.UI_ID.UI_LEVEL_UP;
+		alramData.m_eUIID = UI_ID.UI_LEVEL_UP;
 		alramData.m_nValue = nLevel;
 		// The reward count is passed in the float field because m_nValue already holds the level.
 		alramData.m_fValue = nRewardCount;
@@ -38,7 +38,7 @@ public static class AlramData
 	public static stAlramData CreateAlramLineMessageData(string strMessage)
 	{
 		stAlramData alramData = CreateAlramData();
-		alramData.m_eUIID = PopUpUIManager.UI_ID.UI_ALRAM_LINE_MESSAGE;
+		alramData.m_eUIID = UI_ID.UI_ALRAM_LINE_MESSAGE;
 		alramData.m_strMessage = strMessage;
 		
 		return alramData;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Analytics;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Sends Unity Analytics custom events for purchases, best survival day and gem spending. Platform
@@ -173,7 +173,7 @@ public class AnalyticsManager : UnitySingleton<AnalyticsManager>
 
         // Any item type other than a potion is logged as a holy bullet purchase.
         GEM_USE_TYPE useType = GEM_USE_TYPE.GUT_BuyHollyBullet;
-        if (eType == GAMEITEM_TYPE.GIT_POTION)
+        if (eType == GAMEITEM_TYPE.GAT_POTION)
         {
             useType = GEM_USE_TYPE.GUT_BuyPotion;
         }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -288,7 +288,7 @@ public class AnimationManager
         Play("Rebirth");
     }
 
-    public virtual void PlaySpeed(float fSpeed)
+    public virtual void PlaySpeed(float fSpeed = 1.0f)
     {
 
         if (IsInit())

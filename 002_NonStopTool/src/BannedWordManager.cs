@@ -84,7 +84,7 @@ public class BannedWordManager : UnitySingleton<BannedWordManager>
 				}
 				if(m_TrimdicSlangs.ContainsKey(melted))
 				{
-					if(findSlangOnly==true&&m_TrimdicSlangs[melted]!=nonstopCommon.CommDefine.StringFilter.Slang)
+					if(findSlangOnly==true&&m_TrimdicSlangs[melted]!=nonstopCommon.CommDefine.StringFilter.SlangWord)
 						return string.Empty;
 					else
 						return substring;	// BFT_BANNED || BFT_TOPICAL

@@ -55,7 +55,7 @@ public class BossDungeonMode : AdventureMode
 
 	protected override void BossClearReward()
 	{
-		UnitySingleton<QuestManager>.Instance.SetQuestFullFill( 1, 0, nonstopCommon.CommDefine.QuestType.QT_StageClear_Dungeon );
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill( 1, 0, nonstopCommon.CommDefine.QuestType.QT_StageClear );
 
 		// rewardBox
 		List<CItemBaseInfo> listRewardInfo = new List<CItemBaseInfo>();

@@ -1,6 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Base timed buff. Init sets data and time; Start runs once per activation; OnUpdate counts down
@@ -30,7 +30,7 @@ public class Buff
 
     public virtual BUFF_TYPE GetBuffType()
     {
-        return BUFF_TYPE.BT_PASSIVE;
+        return BUFF_TYPE.BT_NONE;
     }
 
     public virtual void Init( rtDataBuff buffData, SkillInfo skillInfo, Unit unitAttacker )

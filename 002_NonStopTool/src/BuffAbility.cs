@@ -1,6 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Holds a stat modifier that is merged into the unit's ability totals while the buff is active.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 // Buff_index, Buff_name, Buff_comment, Buff_sort, Buff_kind, Buff_time_type, Buff_time, Buff_AbilityType, Buff_value, Buff_value2, Buff_casting, Buff_chainSkillOn, Buff_skillKind, Buff_buffIcon, Buff_seEme, Buff_line, Buff_deBuff
 public class BuffAttackSpeed : BuffAbilityInterface
@@ -18,8 +18,8 @@ public class BuffAttackSpeed : BuffAbilityInterface
         // needs OnEnd to clear it.
         base.Start();
         
-        AbilityInfo.stAbilityInfo info;
-        info.m_eAbilityType = AbilityType.AT_ATTACK_SPEED_P;
+        stAbilityInfo info;
+        info.m_eAbilityType = AbilityType.AT_ATTACK_SPEED_UP;
         info.m_fValue       = m_BuffData.m_buffValue;
 
         // A percentage of -1 or less would mean full stop or negative speed, so the cap is -1.0, a
@@ -43,7 +43,7 @@ public class BuffAttackUp : BuffAbilityInterface
 
     public override BUFF_TYPE GetBuffType()
     {
-        return BUFF_TYPE.BT_ATTACK_UP;
+        return BUFF_TYPE.BT_ATTACK;
     }
 
     protected override void Start()
@@ -51,9 +51,9 @@ public class BuffAttackUp : BuffAbilityInterface
         // The attack modifier is added without a clamp, unlike the speed buffs.
         base.Start();
  
-        AbilityInfo.stAbilityInfo info;
-        info.m_eAbilityType = AbilityType.AT_ATTACK_P;
-        // The table value is used as a percentage bonus of type AT_ATTACK_P.
+        stAbilityInfo info;
+        info.m_eAbilityType = AbilityType.AT_ATTACK_ABILITY_UP;
+        // The table value is used as a percentage bonus of type AT_ATTACK_ABILITY_UP.
         info.m_fValue = m_BuffData.m_buffValue;
 
         m_AbilityInfo.AddAbilityInfo(info);

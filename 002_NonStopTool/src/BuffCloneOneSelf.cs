@@ -1,6 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using System.Collections.Generic;
 
 // Buff_index, Buff_name, Buff_comment, Buff_sort, Buff_kind, Buff_time_type, Buff_time, Buff_AbilityType, Buff_value, Buff_value2, Buff_casting, Buff_chainSkillOn, Buff_skillKind, Buff_buffIcon, Buff_seEme, Buff_line, Buff_deBuff
@@ -14,7 +14,7 @@ public class BuffCloneOneSelf : Buff
 
     public override BUFF_TYPE GetBuffType()
     {
-        return BUFF_TYPE.BT_CLONE_ONE_SELF;
+        return BUFF_TYPE.BT_CLONE_ONESELF;
     }
 
     protected override void Start()

@@ -1,6 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 public class BuffDefenceUp : BuffAbilityInterface
 {
@@ -21,8 +21,8 @@ public class BuffDefenceUp : BuffAbilityInterface
     {
         base.Start();
         
-        AbilityInfo.stAbilityInfo info;
-        info.m_eAbilityType = AbilityType.AT_DEF_P;
+        stAbilityInfo info;
+        info.m_eAbilityType = AbilityType.AT_DEFENCE_UP;
         info.m_fValue = m_BuffData.m_buffValue;
 
         // One entry per Start; OnEnd in the base class removes it.

@@ -1,7 +1,7 @@
  using UnityEngine;
 using nonstopCommon.Data;
 using System;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 // Buff_index, Buff_name, Buff_comment, Buff_sort, Buff_kind, Buff_time_type, Buff_time, Buff_AbilityType, Buff_value, Buff_value2, Buff_targetType, Buff_casting, Buff_chainSkillOn, Buff_skillKind, Buff_buffIcon, Buff_seEme, Buff_line, Buff_deBuff
 public class BuffFreezing : BuffConditionInterface

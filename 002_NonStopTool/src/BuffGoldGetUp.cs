@@ -1,6 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 public class BuffGoldGetUp : BuffAbilityInterface
 {
@@ -11,7 +11,7 @@ public class BuffGoldGetUp : BuffAbilityInterface
 
     public override BUFF_TYPE GetBuffType()
     {
-        return BUFF_TYPE.BT_GOLD_GET_UP;
+        return BUFF_TYPE.BT_GOLD_GAIN_UP;
     }
 
     /// <summary>
@@ -21,8 +21,8 @@ public class BuffGoldGetUp : BuffAbilityInterface
     {
         base.Start();
         
-        AbilityInfo.stAbilityInfo info;
-        info.m_eAbilityType = AbilityType.AT_PER_UP_GOLD_DROP;
+        stAbilityInfo info;
+        info.m_eAbilityType = AbilityType.AT_GOLD_GAIN_UP;
         info.m_fValue       = m_BuffData.m_buffValue;
 
         m_AbilityInfo.AddAbilityInfo( info );

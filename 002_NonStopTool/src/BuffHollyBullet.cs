@@ -1,7 +1,7 @@
 using UnityEngine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 public class BuffHollyBullet : Buff
 {
@@ -14,7 +14,7 @@ public class BuffHollyBullet : Buff
 
     public override BUFF_TYPE GetBuffType()
     {
-        return BUFF_TYPE.BT_HOLLY_BULLET;
+        return BUFF_TYPE.BT_HOLLYBULLET;
     }
 
     protected override void Start()
@@ -22,7 +22,7 @@ public class BuffHollyBullet : Buff
         base.Start();
         
         // buffValue2 is used as the active skill table index for the bullet skill.
-        rtDataSkill hollyBulletSkillData = (rtDataSkill)NonStopDataManager.GetMethod().GetData( rtDataEnum.TABLE.ACTIVE_SKILL, m_BuffData.m_buffValue2 );
+        rtDataSkill hollyBulletSkillData = (rtDataSkill)NonStopDataManager.GetMethod().GetData( rtDataEnum.TABLE.Skill, m_BuffData.m_buffValue2 );
 
         m_HollyBulletSkillInfo = new SkillInfo();
         m_HollyBulletSkillInfo.SetInfo( hollyBulletSkillData );

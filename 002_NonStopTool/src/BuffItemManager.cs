@@ -69,7 +69,7 @@ public class BuffItemManager
         {
             stBuffItem stBuff = m_listBuffItem[i];
 
-            rtDataBuffItem buffItem = (rtDataBuffItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.BUFFITEM, stBuff.m_nBuffIndex);
+            rtDataBuffItem buffItem = (rtDataBuffItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.BuffItem, stBuff.m_nBuffIndex);
             actor.AddBuffItem(buffItem, stBuff.m_fBuffRemainTime);            
         }        
     }

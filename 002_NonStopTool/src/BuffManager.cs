@@ -54,23 +54,23 @@ public class BuffManager
 
         switch (buffType)
         {
-            case CommDefine.BUFF_TYPE.aggro:     return new BuffAggro(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.bleeding:  return new BuffBleeding(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.cloneoneself : return new BuffCloneOneSelf(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.deadgethp: return new BuffDeadGetHp(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.defenceup: return new BuffDefenceUp(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.freezing:  return new BuffFreezing(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.hitgethp: return new BuffHitGetHp(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.movespeedup: return new BuffMoveSpeed(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.attackspeedup: return new BuffAttackSpeed(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.recoveryhpmppersecond: return new BuffRecoveryPerSecond(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.skillcooltimedown: return new BuffSkillCoolTimeDown(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.spawn: return new BuffSpawn(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.stun:      return new BuffStun(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.attackup: return new BuffAttackUp(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.skillattackup: return new BuffSkillAttackUp(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.goldgetup: return new BuffGoldGetUp(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.hollybullet: return new BuffHollyBullet(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_AGGRO:     return new BuffAggro(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_BLEEDING:  return new BuffBleeding(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_CLONE_ONESELF : return new BuffCloneOneSelf(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_DEAD_GET_HP: return new BuffDeadGetHp(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_DEFENCE_UP: return new BuffDefenceUp(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_FREEZING:  return new BuffFreezing(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_HIT_GET_HP: return new BuffHitGetHp(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_MOVE_SPEED: return new BuffMoveSpeed(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_ATTACK_SPEED: return new BuffAttackSpeed(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_RECOVERY_PER_SECOND: return new BuffRecoveryPerSecond(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_SKILL_COOLTIME_DOWN: return new BuffSkillCoolTimeDown(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_SPAWN: return new BuffSpawn(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_STUN:      return new BuffStun(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_ATTACK: return new BuffAttackUp(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_SKILLATTACK: return new BuffSkillAttackUp(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_GOLD_GAIN_UP: return new BuffGoldGetUp(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_HOLLYBULLET: return new BuffHollyBullet(m_OwnerUnit);
             default :
                 break;
         }
@@ -85,9 +85,9 @@ public class BuffManager
         // ignores it.
         switch (buffType)
         {
-            case CommDefine.BUFF_TYPE.deadgethp: return new PassiveDeadGetHp(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.hitgethp: return new PassiveHitGetHp(m_OwnerUnit);
-            case CommDefine.BUFF_TYPE.recoveryhpmppersecond: return new PassiveRecoveryPerSecond(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_DEAD_GET_HP: return new PassiveDeadGetHp(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_HIT_GET_HP: return new PassiveHitGetHp(m_OwnerUnit);
+            case CommDefine.BUFF_TYPE.BT_RECOVERY_PER_SECOND: return new PassiveRecoveryPerSecond(m_OwnerUnit);
             default:
                 break;
         }
@@ -476,16 +476,16 @@ public class BuffManager
 
     private bool CheckCatchBuff(CommDefine.BUFF_TYPE buffType)
     {
-        if (buffType == CommDefine.BUFF_TYPE.bleeding)
+        if (buffType == CommDefine.BUFF_TYPE.BT_BLEEDING)
         {
             // Bleeding, freezing and stun can be resisted; every other buff type always lands.
             return CheckCatchBuff(m_OwnerUnit.GetUnitInfo().GetAbilityBleedingResistValue());
         }
-        else if (buffType == CommDefine.BUFF_TYPE.freezing)
+        else if (buffType == CommDefine.BUFF_TYPE.BT_FREEZING)
         {
             return CheckCatchBuff(m_OwnerUnit.GetUnitInfo().GetAbilityFreezingResistValue());
         }
-        else if (buffType == CommDefine.BUFF_TYPE.stun)
+        else if (buffType == CommDefine.BUFF_TYPE.BT_STUN)
         {
             return CheckCatchBuff(m_OwnerUnit.GetUnitInfo().GetAbilityStunResistValue());
         }
@@ -536,7 +536,7 @@ public class BuffManager
         for (int i = 0; i < nCount; ++i)
         {
             Buff buff = m_listUseBuff[i];
-            if (buff.GetBuffType() == CommDefine.BUFF_TYPE.aggro)
+            if (buff.GetBuffType() == CommDefine.BUFF_TYPE.BT_AGGRO)
             {
                 return true;
             }
@@ -550,7 +550,7 @@ public class BuffManager
         for (int i = 0; i < nCount; ++i)
         {
             Buff buff = m_listUseBuff[i];
-            if (buff.GetBuffType() == CommDefine.BUFF_TYPE.hollybullet)
+            if (buff.GetBuffType() == CommDefine.BUFF_TYPE.BT_HOLLYBULLET)
             {
                 return true;
             }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 // Buff_index, Buff_name, Buff_comment, Buff_sort, Buff_kind, Buff_time_type, Buff_time, Buff_AbilityType, Buff_value, Buff_value2, Buff_casting, Buff_chainSkillOn, Buff_skillKind, Buff_buffIcon, Buff_seEme, Buff_line, Buff_deBuff
 public class BuffMoveSpeed : BuffAbilityInterface
@@ -16,8 +16,8 @@ public class BuffMoveSpeed : BuffAbilityInterface
     {
         base.Start();
         
-        AbilityInfo.stAbilityInfo info;
-        info.m_eAbilityType = AbilityType.AT_MOVE_SPEED_P;
+        stAbilityInfo info;
+        info.m_eAbilityType = AbilityType.AT_MOVE_SPEED_UP;
         info.m_fValue       = m_BuffData.m_buffValue;
 
         // Capped at -100 percent so a slow can stop movement but never reverse it.

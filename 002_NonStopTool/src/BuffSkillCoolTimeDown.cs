@@ -1,6 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 public class BuffSkillCoolTimeDown : Buff
 {
@@ -11,7 +11,7 @@ public class BuffSkillCoolTimeDown : Buff
 
     public override BUFF_TYPE GetBuffType()
     {
-        return BUFF_TYPE.BT_SKILL_COOL_TIME_DOWN;
+        return BUFF_TYPE.BT_SKILL_COOLTIME_DOWN;
     }
 
     protected override void Start()

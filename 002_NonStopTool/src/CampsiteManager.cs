@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 
 /// <summary>
@@ -67,7 +67,7 @@ public class CampsiteManager : MonoBehaviour
 
     void CreatePlayerInfo()
     {
-        rtDataPlayer rtData = (rtDataPlayer)NonStopDataManager.GetMethod().GetData(nonstopCommon.Data.Engine.rtDataEnum.TABLE.player, UnitySingleton<PlayerGameInfo>.Instance.GetPlayerIndex());
+        rtDataPlayer rtData = (rtDataPlayer)NonStopDataManager.GetMethod().GetData(nonstopCommon.Data.Engine.rtDataEnum.TABLE.Player, UnitySingleton<PlayerGameInfo>.Instance.GetPlayerIndex());
         CharacterModelInfoManager model = new CharacterModelInfoManager();
         CharacterModelInfo modelInfo = model.GetClientCharacter(rtData.m_strPrefab);
         m_PlayerUnitInfo = new PlayerUnitInfo();

@@ -131,7 +131,7 @@ public class AniInfo : Serializer
 
 		// Each event is written as its type tag followed by its fields, so decoding can build the
 		// right subclass first.
-		if (eEncodeDecode == ENCODEDECODE.ENCODE)
+		if (eEncodeDecode == ENCODEDECODE.Encode)
 		{
 			int nAniEventCount = m_listAniEvent.Count;
 			coder.EncodeDecode(eEncodeDecode, ref nAniEventCount);
@@ -233,7 +233,7 @@ public class CharacterModelInfo : Serializer
 		coder.EncodeDecode(eEncodeDecode, ref m_strModelName);
 		coder.EncodeDecode(eEncodeDecode, ref m_fMoveColRoundRate);
 
-		if (eEncodeDecode == ENCODEDECODE.ENCODE)
+		if (eEncodeDecode == ENCODEDECODE.Encode)
 		{
 			int nAniInfoCount = m_listAniInfo.Count;
 			coder.EncodeDecode(eEncodeDecode, ref nAniInfoCount);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 public class CloneOneSelfUnitInfo : GuardianUnitInfo
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using nonstopCommon.Data.Engine;
 using nonstopCommon.Data;
-using nonstopCommon.Data.managerCommon;
 
 public class CloudDataManager : UnitySingleton<CloudDataManager>
 {

@@ -4,11 +4,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using NonStopEngine;
-using NonStopEngine.Core;
 using nonstopCommon.Data.Engine;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 //*---------------------------------------------------------------------------------------
 // 게임 컨텐츠간의 관계를 맺어주는 역할을 한다.
@@ -60,17 +58,17 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         // Despite its name, bEnough becomes true when the cost exceeds the balance, that is, when
         // the player is short.
         bool bEnough = false;
-        if (eGoodsType == GOODS_TYPE.GOODS_GOLD && dCost > UnitySingleton<PlayerGameInfo>.Instance.GetGold())
+        if (eGoodsType == GOODS_TYPE.GT_GOLD && dCost > UnitySingleton<PlayerGameInfo>.Instance.GetGold())
             bEnough = true;
 
-        if (eGoodsType == GOODS_TYPE.GOODS_GEM && dCost > UnitySingleton<PlayerGameInfo>.Instance.GetGem())
+        if (eGoodsType == GOODS_TYPE.GT_GEM && dCost > UnitySingleton<PlayerGameInfo>.Instance.GetGem())
             bEnough = true;
 
-        if (eGoodsType == GOODS_TYPE.GOODS_TOKEN && dCost > UnitySingleton<PlayerGameInfo>.Instance.GetToken())
+        if (eGoodsType == GOODS_TYPE.GT_TOKEN && dCost > UnitySingleton<PlayerGameInfo>.Instance.GetToken())
             bEnough = true;
 
-        if ((eGoodsType == GOODS_TYPE.GOODS_ENCHANTSTONE && dCost > UnitySingleton<PlayerGameInfo>.Instance.GetEnchantStone())
-            || (eGoodsType == GOODS_TYPE.GOODS_MEDAL && dCost > UnitySingleton<PlayerGameInfo>.Instance.GetMedal()))
+        if ((eGoodsType == GOODS_TYPE.GT_ENCHANTSTONE && dCost > UnitySingleton<PlayerGameInfo>.Instance.GetEnchantStone())
+            || (eGoodsType == GOODS_TYPE.GT_MEDAL && dCost > UnitySingleton<PlayerGameInfo>.Instance.GetMedal()))
             bEnough = true;
 
         if (bEnough)
@@ -83,7 +81,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
                 // The message box's confirm action is OnOpenShop, so confirming closes this box
                 // and opens the shop.
                 MessageBox.SetInfo(NonStopDataManager.ToLocalize("$strKey_UI_Shop_Name"), GlobalFuntion.strLocal.ToString(),
-                                                                    string.Empty, new NonStopEngine.Event.NonStopEventListenerUIMessageBoxParam(OnOpenShop));
+                                                                    string.Empty, new NonStopEventListenerUIMessageBoxParam(OnOpenShop));
                 // The box carries the goods type as an int, for whoever reads it back from the
                 // box.
                 MessageBox.SetValue((int)eGoodsType);
@@ -137,7 +135,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         // The gem cost is a fixed key-table value and does not depend on dExchangeValue. The gold
         // gained is whatever the caller passes.
         double dExchangeCost = NonStopDataManager.GetMethod().GetKeyValue("IngameGoldExchangeCount").m_dValue;
-        if (!OnCheckGoods(GOODS_TYPE.GOODS_GEM, dExchangeCost))
+        if (!OnCheckGoods(GOODS_TYPE.GT_GEM, dExchangeCost))
             return false;
 
         // Gems are deducted only after the check succeeds; gold is credited after that.
@@ -157,7 +155,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
     //*-------------------------------------
     public bool OnUnitEnchantStart( PlayerUnitInfo playerUnitInfo , MainAbilityType eAbilityType, double dCost)
     {
-        if (!OnCheckGoods(GOODS_TYPE.GOODS_GOLD, dCost))
+        if (!OnCheckGoods(GOODS_TYPE.GT_GOLD, dCost))
             return false;
 
         // The enchant is recorded before SetEnchant so that the unit reads the list with the new
@@ -179,7 +177,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
     //*-------------------------------------
     public bool OnFixedUnitEnchantStart(PlayerUnitInfo playerUnitInfo, MainAbilityType eAbilityType, double dCost)
     {
-        if (!OnCheckGoods(GOODS_TYPE.GOODS_TOKEN, dCost))
+        if (!OnCheckGoods(GOODS_TYPE.GT_TOKEN, dCost))
             return false;
 
         // The token variant records through AddFixedUnitEnchant, but the unit still reads the same
@@ -234,7 +232,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
     {
         // m_SkillLearnCost comes from the rune's row in the skill table, not from nSkillIndex.
         // This method deducts gems without calling OnCheckGoods.
-        rtDataSkill RuneData = (rtDataSkill)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.TABLE_SKILLDATA, nRuneIndex);
+        rtDataSkill RuneData = (rtDataSkill)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Skill, nRuneIndex);
 
         //룬 배우기 비용 차감
         AddGem(-RuneData.m_SkillLearnCost);
@@ -344,7 +342,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         // nLevel is 1-based: level 1 uses m_BuyPrice[0]. A level of 0 or one past the array throws
         // IndexOutOfRangeException. Passing false suppresses the shop prompt when tokens are
         // short.
-        if (!OnCheckGoods( GOODS_TYPE.GOODS_TOKEN, artifactData.m_BuyPrice[nLevel - 1], false))
+        if (!OnCheckGoods( GOODS_TYPE.GT_TOKEN, artifactData.m_BuyPrice[nLevel - 1], false))
             return false;
 
         AddToken( - artifactData.m_BuyPrice[nLevel - 1]) ;
@@ -378,7 +376,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         }
 
         UnitySingleton<PlayerGameInfo>.Instance.SaveData();
-        UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial();
+        UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial(null);
         UpdateItemInfo();
         return true;
     }
@@ -388,7 +386,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
     //*--------------------------------------
     public void OnRefreshArtifactBuyItem( int nRefreshPrice)
     {
-        if (!OnCheckGoods(GOODS_TYPE.GOODS_GEM, nRefreshPrice))
+        if (!OnCheckGoods(GOODS_TYPE.GT_GEM, nRefreshPrice))
             return;
 
         List<CItemBaseInfo> RefreshList = UnitySingleton<ItemManager>.Instance.RefreshArtifactItemList(
@@ -412,7 +410,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
 
 
             UnitySingleton<PlayerGameInfo>.Instance.SaveData();
-            UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial();
+            UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial(null);
             UpdateItemInfo();
             // The analytics entry is logged only after the deduction and save, so failed refreshes
             // are never logged.
@@ -476,10 +474,10 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         AddGem(-equipItemInfo.GetEquipEnchantData().m_EnchantCost);
 
         UnitySingleton<PlayerGameInfo>.Instance.ItemEnchantSuccess(equipItemInfo);
-        UnitySingleton<QuestManager>.Instance.SetQuestFullFill(itemInfo, 1, QuestType.QUEST_EQUIP_UPGRADE_DALYLY);
+        UnitySingleton<QuestManager>.Instance.SetQuestFullFill(itemInfo, 1, QuestType.QT_ItemEnchant);
 
         UnitySingleton<PlayerGameInfo>.Instance.SaveData();
-        UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial();
+        UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial(null);
 
         playerUnitInfo.SetEquipItem(UnitySingleton<PlayerGameInfo>.Instance.m_dicEquipedItemInfo);
 
@@ -496,7 +494,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         UnitySingleton<PlayerGameInfo>.Instance.EquipOptionChange((EquipItemInfo)itemInfo);
 
         UnitySingleton<PlayerGameInfo>.Instance.SaveData();
-        UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial();
+        UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial(null);
 
         playerUnitInfo.SetEquipItem(UnitySingleton<PlayerGameInfo>.Instance.m_dicEquipedItemInfo);
         UpdateItemInfo();
@@ -538,7 +536,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
 
         UIShop Shop = (UIShop)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_SHOP);
         // The shop's buy action is routed back into OnShopItemBuy.
-        Shop.Init( new NonStopEngine.Event.NonStopEventListenerShopItemDataIntParam(OnShopItemBuy));
+        Shop.Init( new NonStopEventListenerShopItemDataIntParam(OnShopItemBuy));
         Shop.SetInfo(UnitySingleton<PlayerGameInfo>.Instance);
     }
 
@@ -577,14 +575,14 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         }
 
         //광고 보기라면.
-        if ( prefItemData.m_itemType == ITEM_TYPE.ITEM_BUY_ADS)
+        if ( prefItemData.m_itemType == ITEM_TYPE.IT_ADS)
         {
             // The ad path grants the shop's current ad reward item in AdsFinish and ignores
             // buyShopItem's own contents.
             UnitySingleton<AdsManager>.Instance.ShowAds(UnitySingleton<ShopManager>.Instance.GetADSRewardItem(), AdsFinish);
         }
         //인앱 결제라면.
-        else if ( prefItemData.m_itemType == ITEM_TYPE.ITEM_BUY_REALMONEY)
+        else if ( prefItemData.m_itemType == ITEM_TYPE.IT_CASH)
         {
             // The screen block stays open until ShopItemBuyStart or ShopItemBuyFail closes it.
             if(PopUpManager.Instance != null)
@@ -593,8 +591,8 @@ public class ContentsManager : UnitySingleton<ContentsManager>
             UnitySingleton<InAppPurchaserManager>.Instance.BuyProductID(buyShopItem.m_ShopMarketProductID);
             // The callbacks are set after BuyProductID is requested. A result delivered
             // synchronously inside that call would not reach them.
-            UnitySingleton<InAppPurchaserManager>.Instance.SetEvent(new NonStopEngine.Event.NonStopEventListenerShopItemDataIntParam(ShopItemBuyStart)
-                                                                    , new NonStopEngine.Event.NonStopEventListener(ShopItemBuyFail));
+            UnitySingleton<InAppPurchaserManager>.Instance.SetEvent(new NonStopEventListenerShopItemDataIntParam(ShopItemBuyStart)
+                                                                    , new NonStopEventListener(ShopItemBuyFail));
         }
         else
         {
@@ -650,7 +648,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         
         //인앱 결제인데 아이템 구성이 박스라면 박스 연출 출력
         UnitySingleton<ShopManager>.Instance.SetShopBuyItem(buyShopItem);
-        if ( buyShopItem.linkBuyItem.GetData().m_itemType == ITEM_TYPE.ITEM_RANDOM_BOX)
+        if ( buyShopItem.linkBuyItem.GetData().m_itemType == ITEM_TYPE.IT_RANDOMBOX)
         {
             rtDataRandomBox randomBox = (rtDataRandomBox)buyShopItem.linkBuyItem.GetData();
             List<CItemBaseInfo> listGachaItems = new List<CItemBaseInfo>();
@@ -689,7 +687,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
 
                 // Buying again from the gacha popup re-enters OnShopItemBuy with full level and
                 // payment checks.
-                Gacha.Init(new NonStopEngine.Event.NonStopEventListenerShopItemDataIntParam(OnShopItemBuy));
+                Gacha.Init(new NonStopEventListenerShopItemDataIntParam(OnShopItemBuy));
                 Gacha.SetInfo(listGachaItemInfos, buyShopItem, nBuyCount, bLimitedItem);
             }
             else
@@ -699,7 +697,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
             }
             
         }
-        else if (buyShopItem.linkBuyItem.GetData().m_itemType == ITEM_TYPE.ITEM_PACKAGE_BOX)
+        else if (buyShopItem.linkBuyItem.GetData().m_itemType == ITEM_TYPE.IT_PACKAGE)
         {
             rtDataPackage package = (rtDataPackage)buyShopItem.linkBuyItem.GetData();
 
@@ -722,7 +720,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         }
 
         // Shop quest progress rises by 1 per purchase call, whatever the quantity.
-        UnitySingleton<QuestManager>.Instance.SetQuestFullFill(1, buyShopItem.Index, QuestType.QUEST_SHOP_BUYCOUNT_DALYLY);
+        UnitySingleton<QuestManager>.Instance.SetQuestFullFill(1, buyShopItem.Index, QuestType.QT_ShopUse);
 
         rtDataItem bonusItem = buyShopItem.linkBonusItem.GetData();
         // The "buy done" message appears only when there is no bonus and the item is not a random
@@ -731,7 +729,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         {
             ItemInfo bonusAddItem = AddItem( bonusItem, buyShopItem.m_BonusItemCount );
         }
-        else if (buyShopItem.linkBuyItem.GetData().m_itemType  != ITEM_TYPE.ITEM_RANDOM_BOX)
+        else if (buyShopItem.linkBuyItem.GetData().m_itemType  != ITEM_TYPE.IT_RANDOMBOX)
         {
             GlobalFuntion.strLocal.Clear();
             GlobalFuntion.strLocal.AppendFormat(NonStopDataManager.ToLocalize("$strKey_UI_Shop_Buy_Done"));
@@ -744,7 +742,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         // progress together.
         UpdateItemInfo( buyShopItem.linkBuyItem.GetData());
         UnitySingleton<PlayerGameInfo>.Instance.SaveData();
-        UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial();
+        UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial(null);
     }
 
     public void ShopItemBuyFail()
@@ -846,7 +844,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
     public bool OnStartTimeMachine( int nStartDay, double dCost )
     {
         //gem
-        if (!OnCheckGoods(GOODS_TYPE.GOODS_GEM, dCost))
+        if (!OnCheckGoods(GOODS_TYPE.GT_GEM, dCost))
             return false;
 
         AddGem(-dCost);
@@ -905,7 +903,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
             return null;
 
         rtDataEquipCompose composeData = null;
-        Dictionary<int, rtData> composeTable = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.TABLE_EQUIPCOMPOSE);
+        Dictionary<int, rtData> composeTable = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.EquipCompose);
         // The first compose row whose grade matches the first selected item wins. The other
         // selected items' grades are not compared.
         foreach (KeyValuePair<int, rtData> pair in composeTable)
@@ -924,7 +922,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
             return null;
 
         // The gem check comes before any roll, so a short balance consumes nothing.
-        if (!OnCheckGoods(GOODS_TYPE.GOODS_GEM, composeData.m_nCost))
+        if (!OnCheckGoods(GOODS_TYPE.GT_GEM, composeData.m_nCost))
             return null;
         
 
@@ -934,7 +932,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
 
         // Results are granted before the materials are removed and gems deducted. Every selected
         // item is consumed, even beyond m_nNeedCount.
-        RewardManager.CalReward(rtDataEnum.TABLE.TABLE_RANDOMBOX_GROUP, composeData.m_nRandomGroupID, 1, ref listComposeResultItem);
+        RewardManager.CalReward(rtDataEnum.TABLE.RandomBoxItemList, composeData.m_nRandomGroupID, 1, ref listComposeResultItem);
 
         int composeResult = listComposeResultItem.Count;
         for (int nIndex = 0; nIndex < composeResult; ++nIndex)
@@ -954,7 +952,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         AddGem(-composeData.m_nCost);
 
         UnitySingleton<PlayerGameInfo>.Instance.SaveData();
-        UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial();
+        UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial(null);
 
         UpdateItemInfo();
         // With several results, only the last granted item is returned.
@@ -970,7 +968,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
 
         // Only the random-box path sets addItem. The plain path returns null even though it grants
         // the item.
-        if (itemData.m_itemType == ITEM_TYPE.ITEM_RANDOM_BOX)
+        if (itemData.m_itemType == ITEM_TYPE.IT_RANDOMBOX)
         {
             rtDataRandomBox randomBox = (rtDataRandomBox)itemData;
             List<CItemBaseInfo> listGachaItems = new List<CItemBaseInfo>();
@@ -1057,7 +1055,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
     public ItemInfo OnSmithyItemMake( rtDataSmithy item )
     {
         // Medals are checked silently with no shop prompt. A short balance returns null.
-        if (!OnCheckGoods(GOODS_TYPE.GOODS_MEDAL, item.m_PaymentCost, false))
+        if (!OnCheckGoods(GOODS_TYPE.GT_MEDAL, item.m_PaymentCost, false))
             return null;
         
         // Medals are deducted before the roll, so an empty roll still costs the full price.
@@ -1067,7 +1065,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
 
         List<CItemBaseInfo> listRewardItem = new List<CItemBaseInfo>();
 
-        RewardManager.CalReward(rtDataEnum.TABLE.TABLE_RANDOMBOX_GROUP, item.m_RandomGroupIndex, 1, ref listRewardItem);
+        RewardManager.CalReward(rtDataEnum.TABLE.RandomBoxItemList, item.m_RandomGroupIndex, 1, ref listRewardItem);
 
         int rewardResult = listRewardItem.Count;
         for (int nIndex = 0; nIndex < rewardResult; ++nIndex)
@@ -1106,7 +1104,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
             //Notify Level Up
 
             stAlramData alramData = AlramData.CreateAlramLevelUpData(UnitySingleton<PlayerGameInfo>.Instance.GetPlayerLevel(), 
-                0, new NonStopEngine.Event.NonStopEventListenerUIAlramParam(OnLevelUpReward) );
+                0, new NonStopEventListenerUIAlramParam(OnLevelUpReward) );
 
             levelUp.SetAlramData(alramData);
             levelUp.OnScreenBlock();
@@ -1157,7 +1155,7 @@ public class ContentsManager : UnitySingleton<ContentsManager>
     public void OnLevelUpReward( UIAlram alram)
     {
         // The daily level-up quest receives the current level as its value, not a count.
-        UnitySingleton<QuestManager>.Instance.SetQuestFullFill( UnitySingleton<PlayerGameInfo>.Instance.GetPlayerLevel(), 0 , QuestType.QUEST_LEVELUP_DAILY);
+        UnitySingleton<QuestManager>.Instance.SetQuestFullFill( UnitySingleton<PlayerGameInfo>.Instance.GetPlayerLevel(), 0 , QuestType.QT_UserLevel);
 
         UILevelupRewardInfo LevelUpRewardInfo = (UILevelupRewardInfo)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_LEVELUP_REWARD_INFO);
         LevelUpRewardInfo.SetInfo(UnitySingleton<PlayerGameInfo>.Instance.GetAccountInfo() , UnitySingleton<PlayerGameInfo>.Instance.GetPlayerLevel());

@@ -5,7 +5,6 @@ using MiniJSONV;
 
 using nonstopCommon.Data.Engine;
 using nonstopCommon.Data;
-using nonstopCommon.Data.managerCommon;
 
 [System.Serializable]
 public class CouponNameLink
@@ -287,7 +286,7 @@ public class CouponManager
             else
             {
                 // 아이템을 주자!
-                rtDataItem dataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.GROUP_ITEM, c.nItemIndex);
+                rtDataItem dataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Item, c.nItemIndex);
 
                 UnitySingleton<ContentsManager>.Instance.AddItem(dataItem, c.dItemCount);
                 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using nonstopCommon.Data.Engine;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Pool manager for particle effects. It keeps one EffectPoolGroup per resource name, each under
@@ -105,7 +105,7 @@ public class EffectMemPoolManager : MemPoolManager<EffectMemPoolManager>
     public  void    CreateSlotActiveSkillEffectPreResource(CSkillSlotInfo skillInfo)
     {
         // Rune effects are pooled with bNonDestroy false, unlike the common effects above.
-        rtDataSkill skillData = (rtDataSkill)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.SKILL_TABLE, skillInfo.m_nSelectRuneIndex);
+        rtDataSkill skillData = (rtDataSkill)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Skill, skillInfo.m_nSelectRuneIndex);
 
         if (skillData == null) return;
 

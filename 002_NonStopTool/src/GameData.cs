@@ -129,7 +129,7 @@ public class GameData : SerializerJson
 
         // Adds one item with count 0 for every row of the GOODS table, so every goods type exists
         // in the inventory from the start.
-        Dictionary<int, rtData> mapData = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.GOODS);
+        Dictionary<int, rtData> mapData = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Goods);
 
         foreach (KeyValuePair<int, rtData> kvPair in mapData)
         {
@@ -201,12 +201,12 @@ public class GameData : SerializerJson
         m_PKModeInfo.m_nTotalPlayerKillCount = 0;
         m_PKModeInfo.m_nLastChallengeLevel = 0;
        
-        // Items 3000 and 3002 are taken from the ITEM table. The second starts with the count from
+        // Items 3000 and 3002 are taken from the item group. The second starts with the count from
         // "IngameStartHolyBulletCount".
-        pDataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.ITEM, 3000);
+        pDataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Item, 3000);
         m_listItem.Add(UnitySingleton<ItemManager>.Instance.CreateItem(pDataItem, 0));
 
-        pDataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.ITEM, 3002);
+        pDataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Item, 3002);
         m_listItem.Add(UnitySingleton<ItemManager>.Instance.CreateItem(pDataItem, (int)NonStopDataManager.GetMethod().GetKeyValue("IngameStartHolyBulletCount").m_dValue));
 
         // Default nickname from the localized string table, so it follows the current language at
@@ -226,10 +226,10 @@ public class GameData : SerializerJson
             return;
         }
 
-        rtDataItem pDataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.ITEM_EQUIP, nIndex);
+        rtDataItem pDataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Equip, nIndex);
         CItemBaseInfo pTemp = UnitySingleton<ItemManager>.Instance.CreateItem(pDataItem);
         m_listItem.Add(pTemp);
-        // The cast requires CreateItem to return a CEquipItemInfo for ITEM_EQUIP rows, or this
+        // The cast requires CreateItem to return a CEquipItemInfo for Equip table rows, or this
         // throws.
         this.m_PlayerInfo.m_listEquiped.Add((CEquipItemInfo)pTemp);
     }

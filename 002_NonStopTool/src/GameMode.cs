@@ -195,8 +195,8 @@ public class GameMode
 
 	public bool IsReadyDone()
 	{
-		// True for every phase after GMP_None, including Ready.
-		return m_GameModePhase > GameModePhase.GMP_None;
+		// True once Init has moved the mode past Ready.
+		return m_GameModePhase > GameModePhase.GMP_Ready;
 	}
 
 
@@ -233,7 +233,7 @@ public class GameMode
 
 		// Survival day 1 reports 0 days to the survival quest, so only days already lived are
 		// counted.
-		UnitySingleton<QuestManager>.Instance.SetQuestFullFill( UnitySingleton<PlayerGameInfo>.Instance.GetSurvivalModeLiveDay() - 1, 0, nonstopCommon.CommDefine.QuestType.QT_SURVIVAL_DAY );
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill( UnitySingleton<PlayerGameInfo>.Instance.GetSurvivalModeLiveDay() - 1, 0, nonstopCommon.CommDefine.QuestType.QT_StageGoal );
 	}
 
 	public virtual void StageChangeScreenStartDone()
@@ -275,7 +275,7 @@ public class GameMode
 	{
 		PlayerRevival();
 
-		UnitySingleton<QuestManager>.Instance.SetQuestFullFill( 1, 0, nonstopCommon.CommDefine.QuestType.QT_OnePlay );
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill( 1, 0, nonstopCommon.CommDefine.QuestType.QT_Revival );
 
 		// Play resumes only after the revival and the quest progress are handled.
 		m_GameModePhase = GameModePhase.GMP_Play;

@@ -116,7 +116,7 @@ public class GameMoveManager : MoveManager
             m_fMoveSpeed = m_fApplyMoveSpeed;
         }
 
-        GameItemInfo gameItemInfo = m_OwnerUnit.GetGameItem(CommDefine.GAMEITEM_TYPE.GAMEITEM_TYPE_HOLLYBULLET) ; 
+        GameItemInfo gameItemInfo = m_OwnerUnit.GetGameItem(CommDefine.GAMEITEM_TYPE.GAT_HOLYBULLET) ; 
         if ( gameItemInfo != null || (m_OwnerUnit.GetBuffManager() != null && m_OwnerUnit.GetBuffManager().IsBuffHollyBullet()) )
         {
             m_fMoveSpeed *= (float)NonStopDataManager.GetMethod().GetKeyValue("IngameHolyBulletMoveSpeed").m_dValue;

@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 
 using nonstopCommon.Data.Engine;
 using nonstopCommon.Data;
-using nonstopCommon.Data.managerCommon;
 
 public class GiftManager : SerializerJson
 {

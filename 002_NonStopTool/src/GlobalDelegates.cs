@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 

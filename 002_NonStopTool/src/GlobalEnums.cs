@@ -83,12 +83,6 @@ public enum CHEAT_TYPE : byte
     CT_EventReward,
 }
 
-public enum COLLISION_TYPE
-{
-    CT_SPHERE,
-    CT_BOX,
-}
-
 public enum CloudDataListType
 {
     CDLT_SaveTime,

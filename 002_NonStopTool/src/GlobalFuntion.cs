@@ -1,6 +1,6 @@
 using System.Text;
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 using UnityEngine;
@@ -117,25 +117,25 @@ public static class GlobalFuntion
         double dUpValuePerLevel = 0.0f;
         double dUpValueRatePerLevel = 0.0f;
 
-        if (mainAbilityType == CommDefine.MainAbilityType.MAT_ATTACK_POINT)
+        if (mainAbilityType == CommDefine.MainAbilityType.MAT_Attack)
         {
             dMinValue           = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyAttackUpgradeGoldCostMinValue").m_dValue;
             dUpValuePerLevel    = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyAttackUpgradeGoldCostUpValuePerLevel").m_dValue;
             dUpValueRatePerLevel= NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyAttackUpgradeGoldCostUpValueRatePerLevel").m_dValue;
         }
-        else if (mainAbilityType == CommDefine.MainAbilityType.MAT_HP_POINT)
+        else if (mainAbilityType == CommDefine.MainAbilityType.MAT_HP)
         {
             dMinValue           = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyHpUpgradeGoldCostMinValue").m_dValue;
             dUpValuePerLevel    = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyHpUpgradeGoldCostUpValuePerLevel").m_dValue;
             dUpValueRatePerLevel= NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyHpUpgradeGoldCostUpValueRatePerLevel").m_dValue;
         }
-        else if (mainAbilityType == CommDefine.MainAbilityType.MAT_SKILL_ATTACK_POINT)
+        else if (mainAbilityType == CommDefine.MainAbilityType.MAT_SkillAttack)
         {
             dMinValue = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliySkillAttackUpgradeGoldCostMinValue").m_dValue;
             dUpValuePerLevel = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliySkillAttackUpgradeGoldCostUpValuePerLevel").m_dValue;
             dUpValueRatePerLevel = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliySkillAttackUpgradeGoldCostUpValueRatePerLevel").m_dValue;
         }
-        else if (mainAbilityType == CommDefine.MainAbilityType.MAT_DEFENCE_POINT)
+        else if (mainAbilityType == CommDefine.MainAbilityType.MAT_Defence)
         {
             dMinValue        = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyDefenceUpgradeGoldCostMinValue").m_dValue;
             dUpValuePerLevel = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyDefenceUpgradeGoldCostUpValuePerLevel").m_dValue;
@@ -155,25 +155,25 @@ public static class GlobalFuntion
         double dUpValuePerLevel = 0.0f;
         double dUpValueRatePerLevel = 0.0f;
 
-        if (mainAbilityType == CommDefine.MainAbilityType.MAT_ATTACK_POINT)
+        if (mainAbilityType == CommDefine.MainAbilityType.MAT_Attack)
         {
             dMinValue           = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyAttackUpgradeTokenCostMinValue").m_dValue;
             dUpValuePerLevel    = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyAttackUpgradeTokenCostUpValuePerLevel").m_dValue;
             dUpValueRatePerLevel= NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyAttackUpgradeTokenCostUpValueRatePerLevel").m_dValue;
         }
-        else if (mainAbilityType == CommDefine.MainAbilityType.MAT_HP_POINT)
+        else if (mainAbilityType == CommDefine.MainAbilityType.MAT_HP)
         {
             dMinValue           = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyHpUpgradeTokenCostMinValue").m_dValue;
             dUpValuePerLevel    = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyHpUpgradeTokenCostUpValuePerLevel").m_dValue;
             dUpValueRatePerLevel= NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyHpUpgradeTokenCostUpValueRatePerLevel").m_dValue;
         }
-        else if (mainAbilityType == CommDefine.MainAbilityType.MAT_SKILL_ATTACK_POINT)
+        else if (mainAbilityType == CommDefine.MainAbilityType.MAT_SkillAttack)
         {
             dMinValue = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliySkillAttackUpgradeTokenCostMinValue").m_dValue;
             dUpValuePerLevel = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliySkillAttackUpgradeTokenCostUpValuePerLevel").m_dValue;
             dUpValueRatePerLevel = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliySkillAttackUpgradeTokenCostUpValueRatePerLevel").m_dValue;
         }
-        else if (mainAbilityType == CommDefine.MainAbilityType.MAT_DEFENCE_POINT)
+        else if (mainAbilityType == CommDefine.MainAbilityType.MAT_Defence)
         {
             dMinValue        = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyDefenceUpgradeTokenCostMinValue").m_dValue;
             dUpValuePerLevel = NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyDefenceUpgradeTokenCostUpValuePerLevel").m_dValue;

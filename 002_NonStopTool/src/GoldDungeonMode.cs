@@ -45,9 +45,9 @@ public class GoldDungeonMode : SurvivalMode
 
 	protected override string GetWarpMessage()
 	{
-		// After the screen change ends, the base message is used; before that, the gold dungeon
+		// Once the stage has started, the base message is used; before that, the gold dungeon
 		// title is shown.
-		if( m_GameModePhase >= GameModePhase.GMP_ChageScreenEnd )
+		if( m_GameModePhase >= GameModePhase.GMP_Start )
 			return base.GetWarpMessage();
 
 		return NonStopDataManager.ToLocalize( "$strKey_UI_GoldDungeon" );

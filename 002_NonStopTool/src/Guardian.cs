@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data.Engine;
 
 

@@ -1,5 +1,5 @@
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Guardian stats come from the shared Monster* key values, scaled by the guardian's own apply
@@ -32,17 +32,17 @@ public class GuardianUnitInfo : ActorUnitInfo
 		// level 10 gives 9.
 		float fAddedLevel = m_nLevel - 1;
 		
-		CalUnitAbility( MainAbilityType.ABILITY_TYPE_ATTACK, fAddedLevel );
-		CalUnitAbility( MainAbilityType.ABILITY_TYPE_DEFENCE, fAddedLevel );
-		CalUnitAbility( MainAbilityType.ABILITY_TYPE_SKILL_ATTACK, fAddedLevel );
-		CalUnitAbility( MainAbilityType.ABILITY_TYPE_HP, fAddedLevel );
+		CalUnitAbility( MainAbilityType.MAT_Attack, fAddedLevel );
+		CalUnitAbility( MainAbilityType.MAT_Defence, fAddedLevel );
+		CalUnitAbility( MainAbilityType.MAT_SkillAttack, fAddedLevel );
+		CalUnitAbility( MainAbilityType.MAT_HP, fAddedLevel );
 	}
 	//------------------------------------------------------------------------------------------------
 	private void CalUnitAbility( MainAbilityType mainAbilityType, float fAddedLevel )
 	{				
 		// Each stat is the global curve evaluated at the added level, then multiplied by the
 		// per-unit apply rate. Types other than the four handled here leave the stats unchanged.
-		if( (byte)mainAbilityType == (byte)MainAbilityType.ABILITY_TYPE_ATTACK )
+		if( (byte)mainAbilityType == (byte)MainAbilityType.MAT_Attack )
 		{
 			m_UnitAbilityInfo.m_dAttackValue = GlobalFuntion.CalAbility( fAddedLevel, 
 				NonStopDataManager.GetMethod().GetKeyValue( "MonsterBaseAbiliyAttackMinValue" ).m_dValue, 
@@ -51,7 +51,7 @@ public class GuardianUnitInfo : ActorUnitInfo
 
 			m_UnitAbilityInfo.m_dAttackValue *= m_rtGuardianData.m_AttackApplyRate;
 		}
-		else if( mainAbilityType == MainAbilityType.ABILITY_TYPE_HP )
+		else if( mainAbilityType == MainAbilityType.MAT_HP )
 		{			
 			m_UnitAbilityInfo.m_dMaxHp = GlobalFuntion.CalAbility( fAddedLevel, 
 				NonStopDataManager.GetMethod().GetKeyValue( "MonsterBaseAbiliyHpMinValue" ).m_dValue, 
@@ -60,7 +60,7 @@ public class GuardianUnitInfo : ActorUnitInfo
 			
 			m_UnitAbilityInfo.m_dMaxHp *= m_rtGuardianData.m_HPApplyRate;
 		}
-		else if( mainAbilityType == MainAbilityType.ABILITY_TYPE_SKILL_ATTACK )
+		else if( mainAbilityType == MainAbilityType.MAT_SkillAttack )
 		{
 			m_UnitAbilityInfo.m_dSkillAttackValue = GlobalFuntion.CalAbility( fAddedLevel, 
 				NonStopDataManager.GetMethod().GetKeyValue( "MonsterBaseAbiliySkillAttackMinValue" ).m_dValue, 
@@ -69,7 +69,7 @@ public class GuardianUnitInfo : ActorUnitInfo
 			
 			m_UnitAbilityInfo.m_dSkillAttackValue *= m_rtGuardianData.m_SkillAttackApplyRate;
 		}
-		else if( mainAbilityType == MainAbilityType.ABILITY_TYPE_DEFENCE )
+		else if( mainAbilityType == MainAbilityType.MAT_Defence )
 		{
 			m_UnitAbilityInfo.m_dDefenceValue = GlobalFuntion.CalAbility( fAddedLevel, 
 				NonStopDataManager.GetMethod().GetKeyValue( "MonsterBaseAbiliyDefenceMinValue" ).m_dValue, 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -25,7 +25,7 @@ public class Hit
 
   protected void StartItemHit(Skill skill, GameItemInfo gameItem)
   {
-    if(gameItem.GetGameItemType() == GAMEITEM_TYPE.GI_HOLLEY_BULLET)
+    if(gameItem.GetGameItemType() == GAMEITEM_TYPE.GAT_HOLYBULLET)
     {
       HolyBulletItemHit(skill, gameItem.GetSkillInfo());
       gameItem.AddCount(-1);
@@ -55,7 +55,7 @@ public class Hit
     for(int i = 0, nTotalCount = listUnitTarget.Count; i < nTotalCount; i++)
     {
       if(skill.GetUnitTarget() == listUnitTarget[i])
-        hitInfo.dDamageRate = itemSkillInfo.GetSkillDamageRate();
+        hitInfo.dDamageRate = itemSkillInfo.GetSkillDamageRate(0);
       else
         hitInfo.dDamageRate = itemSkillInfo.GetSkillDamageRate(1);
       
@@ -73,16 +73,16 @@ public class Hit
     SKILL_ATTACK_TARGET_TYPE attackTargetType   = skillInfo.GetAttackTargetType();
     SKILL_ATTACK_TARGET_RANGE_TYPE attackRangeType = skillInfo.GetAttackTargetRangeType();
 
-    if(attackTargetType == SKILL_ATTACK_TARGET_TYPE.SATT_ONLY_CASTER)
+    if(attackTargetType == SKILL_ATTACK_TARGET_TYPE.SATT_MINE)
     {
       return new List<Unit>{m_OwnerUnit};
     }
 
     List<Unit> listUnitTarget = null;
-    if(attackRangeType == SKILL_ATTACK_TARGET_RANGE_TYPE.SATR_WIDE)
+    if(attackRangeType == SKILL_ATTACK_TARGET_RANGE_TYPE.SATRT_ALL)
     {
       List<Unit> listTargetable;
-      if(attackTargetType == SKILL_ATTACK_TARGET_TYPE.SATT_TEAM)
+      if(attackTargetType == SKILL_ATTACK_TARGET_TYPE.SATT_ALLY)
         listTargetable = m_getAI.GetAllyList();
       else
         listTargetable = m_getAI.GetEnemyList();
@@ -111,7 +111,7 @@ public class Hit
   {
     int nTotalCount = 0;
 
-    if(listUnitTarget.Count > 0 && hitInfo.skill.GetSkillType() != SKILL_TYPE.ST_BUFF)
+    if(listUnitTarget.Count > 0 && hitInfo.skill.GetSkillType() != SKILL_TYPE.ST_PASSIVE)
     {
       bool bEnemy = false;
       nTotalCount = listUnitTarget.Count;
@@ -145,7 +145,7 @@ public class Hit
 
   protected void TargetHit(Unit unitTarget, HitInfo hitInfo)
   {
-    if(hitInfo.skill.GetSkillType() != SKILL_TYPE.ST_BUFF)
+    if(hitInfo.skill.GetSkillType() != SKILL_TYPE.ST_PASSIVE)
     {
       if(unitTarget.GetUnitType() == UNIT_TYPE.UT_PLAYER)
       {
@@ -163,7 +163,7 @@ public class Hit
   protected bool CheckCritical(Skill skillInfo)
   {
     float fRate     = UnityEngine.Random.Range(0.0f, 1.0f);
-    float fGoalRate = m_OwnerUnit.GetUnitInfo().GetCriticalUsableRateValue() + skillInfo.GetSkillInfo().GetSkillAbilityValue(AbilityType.AT_CRITICAL_HIT);
+    float fGoalRate = m_OwnerUnit.GetUnitInfo().GetCriticalUsableRateValue() + skillInfo.GetSkillInfo().GetSkillAbilityValue(AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP);
     bool bUseable   = fRate < fGoalRate ? true : false;
 
     return bUseable;

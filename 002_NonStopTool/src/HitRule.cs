@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Decides how a unit reacts to an incoming hit, based on the skill's damage type and the unit's
@@ -27,17 +27,17 @@ public class HitRule
 		// A buff that blocks hit motion suppresses any reaction.
 		if( null != m_getBuffManager && false == m_getBuffManager.IsUsableHitMotionBuff() )
 		{
-			return SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_NONE;
+			return SKILL_ATTACK_DAMAGE_TYPE.SADT_NONE;
 		}
 
 		// Damage types other than normal and knock always produce no reaction.
-		SKILL_ATTACK_DAMAGE_TYPE damageType = SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_NONE;
+		SKILL_ATTACK_DAMAGE_TYPE damageType = SKILL_ATTACK_DAMAGE_TYPE.SADT_NONE;
 		
-		if( SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_NORMAL == hitInfo.skill.GetSkillDamageType() )
+		if( SKILL_ATTACK_DAMAGE_TYPE.SADT_NORMAL == hitInfo.skill.GetSkillDamageType() )
 		{
 			damageType = NormalHitRule( hitInfo );
 		}
-		else if( SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_KNOCK == hitInfo.skill.GetSkillDamageType() )
+		else if( SKILL_ATTACK_DAMAGE_TYPE.SADT_KNOCKBACK == hitInfo.skill.GetSkillDamageType() )
 		{
 			damageType = KnockHitRule( hitInfo );
 		}
@@ -53,10 +53,10 @@ public class HitRule
 		if( STATES_TYPE.UST_WAIT == m_getStateManager.GetCurStateType()
 			|| STATES_TYPE.UST_MOVE == m_getStateManager.GetCurStateType() )
 		{
-			return SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_NORMAL;
+			return SKILL_ATTACK_DAMAGE_TYPE.SADT_NORMAL;
 		}
 
-		return SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_NONE;
+		return SKILL_ATTACK_DAMAGE_TYPE.SADT_NONE;
 	}
 
 	private SKILL_ATTACK_DAMAGE_TYPE KnockHitRule( HitInfo hitInfo )
@@ -66,19 +66,19 @@ public class HitRule
 			|| STATES_TYPE.UST_MOVE == m_getStateManager.GetCurStateType()
 			|| STATES_TYPE.UST_HIT == m_getStateManager.GetCurStateType() )
 		{
-			return SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_KNOCK;
+			return SKILL_ATTACK_DAMAGE_TYPE.SADT_KNOCKBACK;
 		}
 		else if( STATES_TYPE.UST_ATTACK == m_getStateManager.GetCurStateType() )
 		{
 			// An attacking unit is knocked only while it is using a basic attack, not another
 			// skill type.
 			SkillInfo skillInfo = m_OwnerUnit.GetSkillManager().GetCurSkillInfo();
-			if( null != skillInfo && skillInfo.GetSkillType() == SKILL_TYPE.SKILL_TYPE_ATTACK )
+			if( null != skillInfo && skillInfo.GetSkillType() == SKILL_TYPE.ST_NORMAL )
 			{
-				return SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_KNOCK;
+				return SKILL_ATTACK_DAMAGE_TYPE.SADT_KNOCKBACK;
 			}
 		}
 
-		return SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_NONE;
+		return SKILL_ATTACK_DAMAGE_TYPE.SADT_NONE;
 	}
 }

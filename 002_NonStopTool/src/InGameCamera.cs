@@ -1,5 +1,4 @@
 using UnityEngine;
-using nonstopCommon.Scene;
 
 public class InGameCamera : CameraBase
 {

@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using nonstopCommon;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Wraps one owned item: m_ItemData is the shared table row, m_ItemBaseInfo holds this player's
@@ -43,15 +43,15 @@ public class ItemInfo
 		// Zero counts as a gain and reports 0 to ITEM_GET.
 		if( dAddCount < 0 )
 		{
-			UnitySingleton<QuestManager>.Instance.SetQuestFullFill( this, dAddCount * -1, QuestType.QUEST_TYPE_ITEM_USE );
+			UnitySingleton<QuestManager>.Instance.SetQuestFullFill( this, dAddCount * -1, QuestType.QT_ItemUse );
 		}
 		else
 		{
-			UnitySingleton<QuestManager>.Instance.SetQuestFullFill( this, dAddCount, QuestType.QUEST_TYPE_ITEM_GET );
+			UnitySingleton<QuestManager>.Instance.SetQuestFullFill( this, dAddCount, QuestType.QT_ItemGet );
 		}
 
 		// The existence quest always gets the signed delta, both on gains and on spends.
-		UnitySingleton<QuestManager>.Instance.SetQuestFullFill( this, dAddCount, QuestType.QUEST_TYPE_ITEM_EXIST );
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill( this, dAddCount, QuestType.QT_ItemAccrue );
 	}
 	//------------------------------------------------------------------------------------------------
 	public virtual void SetEquiped( bool bEquiped )
@@ -115,14 +115,14 @@ public class ItemInfo
 	//------------------------------------------------------------------------------------------------
 	public virtual EQUIP_DETAIL_TYPE GetEquipDeatilType()
 	{
-		return EQUIP_DETAIL_TYPE.EQUIP_DETAIL_NONE;
+		return EQUIP_DETAIL_TYPE.EDT_NONE;
 	}
 	//------------------------------------------------------------------------------------------------
 	public virtual EQUIP_GRADE GetEquipGrade()
 	{
 		// Non-equipment items answer as not equipped, detail NONE, grade NORMAL and all rates 1.0,
 		// so callers can multiply by these rates without checking the item type.
-		return EQUIP_GRADE.EQUIP_GRADE_NORMAL;
+		return EQUIP_GRADE.EG_NORMAL;
 	}
 	//------------------------------------------------------------------------------------------------
 	public virtual float GetAttackRateValue()

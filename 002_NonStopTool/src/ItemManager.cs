@@ -1,5 +1,5 @@
 using AvoEx;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,14 +18,14 @@ public class ItemManager : UnitySingleton<ItemManager>
     private List<int> m_listArtfiactRandomWeight = new List<int>();
 
     /// <summary>
-    /// Potions keep their amount in m_nLevel with m_dCount fixed at 0, so dCount is truncated to
+    /// Artifacts keep their amount in m_nLevel with m_dCount fixed at 0, so dCount is truncated to
     /// int for them; other types store dCount as is.
     /// </summary>
     public CItemBaseInfo CreateItem(nonstopCommon.Data.rtDataItem rtItem, double dCount = 1)
     {
         switch (rtItem.m_itemType)
         {
-            case ITEM_TYPE.EQUIP:
+            case ITEM_TYPE.IT_EQUIP:
                 {
                     // The cast assumes every row typed EQUIP is an rtDataEquip, otherwise it
                     // throws InvalidCastException.
@@ -39,7 +39,7 @@ public class ItemManager : UnitySingleton<ItemManager>
                     SetSubAbility(equipInfo, rtEquip);
                     return equipInfo;
                 }
-            case ITEM_TYPE.POTION:
+            case ITEM_TYPE.IT_ARTIFACT:
                 {
                     return new CItemBaseInfo
                     {
@@ -48,7 +48,7 @@ public class ItemManager : UnitySingleton<ItemManager>
                         m_nLevel = (int)dCount
                     };
                 }
-            case ITEM_TYPE.SOULSTONE:
+            case ITEM_TYPE.IT_SOULSTONE:
                 {
                     // Both spawn times start at the same fixed past moment, so any timer comparing
                     // against now sees them as already elapsed.
@@ -131,7 +131,7 @@ public class ItemManager : UnitySingleton<ItemManager>
     /// </summary>
     public static nonstopCommon.Data.rtDataEquipEnchant GetEquipEnchantData(EQUIP_GRADE equipGrade, int nLevel)
     {
-        Dictionary<int, nonstopCommon.Data.Engine.rtData> rtTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.EQUIP_ENCHANT);
+        Dictionary<int, nonstopCommon.Data.Engine.rtData> rtTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.EquipEnchant);
 
         foreach (var data in rtTable)
         {
@@ -159,7 +159,7 @@ public class ItemManager : UnitySingleton<ItemManager>
 
         int nMax_AbilityGetRate = 0;
 
-        Dictionary<int, nonstopCommon.Data.Engine.rtData> rtTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.EQUIP_SUB_ABILITY);
+        Dictionary<int, nonstopCommon.Data.Engine.rtData> rtTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.SubAbilityValueRate);
 
         foreach (var data in rtTable)
         {
@@ -234,7 +234,7 @@ public class ItemManager : UnitySingleton<ItemManager>
             }
         }
 
-        Dictionary<int, nonstopCommon.Data.Engine.rtData> rtTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.ARTIFACT);
+        Dictionary<int, nonstopCommon.Data.Engine.rtData> rtTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.Artifact);
 
         foreach (var data in rtTable)
         {
@@ -296,7 +296,7 @@ public class ItemManager : UnitySingleton<ItemManager>
         m_listArtifactBuyableItemData.Clear();
         m_listArtfiactRandomWeight.Clear();
 
-        Dictionary<int, nonstopCommon.Data.Engine.rtData> rtTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.ARTIFACT);
+        Dictionary<int, nonstopCommon.Data.Engine.rtData> rtTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.Artifact);
 
         foreach (var data in rtTable)
         {

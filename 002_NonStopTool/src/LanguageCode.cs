@@ -36,31 +36,31 @@ public static class LanguageCode
     
     /// <summary>
     /// Only the listed tables map back to a language name; any other table, including
-    /// LANGUAGE_JAPAN, is stored as English.
+    /// LanguageJapan, is stored as English.
     /// </summary>
     public static void Set(rtDataEnum.TABLE eTable)
     {
         string strCode = SystemLanguage.English.ToString();
-        if (eTable == rtDataEnum.TABLE.LANGUAGE_KOREAN)  {
+        if (eTable == rtDataEnum.TABLE.LanguageKorean)  {
             strCode = SystemLanguage.Korean.ToString();
         }
-        else if( eTable == rtDataEnum.TABLE.LANGUAGE_RUSSIA )
+        else if( eTable == rtDataEnum.TABLE.LanguageRussia )
         {
             strCode = SystemLanguage.Russian.ToString();
         }
-		else if( eTable == rtDataEnum.TABLE.LANGUAGE_INDONESIA )
+		else if( eTable == rtDataEnum.TABLE.LanguageIndonesia )
 		{
 			strCode = SystemLanguage.Indonesian.ToString();
 		}
-		else if (eTable == rtDataEnum.TABLE.LANGUAGE_CHINA_SIM)
+		else if (eTable == rtDataEnum.TABLE.LanguageChinaSim)
 		{
 			strCode = SystemLanguage.ChineseSimplified.ToString ();
 		}
-		else if (eTable == rtDataEnum.TABLE.LANGUAGE_CHINA_TRAD)
+		else if (eTable == rtDataEnum.TABLE.LanguageChinaTrad)
 		{
 			strCode = SystemLanguage.ChineseTraditional.ToString();
 		}
-		else if (eTable == rtDataEnum.TABLE.LANGUAGE_VIET)
+		else if (eTable == rtDataEnum.TABLE.LanguageVietnam)
 		{
 			strCode = SystemLanguage.Vietnamese.ToString();
 		}
@@ -69,7 +69,7 @@ public static class LanguageCode
     }
     
     /// <summary>
-    /// Languages without a table here resolve to LANGUAGE_ENGLISH, so Set(CodeToTable(x)) can
+    /// Languages without a table here resolve to LanguageEnglish, so Set(CodeToTable(x)) can
     /// overwrite the stored code with "English".
     /// </summary>
     public static rtDataEnum.TABLE CodeToTable(string strCode)
@@ -78,30 +78,30 @@ public static class LanguageCode
 
         if (eLanguageCode == SystemLanguage.Korean)
         {
-            return rtDataEnum.TABLE.LANGUAGE_KOREAN;
+            return rtDataEnum.TABLE.LanguageKorean;
         }
         else if( eLanguageCode == SystemLanguage.Russian )
         {
-            return rtDataEnum.TABLE.LANGUAGE_RUSSIA;
+            return rtDataEnum.TABLE.LanguageRussia;
         }
 		else if( eLanguageCode == SystemLanguage.Indonesian )
 		{
-			return rtDataEnum.TABLE.LANGUAGE_INDONESIA;
+			return rtDataEnum.TABLE.LanguageIndonesia;
 		}
 		else if( eLanguageCode == SystemLanguage.ChineseSimplified)
 		{
-			return rtDataEnum.TABLE.LANGUAGE_CHINA_SIM;
+			return rtDataEnum.TABLE.LanguageChinaSim;
 		}
 		else if( eLanguageCode == SystemLanguage.ChineseTraditional )
 		{
-			return rtDataEnum.TABLE.LANGUAGE_CHINA_TRAD;
+			return rtDataEnum.TABLE.LanguageChinaTrad;
 		}
 		else if( eLanguageCode == SystemLanguage.Vietnamese )
 		{
-			return rtDataEnum.TABLE.LANGUAGE_VIET;
+			return rtDataEnum.TABLE.LanguageVietnam;
 		}
         else {
-            return rtDataEnum.TABLE.LANGUAGE_ENGLISH; 
+            return rtDataEnum.TABLE.LanguageEnglish; 
         }
     }
 
@@ -110,12 +110,12 @@ public static class LanguageCode
     /// unchanged.
     /// </summary>
     public static rtDataEnum.TABLE[] m_arrayLanguage = new rtDataEnum.TABLE[] {
-        rtDataEnum.TABLE.LANGUAGE_ENGLISH,
-        rtDataEnum.TABLE.LANGUAGE_KOREAN,
-        rtDataEnum.TABLE.LANGUAGE_CHINA_SIM,
-        rtDataEnum.TABLE.LANGUAGE_CHINA_TRAD,
-        rtDataEnum.TABLE.LANGUAGE_RUSSIA,
-		rtDataEnum.TABLE.LANGUAGE_INDONESIA,
-		rtDataEnum.TABLE.LANGUAGE_VIET,
+        rtDataEnum.TABLE.LanguageEnglish,
+        rtDataEnum.TABLE.LanguageKorean,
+        rtDataEnum.TABLE.LanguageChinaSim,
+        rtDataEnum.TABLE.LanguageChinaTrad,
+        rtDataEnum.TABLE.LanguageRussia,
+		rtDataEnum.TABLE.LanguageIndonesia,
+		rtDataEnum.TABLE.LanguageVietnam,
     };
 }

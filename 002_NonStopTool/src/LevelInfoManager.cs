@@ -1,5 +1,5 @@
 using UnityEngine;
-using CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// 스테이지 레벨 정보 테이블 매니저 data, code에서 사용.

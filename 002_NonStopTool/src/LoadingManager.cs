@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 public class LoadingManager : SceneManager
 {
@@ -28,11 +28,11 @@ public class LoadingManager : SceneManager
         if (UnitySingleton<PlayerGameInfo>.Instance.m_bRebirthComplete)
             m_spriteFadeScreen.color = Color.white;
 
-        if (UnitySingleton<PlayerGameInfo>.Instance.GetCurStageData().m_GameStageType == GameStageType.SanctuaryDungeon)
+        if (UnitySingleton<PlayerGameInfo>.Instance.GetCurStageData().m_GameStageType == GameStageType.GST_Bar)
         {
             UIFuntion.CreateLevelEffectObject(UnitySingleton<PlayerGameInfo>.Instance.GetPlayerLevel(), m_tranLevelEffect);
 
-            m_faderFadeScreen.Start(1.0f, 0.0f, 2.0f, IsnaraMath.EaseType.easeInQuart);
+            m_faderFadeScreen.Start(1.0f, 0.0f, 2.0f, TelrariaMath.EaseType.easeInQuart);
             StartCoroutine(StartScreenFade());
 
         }
@@ -43,7 +43,7 @@ public class LoadingManager : SceneManager
             if (UnitySingleton<PlayerGameInfo>.Instance.m_bBattleStart)
             {
                 UIFuntion.CreateLevelEffectObject(UnitySingleton<PlayerGameInfo>.Instance.GetPlayerLevel(), m_tranLevelEffect);
-                m_faderFadeScreen.Start(0.0f, 1.0f, 2.0f, IsnaraMath.EaseType.easeInQuart);
+                m_faderFadeScreen.Start(0.0f, 1.0f, 2.0f, TelrariaMath.EaseType.easeInQuart);
                 StartCoroutine(StartScreenFade());
             }
             else
@@ -77,7 +77,7 @@ public class LoadingManager : SceneManager
 
         yield return StartCoroutine(PreLoading());
 
-        UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial();
+        UnitySingleton<PlayerGameInfo>.Instance.SaveDataToSocial(null);
 
         while (m_faderFadeScreen.IsDoing())
         {
@@ -106,7 +106,7 @@ public class LoadingManager : SceneManager
 
         UnitySingleton<UnitMemPoolManager>.Instance.StartPreLoad();
 
-        UnitySingleton<UnitMemPoolManager>.Instance.CreatePlayerUnitPreResource(UnitySingleton<PlayerGameInfo>.Instance);
+        UnitySingleton<UnitMemPoolManager>.Instance.CreatePlayerUnitPreResource(UnitySingleton<PlayerGameInfo>.Instance, UNIT_TYPE.UT_PLAYER);
 
         Dictionary<int, UnitMemPoolManager.stMonsterPreLoadingInfo> dicMonsterPreLoading = UnitySingleton<UnitMemPoolManager>.Instance.GetStageMonsterPreLoadingList();
         foreach (var pair in dicMonsterPreLoading)
@@ -124,7 +124,7 @@ public class LoadingManager : SceneManager
         }
 
         //eng-2816407 영웅 조력자 프리로딩
-        var dic = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.CHARACTER);
+        var dic = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Guardian);
         foreach (var pair in dic)
         {
             rtDataGuardian guardian = (rtDataGuardian)pair.Value;
@@ -143,7 +143,7 @@ public class LoadingManager : SceneManager
                 for (int j = 0; j < jCount; ++j)
                 {
                     rtDataBuff buffData = (rtDataBuff)listBuff[j];
-                    if (buffData.m_buffType == BUFF_TYPE.CLONE_COUNT)
+                    if (buffData.m_buffType == BUFF_TYPE.BT_CLONE_ONESELF)
                     {
                         UnitySingleton<UnitMemPoolManager>.Instance.CreateCloneUnitPreResource(listLeanSkill[i].GetRuneSkillValue(), buffData.m_buffValue2);
                         yield return null;

@@ -15,7 +15,7 @@ public class MainNewIconCheckMgr : UnitySingleton<MainNewIconCheckMgr>
 	
 	public void AddItem (ItemInfo itemInfo)
 	{
-		if (itemInfo != null && itemInfo.GetEquipDeatilType () != nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.ED_NONE)
+		if (itemInfo != null && itemInfo.GetEquipDeatilType () != nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_NONE)
 		{
 			
 		}

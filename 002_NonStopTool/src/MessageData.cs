@@ -1,8 +1,7 @@
 using UnityEngine;
 
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommData;
 
 /// <summary>
 /// Builds the data for message pop-ups.

@@ -253,21 +253,21 @@ public class ModelControl : MonoBehaviour
 	
 	public void ChangeParts( string strPrefabs, string strEffect, CommDefine.EQUIP_DETAIL_TYPE equipType, int nLevel)
 	{
-		if(   CommDefine.EQUIP_DETAIL_TYPE.ARMOR_HEAD  == equipType
-		   || CommDefine.EQUIP_DETAIL_TYPE.ARMOR_BODY  == equipType
-		   || CommDefine.EQUIP_DETAIL_TYPE.ARMOR_HANDS == equipType
-		   || CommDefine.EQUIP_DETAIL_TYPE.ARMOR_LEGS  == equipType)
+		if(   CommDefine.EQUIP_DETAIL_TYPE.EDT_HELMET  == equipType
+		   || CommDefine.EQUIP_DETAIL_TYPE.EDT_ARMOR  == equipType
+		   || CommDefine.EQUIP_DETAIL_TYPE.EDT_GLOVES == equipType
+		   || CommDefine.EQUIP_DETAIL_TYPE.EDT_SHOES  == equipType)
 		{
 			ChangeSkinnedMeshParts( strPrefabs, equipType);
 		}
-		else if( CommDefine.EQUIP_DETAIL_TYPE.ENCHANT == equipType)
+		else if( CommDefine.EQUIP_DETAIL_TYPE.EDT_WINGS == equipType)
 		{
 			CParts pParts = GetParts( equipType);
 			if( pParts == null) 
 			{
 				return;
 			}
-			// Asking again for the prefab already attached does nothing, so the enchant object is
+			// Asking again for the prefab already attached does nothing, so the wings object is
 			// not rebuilt.
 			if( pParts.m_strPartsPrefabsName == strPrefabs)
 			{
@@ -289,7 +289,7 @@ public class ModelControl : MonoBehaviour
 			}
 		}
 		// 무기
-		else if( CommDefine.EQUIP_DETAIL_TYPE.WEAPON == equipType)
+		else if( CommDefine.EQUIP_DETAIL_TYPE.EDT_WEAPON == equipType)
 		{
 			// The prefab is fetched before the null check on m_meshParts, so the lookup runs even
 			// when there are no parts.
@@ -327,7 +327,7 @@ public class ModelControl : MonoBehaviour
 							pChildParts.transform.localScale	= Vector3.one;
 							pParts.m_objChildParts = pChildParts;
 							
-							if( CommDefine.EQUIP_DETAIL_TYPE.WEAPON == equipType)
+							if( CommDefine.EQUIP_DETAIL_TYPE.EDT_WEAPON == equipType)
 							{
 								WeaponEnchantEffect( pParts, strEffect, nLevel);
 							}
@@ -440,19 +440,19 @@ public class ModelControl : MonoBehaviour
 	/// </summary>
 	private string GetPartsNameByType( CommDefine.EQUIP_DETAIL_TYPE equipType)
 	{
-		if( CommDefine.EQUIP_DETAIL_TYPE.ARMOR_BODY == equipType)
+		if( CommDefine.EQUIP_DETAIL_TYPE.EDT_ARMOR == equipType)
 		{
 			return "armor";
 		}
-		if( CommDefine.EQUIP_DETAIL_TYPE.ARMOR_LEGS == equipType)
+		if( CommDefine.EQUIP_DETAIL_TYPE.EDT_SHOES == equipType)
 		{
 			return "boots";
 		}
-		if( CommDefine.EQUIP_DETAIL_TYPE.ARMOR_HANDS == equipType)
+		if( CommDefine.EQUIP_DETAIL_TYPE.EDT_GLOVES == equipType)
 		{
 			return "glove";
 		}
-		if( CommDefine.EQUIP_DETAIL_TYPE.ARMOR_HEAD == equipType)
+		if( CommDefine.EQUIP_DETAIL_TYPE.EDT_HELMET == equipType)
 		{
 			return "helmet";
 		}

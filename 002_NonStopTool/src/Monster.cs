@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 
 
@@ -74,7 +74,7 @@ public class Monster : Actor
         }
 
         // Same test as in Actor.OnHit, so ally alerts and flash happen only on real damage hits.
-        if ((hitInfo.skill.GetSkillType() != SKILL_TYPE.ST_BUFF)
+        if ((hitInfo.skill.GetSkillType() != SKILL_TYPE.ST_PASSIVE)
             && (hitInfo.skill.GetSkillDamageType() != SKILL_ATTACK_DAMAGE_TYPE.SADT_NONE))
         {
             List<Unit> listAllyInfo = m_AI.GetAllyList();
@@ -94,7 +94,7 @@ public class Monster : Actor
 
     protected override double CalDotHitDamage(double dDamage)
     {
-        if ( m_MonsterUnitInfo.GetMonsterType() == MONSTER_TYPE.MT_METAL )
+        if ( m_MonsterUnitInfo.GetMonsterType() == MONSTER_TYPE.MT_Metal )
         {
             // Metal monsters take a fixed damage-over-time amount from the key value table,
             // whatever the incoming amount.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Monster stats share the same global curve as guardians. Reward gold is derived once per level
@@ -37,10 +37,10 @@ public class MonsterUnitInfo : ActorUnitInfo
 		// gold reward.
 		float fAddedLevel = m_nLevel - 1;
 		
-		CalUnitAbility( MainAbilityType.ABILITY_TYPE_ATTACK, fAddedLevel );
-		CalUnitAbility( MainAbilityType.ABILITY_TYPE_DEFENCE, fAddedLevel );
-		CalUnitAbility( MainAbilityType.ABILITY_TYPE_SKILL_ATTACK, fAddedLevel );
-		CalUnitAbility( MainAbilityType.ABILITY_TYPE_HP, fAddedLevel );
+		CalUnitAbility( MainAbilityType.MAT_Attack, fAddedLevel );
+		CalUnitAbility( MainAbilityType.MAT_Defence, fAddedLevel );
+		CalUnitAbility( MainAbilityType.MAT_SkillAttack, fAddedLevel );
+		CalUnitAbility( MainAbilityType.MAT_HP, fAddedLevel );
 		
 		m_dRewardGold = RewardManager.GetMonsterRewardGold( fAddedLevel, m_rtMonsterData.m_RewardGoldApplyRate );
 	}
@@ -67,7 +67,7 @@ public class MonsterUnitInfo : ActorUnitInfo
 	//------------------------------------------------------------------------------------------------
 	private void CalUnitAbility( MainAbilityType mainAbilityType, float fAddedLevel )
 	{				
-		if( (byte)mainAbilityType == (byte)MainAbilityType.ABILITY_TYPE_ATTACK )
+		if( (byte)mainAbilityType == (byte)MainAbilityType.MAT_Attack )
 		{
 			m_UnitAbilityInfo.m_dAttackValue = GlobalFuntion.CalAbility( fAddedLevel, 
 				NonStopDataManager.GetMethod().GetKeyValue( "MonsterBaseAbiliyAttackMinValue" ).m_dValue, 
@@ -76,7 +76,7 @@ public class MonsterUnitInfo : ActorUnitInfo
 
 			m_UnitAbilityInfo.m_dAttackValue *= m_rtMonsterData.m_AttackApplyRate;
 		}
-		else if( mainAbilityType == MainAbilityType.ABILITY_TYPE_HP )
+		else if( mainAbilityType == MainAbilityType.MAT_HP )
 		{			
 			m_UnitAbilityInfo.m_dMaxHp = GlobalFuntion.CalAbility( fAddedLevel, 
 				NonStopDataManager.GetMethod().GetKeyValue( "MonsterBaseAbiliyHpMinValue" ).m_dValue, 
@@ -85,7 +85,7 @@ public class MonsterUnitInfo : ActorUnitInfo
 			
 			m_UnitAbilityInfo.m_dMaxHp *= m_rtMonsterData.m_HPApplyRate;
 		}
-		else if( mainAbilityType == MainAbilityType.ABILITY_TYPE_SKILL_ATTACK )
+		else if( mainAbilityType == MainAbilityType.MAT_SkillAttack )
 		{
 			m_UnitAbilityInfo.m_dSkillAttackValue = GlobalFuntion.CalAbility( fAddedLevel, 
 				NonStopDataManager.GetMethod().GetKeyValue( "MonsterBaseAbiliySkillAttackMinValue" ).m_dValue, 
@@ -94,7 +94,7 @@ public class MonsterUnitInfo : ActorUnitInfo
 			
 			m_UnitAbilityInfo.m_dSkillAttackValue *= m_rtMonsterData.m_SkillAttackApplyRate;
 		}
-		else if( mainAbilityType == MainAbilityType.ABILITY_TYPE_DEFENCE )
+		else if( mainAbilityType == MainAbilityType.MAT_Defence )
 		{
 			m_UnitAbilityInfo.m_dDefenceValue = GlobalFuntion.CalAbility( fAddedLevel, 
 				NonStopDataManager.GetMethod().GetKeyValue( "MonsterBaseAbiliyDefenceMinValue" ).m_dValue, 

@@ -72,7 +72,7 @@ public static class NonStopDataManager
 
     public static rtDataEnum.TABLE GetLanguage() {
         if (GetMethod() == null) {
-            return rtDataEnum.TABLE.NONE;
+            return rtDataEnum.TABLE.None;
         }
         return GetMethod().GetCurrentLanguage();
     }
@@ -174,7 +174,7 @@ public static class NonStopDataManager
             // If the downloaded file for the chosen language is missing, the English file of the
             // same version is tried instead.
             if( pData == null ) {
-                eLanguage = rtDataEnum.TABLE.LANGUAGE_ENGLISH;
+                eLanguage = rtDataEnum.TABLE.LanguageEnglish;
                 Extentions.Clear(GlobalFuntion.strLocal);
                 GlobalFuntion.strLocal.Append(Application.persistentDataPath);
                 GlobalFuntion.strLocal.AppendFormat(NONSTOP_LANGUAGE_PATCH_LOCAL, eLanguage.ToString(), g_dataVersion.language_version);
@@ -192,39 +192,39 @@ public static class NonStopDataManager
         byte[] templateDataLanguage = SerializerLib.Load( GetLanguageFileName(eLanguage) );
         if( templateDataLanguage == null)
         {
-            templateDataLanguage = SerializerLib.Load( GetLanguageFileName(rtDataEnum.TABLE.LANGUAGE_ENGLISH) );
-            eLanguage = rtDataEnum.TABLE.LANGUAGE_ENGLISH;
+            templateDataLanguage = SerializerLib.Load( GetLanguageFileName(rtDataEnum.TABLE.LanguageEnglish) );
+            eLanguage = rtDataEnum.TABLE.LanguageEnglish;
         }
         return templateDataLanguage;
     }
 
     private static string GetLanguageFileName(rtDataEnum.TABLE eLanguage){
         string strFileName = string.Empty;
-        if (eLanguage == rtDataEnum.TABLE.LANGUAGE_KOREAN)
+        if (eLanguage == rtDataEnum.TABLE.LanguageKorean)
         {
             strFileName = "TemplateData_LanguageKorean";
         }
-        else if(eLanguage == rtDataEnum.TABLE.LANGUAGE_JAPAN)
+        else if(eLanguage == rtDataEnum.TABLE.LanguageJapan)
         {
             strFileName = "TemplateData_LanguageJapan";
         }
-        else if (eLanguage == rtDataEnum.TABLE.LANGUAGE_CHINA_SIM)
+        else if (eLanguage == rtDataEnum.TABLE.LanguageChinaSim)
         {
             strFileName = "TemplateData_LanguageChinaSim";
         }
-		else if (eLanguage == rtDataEnum.TABLE.LANGUAGE_CHINA_TRAD)
+		else if (eLanguage == rtDataEnum.TABLE.LanguageChinaTrad)
 		{
             strFileName = "TemplateData_LanguageChinaTrad";
         }
-		else if (eLanguage == rtDataEnum.TABLE.LANGUAGE_RUSSIA)
+		else if (eLanguage == rtDataEnum.TABLE.LanguageRussia)
 		{
 			strFileName = "TemplateData_LanguageRussia";
         }
-		else if (eLanguage == rtDataEnum.TABLE.LANGUAGE_INDONESIA)
+		else if (eLanguage == rtDataEnum.TABLE.LanguageIndonesia)
 		{
 			strFileName = "TemplateData_LanguageIndonesia";
         }
-		else if (eLanguage == rtDataEnum.TABLE.LANGUAGE_VIET)
+		else if (eLanguage == rtDataEnum.TABLE.LanguageVietnam)
 		{
 			strFileName = "TemplateData_LanguageVietnam";
         }

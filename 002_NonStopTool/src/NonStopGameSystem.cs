@@ -145,7 +145,7 @@ public class NonStopGameSystem : UnitySingleton<NonStopGameSystem>
     /// </summary>
     private void OnApplicationPause(bool pause)
     {
-        if (m_getPlayerGameInfo.m_eGameLocation == SceneType.SCENE_Title || 
+        if (m_getPlayerGameInfo.m_eGameLocation == GAME_LOCATION_TYPE.GLT_Title || 
             m_getPlayerGameInfo.GetTutorialCompleted(FirstTutorialPhase.FTP_Training) == false)
         {
             return;

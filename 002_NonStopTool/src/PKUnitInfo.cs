@@ -61,7 +61,7 @@ public class PKUnitInfo : PlayerUnitInfo
 		m_dicEquipedItemInfo.Clear();
 		for( int i = 0, icnt = listEquiped.Count; i < icnt; ++i )
 		{
-            nonstopCommon.Data.rtDataEquip rtEquip = (nonstopCommon.Data.rtDataEquip)NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.EQUIP_TABLE, listEquiped[i].m_nDataIndex );
+            nonstopCommon.Data.rtDataEquip rtEquip = (nonstopCommon.Data.rtDataEquip)NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.Equip, listEquiped[i].m_nDataIndex );
 			EquipItemInfo info = (EquipItemInfo)UnitySingleton<PlayerGameInfo>.Instance.CreateItemInfo( rtEquip, listEquiped[i] );
 			info.SetEquiped( true );
 			// Dictionary.Add throws if two equipped items share the same detail type, so at most
@@ -77,7 +77,7 @@ public class PKUnitInfo : PlayerUnitInfo
 		m_listArtifact.Clear();
 		for( int i = 0, icnt = listArtifact.Count; i < icnt; ++i )
 		{
-            nonstopCommon.Data.rtDataArtifact rtArtifact = (nonstopCommon.Data.rtDataArtifact)NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.ARTIFACT_TABLE, listArtifact[i].m_nDataIndex );
+            nonstopCommon.Data.rtDataArtifact rtArtifact = (nonstopCommon.Data.rtDataArtifact)NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.Artifact, listArtifact[i].m_nDataIndex );
 			ArtifactItemInfo info = (ArtifactItemInfo)UnitySingleton<PlayerGameInfo>.Instance.CreateItemInfo( rtArtifact, listArtifact[i] );
 			info.SetEquiped( true );
 			m_listArtifact.Add( info );

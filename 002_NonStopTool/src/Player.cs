@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Player-controlled ally unit. Its AI is an AIPlayer, and buff add/remove notifications from the

@@ -1,5 +1,5 @@
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 using System;
@@ -29,9 +29,9 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	public List<PlayerSkillInfo> m_listLearnSkill = new List<PlayerSkillInfo>();
 
-	public List<nonstopCommon.stMainAbilityInfo> m_listUnitEnchant = new List<nonstopCommon.stMainAbilityInfo>();
+	public List<stMainAbilityInfo> m_listUnitEnchant = new List<stMainAbilityInfo>();
 
-	private List<nonstopCommon.stMainAbilityInfo> m_listUnitEnchantForBossDungeon = new List<nonstopCommon.stMainAbilityInfo>();
+	private List<stMainAbilityInfo> m_listUnitEnchantForBossDungeon = new List<stMainAbilityInfo>();
 
 	public List<ArtifactItemInfo> m_listArtifact = new List<ArtifactItemInfo>();
 
@@ -53,7 +53,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	public bool m_bStartCampsiteGoldDungeon;
 
-	private SHOP_MARKET_ID m_eShopMarketID = SHOP_MARKET_ID.SMI_APPLE_APPSTORE;
+	private SHOP_MARKET_ID m_eShopMarketID = SHOP_MARKET_ID.SMI_Ios;
 
 	private float[] m_arrayAutoPotionRate;
 
@@ -92,8 +92,8 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		// The player key is the device identifier with a fixed suffix, so it is the same on every
 		// run on one device.
 		this.m_strPlayerKey = SystemInfo.deviceUniqueIdentifier + "nonstop";
-		this.m_eShopMarketID = SHOP_MARKET_ID.SMI_APPLE_APPSTORE;
-		this.m_eShopMarketID = SHOP_MARKET_ID.SMI_APPLE_APPSTORE;
+		this.m_eShopMarketID = SHOP_MARKET_ID.SMI_Ios;
+		this.m_eShopMarketID = SHOP_MARKET_ID.SMI_Ios;
 		DateTime now = DateTime.Now;
 		// The play start date keeps only the local calendar day, with the time set to midnight.
 		this.m_PlayStartDate = new DateTime(now.Year, now.Month, now.Day);
@@ -176,7 +176,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	private void InitAccountInfo()
 	{
-		Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.AccountInfoTable);
+		Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.AccountInfo);
 		// Account rows are matched by their position in the table's enumeration order, counting
 		// from 1, rather than by key; the row at position N is the account info for player level
 		// N.
@@ -249,7 +249,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		for (int i = 0; i < count; i++)
 		{
 			CItemBaseInfo cItemBaseInfo = this.m_PlayerGameData.m_listItem[i];
-			rtDataItem rtItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.rtDataItem, cItemBaseInfo.m_nDataIndex);
+			rtDataItem rtItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Item, cItemBaseInfo.m_nDataIndex);
 			ItemInfo itemInfo = this.CreateItemInfo(rtItem, cItemBaseInfo);
 			this.m_listItems.Add(itemInfo);
 		}
@@ -311,7 +311,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 	private List<rtDataEquip> SetEquipDataList(EQUIP_DETAIL_TYPE eType)
 	{
 		List<rtDataEquip> list = new List<rtDataEquip>();
-		Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.rtDataEquip);
+		Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Equip);
 		Dictionary<int, rtData>.Enumerator enumerator = table.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
@@ -328,43 +328,43 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 	private void InitUnitEnchant()
 	{
 		this.m_listUnitEnchant.Clear();
-		nonstopCommon.stMainAbilityInfo item = default(nonstopCommon.stMainAbilityInfo);
-		item.m_eMainAbilityType = MainAbilityType.MAT_ATTACK;
+		stMainAbilityInfo item = default(stMainAbilityInfo);
+		item.m_eMainAbilityType = MainAbilityType.MAT_Attack;
 		item.m_nLevel = (int)(this.m_PlayerGameData.m_PlayerInfo.m_nAddAttackLevel + this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddAttackLevel);
 		this.m_listUnitEnchant.Add(item);
-		nonstopCommon.stMainAbilityInfo item2 = default(nonstopCommon.stMainAbilityInfo);
+		stMainAbilityInfo item2 = default(stMainAbilityInfo);
 		item2.m_eMainAbilityType = MainAbilityType.MAT_HP;
 		item2.m_nLevel = (int)(this.m_PlayerGameData.m_PlayerInfo.m_nAddHPLevel + this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddHPLevel);
 		this.m_listUnitEnchant.Add(item2);
-		nonstopCommon.stMainAbilityInfo item3 = default(nonstopCommon.stMainAbilityInfo);
-		item3.m_eMainAbilityType = MainAbilityType.MAT_SKILLATTACK;
+		stMainAbilityInfo item3 = default(stMainAbilityInfo);
+		item3.m_eMainAbilityType = MainAbilityType.MAT_SkillAttack;
 		item3.m_nLevel = (int)(this.m_PlayerGameData.m_PlayerInfo.m_nAddSkillAttackLevel + this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddSkillAttackLevel);
 		this.m_listUnitEnchant.Add(item3);
-		nonstopCommon.stMainAbilityInfo item4 = default(nonstopCommon.stMainAbilityInfo);
-		item4.m_eMainAbilityType = MainAbilityType.MAT_DEFENCE;
+		stMainAbilityInfo item4 = default(stMainAbilityInfo);
+		item4.m_eMainAbilityType = MainAbilityType.MAT_Defence;
 		item4.m_nLevel = (int)(this.m_PlayerGameData.m_PlayerInfo.m_nAddDefenceLevel + this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddDefenceLevel);
 		this.m_listUnitEnchant.Add(item4);
 	}
 
-	public List<nonstopCommon.stMainAbilityInfo> GetUnitEnchantForBossDungeon()
+	public List<stMainAbilityInfo> GetUnitEnchantForBossDungeon()
 	{
 		this.m_listUnitEnchantForBossDungeon.Clear();
-		nonstopCommon.stMainAbilityInfo item = default(nonstopCommon.stMainAbilityInfo);
-		item.m_eMainAbilityType = MainAbilityType.MAT_ATTACK;
+		stMainAbilityInfo item = default(stMainAbilityInfo);
+		item.m_eMainAbilityType = MainAbilityType.MAT_Attack;
 		// The boss dungeon ignores purchased levels and uses a base of 1 plus the fixed level. For
 		// example, fixed attack 3 gives level 4.
 		item.m_nLevel = 1 + (int)this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddAttackLevel;
 		this.m_listUnitEnchantForBossDungeon.Add(item);
-		nonstopCommon.stMainAbilityInfo item2 = default(nonstopCommon.stMainAbilityInfo);
+		stMainAbilityInfo item2 = default(stMainAbilityInfo);
 		item2.m_eMainAbilityType = MainAbilityType.MAT_HP;
 		item2.m_nLevel = 1 + (int)this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddHPLevel;
 		this.m_listUnitEnchantForBossDungeon.Add(item2);
-		nonstopCommon.stMainAbilityInfo item3 = default(nonstopCommon.stMainAbilityInfo);
-		item3.m_eMainAbilityType = MainAbilityType.MAT_SKILLATTACK;
+		stMainAbilityInfo item3 = default(stMainAbilityInfo);
+		item3.m_eMainAbilityType = MainAbilityType.MAT_SkillAttack;
 		item3.m_nLevel = 1 + (int)this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddSkillAttackLevel;
 		this.m_listUnitEnchantForBossDungeon.Add(item3);
-		nonstopCommon.stMainAbilityInfo item4 = default(nonstopCommon.stMainAbilityInfo);
-		item4.m_eMainAbilityType = MainAbilityType.MAT_DEFENCE;
+		stMainAbilityInfo item4 = default(stMainAbilityInfo);
+		item4.m_eMainAbilityType = MainAbilityType.MAT_Defence;
 		item4.m_nLevel = 1 + (int)this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddDefenceLevel;
 		this.m_listUnitEnchantForBossDungeon.Add(item4);
 		return this.m_listUnitEnchantForBossDungeon;
@@ -393,7 +393,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	public ItemInfo AddItem(CItemBaseInfo itemInfo)
 	{
-		rtDataItem rtItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.rtDataItem, itemInfo.m_nDataIndex);
+		rtDataItem rtItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Item, itemInfo.m_nDataIndex);
 		ItemInfo item = this.GetItem(itemInfo.m_nDataIndex);
 		if (item != null)
 		{
@@ -432,9 +432,9 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 			UnitySingleton<TitleNameManager>.Instance.AddTitleNameItem(itemInfo2.GetItemIndex());
 		}
 		// Quest progress is only reported the first time an item of this index is obtained.
-		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(itemInfo2, 1.0, QuestType.QT_GET);
-		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(itemInfo2, 1.0, QuestType.QT_CHANGE_INVEN);
-		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(itemInfo2, 1.0, QuestType.QT_GET_GAMEITEM);
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(itemInfo2, 1.0, QuestType.QT_ItemGet);
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(itemInfo2, 1.0, QuestType.QT_ItemCollection);
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(itemInfo2, 1.0, QuestType.QT_ItemAccrue);
 		return itemInfo2;
 	}
 
@@ -584,17 +584,17 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 	public void AddUnitEnchant(MainAbilityType eType)
 	{
 		int num = 0;
-		if (eType == MainAbilityType.MAT_ATTACK)
+		if (eType == MainAbilityType.MAT_Attack)
 		{
 			// The stored purchased level is incremented, and the cached list gets the sum of the
 			// purchased and fixed levels.
 			num = (int)(++this.m_PlayerGameData.m_PlayerInfo.m_nAddAttackLevel) + (int)this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddAttackLevel;
 		}
-		else if (eType == MainAbilityType.MAT_DEFENCE)
+		else if (eType == MainAbilityType.MAT_Defence)
 		{
 			num = (int)(++this.m_PlayerGameData.m_PlayerInfo.m_nAddDefenceLevel) + (int)this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddDefenceLevel;
 		}
-		else if (eType == MainAbilityType.MAT_SKILLATTACK)
+		else if (eType == MainAbilityType.MAT_SkillAttack)
 		{
 			num = (int)(++this.m_PlayerGameData.m_PlayerInfo.m_nAddSkillAttackLevel) + (int)this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddSkillAttackLevel;
 		}
@@ -605,7 +605,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		int count = this.m_listUnitEnchant.Count;
 		for (int i = 0; i < count; i++)
 		{
-			nonstopCommon.stMainAbilityInfo value = this.m_listUnitEnchant[i];
+			stMainAbilityInfo value = this.m_listUnitEnchant[i];
 			if (value.m_eMainAbilityType == eType)
 			{
 				// The list holds structs, so the modified copy has to be written back into the
@@ -619,17 +619,17 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 	public void AddFixedUnitEnchant(MainAbilityType eType)
 	{
 		int num = 0;
-		if (eType == MainAbilityType.MAT_ATTACK)
+		if (eType == MainAbilityType.MAT_Attack)
 		{
 			// Mirrors AddUnitEnchant, but raises the fixed level; the cached list still gets the
 			// sum.
 			num = (int)(++this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddAttackLevel) + (int)this.m_PlayerGameData.m_PlayerInfo.m_nAddAttackLevel;
 		}
-		else if (eType == MainAbilityType.MAT_DEFENCE)
+		else if (eType == MainAbilityType.MAT_Defence)
 		{
 			num = (int)(++this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddDefenceLevel) + (int)this.m_PlayerGameData.m_PlayerInfo.m_nAddDefenceLevel;
 		}
-		else if (eType == MainAbilityType.MAT_SKILLATTACK)
+		else if (eType == MainAbilityType.MAT_SkillAttack)
 		{
 			num = (int)(++this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddSkillAttackLevel) + (int)this.m_PlayerGameData.m_PlayerInfo.m_nAddSkillAttackLevel;
 		}
@@ -640,7 +640,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		int count = this.m_listUnitEnchant.Count;
 		for (int i = 0; i < count; i++)
 		{
-			nonstopCommon.stMainAbilityInfo value = this.m_listUnitEnchant[i];
+			stMainAbilityInfo value = this.m_listUnitEnchant[i];
 			if (value.m_eMainAbilityType == eType)
 			{
 				value.m_nLevel = num;
@@ -649,19 +649,19 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		}
 	}
 
-	public nonstopCommon.stMainAbilityInfo GetUnitEnchantValue(MainAbilityType eType)
+	public stMainAbilityInfo GetUnitEnchantValue(MainAbilityType eType)
 	{
 		int count = this.m_listUnitEnchant.Count;
 		for (int i = 0; i < count; i++)
 		{
-			nonstopCommon.stMainAbilityInfo result = this.m_listUnitEnchant[i];
+			stMainAbilityInfo result = this.m_listUnitEnchant[i];
 			if (result.m_eMainAbilityType == eType)
 			{
 				return result;
 			}
 		}
 		// An unknown type gives level 0 instead of null.
-		return new nonstopCommon.stMainAbilityInfo
+		return new stMainAbilityInfo
 		{
 			m_eMainAbilityType = eType,
 			m_nLevel = 0
@@ -670,15 +670,15 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	public int GetUnitEnchantLevel(MainAbilityType eType)
 	{
-		if (eType == MainAbilityType.MAT_ATTACK)
+		if (eType == MainAbilityType.MAT_Attack)
 		{
 			return (int)this.m_PlayerGameData.m_PlayerInfo.m_nAddAttackLevel;
 		}
-		if (eType == MainAbilityType.MAT_DEFENCE)
+		if (eType == MainAbilityType.MAT_Defence)
 		{
 			return (int)this.m_PlayerGameData.m_PlayerInfo.m_nAddDefenceLevel;
 		}
-		if (eType == MainAbilityType.MAT_SKILLATTACK)
+		if (eType == MainAbilityType.MAT_SkillAttack)
 		{
 			return (int)this.m_PlayerGameData.m_PlayerInfo.m_nAddSkillAttackLevel;
 		}
@@ -691,15 +691,15 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	public int GetFixedUnitEnchantLevel(MainAbilityType eType)
 	{
-		if (eType == MainAbilityType.MAT_ATTACK)
+		if (eType == MainAbilityType.MAT_Attack)
 		{
 			return (int)this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddAttackLevel;
 		}
-		if (eType == MainAbilityType.MAT_DEFENCE)
+		if (eType == MainAbilityType.MAT_Defence)
 		{
 			return (int)this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddDefenceLevel;
 		}
-		if (eType == MainAbilityType.MAT_SKILLATTACK)
+		if (eType == MainAbilityType.MAT_SkillAttack)
 		{
 			return (int)this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddSkillAttackLevel;
 		}
@@ -756,7 +756,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		}
 		else
 		{
-			rtDataSoulStone rtItem = (rtDataSoulStone)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.SoulStoneTable, nIndex);
+			rtDataSoulStone rtItem = (rtDataSoulStone)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.SoulStone, nIndex);
 			// A newly added soul stone is appended to m_listSoulStone here; AddItem also appends
 			// soul stones when it creates them.
 			soulStoneInfo = (SoulStoneItemInfo)this.AddItem((rtDataItem)rtItem, (double)nCount);
@@ -955,7 +955,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	public void SetCurStageIndex(int nStageIndex)
 	{
-		rtDataStage stageData = (rtDataStage)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.rtDataStage, nStageIndex);
+		rtDataStage stageData = (rtDataStage)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Stage, nStageIndex);
 		this.SetCurStageIndex(stageData);
 	}
 
@@ -979,15 +979,15 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	private void SetGameModeByStageType(GameStageType type)
 	{
-		if (type == GameStageType.GST_ADVENTURE)
+		if (type == GameStageType.GST_Tutorial)
 		{
 			this.m_eCurGameMode = GAME_MODE_TYPE.GMT_TRAINING;
 		}
-		else if (type == GameStageType.GST_BOSS)
+		else if (type == GameStageType.GST_Quest)
 		{
 			this.m_eCurGameMode = GAME_MODE_TYPE.GMT_QUEST;
 		}
-		else if (type == GameStageType.GST_CONTINUITY)
+		else if (type == GameStageType.GST_Adventure)
 		{
 			this.m_eCurGameMode = GAME_MODE_TYPE.GMT_ADVENTURE;
 		}
@@ -995,7 +995,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		{
 			this.m_eCurGameMode = GAME_MODE_TYPE.GMT_PK;
 		}
-		else if (type == GameStageType.GST_PVP_READY)
+		else if (type == GameStageType.GST_PVPReady)
 		{
 			this.m_eCurGameMode = GAME_MODE_TYPE.GMT_PVP_READY;
 		}
@@ -1003,19 +1003,19 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		{
 			this.m_eCurGameMode = GAME_MODE_TYPE.GMT_PVP;
 		}
-		else if (type == GameStageType.GST_RANDOMBAR)
+		else if (type == GameStageType.GST_Bar)
 		{
 			this.m_eCurGameMode = GAME_MODE_TYPE.GMT_BAR;
 		}
-		else if (type == GameStageType.GST_SURVIVAL)
+		else if (type == GameStageType.GST_Survival)
 		{
 			this.m_eCurGameMode = GAME_MODE_TYPE.GMT_SURVIVAL;
 		}
-		else if (type == GameStageType.GST_GOLD)
+		else if (type == GameStageType.GST_GoldDungeon)
 		{
 			this.m_eCurGameMode = GAME_MODE_TYPE.GMT_GOLD_DUNGEON;
 		}
-		else if (type == GameStageType.GST_BOSS_DUNGEON)
+		else if (type == GameStageType.GST_BossDungeon)
 		{
 			this.m_eCurGameMode = GAME_MODE_TYPE.GMT_BOSS_DUNGEON;
 		}
@@ -1071,7 +1071,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 			{
 				this.SetCurStageIndex(this.m_rtSurvivalStageMode.linkInstanceSurvivalBonusStage.GetData());
 			}
-			else if (this.m_rtSurvivalStageMode.m_ChoiceType == GameStageSurvivalChoiceType.SSCT_RANDOM)
+			else if (this.m_rtSurvivalStageMode.m_ChoiceType == GameStageSurvivalChoiceType.GSSCT_Random)
 			{
 				rtDataStage stageData2 = TelrariaFuntion.Random<rtDataStage>(this.m_rtSurvivalStageMode.linkInstanceSurvivalStage.ToList().ToArray());
 				this.SetCurStageIndex(stageData2);
@@ -1224,7 +1224,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	public rtDataTitleValue SetNextTitleValue()
 	{
-		Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.PKModeTitleValue);
+		Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.TitleValue);
 		Dictionary<int, rtData>.Enumerator enumerator = table.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
@@ -1643,7 +1643,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	public void AddEnchantSton(double dCount)
 	{
-		ItemInfo itemGoods = this.GetItemGoods(GOODS_TYPE.GT_ENCHANTSTON);
+		ItemInfo itemGoods = this.GetItemGoods(GOODS_TYPE.GT_ENCHANTSTONE);
 		if (itemGoods != null)
 		{
 			itemGoods.AddCount(dCount);
@@ -1762,7 +1762,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	public double GetEnchantStone()
 	{
-		return this.GetGoodsCount(GOODS_TYPE.GT_ENCHANTSTON);
+		return this.GetGoodsCount(GOODS_TYPE.GT_ENCHANTSTONE);
 	}
 
 	public double GetGoodsCount(GOODS_TYPE eGoodsType)
@@ -1787,27 +1787,27 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	public GameItemInfo GetPotionItem()
 	{
-		return this.GetItemGameItem(GAMEITEM_TYPE.GIT_GAMEPLAY_HEAL_POTION);
+		return this.GetItemGameItem(GAMEITEM_TYPE.GAT_POTION);
 	}
 
 	public GameItemInfo GetHolyBulletItem()
 	{
-		return this.GetItemGameItem(GAMEITEM_TYPE.GIT_GAMEPLAY_BLESSING);
+		return this.GetItemGameItem(GAMEITEM_TYPE.GAT_HOLYBULLET);
 	}
 
 	public GameItemInfo GetGameSpeedItem()
 	{
-		return this.GetItemGameItem(GAMEITEM_TYPE.GIT_GAMEPLAY_HIGHSPEED);
+		return this.GetItemGameItem(GAMEITEM_TYPE.GAT_GAMESPEED);
 	}
 
 	public GameItemInfo GetAutoSkillItem()
 	{
-		return this.GetItemGameItem(GAMEITEM_TYPE.GIT_GAMEPLAY_SKILL);
+		return this.GetItemGameItem(GAMEITEM_TYPE.GAT_AUTOSKILL);
 	}
 
 	public GameItemInfo GetRevivalItem()
 	{
-		return this.GetItemGameItem(GAMEITEM_TYPE.GIT_GAMEPLAY_REVIVAL);
+		return this.GetItemGameItem(GAMEITEM_TYPE.GAT_REVIVAL);
 	}
 
 	public ItemInfo GetItem(int nIndex)

@@ -1,7 +1,6 @@
-using CommonUtils;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Player skill: the parent player-skill row plus the selected rune, which is stored in the base
@@ -31,12 +30,12 @@ public class PlayerSkillInfo : SkillInfo
 	//------------------------------------------------------------------------------------------------
 	public void SetInfo( int nSkillIndex )
 	{
-		m_rtPlayerSkillData = (rtDataPlayerSkill)NonStopDataManager.GetMethod().GetData( rtDataEnum.TABLE.PLAYER_SKILL_TABLE, nSkillIndex );
+		m_rtPlayerSkillData = (rtDataPlayerSkill)NonStopDataManager.GetMethod().GetData( rtDataEnum.TABLE.PlayerSkill, nSkillIndex );
 	}
 	//------------------------------------------------------------------------------------------------
 	public void SetRuneInfo( int nRuneIndex )
 	{
-		m_rtSkillData = (rtDataSkill)NonStopDataManager.GetMethod().GetData( rtDataEnum.TABLE.SKILL_TABLE, nRuneIndex );
+		m_rtSkillData = (rtDataSkill)NonStopDataManager.GetMethod().GetData( rtDataEnum.TABLE.Skill, nRuneIndex );
 		// Rune 11112 makes the skill usable m_RuneSkillValue times before it goes on cooldown.
 		if( m_rtSkillData.Index == 11112 )
 		{

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 
 /// <summary>
@@ -157,24 +157,23 @@ public class PlayerUnitInfo : ActorUnitInfo
     /// </summary>
     private void CalUnitAbility(MainAbilityType mainAbilityType, float fAddedLevel)
     {
-        if (mainAbilityType == MainAbilityType.Power)
+        if (mainAbilityType == MainAbilityType.MAT_Attack)
         {
             m_UnitAbilityInfo.m_dAttackValue = GlobalFuntion.CalAbility(fAddedLevel, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyAttackMinValue").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyAttackUpValuePerLevel").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyAttackUpValueRatePerLevel").m_dValue);
             m_UnitNextUpgradeAbilityInfo.m_dAttackValue = GlobalFuntion.CalAbility(fAddedLevel + 1, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyAttackMinValue").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyAttackUpValuePerLevel").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyAttackUpValueRatePerLevel").m_dValue);
         }
-        else if (mainAbilityType == MainAbilityType.HP)
+        else if (mainAbilityType == MainAbilityType.MAT_HP)
         {
             m_UnitAbilityInfo.m_dMaxHp = GlobalFuntion.CalAbility(fAddedLevel, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyHpMinValue").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyHpUpValuePerLevel").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyHpUpValueRatePerLevel").m_dValue);
             m_UnitNextUpgradeAbilityInfo.m_dMaxHp = GlobalFuntion.CalAbility(fAddedLevel + 1, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyHpMinValue").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyHpUpValuePerLevel").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyHpUpValueRatePerLevel").m_dValue);
         }
-        else if (mainAbilityType == MainAbilityType.SKILLPOWER)
+        else if (mainAbilityType == MainAbilityType.MAT_SkillAttack)
         {
             m_UnitAbilityInfo.m_dSkillAttackValue = GlobalFuntion.CalAbility(fAddedLevel, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliySkillAttackMinValue").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliySkillAttackUpValuePerLevel").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliySkillAttackUpValueRatePerLevel").m_dValue);
             m_UnitNextUpgradeAbilityInfo.m_dSkillAttackValue = GlobalFuntion.CalAbility(fAddedLevel + 1, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliySkillAttackMinValue").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliySkillAttackUpValuePerLevel").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliySkillAttackUpValueRatePerLevel").m_dValue);
         }
-        else if (mainAbilityType == MainAbilityType.STAMINA)
+        else if (mainAbilityType == MainAbilityType.MAT_Defence)
         {
-            // STAMINA feeds the defence value, not HP.
             m_UnitAbilityInfo.m_dDefenceValue = GlobalFuntion.CalAbility(fAddedLevel, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyDefenceMinValue").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyDefenceUpValuePerLevel").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyDefenceUpValueRatePerLevel").m_dValue);
             m_UnitNextUpgradeAbilityInfo.m_dDefenceValue = GlobalFuntion.CalAbility(fAddedLevel + 1, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyDefenceMinValue").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyDefenceUpValuePerLevel").m_dValue, NonStopDataManager.GetMethod().GetKeyValue("BaseAbiliyDefenceUpValueRatePerLevel").m_dValue);
         }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -149,11 +149,11 @@ public abstract class QuestInfo
 
   public virtual bool AddConditionCount(ItemInfo itemInfo, double dCount)
   {
-    if(m_QuestData.m_QuestSubType == QuestSubType.Index)
+    if(m_QuestData.m_QuestSubType == QuestSubType.QST_Index)
       return AddIndexConditionCount(itemInfo, dCount);
-    else if(m_QuestData.m_QuestSubType == QuestSubType.Group)
+    else if(m_QuestData.m_QuestSubType == QuestSubType.QST_GroupID)
       return AddGroupIDConditionCount(itemInfo, dCount);
-    else if(m_QuestData.m_QuestSubType == QuestSubType.Grade)
+    else if(m_QuestData.m_QuestSubType == QuestSubType.QST_Grade)
       return AddGradeConditionCount(itemInfo, dCount);
 
     return false;
@@ -176,11 +176,11 @@ public abstract class QuestInfo
 
   public virtual bool AddConditionCount(Unit unit, int nCount)
   {
-    if(m_QuestData.m_QuestSubType == QuestSubType.Index)
+    if(m_QuestData.m_QuestSubType == QuestSubType.QST_Index)
       return AddIndexConditionCount(unit, nCount);
-    else if(m_QuestData.m_QuestSubType == QuestSubType.Group)
+    else if(m_QuestData.m_QuestSubType == QuestSubType.QST_GroupID)
       return AddGroupIDConditionCount(unit, nCount);
-    else if(m_QuestData.m_QuestSubType == QuestSubType.Grade)
+    else if(m_QuestData.m_QuestSubType == QuestSubType.QST_Grade)
       return AddGradeConditionCount(unit, nCount);
 
     return false;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -17,7 +17,7 @@ public class QuestItemCollection : QuestInfo
   
   public override QuestType GetQuestType()
   {
-    return QuestType.ItemCollection;
+    return QuestType.QT_ItemCollection;
   }
 
   public void InitItemCollection(List<ItemInfo> listItemInfo)

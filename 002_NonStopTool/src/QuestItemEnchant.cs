@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -14,7 +14,7 @@ public class QuestItemEnchant : QuestInfo
   
   public override QuestType GetQuestType()
   {
-    return QuestType.ItemEnchant;
+    return QuestType.QT_ItemEnchant;
   }
   
   protected override bool AddIndexConditionCount(ItemInfo itemInfo, double dCount)

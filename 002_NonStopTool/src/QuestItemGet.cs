@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -14,7 +14,7 @@ public class QuestItemGet : QuestInfo
   
   public override QuestType GetQuestType()
   {
-    return QuestType.ItemGet;
+    return QuestType.QT_ItemGet;
   }
 
   protected override bool AddIndexConditionCount(ItemInfo itemInfo, double dCount)

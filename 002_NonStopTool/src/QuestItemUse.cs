@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -15,7 +15,7 @@ public class QuestItemUse : QuestInfo
   
   public override QuestType GetQuestType()
   {
-    return QuestType.ItemUse;
+    return QuestType.QT_ItemUse;
   }
   
   protected override bool AddIndexConditionCount(ItemInfo itemInfo, double dCount)

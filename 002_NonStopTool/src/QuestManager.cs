@@ -1,11 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 using UnityEngine.SocialPlatforms;
-using nonstopCommon.Message;
 
 public class QuestManager : UnitySingleton<QuestManager>
 {
@@ -51,19 +50,19 @@ public class QuestManager : UnitySingleton<QuestManager>
         QuestInfo curAssignment = null;
         switch (questType)
         {
-            case QuestType.QW_UserLevelUp: curAssignment = new QuestUserLevelUp(); break;
-            case QuestType.QW_RebirthCount: curAssignment = new QuestRebirth(); break;
-            case QuestType.QW_Revive: curAssignment = new QuestRevival(); break;
-            case QuestType.QW_StageGoal: curAssignment = new QuestStageGoal(); break;
-            case QuestType.QW_StageClear: curAssignment = new QuestStageClear(); break;
-            case QuestType.QW_SkillUse: curAssignment = new QuestSkillUse(); break;
-            case QuestType.QW_ShopItemBuy: curAssignment = new QuestShopUse(); break;
-            case QuestType.QW_MonsterKill: curAssignment = new QuestMonsterKill(); break;
-            case QuestType.QW_ItemGet: curAssignment = new QuestItemGet(); break;
-            case QuestType.QW_ItemUse: curAssignment = new QuestItemUse(); break;
-            case QuestType.QW_SilverAccrue: curAssignment = new QuestItemAccrue(); break;
-            case QuestType.QW_ItemEnchant: curAssignment = new QuestItemEnchant(); break;
-            case QuestType.QW_ItemCollection: curAssignment = new QuestItemCollection(); break;
+            case QuestType.QT_UserLevel: curAssignment = new QuestUserLevelUp(); break;
+            case QuestType.QT_Rebirth: curAssignment = new QuestRebirth(); break;
+            case QuestType.QT_Revival: curAssignment = new QuestRevival(); break;
+            case QuestType.QT_StageGoal: curAssignment = new QuestStageGoal(); break;
+            case QuestType.QT_StageClear: curAssignment = new QuestStageClear(); break;
+            case QuestType.QT_SkillUse: curAssignment = new QuestSkillUse(); break;
+            case QuestType.QT_ShopUse: curAssignment = new QuestShopUse(); break;
+            case QuestType.QT_MonsterKill: curAssignment = new QuestMonsterKill(); break;
+            case QuestType.QT_ItemGet: curAssignment = new QuestItemGet(); break;
+            case QuestType.QT_ItemUse: curAssignment = new QuestItemUse(); break;
+            case QuestType.QT_ItemAccrue: curAssignment = new QuestItemAccrue(); break;
+            case QuestType.QT_ItemEnchant: curAssignment = new QuestItemEnchant(); break;
+            case QuestType.QT_ItemCollection: curAssignment = new QuestItemCollection(); break;
         }
 
         return curAssignment;
@@ -90,7 +89,7 @@ public class QuestManager : UnitySingleton<QuestManager>
     {
         m_listQuestInfo.Clear();
 
-        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.QUEST);
+        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Quest);
         foreach (KeyValuePair<int, rtData> pair in table)
         {
             rtDataQuest data = (rtDataQuest)pair.Value;
@@ -107,7 +106,7 @@ public class QuestManager : UnitySingleton<QuestManager>
                 m_listQuestInfo.Add(info);
             }
 
-            QuestInfo curQuest = CreateAssignment(data, info, ASSIGNMENT_TYPE.ASSIGNMENT_QUEST);
+            QuestInfo curQuest = CreateAssignment(data, info, ASSIGNMENT_TYPE.ASST_QUEST);
             // Quest types with no QuestInfo subclass are skipped.
             if (curQuest == null)
                 continue;
@@ -135,8 +134,8 @@ public class QuestManager : UnitySingleton<QuestManager>
         for (int i = 0, count = m_ChallengeInfo.m_listChallengeInfo.Count; i < count; i++ )
         {
             CAssignmentInfo assignmentInfo = m_ChallengeInfo.m_listChallengeInfo[i];
-            rtDataChallenge data = (rtDataChallenge)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.QUEST_CHALLENGE, assignmentInfo.m_nIndex);
-            QuestInfo curQuest = CreateAssignment(data, assignmentInfo, ASSIGNMENT_TYPE.ASSIGNMENT_CHALLENGE);
+            rtDataChallenge data = (rtDataChallenge)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Challenge, assignmentInfo.m_nIndex);
+            QuestInfo curQuest = CreateAssignment(data, assignmentInfo, ASSIGNMENT_TYPE.ASST_CHALLENGE);
             m_listChallenge.Add(curQuest);
         }
 
@@ -150,7 +149,7 @@ public class QuestManager : UnitySingleton<QuestManager>
         m_listChallenge.Clear();
         m_ChallengeInfo.m_listChallengeInfo.Clear();
 
-        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.QUEST_CHALLENGE);
+        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Challenge);
         List<rtDataChallenge> listRandomChallenge = new List<rtDataChallenge>();
         List<rtDataChallenge> listTempChallenge = new List<rtDataChallenge>();
 
@@ -178,7 +177,7 @@ public class QuestManager : UnitySingleton<QuestManager>
             info.m_bGetedReward = false;
             m_ChallengeInfo.m_listChallengeInfo.Add(info);
 
-            m_listChallenge.Add(CreateAssignment(data, info, ASSIGNMENT_TYPE.ASSIGNMENT_CHALLENGE));
+            m_listChallenge.Add(CreateAssignment(data, info, ASSIGNMENT_TYPE.ASST_CHALLENGE));
         }
     }
 
@@ -190,7 +189,7 @@ public class QuestManager : UnitySingleton<QuestManager>
     {
         m_listAchievement.Clear();
 
-        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.QUEST_ACHIEVEMENT_LIST);
+        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.AchievementList);
         foreach (KeyValuePair<int, rtData> pair in table)
         {
             rtDataAchievement assignment = null;
@@ -214,16 +213,16 @@ public class QuestManager : UnitySingleton<QuestManager>
             }
             else
             {
-                assignment = (rtDataAchievement)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.QUEST_ACHIEVEMENT, info.m_nIndex);
+                assignment = (rtDataAchievement)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Achievement, info.m_nIndex);
                 // A saved step whose row is no longer in the table drops that whole chain from the
                 // live list.
                 if (assignment == null)
                     continue;
             }
 
-            QuestInfo curQuest = CreateAssignment(assignment, info, ASSIGNMENT_TYPE.ASSIGNMENT_ACHIEVEMENT);
+            QuestInfo curQuest = CreateAssignment(assignment, info, ASSIGNMENT_TYPE.ASST_ACHIEVEMENT);
             // Item collection achievements are seeded with the items already owned.
-            if(curQuest.GetQuestType() == QuestType.QW_ItemCollection)
+            if(curQuest.GetQuestType() == QuestType.QT_ItemCollection)
             {
                 QuestItemCollection questItem = (QuestItemCollection)curQuest;
                 questItem.InitItemCollection(gameInfo.m_listItems);
@@ -237,13 +236,13 @@ public class QuestManager : UnitySingleton<QuestManager>
 
     void CreateLevelUpAchievement()
     {
-        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.QUEST_ACHIEVEMENT);
+        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Achievement);
         foreach (KeyValuePair<int, rtData> pair in table)
         {
             rtDataAchievement data = (rtDataAchievement)pair.Value;
 
             // 스탭1 : 레벨업 퀘스트만 구분
-            if (data.m_QuestType == QuestType.QW_UserLevelUp
+            if (data.m_QuestType == QuestType.QT_UserLevel
             && GlobalFuntion.GetAchievementIDByPlatform(data) != string.Empty
                 )
             {
@@ -430,7 +429,7 @@ public class QuestManager : UnitySingleton<QuestManager>
 
         // This index isn't a live step, so follow next links until one is live and return that
         // step's done state. An unknown index or the end of a chain gives false.
-        rtDataAchievement data = (rtDataAchievement)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.QUEST_ACHIEVEMENT, nIndex);
+        rtDataAchievement data = (rtDataAchievement)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Achievement, nIndex);
         if (data == null || data.linkNextAssignment == null || data.linkNextAssignment.GetData() == null)
             return false;
 
@@ -480,7 +479,7 @@ public class QuestManager : UnitySingleton<QuestManager>
             m_ChallengeInfo.m_nChallengeSuccess10Count = 0;
         }
 
-        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.QUEST_CHALLENGE_REWARD);
+        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.RandomBox);
         List<rtData> listReward = TelrariaFuntion.RandomList<rtData>(nChallengeCount, table, true);
         return listReward;
     }
@@ -501,7 +500,7 @@ public class QuestManager : UnitySingleton<QuestManager>
         {
             QuestInfo info = m_listAchievement[i];
             if (info.GetQuestType() == questType)
-                QuestFullFill(info, dCount, nConditionParam1, QuestKindType.EQT_Assignment);
+                QuestFullFill(info, dCount, nConditionParam1, QuestKindType.QKT_Achievement);
         }
 
         // Re-sorted after every event so finished achievements move up before listeners refresh.
@@ -521,7 +520,7 @@ public class QuestManager : UnitySingleton<QuestManager>
         {
             QuestInfo info = m_listAchievement[i];
             if (info.GetQuestType() == questType)
-                QuestFullFill(info, dCount, arrayConditionParam1, QuestKindType.EQT_Assignment);
+                QuestFullFill(info, dCount, arrayConditionParam1, QuestKindType.QKT_Achievement);
         }
 
         SortAchievements();
@@ -540,7 +539,7 @@ public class QuestManager : UnitySingleton<QuestManager>
         {
             QuestInfo info = m_listAchievement[i];
             if (info.GetQuestType() == questType)
-                QuestFullFill(info, itemInfo, dCount, QuestKindType.EQT_Assignment);
+                QuestFullFill(info, itemInfo, dCount, QuestKindType.QKT_Achievement);
         }
 
         SortAchievements();
@@ -559,7 +558,7 @@ public class QuestManager : UnitySingleton<QuestManager>
         {
             QuestInfo info = m_listAchievement[i];
             if (info.GetQuestType() == questType)
-                QuestFullFill(info, unit, nCount, QuestKindType.EQT_Assignment);
+                QuestFullFill(info, unit, nCount, QuestKindType.QKT_Achievement);
         }
 
         SortAchievements();

@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -14,7 +14,7 @@ public class QuestMonsterKill : QuestInfo
   
   public override QuestType GetQuestType()
   {
-    return QuestType.MonsterKill;
+    return QuestType.QT_MonsterKill;
   }
   
   protected override void NextQeust()

@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -12,7 +12,7 @@ public class QuestRebirth : QuestInfo
 
   public override QuestType GetQuestType()
   {
-    return QuestType.Rebirth;
+    return QuestType.QT_Rebirth;
   }
 
   protected override void NextQeust()

@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -12,7 +12,7 @@ public class QuestRevival : QuestInfo
   
   public override QuestType GetQuestType()
   {
-    return QuestType.Revival;
+    return QuestType.QT_Revival;
   }
   
   protected override void NextQeust()

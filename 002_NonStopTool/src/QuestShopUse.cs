@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -15,7 +15,7 @@ public class QuestShopUse : QuestInfo
   
   public override QuestType GetQuestType()
   {
-    return QuestType.ShopUse;
+    return QuestType.QT_ShopUse;
   }
   
   protected override bool AddIndexConditionCount(ItemInfo itemInfo, double dCount)

@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -15,7 +15,7 @@ public class QuestSkillUse : QuestInfo
   
   public override QuestType GetQuestType()
   {
-    return QuestType.SkillUse;
+    return QuestType.QT_SkillUse;
   }
   
   protected override void NextQeust()

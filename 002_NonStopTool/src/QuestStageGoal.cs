@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -11,7 +11,7 @@ public class QuestStageGoal : QuestInfo
   
   public override QuestType GetQuestType()
   {
-    return QuestType.StageGoal;
+    return QuestType.QT_StageGoal;
   }
   
   public override bool AddConditionCount(double dCount,int nConditionParam)

@@ -17,7 +17,7 @@ public static class RUITools
             SetActive(t.gameObject, bActive);
     }
 
-    public static void SetActive(Behaviour b, bool bActive)
+    public static void SetActive(this Behaviour b, bool bActive)
     {
         if (b != null)
             SetActive(b.gameObject, bActive);
@@ -147,6 +147,12 @@ public static class RUITools
         }
 
         return;
+    }
+
+    // true면 회색으로, false면 원래(흰색) 색으로 표시한다.
+    public static void GrayScale(this UISprite sprite, bool bGray)
+    {
+        SetColor(sprite, bGray ? Color.gray : Color.white);
     }
 
     public static float GetAlpha(UIRect uiRect)
@@ -353,13 +359,13 @@ public static class RUITools
             label.text = arg.ToString();
     }
 
-    public static void SetLabelText(UILabel label, int arg)
+    public static void SetLabelText(this UILabel label, int arg)
     {
         if (label != null)
             label.text = arg.ToString();
     }
 
-    public static void SetLabelText(UILabel label, string strText)
+    public static void SetLabelText(this UILabel label, string strText)
     {
         if (label != null)
         {

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -53,7 +53,7 @@ public class RewardManager
             float fGoldApplyRate = 1f;
             rtDataKillCountReward lastRewardKillCountData = null;
 
-            Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.KILLCOUNTREWARD);
+            Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.KillCountReward);
             foreach (KeyValuePair<int, rtData> element in table)
             {
                 rtDataKillCountReward data = (rtDataKillCountReward)element.Value;
@@ -104,7 +104,7 @@ public class RewardManager
             rtDataReward data = (rtDataReward)element.Value;
 
             //이미 가지고 있는 칭호
-            if (data.linkItem.GetData().m_itemType == ITEM_TYPE.TITLE && UnitySingleton<PlayerGameInfo>.Instance.IsExistTitleName(data.linkItem.GetData().Index))
+            if (data.linkItem.GetData().m_itemType == ITEM_TYPE.IT_TITLENAME && UnitySingleton<PlayerGameInfo>.Instance.IsExistTitleName(data.linkItem.GetData().Index))
             {
                 continue;
             }
@@ -155,7 +155,7 @@ public class RewardManager
     /// </summary>
     public static int GetBossRewardWeightforAccount(int nLevel, int nLimitIndex = 0)
     {
-        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.ACCOUNTINFO);
+        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.AccountInfo);
 
         int nBossRewardWeightAdd = 0;
         
@@ -184,7 +184,7 @@ public class RewardManager
     /// </summary>
     public static int GetShopRewardWeightforAccount(int nLevel, int nLimitIndex = 0)
     {
-        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.ACCOUNTINFO);
+        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.AccountInfo);
 
         int nShopRewardWeightAdd = 0;
         
@@ -223,7 +223,7 @@ public class RewardManager
         int randRate = UnityEngine.Random.Range(0, nBossRewardWeightAdd);
         int nBossRewardWeight = 0;
 
-        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.ACCOUNTINFO);
+        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.AccountInfo);
         foreach (KeyValuePair<int, rtData> element in table)
         {
             rtDataAccountInfo data = (rtDataAccountInfo)element.Value;
@@ -231,7 +231,7 @@ public class RewardManager
             nBossRewardWeight += data.m_BossRewardWeight;
             if (randRate <= nBossRewardWeight)
             {
-                CalReward(rtDataEnum.TABLE.BOSSREWARD, data.m_BossRewardGroupNumber, 1, ref listRewardItem);
+                CalReward(rtDataEnum.TABLE.BossReward, data.m_BossRewardGroupNumber, 1, ref listRewardItem);
                 break;
             }
         }
@@ -259,7 +259,7 @@ public class RewardManager
 			        int randRate = UnityEngine.Random.Range(0, nShopRewardWeightAdd);
 			        int nShopRewardWeight = 0;
 
-			        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.ACCOUNTINFO);
+			        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.AccountInfo);
 			        foreach (KeyValuePair<int, rtData> element in table)
 			        {
 			            rtDataAccountInfo data = (rtDataAccountInfo)element.Value;
@@ -272,7 +272,7 @@ public class RewardManager
 			            nShopRewardWeight += data.m_ShopRewardWeight;
 			            if (randRate <= nShopRewardWeight)
 			            {
-			                CalReward(rtDataEnum.TABLE.SHOPREWARD, data.m_ShopRewardGroupNumber, 1, ref listRewardItem);
+			                CalReward(rtDataEnum.TABLE.RandomBoxItemList, data.m_ShopRewardGroupNumber, 1, ref listRewardItem);
 			                break;
 			            }
 			        }
@@ -283,7 +283,7 @@ public class RewardManager
 		{
 			for (int i=0; i < randomBoxData.m_RandomGroupID.Length; ++i)
 			{
-				CalReward(rtDataEnum.TABLE.SHOPREWARD, randomBoxData.m_RandomGroupID[i], randomBoxData.m_GachaCount[i], ref listRewardItem);
+				CalReward(rtDataEnum.TABLE.RandomBoxItemList, randomBoxData.m_RandomGroupID[i], randomBoxData.m_GachaCount[i], ref listRewardItem);
 			}
 		}
     }

@@ -64,13 +64,13 @@ public class SerializerLib
 		{
 			fileDataHeader fileHeader = new fileDataHeader();
 			d.SetDecodeBuffer(bufferResult, bufferResult.Length);
-			fileHeader.EncodeDecode(ENCODEDECODE.DECODE, d);
+			fileHeader.EncodeDecode(ENCODEDECODE.Decode, d);
 			
 			//	헤더의 버전 정보가 다르면 예외 발생
 			if(fileHeader.m_biVersion != theManagerData.theVersion_Data)
 				throw( new Exception(string.Format("file version mismatched!! : file({0}) : engine({1})", fileHeader.m_biVersion, theManagerData.theVersion_Data)) );
 			
-			data.EncodeDecode(ENCODEDECODE.DECODE, d);
+			data.EncodeDecode(ENCODEDECODE.Decode, d);
 		}
 	}
 
@@ -133,14 +133,14 @@ public class SerializerLib
 			fileDataHeader fileHeader = new fileDataHeader();
 			fileHeader.m_biVersion = theManagerData.theVersion_Data;
 			fileHeader.m_strDate = System.DateTime.Now.ToString();
-			fileHeader.EncodeDecode(ENCODEDECODE.ENCODE, d);
+			fileHeader.EncodeDecode(ENCODEDECODE.Encode, d);
 			
-			data.EncodeDecode(ENCODEDECODE.ENCODE, d);
+			data.EncodeDecode(ENCODEDECODE.Encode, d);
 			
 			byte[] bufferSource = null;
 			Int32 nBufSize = 0;
 			
-			d.GetEncodeInfo(ref bufferSource, ref nBufSize);
+			d.GetEncodeInfo(out bufferSource, out nBufSize);
 			
 			
 			if(bEncrypt)

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using nonstopCommon.Data;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data.Engine;
 using nonstopCommon;
 
@@ -16,7 +16,7 @@ public class ShopManager : UnitySingleton<ShopManager>
     private CShopItemInfo               m_NewsstandItemInfo;
     private List<CShopBuyItemInfo>      m_listShopBuyItemInfo;
 
-    private SHOP_MARKET_ID              m_eShopMarketID = SHOP_MARKET_ID.NAMO;
+    private SHOP_MARKET_ID              m_eShopMarketID = SHOP_MARKET_ID.SMI_All;
     private List<rtDataShop>            m_listRandomADSReward = new List<rtDataShop>();
     private List<rtDataShop>            m_listInAppPurchaser = new List<rtDataShop>();
 
@@ -41,19 +41,19 @@ public class ShopManager : UnitySingleton<ShopManager>
         if (m_bReady)
             return;
 
-        m_HolyBulletShopData = SetShopDataForFastBuy(GAMEITEM_TYPE.HOLY_POWER);
-        m_PotionShopData = SetShopDataForFastBuy(GAMEITEM_TYPE.POTION);
+        m_HolyBulletShopData = SetShopDataForFastBuy(GAMEITEM_TYPE.GAT_HOLYBULLET);
+        m_PotionShopData = SetShopDataForFastBuy(GAMEITEM_TYPE.GAT_POTION);
 
         // The ad reward list is filled only while it is empty, so a later pass would not duplicate
         // it. The store product list is rebuilt each pass.
         bool bFirstInit = (m_listRandomADSReward.Count == 0);
         m_listInAppPurchaser.Clear();
 
-        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.SHOP);
+        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Shop);
         foreach (KeyValuePair<int, rtData> element in table)
         {
             rtDataShop data = (rtDataShop)element.Value;
-            if(data.m_ShopCategoryType == SHOP_CATEGORY_TYPE.ADS_REWARD && bFirstInit)
+            if(data.m_ShopCategoryType == SHOP_CATEGORY_TYPE.SCT_ADS && bFirstInit)
             {
                 m_listRandomADSReward.Add(data);
 
@@ -90,16 +90,16 @@ public class ShopManager : UnitySingleton<ShopManager>
 	/// </summary>
 	private rtDataShop SetShopDataForFastBuy(GAMEITEM_TYPE eGameItemType)
 	{
-        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.SHOP);
+        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Shop);
         foreach (KeyValuePair<int, rtData> element in table)
         {
             rtDataShop data = (rtDataShop)element.Value;
 
-            if (data.m_ShopCategoryType != SHOP_CATEGORY_TYPE.NEWSSTAND)
+            if (data.m_ShopCategoryType != SHOP_CATEGORY_TYPE.SCT_InGame)
                 continue;
 
             rtDataItem item = data.linkBuyItem.GetData();
-			if(item.m_itemType == ITEM_TYPE.GAMEITEM)
+			if(item.m_itemType == ITEM_TYPE.IT_GAMEITEM)
 			{
 				rtDataGameItem gameitem =(rtDataGameItem)item;
                 if (gameitem.m_GameItemType == eGameItemType)
@@ -142,11 +142,11 @@ public class ShopManager : UnitySingleton<ShopManager>
     }
 
     /// <summary>
-    /// Any type other than HOLY_POWER gets the potion entry.
+    /// Any type other than GAT_HOLYBULLET gets the potion entry.
     /// </summary>
     public rtDataShop GetShopDataForFastBuy(GAMEITEM_TYPE eGameItemType)
     {
-		if(eGameItemType==GAMEITEM_TYPE.HOLY_POWER)
+		if(eGameItemType==GAMEITEM_TYPE.GAT_HOLYBULLET)
 			return m_HolyBulletShopData;
 		else
 			return m_PotionShopData;
@@ -159,16 +159,16 @@ public class ShopManager : UnitySingleton<ShopManager>
     /// </summary>
     public rtDataShop UpdateShopItemNeedAcountLevel(int nLevel)
     {
-        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.SHOP);
+        Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Shop);
         foreach (KeyValuePair<int, rtData> element in table)
         {
             rtDataShop data = (rtDataShop)element.Value;
 
-            if( data.m_ShopMarketID != SHOP_MARKET_ID.ALL && data.m_ShopMarketID != m_eShopMarketID )
+            if( data.m_ShopMarketID != SHOP_MARKET_ID.SMI_All && data.m_ShopMarketID != m_eShopMarketID )
                 continue;
 
-            if (data.m_ShopCategoryType == SHOP_CATEGORY_TYPE.NEWSSTAND ||
-                data.m_ShopCategoryType == SHOP_CATEGORY_TYPE.ADS_REWARD ||
+            if (data.m_ShopCategoryType == SHOP_CATEGORY_TYPE.SCT_InGame ||
+                data.m_ShopCategoryType == SHOP_CATEGORY_TYPE.SCT_ADS ||
                 (data.m_NeedAcountLevel > nLevel && data.m_ShowShopItemByNeedAcountLevel == false))
                 continue;
 

@@ -157,7 +157,7 @@ public abstract class Skill
             return null;
         }
 
-        return ( BuffHollyBullet )m_OwnerUnit.GetBuffManager().GetUseBuff( CommDefine.BUFF_TYPE.HOLYBULLET );
+        return ( BuffHollyBullet )m_OwnerUnit.GetBuffManager().GetUseBuff( CommDefine.BUFF_TYPE.BT_HOLLYBULLET );
     }
 
 }

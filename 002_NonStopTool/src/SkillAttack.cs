@@ -21,7 +21,7 @@ public class SkillAttack : Skill
 
     public override CommDefine.SKILL_DETAIL_TYPE GetSkillType() 
     {
-        return CommDefine.SKILL_DETAIL_TYPE.SKILL_ATTACK;
+        return CommDefine.SKILL_DETAIL_TYPE.SDT_ATTACK;
     }
 
     public override void Start( Unit unitTarget, SkillInfo skillInfo )
@@ -66,8 +66,8 @@ public class SkillAttack : Skill
             m_bAniStart = true;
         }
 
-        // SKILL_2 use by a player starts kill counting, which is settled in End.
-        if ( skillInfo.GetSkillType() == CommDefine.SKILL_TYPE.SKILL_2 )
+        // ST_ACTIVE use by a player starts kill counting, which is settled in End.
+        if ( skillInfo.GetSkillType() == CommDefine.SKILL_TYPE.ST_ACTIVE )
         {
             if ( m_OwnerUnit.GetUnitType() == UNIT_TYPE.UT_PLAYER )
             {
@@ -138,11 +138,11 @@ public class SkillAttack : Skill
     // 뒤에 검기 사용 조건을 체크.
     private void SetUseHolyBulletGameItem()
     {
-        // Only SKILL_1 can use the holy bullet item. An item with no charges left is dropped and
+        // Only ST_NORMAL can use the holy bullet item. An item with no charges left is dropped and
         // its effect stopped.
-        if ( m_SkillInfo.GetSkillType() == CommDefine.SKILL_TYPE.SKILL_1 )
+        if ( m_SkillInfo.GetSkillType() == CommDefine.SKILL_TYPE.ST_NORMAL )
         {
-            m_UseGameItem = m_OwnerUnit.GetGameItem( CommDefine.GAMEITEM_TYPE.HOLLY_BULLET );
+            m_UseGameItem = m_OwnerUnit.GetGameItem( CommDefine.GAMEITEM_TYPE.GAT_HOLYBULLET );
 
             if ( m_UseGameItem != null )
             {
@@ -161,7 +161,7 @@ public class SkillAttack : Skill
     /// </summary>
     protected void StartSkillAbility()
     {
-        float fAbilityValue = m_SkillInfo.GetSkillAbilityValue( CommDefine.AbilityType.SKILL_HIT_GOLD_INCREASE );
+        float fAbilityValue = m_SkillInfo.GetSkillAbilityValue( CommDefine.AbilityType.AT_GOLD_GAIN_UP );
         if ( fAbilityValue > 0.0f )
         {
             m_OwnerUnit.GetAdventureMode().GoldReward( m_OwnerUnit, fAbilityValue );
@@ -190,7 +190,7 @@ public class SkillAttack : Skill
         {
             m_Hit.StartHit( this );
 
-            if ( m_SkillInfo.GetSkillType() == CommDefine.SKILL_TYPE.SKILL_1 )
+            if ( m_SkillInfo.GetSkillType() == CommDefine.SKILL_TYPE.ST_NORMAL )
             {
                 if ( m_UseGameItem != null || GetHollyBulletBuff() != null )
                 {
@@ -233,8 +233,8 @@ public class SkillAttack : Skill
 
     public override void OnAttack_AttackTrail( AniEvent_PosDir eventInfo )
     {
-        // Sword trails are drawn only for SKILL_1. The holy bullet item picks the backblast trail.
-        if ( m_SkillInfo.GetSkillType() != CommDefine.SKILL_TYPE.SKILL_1 )
+        // Sword trails are drawn only for ST_NORMAL. The holy bullet item picks the backblast trail.
+        if ( m_SkillInfo.GetSkillType() != CommDefine.SKILL_TYPE.ST_NORMAL )
         {
             return;
         }

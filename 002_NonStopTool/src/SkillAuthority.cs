@@ -16,7 +16,7 @@ public class SkillAuthority : SkillAttack
 
 	public override CommDefine.SKILL_DETAIL_TYPE GetSkillType() 
 	{
-		return CommDefine.SKILL_DETAIL_TYPE.AUTHORITY;
+		return CommDefine.SKILL_DETAIL_TYPE.SDT_AUTHORITY;
 	}
 
 	public override void Start( Unit unitTarget, SkillInfo skillInfo )

@@ -22,7 +22,7 @@ public class SkillBlow : SkillAttack
     
     public override CommDefine.SKILL_DETAIL_TYPE GetSkillType() 
     {
-        return CommDefine.SKILL_DETAIL_TYPE.SKILL_BLOW;
+        return CommDefine.SKILL_DETAIL_TYPE.SDT_BLOW;
     }
 
     public override void Start( Unit unitTarget, SkillInfo skillInfo )

@@ -13,7 +13,7 @@ public class SkillCleave : SkillAttack
     
     public override nonstopCommon.CommDefine.SKILL_DETAIL_TYPE GetSkillType() 
     {
-        return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SKILL_CLEAVE;
+        return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SDT_CLEAVE;
     }
 
     public override void Start( Unit unitTarget, SkillInfo skillInfo )

@@ -24,7 +24,7 @@ public class SkillDash : SkillAttack
 
 	public override nonstopCommon.CommDefine.SKILL_DETAIL_TYPE GetSkillType()
 	{
-		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SKILL_DETAIL_DASH;
+		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SDT_DASH;
 	}
 
 	public override void Start( Unit unitTarget, SkillInfo skillInfo )

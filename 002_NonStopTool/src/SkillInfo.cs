@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Runtime state of one skill: the cooldown, an idle delay before automatic use, and the

@@ -17,7 +17,7 @@ public class SkillJumpAttack : SkillAttack
 
 	public override nonstopCommon.CommDefine.SKILL_DETAIL_TYPE GetSkillType()
 	{
-		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SKILL_DETAIL_JUMP_ATTACK;
+		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SDT_JUMP_ATTACK;
 	}
 
 	public override void Start( Unit unitTarget, SkillInfo skillInfo )

@@ -29,7 +29,7 @@ public class SkillManager
         // once in this list.
         m_listSkill.Add(new SkillPassive(this, new HitPassive(m_OwnerUnit)));
         m_listSkill.Add(new SkillAttack(this, new HitNormal(m_OwnerUnit)));
-        m_listSkill.Add(new SkillProjectil(this, m_ProjectileManager));
+        m_listSkill.Add(new SkillProjectil(this, m_ProjectileManager, new HitNormal(m_OwnerUnit)));
         m_listSkill.Add(new SkillCleave(this, new HitNormal(m_OwnerUnit)));
         m_listSkill.Add(new SkillDash(this, new HitDash(m_OwnerUnit)));
         m_listSkill.Add(new SkillSlash(this, new HitSlash(m_OwnerUnit)));

@@ -11,7 +11,7 @@ public class SkillOneSelf : SkillAttack
 
 	public override nonstopCommon.CommDefine.SKILL_DETAIL_TYPE GetSkillType()
 	{
-		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SKILL_DETAIL_ONESELF;
+		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SDT_ONESELF;
 	}
 
 	public override void Start( Unit unitTarget, SkillInfo skillInfo )

@@ -11,7 +11,7 @@ public class SkillPassive : Skill
 	
 	public override nonstopCommon.CommDefine.SKILL_DETAIL_TYPE GetSkillType()
 	{
-		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SKILL_DETAIL_PASSIVE;
+		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SDT_PASSIVE;
 	}
 
 	public override void Start( Unit unitTarget, SkillInfo skillInfo )

@@ -11,7 +11,7 @@ public class SkillProjectil : SkillAttack
 
 	public override nonstopCommon.CommDefine.SKILL_DETAIL_TYPE GetSkillType()
 	{
-		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SKILL_DETAIL_PROJECTIL;
+		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SDT_PROJECTILE;
 	}
 
 	/// <summary>

@@ -29,7 +29,7 @@ public class SkillSlash : SkillAttack
 	
 	public override nonstopCommon.CommDefine.SKILL_DETAIL_TYPE GetSkillType()
 	{
-		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SKILL_DETAIL_SLASH;
+		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SDT_SLASH;
 	}
 
 	public override void Start( Unit unitTarget, SkillInfo skillInfo )

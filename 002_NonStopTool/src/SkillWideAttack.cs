@@ -14,7 +14,7 @@ public class SkillWideAttack : SkillAttack
 
 	public override nonstopCommon.CommDefine.SKILL_DETAIL_TYPE GetSkillType()
 	{
-		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SKILL_DETAIL_WIDEATTACK;
+		return nonstopCommon.CommDefine.SKILL_DETAIL_TYPE.SDT_WIDE_ATTACK;
 	}
 
 	public override void Start( Unit unitTarget, SkillInfo skillInfo )

@@ -59,7 +59,7 @@ public class SocialTestManager : TitleManager
     {
         // The player table entry is cast to rtDataPlayer; this cast throws if the row has another
         // type.
-        rtDataPlayer table_Player = (rtDataPlayer)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.PLAYER, UnitySingleton<PlayerGameInfo>.Instance.GetPlayerIndex());
+        rtDataPlayer table_Player = (rtDataPlayer)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Player, UnitySingleton<PlayerGameInfo>.Instance.GetPlayerIndex());
         CharacterModelInfoManager modelManager = new CharacterModelInfoManager();
         CharacterModelInfo modelInfo = modelManager.GetClientCharacter(table_Player.m_strPrefab);
 
@@ -198,7 +198,7 @@ public class SocialTestManager : TitleManager
     
     public void OnClickChangeRandomData()
     {
-        System.Collections.Generic.Dictionary<int, rtData>  dicItem = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.ITEM);
+        System.Collections.Generic.Dictionary<int, rtData>  dicItem = NonStopDataManager.GetMethod().GetTable(rtDataEnum.GROUP.Item);
         // The random pick runs from 0 to Count-1, since Random.Range with int bounds leaves out
         // the upper one. The loop walks the table to that position.
         int nRandom = UnityEngine.Random.Range(0, dicItem.Count);

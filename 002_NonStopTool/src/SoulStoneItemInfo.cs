@@ -1,5 +1,5 @@
 using UnityEngine;
-using CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon;
 
 /// <summary>

@@ -39,7 +39,7 @@ public class SpawnGroup : Serializer
 
         // Field order is index, spawn count, spawns, next-index count, next indices; decoding must
         // read in the same order or every later field shifts.
-        if (eEncodeDecode == nonstopCommon.Data.Engine.ENCODEDECODE.ENCODEDATA)
+        if (eEncodeDecode == nonstopCommon.Data.Engine.ENCODEDECODE.Encode)
         {
             int nCount = m_listSpawn.Count;
             coder.EncodeDecode(eEncodeDecode, ref nCount);
@@ -193,7 +193,7 @@ public class StageLevelInfo : Serializer
 
         // The group count is written ahead of the groups so decoding knows how many to read;
         // decoding appends to the existing list.
-        if (eEncodeDecode == nonstopCommon.Data.Engine.ENCODEDECODE.ENCODEDATA)
+        if (eEncodeDecode == nonstopCommon.Data.Engine.ENCODEDECODE.Encode)
         {
             int nCount = m_listSpawnGroup.Count;
             coder.EncodeDecode(eEncodeDecode, ref nCount);

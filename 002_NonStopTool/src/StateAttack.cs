@@ -59,13 +59,13 @@ public class StateAttack : State
 			OnEnd();
 		}
 
-		if( nonstopCommon.CommDefine.SKILL_TYPE.SKILL_TYPE_ATTACK == m_skillInfo.GetSkillType() )
+		if( nonstopCommon.CommDefine.SKILL_TYPE.ST_NORMAL == m_skillInfo.GetSkillType() )
 		{
 			float fAniSpeed = m_OwnerUnit.GetUnitInfo().GetAttackAniSpeed();
 			GameItemInfo holyBullet = m_getSkillManager.GetCurUseGameItem();
 			// A thrown game item or the holy bullet buff scales basic attack animation speed by a
 			// data-table factor.
-			if( holyBullet != null && holyBullet.GetGameItemType() == nonstopCommon.CommDefine.GAMEITEM_TYPE.GAMEITEM_TYPE_THROW
+			if( holyBullet != null && holyBullet.GetGameItemType() == nonstopCommon.CommDefine.GAMEITEM_TYPE.GAT_HOLYBULLET
 				|| ( null != m_getBuffManager && m_getBuffManager.IsBuffHollyBullet() ) )
 			{
 				fAniSpeed *= (float)NonStopDataManager.GetMethod().GetKeyValue( "IngameHolyBulletNormalAttackSpeed" ).m_dValue;
@@ -96,7 +96,7 @@ public class StateAttack : State
 		// Without skill info the state reports a basic attack.
 		if( null == m_skillInfo )
 		{
-			return nonstopCommon.CommDefine.SKILL_TYPE.SKILL_TYPE_ATTACK;
+			return nonstopCommon.CommDefine.SKILL_TYPE.ST_NORMAL;
 		}
 
 		return m_skillInfo.GetSkillType();

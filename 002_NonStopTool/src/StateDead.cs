@@ -31,7 +31,7 @@ public class StateDead : StateHit
 		m_bHideStart = false;
 
 		// A hit with no skill is treated as having no damage type.
-		nonstopCommon.CommDefine.SKILL_ATTACK_DAMAGE_TYPE damageType = hitInfo.skill == null ? nonstopCommon.CommDefine.SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_NONE : hitInfo.skill.GetSkillDamageType();
+		nonstopCommon.CommDefine.SKILL_ATTACK_DAMAGE_TYPE damageType = hitInfo.skill == null ? nonstopCommon.CommDefine.SKILL_ATTACK_DAMAGE_TYPE.SADT_NONE : hitInfo.skill.GetSkillDamageType();
 
 		OnHitStart( hitInfo, damageType );
 
@@ -46,7 +46,7 @@ public class StateDead : StateHit
 			// If a knock animation is already running, the death animation is suppressed so the
 			// knock finishes.
 			if( m_nCurAniNameHash != 0
-				&& damageType == nonstopCommon.CommDefine.SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_KNOCK )
+				&& damageType == nonstopCommon.CommDefine.SKILL_ATTACK_DAMAGE_TYPE.SADT_KNOCKBACK )
 			{
 				m_getAnimationManager.SetDoNotPlayDead( true );
 			}

@@ -63,7 +63,7 @@ public class StateDmg : State
 	protected void OnHit()
 	{
 		// Skills with no damage type show no hit effect.
-		if( null == m_getHitInfo.skill || nonstopCommon.CommDefine.SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_NONE == m_getHitInfo.skill.GetSkillDamageType() )
+		if( null == m_getHitInfo.skill || nonstopCommon.CommDefine.SKILL_ATTACK_DAMAGE_TYPE.SADT_NONE == m_getHitInfo.skill.GetSkillDamageType() )
 			return;
 		
 		Vector3 vEffectDir = Vector3.forward;
@@ -113,7 +113,7 @@ public class StateDmg : State
 		if( false == m_bMoveBack ) 
 			return;
 		Vector3 vDir = ( m_OwnerUnit.GetPosition() - m_getHitInfo.unitAttacker.GetPosition() ).normalized;
-		m_getMoveManager.HitMove( vDir, m_getHitInfo.skill.GetKnockBackDistance(), bRotate );
+		m_getMoveManager.HitMove( vDir, m_getHitInfo.skill.GetKnockBackDistance(), bRotate, 0.5f );
 	}
 
 	public Unit GetAttacker()

@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Hit state: stops movement, decides knockback and picks the reaction animation.
@@ -35,7 +35,7 @@ public class StateHit : StateDmg
 		{
 			m_bMoveBack = true;
 			
-			if( damageType == SKILL_ATTACK_DAMAGE_TYPE.SKILL_ATTACK_DAMAGE_KNOCK )
+			if( damageType == SKILL_ATTACK_DAMAGE_TYPE.SADT_KNOCKBACK )
 			{
 				// Resist 0.3 gives a 70% chance to be knocked; resist at or above 1 always
 				// prevents both knock and knockback.

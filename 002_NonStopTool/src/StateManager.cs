@@ -114,10 +114,10 @@ public class StateManager
         {
             return;
         }
-        // DT_NONE means the hit deals no real damage; the unit then plays a fake hit and keeps its
+        // SADT_NONE means the hit deals no real damage; the unit then plays a fake hit and keeps its
         // current state.
         CommDefine.SKILL_ATTACK_DAMAGE_TYPE sKILL_ATTACK_DAMAGE_TYPE = m_HitRule.OnHitDefaultRule(hitInfo);
-        if (sKILL_ATTACK_DAMAGE_TYPE == CommDefine.SKILL_ATTACK_DAMAGE_TYPE.DT_NONE)
+        if (sKILL_ATTACK_DAMAGE_TYPE == CommDefine.SKILL_ATTACK_DAMAGE_TYPE.SADT_NONE)
         {
             FakeHit(hitInfo);
             return;

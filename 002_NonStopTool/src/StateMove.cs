@@ -75,7 +75,7 @@ public class StateMove : State
 
 		// Carrying a thrown item or the holy bullet buff scales run animation speed by a
 		// data-table factor.
-		GameItemInfo holyBullet = m_OwnerUnit.GetGameItem( nonstopCommon.CommDefine.GAMEITEM_TYPE.GAMEITEM_TYPE_THROW );
+		GameItemInfo holyBullet = m_OwnerUnit.GetGameItem( nonstopCommon.CommDefine.GAMEITEM_TYPE.GAT_HOLYBULLET );
 		if( holyBullet != null
 			|| ( null != m_getBuffManager && m_getBuffManager.IsBuffHollyBullet() ) )	
 		{

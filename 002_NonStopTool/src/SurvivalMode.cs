@@ -107,7 +107,7 @@ public class SurvivalMode : AdventureMode
 
 	protected override void BossClearReward()
 	{
-		UnitySingleton<QuestManager>.Instance.SetQuestFullFill( 1, 0, nonstopCommon.CommDefine.QuestType.QT_StageClear_Dungeon );
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill( 1, 0, nonstopCommon.CommDefine.QuestType.QT_StageClear );
 
 		// rewardBox
 		List<CItemBaseInfo> listRewardInfo = new List<CItemBaseInfo>();
@@ -139,7 +139,7 @@ public class SurvivalMode : AdventureMode
 	{
 		m_bRebirthStart = true;
 
-		UnitySingleton<QuestManager>.Instance.SetQuestFullFill( 1, 0, nonstopCommon.CommDefine.QuestType.QT_OnGoing_MonsterKill_Dungeon );
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill( 1, 0, nonstopCommon.CommDefine.QuestType.QT_MonsterKill );
 		StageClear();
 		StartStageWarp();
 
@@ -182,7 +182,7 @@ public class SurvivalMode : AdventureMode
 			// automatic spawning takes over through GMP_BossAutoSpawn.
 			if( curStageData.m_nIndexBoss > 0 )
 			{
-	            rtDataEnemy bossInfo = (rtDataEnemy)NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.ENEMY, curStageData.m_nIndexBoss );
+	            rtDataEnemy bossInfo = (rtDataEnemy)NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.Enemy, curStageData.m_nIndexBoss );
 
 				m_UISurvivalMode.ShowTargetCountInfo( false );
 
@@ -194,7 +194,7 @@ public class SurvivalMode : AdventureMode
 			else
 			{
 				StageClear();
-				UnitySingleton<QuestManager>.Instance.SetQuestFullFill( 1, 0, nonstopCommon.CommDefine.QuestType.QT_StageClear_Dungeon );
+				UnitySingleton<QuestManager>.Instance.SetQuestFullFill( 1, 0, nonstopCommon.CommDefine.QuestType.QT_StageClear );
 				m_Player.OnWin();
 			}
 		}

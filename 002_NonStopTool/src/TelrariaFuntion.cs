@@ -155,7 +155,7 @@ public static class TelrariaFuntion
     /// returns a new string, so calls must not overlap across threads.
     /// </summary>
     static StringBuilder strTelraria = new StringBuilder(1024);
-    public static string PositionalNumber(int nValue)
+    public static string PositionalNumber(this int nValue)
     {
         // The "#,#" pattern prints nothing for zero, so zero is returned directly. For example,
         // 1234567 gives "1,234,567".
@@ -189,7 +189,7 @@ public static class TelrariaFuntion
         strTelraria.AppendFormat("{0:#,#}", ulValue);
         return strTelraria.ToString();
     }
-    public static string PositionalNumber(double dValue)
+    public static string PositionalNumber(this double dValue)
     {
         if (0 == dValue) return "0";
 

@@ -45,10 +45,10 @@ public class TerrainManager : MonoBehaviour
 		// Loads the UI and gameplay scenes additively only if they are not already loaded, so this
 		// scene can also be played on its own.
 		if(GameObject.FindObjectOfType(typeof(UIManager)) == null)
-			SceneManager.LoadScene("04_UI_InGame", LoadSceneMode.Additive);
+			UnityEngine.SceneManagement.SceneManager.LoadScene("04_UI_InGame", LoadSceneMode.Additive);
 
 		if (GameObject.FindObjectOfType(typeof(GamePlayManager)) == null)
-			SceneManager.LoadScene("03_InGame", LoadSceneMode.Additive);
+			UnityEngine.SceneManagement.SceneManager.LoadScene("03_InGame", LoadSceneMode.Additive);
     }
 
 	private void TransparentObjectCollection()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NonstopGlobalDefine;
 
 public class TestDebug : MonoBehaviour
 {

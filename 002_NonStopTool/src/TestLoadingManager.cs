@@ -1,7 +1,7 @@
 using UnityEngine;
 using nonstopCommon;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 public static class Shared_TestInfo
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using IsnaraMath;
+using static Telraria.TelrariaMath;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 using AvoEx;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// A title item: its stat bonus is built once when its data is set, and it can be owned only once.

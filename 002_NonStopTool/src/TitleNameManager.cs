@@ -36,7 +36,7 @@ public class TitleNameManager : UnitySingleton<TitleNameManager>
 
     IEnumerator SetTitleNameList(PlayerGameInfo gameInfo)
     {
-        Dictionary<int, nonstopCommon.Data.Engine.rtData> dic = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.TBL_TITLE_NAME);
+        Dictionary<int, nonstopCommon.Data.Engine.rtData> dic = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.TitleName);
 
         foreach (KeyValuePair<int, nonstopCommon.Data.Engine.rtData> kvp in dic)
         {
@@ -61,7 +61,7 @@ public class TitleNameManager : UnitySingleton<TitleNameManager>
                 bool bCondition = true;
 
                 //업적인가.
-                if (titleNameData.m_ShowConditionType == CommDefine.ShowConditionType.SHOW_CONDITION_ACHIEVEMENT)
+                if (titleNameData.m_ShowConditionType == CommDefine.ShowConditionType.SCT_Achieve)
                 {
                     //업적완료가 되었나 확인.
                     if (UnitySingleton<QuestManager>.Instance.CheckAchievementDone(titleNameData.m_ShowConditionValue) == false)
@@ -70,7 +70,7 @@ public class TitleNameManager : UnitySingleton<TitleNameManager>
                     }
                 }
                 //깃발이면, 활성화가 되면 보이기 떄문에 무조건 UNCONFIRM으로.
-                else if (titleNameData.m_ShowConditionType == CommDefine.ShowConditionType.SHOW_CONDITION_SPECIAL)
+                else if (titleNameData.m_ShowConditionType == CommDefine.ShowConditionType.SCT_Dont)
                 {
                     bCondition = false;
                 }

@@ -1,4 +1,4 @@
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// First-visit camp tutorial: it walks through inventory, skill and artifact menus, then starts a

@@ -1,4 +1,4 @@
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using UnityEngine;
 
 

@@ -1,4 +1,4 @@
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using UnityEngine;
 
 
@@ -71,7 +71,7 @@ public class TutorialLeadUnitEnchant : TutorialLead
 		{
 			// Index 0 of the info windows must be the hero info window opened by the previous
 			// step, or this cast fails.
-			UIEnchant	defenceIhancn	= ((UIHeroInfoWindow)m_UIAdventureMode.m_UIInfoWindow[0]).GetUIEnchant(MainAbilityType.MAT_Armor);
+			UIEnchant	defenceIhancn	= ((UIHeroInfoWindow)m_UIAdventureMode.m_UIInfoWindow[0]).GetUIEnchant(MainAbilityType.MAT_Defence);
 			defenceIhancn.OnClickEnchant();
 
 			// 강화 될때 까지 시간이 걸린다 딜레이를 준다

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
@@ -369,7 +369,7 @@ public class UIAdventureMode : UIMode
 		{
 			if (m_listSkill[i].GetSlotIndex() == nIndex)
 			{
-				rtDataPlayerSkill dataSkill = (rtDataPlayerSkill)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.PLAYER_SKILL, skillInfo.m_nSkillIndex);
+				rtDataPlayerSkill dataSkill = (rtDataPlayerSkill)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.PlayerSkill, skillInfo.m_nSkillIndex);
 				m_listSkill[i].Init(dataSkill, m_getPlayerUnitInfo.GetActiveSkill(skillInfo.m_nSelectRuneIndex), nIndex, m_getPlayerGameInfo.GetCurGameModeType(), OnUseSkillEvent);
 
 				return;
@@ -383,7 +383,7 @@ public class UIAdventureMode : UIMode
 
 		UISkill uiSkill = objSkill.GetComponent<UISkill>();
 
-		rtDataPlayerSkill skill = (rtDataPlayerSkill)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.PLAYER_SKILL, skillInfo.m_nSkillIndex);
+		rtDataPlayerSkill skill = (rtDataPlayerSkill)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.PlayerSkill, skillInfo.m_nSkillIndex);
 		uiSkill.Init(skill, m_getPlayerUnitInfo.GetActiveSkill(skillInfo.m_nSelectRuneIndex), nIndex, m_getPlayerGameInfo.GetCurGameModeType(), OnUseSkillEvent);
 
 		m_listSkill.Add(uiSkill);
@@ -446,7 +446,7 @@ public class UIAdventureMode : UIMode
 
 	public rtDataItem AddRewardItem(CItemBaseInfo itemBaseInfo, Unit unitMonster, Vector3 vPos)
 	{
-		rtDataItem dataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.ITEM, itemBaseInfo.m_nDataIndex);
+		rtDataItem dataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Item, itemBaseInfo.m_nDataIndex);
 
 		if (dataItem == null)
 		{
@@ -472,7 +472,7 @@ public class UIAdventureMode : UIMode
 		// This also sets the icon size for non-goods items. For goods, the count and size are
 		// overwritten below.
 		int nShowCount = CalShowRewardItemCountAndSize(itemBaseInfo.m_dCount, ref getitemEft.nImageSizeW);
-		if (dataItem.m_itemType == ITEM_TYPE.GOODS)
+		if (dataItem.m_itemType == ITEM_TYPE.IT_GOODS)
 		{
 			rtDataGoods goodsItem = (rtDataGoods)dataItem;
 			getitemEft.vEnd = m_getUIManager.GetGoodsPosition(goodsItem.m_GoodsType);
@@ -523,17 +523,17 @@ public class UIAdventureMode : UIMode
 				getitemEft.strArriveEffectName = "FX_UI_camp_count";
 			}
 		}
-		else if (dataItem.m_itemType == ITEM_TYPE.GAMEITEM)
+		else if (dataItem.m_itemType == ITEM_TYPE.IT_GAMEITEM)
 		{
 			getitemEft.strArriveSoundName = "FX_getitem";
 
 			rtDataGameItem gameItem = (rtDataGameItem)dataItem;
-			if (gameItem.m_GameItemType == GAMEITEM_TYPE.HOLYBULLET)
+			if (gameItem.m_GameItemType == GAMEITEM_TYPE.GAT_HOLYBULLET)
 			{
 				getitemEft.strArriveEffectName = "FX_UI_holy_count";
 				getitemEft.vEnd = m_UIHolyBulletItem.GetPos();
 			}
-			else if (gameItem.m_GameItemType == GAMEITEM_TYPE.POTION)
+			else if (gameItem.m_GameItemType == GAMEITEM_TYPE.GAT_POTION)
 			{
 				getitemEft.strArriveEffectName = "FX_UI_potion_count";
 				getitemEft.vEnd = m_UIPotionItem.GetPos();
@@ -548,7 +548,7 @@ public class UIAdventureMode : UIMode
 			getitemEft.vEnd = m_vCampsiteIconPos;
 			getitemEft.strArriveEffectName = "FX_UI_camp_count";
 
-			if (dataItem.m_itemType == ITEM_TYPE.SOULSTONE)
+			if (dataItem.m_itemType == ITEM_TYPE.IT_SOULSTONE)
 			{
 				GlobalFuntion.strLocal.Clear();
 				GlobalFuntion.strLocal.AppendFormat(NonStopDataManager.ToLocalize("$strKey_UI_Message_Get_Description"), NonStopDataManager.ToLocalize(dataItem.m_strName));
@@ -571,7 +571,7 @@ public class UIAdventureMode : UIMode
 
 	public void AddGoldRewardItem(CItemBaseInfo itemBaseInfo, Vector3 vPos)
 	{
-		rtDataItem dataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.ITEM, itemBaseInfo.m_nDataIndex);
+		rtDataItem dataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Item, itemBaseInfo.m_nDataIndex);
 		if (dataItem == null)
 		{
 			return;
@@ -677,18 +677,18 @@ public class UIAdventureMode : UIMode
 			return;
 		}
 
-		if (checkItem.m_itemType == ITEM_TYPE.GAMEITEM)
+		if (checkItem.m_itemType == ITEM_TYPE.IT_GAMEITEM)
 		{
 			rtDataGameItem gameItem = (rtDataGameItem)checkItem;
 
 			// When owned game items change, only the speed and auto-skill buttons are refreshed.
 			// Other item types are ignored here.
-			if (gameItem.m_GameItemType == GAMEITEM_TYPE.GAMESPEED)
+			if (gameItem.m_GameItemType == GAMEITEM_TYPE.GAT_GAMESPEED)
 			{
 				RUITools.SetActive(m_UIGameSpeedItem, m_getPlayerGameInfo.GetGameSpeedItem() != null ? true : false);
 				m_UIGameSpeedItem.Init(m_getPlayerGameInfo, OnGameSpeedEvent);
 			}
-			else if (gameItem.m_GameItemType == GAMEITEM_TYPE.AUTOSKILL)
+			else if (gameItem.m_GameItemType == GAMEITEM_TYPE.GAT_AUTOSKILL)
 			{
 				RUITools.SetActive(m_UIAutoSkillItem, m_getPlayerGameInfo.GetAutoSkillItem() != null ? true : false);
 				m_UIAutoSkillItem.Init(m_getPlayerGameInfo, OnAutoSkillEvent);
@@ -802,7 +802,7 @@ public class UIAdventureMode : UIMode
 			OnGoGoldDungeonEvent();
 		}
 
-		UnitySingleton<ContentsManager>.Instance.OnStartGoldDungeon();
+		UnitySingleton<ContentsManager>.Instance.OnStartGoldDungeon(false);
 	}
 
 	public void ShowGetGoldForGoldDungeon(CItemBaseInfo itemBaseInfo, Vector3 vPos, NonStopEventListenerCItemBaseInfoParam addGetItemEvent)
@@ -815,7 +815,7 @@ public class UIAdventureMode : UIMode
 			return;
 		}
 
-		rtDataItem dataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.ITEM, itemBaseInfo.m_nDataIndex);
+		rtDataItem dataItem = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Item, itemBaseInfo.m_nDataIndex);
 		if (dataItem == null)
 		{
 			return;

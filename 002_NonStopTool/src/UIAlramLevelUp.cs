@@ -13,9 +13,9 @@ public class UIAlramLevelUp : UIAlram
 	public GameObject m_objScreenBlock;
 	public UICamera m_UICamera;
 	
-	public override PopUpUIManager.UI_ID GetPopUIID()
+	public override UI_ID GetPopUIID()
 	{
-		return PopUpUIManager.UI_ID.UI_LEVEL_UP;
+		return UI_ID.UI_LEVEL_UP;
 	}
 	
     public override void OpenWindow()

@@ -17,9 +17,9 @@ public class UIAlramLineMessage : UIAlram
 	List<UIAlramLineMessageItem> m_listLineMessage = new List<UIAlramLineMessageItem>();
 	List<string> m_listReserveMessage = new List<string>();
 
-	public override PopUpUIManager.UI_ID GetPopUIID()
+	public override UI_ID GetPopUIID()
 	{
-		return PopUpUIManager.UI_ID.UI_ALRAM_LINE_MESSAGE;
+		return UI_ID.UI_ALRAM_LINE_MESSAGE;
 	}
 	
 	public override void SetAlramData(stAlramData setData)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.eServicePackage;
 
 /// <summary>
 /// Row of purchasable artifacts plus a paid refresh button; items are pooled and reused across

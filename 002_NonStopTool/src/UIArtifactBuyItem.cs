@@ -1,7 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.eServicePackage;
 
 /// <summary>
 /// One artifact offer: shows the ability gained at the next level and the price for the current
@@ -27,7 +26,7 @@ public class UIArtifactBuyItem : MonoBehaviour
     {
         m_ItemInfo = itemInfo;
 
-        m_artifactData = (rtDataArtifact)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.TABLE_ARTIFACT, m_ItemInfo.m_nDataIndex);
+        m_artifactData = (rtDataArtifact)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Artifact, m_ItemInfo.m_nDataIndex);
                
         RUITools.SetSprite(m_spriteIcon, m_artifactData.m_strIconName, false);
 

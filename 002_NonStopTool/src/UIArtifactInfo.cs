@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.eServicePackage;
 
 /// <summary>
 /// Artifact panel that pairs the buy row with the owned list and passes token changes to both.

@@ -6,9 +6,9 @@ public class UIArtifactLevelUp : UIPopUp
 	public UILabel m_labelDescription;
 	public UILabel m_labelLevelCount;
 
-	public override PopUpUIManager.UI_ID GetPopUIID()
+	public override UI_ID GetPopUIID()
 	{
-		return PopUpUIManager.UI_ID.UI_ARTIFACT_LEVEL_UP;
+		return UI_ID.UI_ARTIFACT_LEVEL_UP;
 	}
 
 	protected override void SetLocalize()

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using nonstopCommon.Data;
-using nonstopCommon.eServicePackage;
 
 /// <summary>
 /// Virtualised list: only m_nShowFullCount rows exist and they are rebound as the view scrolls.

@@ -49,7 +49,7 @@ public class UIAttendance : UIPopUp
 		//출석 체크 보상에 대한 정보
 		m_getGameInfo = gameInfo;
 		//초기 출석체크 리스트 정보
-		var attendanceTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.TABLE_ATTENDANCE);
+		var attendanceTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.Attendance);
 
 		// Progress resets when two or more days have passed since the reference time, or once
 		// every table day has been rewarded, so the cycle starts again from day 1.

@@ -117,7 +117,7 @@ public class UIAttendanceItem : UIListItemBase
                 {
                     nonstopCommon.Data.rtDataItem rewardItem = m_listUseRewardItem[l].GetRewardItemData();
 
-                    if (rewardItem.m_itemType != nonstopCommon.CommDefine.ITEM_TYPE.RandomReward)
+                    if (rewardItem.m_itemType != nonstopCommon.CommDefine.ITEM_TYPE.IT_RANDOMBOX)
                         continue;
 
                     // A slot that was already filled is skipped, so each random slot takes at most

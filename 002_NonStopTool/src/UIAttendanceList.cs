@@ -6,7 +6,7 @@ public class UIAttendanceList : UIListBase
 		float scrollBarPosY = 0f;
         int nIndex = 0;
 
-		var attendanceTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.TABLE_ATTENDANCE);
+		var attendanceTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.Attendance);
 
 		int nRewardedCount = gameInfo.GetAttendanceInfo().m_nRewardLastDay;
 		

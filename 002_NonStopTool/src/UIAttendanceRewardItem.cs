@@ -57,7 +57,7 @@ public class UIAttendanceRewardItem : MonoBehaviour
 		m_spriteItemIcon.height = 84;
 		
 
-		if( itemData.m_itemType == nonstopCommon.CommDefine.ITEM_TYPE.Equip)
+		if( itemData.m_itemType == nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP)
 		{
 
 			// An equip item gets grade stars only; its grade background is set only by SetItemInfo
@@ -160,13 +160,13 @@ public class UIAttendanceRewardItem : MonoBehaviour
     /// </summary>
     public void SetItemInfo( int nindex )
     {
-		nonstopCommon.Data.rtDataItem attendanceinfo = (nonstopCommon.Data.rtDataItem)NonStopDataManager.GetMethod().GetData(nonstopCommon.Data.Engine.rtDataEnum.GROUP.ITEM, nindex);
+		nonstopCommon.Data.rtDataItem attendanceinfo = (nonstopCommon.Data.rtDataItem)NonStopDataManager.GetMethod().GetData(nonstopCommon.Data.Engine.rtDataEnum.GROUP.Item, nindex);
         RUITools.SetSprite(m_spriteItemIcon, UIFuntion.GetSpriteAtlas( m_spriteItemIcon.atlas , attendanceinfo), attendanceinfo.m_strIconName, false);
 
         m_spriteItemIcon.width = 110;
         m_spriteItemIcon.height = 110;
 
-        if (attendanceinfo.m_itemType == nonstopCommon.CommDefine.ITEM_TYPE.Equip)
+        if (attendanceinfo.m_itemType == nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP)
         {
             nonstopCommon.Data.rtDataEquip attendanceInfoEquip = (nonstopCommon.Data.rtDataEquip)attendanceinfo;
 			SetEquipGrade(attendanceInfoEquip.m_Grade);

@@ -46,7 +46,7 @@ public class UIBaseReward : UIPopUp
     public void SetInfo( QuestInfo questInfo )
     {
         m_UIItem.SetData(questInfo.GetQuestRewardItem());
-        m_UIItem.SetItemCount(questInfo.GetQuestRewardCount(), (questInfo.GetQuestRewardItem().m_itemType == CommDefine.ITEM_TYPE.AMMO));
+        m_UIItem.SetItemCount(questInfo.GetQuestRewardCount(), (questInfo.GetQuestRewardItem().m_itemType == CommDefine.ITEM_TYPE.IT_GOODS));
         m_rewardItem = questInfo.GetQuestRewardItem();
         m_dRewardCount = questInfo.GetQuestRewardCount();
 
@@ -77,7 +77,7 @@ public class UIBaseReward : UIPopUp
     public void SetInfo(ItemInfo itemInfo, double dCount, string strTitleName, string strDescription)
     {
         m_UIItem.SetInfo(itemInfo);
-        m_UIItem.SetItemCount(dCount, (itemInfo.GetItemType() == CommDefine.ITEM_TYPE.AMMO));
+        m_UIItem.SetItemCount(dCount, (itemInfo.GetItemType() == CommDefine.ITEM_TYPE.IT_GOODS));
         m_rewardItemInfo = itemInfo;
         m_dRewardCount = dCount;
 
@@ -89,7 +89,7 @@ public class UIBaseReward : UIPopUp
     public void SetInfo(rtDataItem rewardItem, double dCount, string strTitleName, string strDescription)
     {
         m_UIItem.SetData(rewardItem);
-        m_UIItem.SetItemCount(dCount, rewardItem.m_itemType == CommDefine.ITEM_TYPE.AMMO);
+        m_UIItem.SetItemCount(dCount, rewardItem.m_itemType == CommDefine.ITEM_TYPE.IT_GOODS);
         m_rewardItem = rewardItem;
         m_dRewardCount = dCount;
 

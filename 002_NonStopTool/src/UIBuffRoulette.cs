@@ -34,7 +34,7 @@ public class UIBuffRoulette : UIPopUp
 	void OnBuffRouletteStart(nonstopCommon.Data.rtDataMiniGame miniGameData, int nBatting)
 	{
 		int _MaxWeight = 0;
-		var _BuffRouletteTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.TABLE_BUFF_ROULETTE);
+		var _BuffRouletteTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.BuffRoulette);
 		
 		foreach (var rouletteData in _BuffRouletteTable)
 		{

@@ -10,7 +10,7 @@ public class UIBuffRouletteBuffList : UIListBase
 	/// </summary>
 	private void SetBuffData()
 	{
-		var _BuffRouletteTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.TABLE_BUFF_ROULETTE);
+		var _BuffRouletteTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.BuffRoulette);
 		
 		foreach (var rouletteData in _BuffRouletteTable)
 		{

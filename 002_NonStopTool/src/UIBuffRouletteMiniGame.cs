@@ -26,7 +26,7 @@ public class UIBuffRouletteMiniGame : UIMiniGameRoulette
 	/// </summary>
 	protected override void Start()
 	{
-		var _BuffRouletteTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.TABLE_BUFF_ROULETTE);
+		var _BuffRouletteTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.BuffRoulette);
 		
 		int _InnerIndexCount = 0;
 		

@@ -375,13 +375,13 @@ public class UICampsiteMode : UIMode
             PopUpManager.Instance.OpenMessageBox(messageData);
             return;
         }
-        if (miniGameData.m_MiniGameType == nonstopCommon.CommDefine.MiniGameType.RouletteGame)
+        if (miniGameData.m_MiniGameType == nonstopCommon.CommDefine.MiniGameType.MGT_Roulette)
         {
             // Medals are charged here, before the result is known. The roulette only animates the
             // reward chosen below, and the popup pays it out through OnMiniGameReward.
             UnitySingleton<ContentsManager>.Instance.AddItem(UnitySingleton<PlayerGameInfo>.Instance.GetItemGoods(nonstopCommon.CommDefine.GOODS_TYPE.GT_MEDAL), -(miniGameData.m_MiniGameCost * nBatting));
             int nSum = 0;
-            var rouletteRewardTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.ROULETTE);
+            var rouletteRewardTable = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.Roulette);
             foreach (var rouletteReward in rouletteRewardTable)
             {
                 nonstopCommon.Data.rtDataRoulette rewardData = rouletteReward.Value as nonstopCommon.Data.rtDataRoulette;
@@ -409,17 +409,17 @@ public class UICampsiteMode : UIMode
                 rewardIndex++;
             }
         }
-        else if (miniGameData.m_MiniGameType == nonstopCommon.CommDefine.MiniGameType.DartGame)
+        else if (miniGameData.m_MiniGameType == nonstopCommon.CommDefine.MiniGameType.MGT_Dart)
         {
             // The dart branch spends no medals here.
             OnStartDart();
         }
-        else if (miniGameData.m_MiniGameType == nonstopCommon.CommDefine.MiniGameType.CardGame)
+        else if (miniGameData.m_MiniGameType == nonstopCommon.CommDefine.MiniGameType.MGT_CardGame)
         {
             UnitySingleton<ContentsManager>.Instance.AddItem(UnitySingleton<PlayerGameInfo>.Instance.GetItemGoods(nonstopCommon.CommDefine.GOODS_TYPE.GT_MEDAL), -(miniGameData.m_MiniGameCost * nBatting));
             OnStartCardGame();
         }
-        else if (miniGameData.m_MiniGameType == nonstopCommon.CommDefine.MiniGameType.SlotGame)
+        else if (miniGameData.m_MiniGameType == nonstopCommon.CommDefine.MiniGameType.MGT_Slot)
         {
             UnitySingleton<ContentsManager>.Instance.AddItem(UnitySingleton<PlayerGameInfo>.Instance.GetItemGoods(nonstopCommon.CommDefine.GOODS_TYPE.GT_MEDAL), -(miniGameData.m_MiniGameCost * nBatting));
             OnStartSlotGame();
@@ -431,7 +431,7 @@ public class UICampsiteMode : UIMode
         UnitySingleton<ContentsManager>.Instance.UpdateItemInfo(null);
 
         m_getPlayerGameInfo.SaveData();
-        m_getPlayerGameInfo.SaveDataToSocial();
+        m_getPlayerGameInfo.SaveDataToSocial(null);
     }
     private void OnMiniGameReward(nonstopCommon.Data.rtDataItem rewardItem, double dCount)
     {
@@ -459,7 +459,7 @@ public class UICampsiteMode : UIMode
         {
             if(listGift[nIndex].strCouponNumber == strCouponNumber)
             {
-                nonstopCommon.Data.rtDataItem rtDataItem = NonStopDataManager.GetMethod().GetData(nonstopCommon.Data.Engine.rtDataEnum.GROUP.ITEM, listGift[nIndex].nItemIndex) as nonstopCommon.Data.rtDataItem;
+                nonstopCommon.Data.rtDataItem rtDataItem = NonStopDataManager.GetMethod().GetData(nonstopCommon.Data.Engine.rtDataEnum.GROUP.Item, listGift[nIndex].nItemIndex) as nonstopCommon.Data.rtDataItem;
                 if (rtDataItem == null)
                 {
                     return;
@@ -679,7 +679,7 @@ public class UICampsiteMode : UIMode
         // cannot pay twice within one period.
         if (UnitySingleton<TimeManager>.Instance.IsResetTimePass(ResetTimeType.RTT_CAMPSITE_EVENT))
         {
-            ItemInfo elmaInfo = UnitySingleton<PlayerGameInfo>.Instance.GetItemGoods(nonstopCommon.CommDefine.GOODS_TYPE.GT_ELMA);
+            ItemInfo elmaInfo = UnitySingleton<PlayerGameInfo>.Instance.GetItemGoods(nonstopCommon.CommDefine.GOODS_TYPE.GT_GEM);
             // A fixed 200 of this goods is granted. The same amount is shown in the message and in
             // the reward popup.
             UnitySingleton<ContentsManager>.Instance.AddItem(elmaInfo, 200);

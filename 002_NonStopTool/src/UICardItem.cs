@@ -60,7 +60,7 @@ public class UICardItem : UIItem
     {
         m_vStart = m_tran.localPosition;
         m_vMove = vTargetPos - m_tran.localPosition;
-        m_faderMove.Start(0, 1, fTime, IsnaraMath.EaseType.easeInOutQuad);
+        m_faderMove.Start(0, 1, fTime, TelrariaMath.EaseType.easeInOutQuad);
         m_bSpread = true;
     }
 
@@ -81,7 +81,7 @@ public class UICardItem : UIItem
     /// </summary>
     public void SetRotation(float fRotation, float fTime = 0.2f)
     {
-        m_faderRotation.Start(m_fRotation, fRotation, fTime, IsnaraMath.EaseType.easeInOutQuad);
+        m_faderRotation.Start(m_fRotation, fRotation, fTime, TelrariaMath.EaseType.easeInOutQuad);
     }
 
     protected override void Update()

@@ -107,15 +107,15 @@ public class UICloudDataItem : UIListItemBase
 		// the icon switched on.
 		if (type == CloudDataListType.CDLT_Token)
 		{
-			goods = FindGoodsIndex(CommDefine.GOODS_TYPE.GOODS_TYPE_TOKEN);
+			goods = FindGoodsIndex(CommDefine.GOODS_TYPE.GT_TOKEN);
 		}
 		else if(type == CloudDataListType.CDLT_Gem)
 		{
-			goods = FindGoodsIndex(CommDefine.GOODS_TYPE.GOODS_TYPE_DIAMOND);
+			goods = FindGoodsIndex(CommDefine.GOODS_TYPE.GT_GEM);
 		}
 		else if (type == CloudDataListType.CDLT_Gold)
 		{
-			goods = FindGoodsIndex(CommDefine.GOODS_TYPE.GOODS_TYPE_COIN);
+			goods = FindGoodsIndex(CommDefine.GOODS_TYPE.GT_GOLD);
 		}
 
 		if (goods == null)
@@ -136,12 +136,12 @@ public class UICloudDataItem : UIListItemBase
 	}
 
 	/// <summary>
-	/// Returns the first ITEM_GOODS entry of the given goods type in dictionary enumeration order,
+	/// Returns the first Goods table entry of the given goods type in dictionary enumeration order,
 	/// or null if none matches.
 	/// </summary>
 	private rtDataGoods FindGoodsIndex(CommDefine.GOODS_TYPE goodsType)
 	{
-		Dictionary<int, rtData> dicGoods = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.ITEM_GOODS);
+		Dictionary<int, rtData> dicGoods = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Goods);
 		// 1.3.7 씬에서 cs Bypass에서 문자가 사라지는 버그 처리
 		using (Dictionary<int, rtData>.Enumerator it = dicGoods.GetEnumerator())
 		{

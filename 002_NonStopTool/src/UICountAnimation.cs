@@ -47,7 +47,7 @@ public class UICountAnimation : MonoBehaviour
         }
         else
         {
-            RUITools.SetLabelText(m_labelCount, IsnaraFuntion.PositionalNumber(m_dCount));
+            RUITools.SetLabelText(m_labelCount, TelrariaFuntion.PositionalNumber(m_dCount));
         }
     }
 
@@ -66,7 +66,7 @@ public class UICountAnimation : MonoBehaviour
         }
         else
         {
-            RUITools.SetLabelText(m_labelCount, IsnaraFuntion.PositionalNumber(m_dCount + dAddCount));
+            RUITools.SetLabelText(m_labelCount, TelrariaFuntion.PositionalNumber(m_dCount + dAddCount));
         }
 
         // When counting ends, the added amount is folded into the base value.

@@ -78,7 +78,7 @@ public class UIDetailAbilityInfoItem : UIListItemBase
 													unitInfo.GetArtifactAbilityInfo().m_fSkillAttackUp,
 													unitInfo.GetTitleNameAbilityInfo().m_fSkillAttackUp);
 		}
-		else if (eType == CommDefine.MainAbilityType.MAT_Hp)
+		else if (eType == CommDefine.MainAbilityType.MAT_HP)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetUnitAbilityInfo().m_dMaxHp,
 													unitInfo.GetEquipAbilityInfo().m_fHpUp,
@@ -92,20 +92,20 @@ public class UIDetailAbilityInfoItem : UIListItemBase
 	//	detail Ability Value
 	private string GetDetailAbilityValue(CommDefine.AbilityType eType, PlayerUnitInfo unitInfo)
 	{
-		if (eType == CommDefine.AbilityType.AT_CriticalDamageRate)
+		if (eType == CommDefine.AbilityType.AT_CRITICAL_DAMAGE_RATE_UP)
 		{
 			// Critical stats have unit, equipment and artifact parts only; no title part is shown.
 			return GetAbilityInfoStringRendering(   unitInfo.GetUnitAbilityInfo().m_fCriticalDamageRateValue,
 													unitInfo.GetEquipAbilityInfo().m_fCriticalDamageRateUp,
 													unitInfo.GetArtifactAbilityInfo().m_fCriticalDamageRateUp);
 		}
-		else if (eType == CommDefine.AbilityType.AT_CriticalProbability)
+		else if (eType == CommDefine.AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetUnitAbilityInfo().m_fCriticalUsableRateValue,
 													unitInfo.GetEquipAbilityInfo().m_fCriticalUsableRateUp,
 													unitInfo.GetArtifactAbilityInfo().m_fCriticalUsableRateUp);
 		}
-		else if (eType == CommDefine.AbilityType.AT_LongDistance)
+		else if (eType == CommDefine.AbilityType.AT_LONG_DISTANCE_DAMAGE_DOWN)
 		{
 			// These stats have no unit base, so only equipment, artifact and title parts are
 			// shown.
@@ -113,91 +113,91 @@ public class UIDetailAbilityInfoItem : UIListItemBase
 													unitInfo.GetArtifactAbilityInfo().m_fLongDistanceDamageDown,
 													unitInfo.GetTitleNameAbilityInfo().m_fLongDistanceDamageDown);
 		}
-		else if (eType == CommDefine.AbilityType.AT_ShortDistance)
+		else if (eType == CommDefine.AbilityType.AT_SHORT_DISTANCE_DAMAGE_DOWN)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fShortDistanceDamageDown,
 													unitInfo.GetArtifactAbilityInfo().m_fShortDistanceDamageDown,
 													unitInfo.GetTitleNameAbilityInfo().m_fShortDistanceDamageDown);
 		}
-		else if (eType == CommDefine.AbilityType.AT_Bleeding)
+		else if (eType == CommDefine.AbilityType.AT_BLEEDING_RESIST)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fBleedingResist,
 													unitInfo.GetArtifactAbilityInfo().m_fBleedingResist,
 													unitInfo.GetTitleNameAbilityInfo().m_fBleedingResist);
 		}
-		else if (eType == CommDefine.AbilityType.AT_Freezing)
+		else if (eType == CommDefine.AbilityType.AT_FREEZING_RESIST)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fFreezingResist,
 													unitInfo.GetArtifactAbilityInfo().m_fFreezingResist,
 													unitInfo.GetTitleNameAbilityInfo().m_fFreezingResist);
 		}
-		else if (eType == CommDefine.AbilityType.AT_Stun)
+		else if (eType == CommDefine.AbilityType.AT_STUN_RESIST)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fStunResist,
 													unitInfo.GetArtifactAbilityInfo().m_fStunResist,
 													unitInfo.GetTitleNameAbilityInfo().m_fStunResist);
 		}
-		else if (eType == CommDefine.AbilityType.AT_KnockBack)
+		else if (eType == CommDefine.AbilityType.AT_KNOCK_BACK_RESIST)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fKnockBackResist,
 													unitInfo.GetArtifactAbilityInfo().m_fKnockBackResist,
 													unitInfo.GetTitleNameAbilityInfo().m_fKnockBackResist);
 		}
-		else if (eType == CommDefine.AbilityType.AT_MoveSpeed)
+		else if (eType == CommDefine.AbilityType.AT_MOVE_SPEED_UP)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fMoveSpeedUp,
 													unitInfo.GetArtifactAbilityInfo().m_fMoveSpeedUp,
 													unitInfo.GetTitleNameAbilityInfo().m_fMoveSpeedUp);
 		}
-		else if (eType == CommDefine.AbilityType.AT_AttackSpeed)
+		else if (eType == CommDefine.AbilityType.AT_ATTACK_SPEED_UP)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fAttackSpeedUp,
 													unitInfo.GetArtifactAbilityInfo().m_fAttackSpeedUp,
 													unitInfo.GetTitleNameAbilityInfo().m_fAttackSpeedUp);
 		}
-		else if (eType == CommDefine.AbilityType.AT_HitGetHp)
+		else if (eType == CommDefine.AbilityType.AT_HIT_GET_HP)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fHitGetHp,
 													unitInfo.GetArtifactAbilityInfo().m_fHitGetHp,
 													unitInfo.GetTitleNameAbilityInfo().m_fHitGetHp);
 		}
-		else if (eType == CommDefine.AbilityType.AT_DeadGetHp)
+		else if (eType == CommDefine.AbilityType.AT_DEAD_GET_HP)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fDeadGetHp,
 													unitInfo.GetArtifactAbilityInfo().m_fDeadGetHp,
 													unitInfo.GetTitleNameAbilityInfo().m_fDeadGetHp);
 		}
-		else if (eType == CommDefine.AbilityType.AT_RecoveryPerSecond)
+		else if (eType == CommDefine.AbilityType.AT_RECOVERY_PER_SECOND)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fRecoveryPerSecond,
 													unitInfo.GetArtifactAbilityInfo().m_fRecoveryPerSecond,
 													unitInfo.GetTitleNameAbilityInfo().m_fRecoveryPerSecond);
 		}
-		else if (eType == CommDefine.AbilityType.AT_BossDamageUp)
+		else if (eType == CommDefine.AbilityType.AT_BOSS_DAMAGE_UP)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fBossDamageUp,
 													unitInfo.GetArtifactAbilityInfo().m_fBossDamageUp,
 													unitInfo.GetTitleNameAbilityInfo().m_fBossDamageUp);
 		}
-		else if (eType == CommDefine.AbilityType.AT_FairyDamageUp)
+		else if (eType == CommDefine.AbilityType.AT_HOLY_BULLET_DAMAGE_UP)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fHolyBulletDamageUp,
 													unitInfo.GetArtifactAbilityInfo().m_fHolyBulletDamageUp,
 													unitInfo.GetTitleNameAbilityInfo().m_fHolyBulletDamageUp);
 		}
-		else if (eType == CommDefine.AbilityType.AT_SkillCoolTimeDown)
+		else if (eType == CommDefine.AbilityType.AT_SKILL_COOLTIME_DOWN)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fSkillCoolTimeDown,
 													unitInfo.GetArtifactAbilityInfo().m_fSkillCoolTimeDown,
 													unitInfo.GetTitleNameAbilityInfo().m_fSkillCoolTimeDown);
 		}
-		else if (eType == CommDefine.AbilityType.AT_GoldGainUp)
+		else if (eType == CommDefine.AbilityType.AT_GOLD_GAIN_UP)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fGoldGainUp,
 													unitInfo.GetArtifactAbilityInfo().m_fGoldGainUp,
 													unitInfo.GetTitleNameAbilityInfo().m_fGoldGainUp);
 		}
-		else if (eType == CommDefine.AbilityType.AT_TokenGainUp)
+		else if (eType == CommDefine.AbilityType.AT_TOKEN_GAIN_UP)
 		{
 			return GetAbilityInfoStringRendering(   unitInfo.GetEquipAbilityInfo().m_fTokenGainUp,
 													unitInfo.GetArtifactAbilityInfo().m_fTokenGainUp,
@@ -270,10 +270,10 @@ public class UIDetailAbilityInfoItem : UIListItemBase
 	//	get Ability PreMark
 	private string GetAbilityPreMark(CommDefine.AbilityType eType)
 	{
-		if (eType == CommDefine.AbilityType.AT_MoveSpeed || 
-			eType == CommDefine.AbilityType.AT_AttackSpeed ||
-			eType == CommDefine.AbilityType.AT_GoldGainUp ||
-			eType == CommDefine.AbilityType.AT_TokenGainUp)
+		if (eType == CommDefine.AbilityType.AT_MOVE_SPEED_UP || 
+			eType == CommDefine.AbilityType.AT_ATTACK_SPEED_UP ||
+			eType == CommDefine.AbilityType.AT_GOLD_GAIN_UP ||
+			eType == CommDefine.AbilityType.AT_TOKEN_GAIN_UP)
 		{
 			return "+";
 		}

@@ -13,30 +13,30 @@ public class UIDetailAbilityInfoList : UIListBase
 	private CommDefine.MainAbilityType[] m_arrayShowMainAbilityOrder = new CommDefine.MainAbilityType[] {	CommDefine.MainAbilityType.MAT_Attack,				// 공격
 																											CommDefine.MainAbilityType.MAT_Defence,				// 방어
 																											CommDefine.MainAbilityType.MAT_SkillAttack,			// 스킬 공격
-																											CommDefine.MainAbilityType.MAT_Hp,					// HP
+																											CommDefine.MainAbilityType.MAT_HP,					// HP
 																										};
 
 	/// <summary>
 	/// Rows appear in this array's order, so pairs of stats sit together.
 	/// </summary>
-	private CommDefine.AbilityType[] m_arrayShowAbilityOrder = new CommDefine.AbilityType[] {	CommDefine.AbilityType.AT_CriticalDamageRate,		//	크리티컬 데미지
-																								CommDefine.AbilityType.AT_RecoveryPerSecond,		//	초당 회복
-																								CommDefine.AbilityType.AT_CriticalProbability,		//	크리티컬 발동
-																								CommDefine.AbilityType.AT_HitGetHp,					//	타격치 회복
-																								CommDefine.AbilityType.AT_MoveSpeed,				//	이동 속도
-																								CommDefine.AbilityType.AT_DeadGetHp,				//	처치치 회복
-																								CommDefine.AbilityType.AT_AttackSpeed,				//	공격 속도
-																								CommDefine.AbilityType.AT_LongDistance,				//	원거리 데미지 감소
-																								CommDefine.AbilityType.AT_SkillCoolTimeDown,		//	스킬 쿨타임 감소
-																								CommDefine.AbilityType.AT_ShortDistance,			//	근거리 데미지 감소
-																								CommDefine.AbilityType.AT_BossDamageUp,				//	보스 대상 데미지 증대
-																								CommDefine.AbilityType.AT_Bleeding,					//	출혈 상태 이상내성
-																								CommDefine.AbilityType.AT_FairyDamageUp,			//	신성한 탄환 데미지 증대
-																								CommDefine.AbilityType.AT_Freezing,					//	빙결 상태 이상내성
-																								CommDefine.AbilityType.AT_GoldGainUp,				//	골드 획득량 증대
-																								CommDefine.AbilityType.AT_Stun,						//	경직 상태 이상내성
-																								CommDefine.AbilityType.AT_TokenGainUp,				//	토큰 획득량 증대
-																								CommDefine.AbilityType.AT_KnockBack,				//	넉백 상태 이상내성
+	private CommDefine.AbilityType[] m_arrayShowAbilityOrder = new CommDefine.AbilityType[] {	CommDefine.AbilityType.AT_CRITICAL_DAMAGE_RATE_UP,		//	크리티컬 데미지
+																								CommDefine.AbilityType.AT_RECOVERY_PER_SECOND,		//	초당 회복
+																								CommDefine.AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP,		//	크리티컬 발동
+																								CommDefine.AbilityType.AT_HIT_GET_HP,					//	타격치 회복
+																								CommDefine.AbilityType.AT_MOVE_SPEED_UP,				//	이동 속도
+																								CommDefine.AbilityType.AT_DEAD_GET_HP,				//	처치치 회복
+																								CommDefine.AbilityType.AT_ATTACK_SPEED_UP,				//	공격 속도
+																								CommDefine.AbilityType.AT_LONG_DISTANCE_DAMAGE_DOWN,				//	원거리 데미지 감소
+																								CommDefine.AbilityType.AT_SKILL_COOLTIME_DOWN,		//	스킬 쿨타임 감소
+																								CommDefine.AbilityType.AT_SHORT_DISTANCE_DAMAGE_DOWN,			//	근거리 데미지 감소
+																								CommDefine.AbilityType.AT_BOSS_DAMAGE_UP,				//	보스 대상 데미지 증대
+																								CommDefine.AbilityType.AT_BLEEDING_RESIST,					//	출혈 상태 이상내성
+																								CommDefine.AbilityType.AT_HOLY_BULLET_DAMAGE_UP,			//	신성한 탄환 데미지 증대
+																								CommDefine.AbilityType.AT_FREEZING_RESIST,					//	빙결 상태 이상내성
+																								CommDefine.AbilityType.AT_GOLD_GAIN_UP,				//	골드 획득량 증대
+																								CommDefine.AbilityType.AT_STUN_RESIST,						//	경직 상태 이상내성
+																								CommDefine.AbilityType.AT_TOKEN_GAIN_UP,				//	토큰 획득량 증대
+																								CommDefine.AbilityType.AT_KNOCK_BACK_RESIST,				//	넉백 상태 이상내성
 																							 };
 
 	/// <summary>
@@ -83,7 +83,7 @@ public class UIDetailAbilityInfoList : UIListBase
 			}
 
 			// 1.3.4 캐릭터 정보에서 15번부터 Out of Range 버그 처리
-			RUITools.SetActive(item, !(m_arrayShowAbilityOrder[i] == CommDefine.AbilityType.AT_Null));
+			RUITools.SetActive(item, !(m_arrayShowAbilityOrder[i] == CommDefine.AbilityType.AT_NONE));
 			item.SetInfo(m_arrayShowAbilityOrder[i], unitInfo);
 			item.name = m_arrayShowAbilityOrder[i].ToString();
 		}

@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon;
 
 /// <summary>
@@ -53,19 +53,19 @@ public class UIEnchant : MonoBehaviour
 
 		string strIcon = string.Empty;
 		// Types not listed here leave the icon name empty.
-		if(m_eType == MainAbilityType.MAINTYPE_ATTACK)
+		if(m_eType == MainAbilityType.MAT_Attack)
 		{
 			strIcon = "Icon_Contents_Attack";
 		}
-		else if(m_eType == MainAbilityType.MAINTYPE_SKILL)
+		else if(m_eType == MainAbilityType.MAT_SkillAttack)
 		{
 			strIcon = "Icon_Contents_Skill";
 		}
-		else if(m_eType == MainAbilityType.MAINTYPE_DEFFENCE)
+		else if(m_eType == MainAbilityType.MAT_Defence)
 		{
 			strIcon = "Icon_Contents_Deffence";
 		}
-		else if(m_eType == MainAbilityType.MAINTYPE_LIFE)
+		else if(m_eType == MainAbilityType.MAT_HP)
 		{
 			strIcon = "Icon_Contents_Life";
 		}

@@ -24,7 +24,7 @@ public class UIEquipCompose : UIPopUp
 	public GameObject				m_objEquipComposeBlock;
 	public GameObject				m_objEquipComposeEffect;
 
-	private CommDefine.EQUIP_GRADE	m_eSelectEquipGrade = CommDefine.EQUIP_GRADE.EQUIPGRADE_BASIC;
+	private CommDefine.EQUIP_GRADE	m_eSelectEquipGrade = CommDefine.EQUIP_GRADE.EG_NORMAL;
 	/// <summary>
 	/// Refilled from the slots on each compose start, so it holds one entry per slot, including
 	/// empty ones.
@@ -118,7 +118,7 @@ public class UIEquipCompose : UIPopUp
 		m_btnEquipCompose.SetEnable( false );
 
 		// 비용 보여준다.
-		Dictionary<int, rtData> rtDataEquipLevelCompose = NonStopDataManager.GetMethod().GetTable( rtDataEnum.TABLE.EQUIP_LEVEL_COMPOSE );
+		Dictionary<int, rtData> rtDataEquipLevelCompose = NonStopDataManager.GetMethod().GetTable( rtDataEnum.TABLE.EquipCompose );
 		// The cost shown is taken from the first table row whose grade matches; if none matches,
 		// the label keeps its previous text.
 		foreach( KeyValuePair<int, rtData> rtData in rtDataEquipLevelCompose )

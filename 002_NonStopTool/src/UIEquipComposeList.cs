@@ -1,9 +1,7 @@
 using UnityEngine;
 using nonstopCommon;
 using nonstopCommon.Data;
-using nonstopCommon.Table.Engine;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.Engine;
 
 public class UIEquipComposeList : UIListBase 
 {
@@ -26,7 +24,7 @@ public class UIEquipComposeList : UIListBase
 		for( int i=0;i<nCount;i++ )
 		{
 			ItemInfo itemInfo = gameInfo.m_listItems[i];
-			if( itemInfo.GetItemType() != CommDefine.ITEM_TYPE.ITEM_EQUIP )
+			if( itemInfo.GetItemType() != CommDefine.ITEM_TYPE.IT_EQUIP )
 				continue;
 
 			if( itemInfo.GetEquipGrade() != eSortType )

@@ -39,71 +39,71 @@ public static class UIFuntion
 		double num = 0.0;
 		switch (eType)
 		{
-		case CommDefine.AbilityType.ABILITYTYPE_CRITICALDAMAGERATEUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_CRITICALDAMAGERATEUP, (double)unitInfo.GetCiriticlaDamageRateValue());
+		case CommDefine.AbilityType.AT_CRITICAL_DAMAGE_RATE_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_CRITICAL_DAMAGE_RATE_UP, (double)unitInfo.GetCiriticlaDamageRateValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_CRITICALUSABLERATEUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_CRITICALUSABLERATEUP, (double)unitInfo.GetCriticalUsableRateValue());
+		case CommDefine.AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP, (double)unitInfo.GetCriticalUsableRateValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_LONGDISTANCEDAMAGEDOWN:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_LONGDISTANCEDAMAGEDOWN, (double)unitInfo.GetLongDistanceDamageDownValue());
+		case CommDefine.AbilityType.AT_LONG_DISTANCE_DAMAGE_DOWN:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_LONG_DISTANCE_DAMAGE_DOWN, (double)unitInfo.GetLongDistanceDamageDownValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_SHORTDISTANCEDAMAGEDOWN:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_SHORTDISTANCEDAMAGEDOWN, (double)unitInfo.GetShortDistanceDamageDownValue());
+		case CommDefine.AbilityType.AT_SHORT_DISTANCE_DAMAGE_DOWN:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SHORT_DISTANCE_DAMAGE_DOWN, (double)unitInfo.GetShortDistanceDamageDownValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_BLEEDINGRESIST:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_BLEEDINGRESIST, (double)unitInfo.GetAbilityBleedingResistValue());
+		case CommDefine.AbilityType.AT_BLEEDING_RESIST:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_BLEEDING_RESIST, (double)unitInfo.GetAbilityBleedingResistValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_FREEZINGRESIST:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_FREEZINGRESIST, (double)unitInfo.GetAbilityFreezingResistValue());
+		case CommDefine.AbilityType.AT_FREEZING_RESIST:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_FREEZING_RESIST, (double)unitInfo.GetAbilityFreezingResistValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_STUNRESIST:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_STUNRESIST, (double)unitInfo.GetAbilityStunResistValue());
+		case CommDefine.AbilityType.AT_STUN_RESIST:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_STUN_RESIST, (double)unitInfo.GetAbilityStunResistValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_KNOCKBACKRESIST:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_KNOCKBACKRESIST, (double)unitInfo.GetAbilityKnockBackResistValue());
+		case CommDefine.AbilityType.AT_KNOCK_BACK_RESIST:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_KNOCK_BACK_RESIST, (double)unitInfo.GetAbilityKnockBackResistValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_MOVESPEEDUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_MOVESPEEDUP, (double)unitInfo.GetAbilityMoveSpeedUpValue());
+		case CommDefine.AbilityType.AT_MOVE_SPEED_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_MOVE_SPEED_UP, (double)unitInfo.GetAbilityMoveSpeedUpValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_ATTACKSPEEDUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_ATTACKSPEEDUP, (double)unitInfo.GetAbilityAttackSpeedUpValue());
+		case CommDefine.AbilityType.AT_ATTACK_SPEED_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_ATTACK_SPEED_UP, (double)unitInfo.GetAbilityAttackSpeedUpValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_HITHPGET:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_HITHPGET, (double)unitInfo.GetAbilityHitGetHpValue());
+		case CommDefine.AbilityType.AT_HIT_GET_HP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_HIT_GET_HP, (double)unitInfo.GetAbilityHitGetHpValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_DEAD_HPGET:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_DEAD_HPGET, (double)unitInfo.GetAbilityDeadGetHpValue());
+		case CommDefine.AbilityType.AT_DEAD_GET_HP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_DEAD_GET_HP, (double)unitInfo.GetAbilityDeadGetHpValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_PER_SEC_HPRECOVERY:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_PER_SEC_HPRECOVERY, (double)unitInfo.GetAbilityRecoveryPerSecondValue());
+		case CommDefine.AbilityType.AT_RECOVERY_PER_SECOND:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_RECOVERY_PER_SECOND, (double)unitInfo.GetAbilityRecoveryPerSecondValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_BOSSDAMAGEUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_BOSSDAMAGEUP, (double)unitInfo.GetAbilityBossDamageUpValue());
+		case CommDefine.AbilityType.AT_BOSS_DAMAGE_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_BOSS_DAMAGE_UP, (double)unitInfo.GetAbilityBossDamageUpValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_HOLYBULLETDAMAGEUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_HOLYBULLETDAMAGEUP, (double)unitInfo.GetAbilityHolyBulletDamageUpValue());
+		case CommDefine.AbilityType.AT_HOLY_BULLET_DAMAGE_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_HOLY_BULLET_DAMAGE_UP, (double)unitInfo.GetAbilityHolyBulletDamageUpValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_ATTACKUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_ATTACKUP, (double)unitInfo.GetAbilityAttackAbilityUpValue());
+		case CommDefine.AbilityType.AT_ATTACK_ABILITY_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_ATTACK_ABILITY_UP, (double)unitInfo.GetAbilityAttackAbilityUpValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_SKILLATTACKUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_SKILLATTACKUP, (double)unitInfo.GetSkillAttackValue());
+		case CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP, (double)unitInfo.GetSkillAttackValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_DEFENCEUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_DEFENCEUP, (double)unitInfo.GetAbilityDefenceUpValue());
+		case CommDefine.AbilityType.AT_DEFENCE_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_DEFENCE_UP, (double)unitInfo.GetAbilityDefenceUpValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_HPUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_HPUP, (double)unitInfo.GetAbilityHpUpValue());
+		case CommDefine.AbilityType.AT_HP_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_HP_UP, (double)unitInfo.GetAbilityHpUpValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_SKILLCOOLTIMEDOWN:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_SKILLCOOLTIMEDOWN, (double)unitInfo.GetAbilitySkillCoolTimeDownValue());
+		case CommDefine.AbilityType.AT_SKILL_COOLTIME_DOWN:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SKILL_COOLTIME_DOWN, (double)unitInfo.GetAbilitySkillCoolTimeDownValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_GOLDGAINUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_GOLDGAINUP, (double)unitInfo.GetAbilityGoldGainUpValue());
+		case CommDefine.AbilityType.AT_GOLD_GAIN_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_GOLD_GAIN_UP, (double)unitInfo.GetAbilityGoldGainUpValue());
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_TOKENGAINUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_TOKENGAINUP, (double)unitInfo.GetAbilityTokenGainUpValue());
+		case CommDefine.AbilityType.AT_TOKEN_GAIN_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_TOKEN_GAIN_UP, (double)unitInfo.GetAbilityTokenGainUpValue());
 			break;
 		}
 		if (bPositionalNumber)
@@ -129,71 +129,71 @@ public static class UIFuntion
 		double num = 0.0;
 		switch (eType)
 		{
-		case CommDefine.AbilityType.ABILITYTYPE_CRITICALDAMAGERATEUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_CRITICALDAMAGERATEUP, (double)abilityInfo.m_fCriticalDamageRateUp);
+		case CommDefine.AbilityType.AT_CRITICAL_DAMAGE_RATE_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_CRITICAL_DAMAGE_RATE_UP, (double)abilityInfo.m_fCriticalDamageRateUp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_CRITICALUSABLERATEUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_CRITICALUSABLERATEUP, (double)abilityInfo.m_fCriticalUsableRateUp);
+		case CommDefine.AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP, (double)abilityInfo.m_fCriticalUsableRateUp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_LONGDISTANCEDAMAGEDOWN:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_LONGDISTANCEDAMAGEDOWN, (double)abilityInfo.m_fLongDistanceDamageDown);
+		case CommDefine.AbilityType.AT_LONG_DISTANCE_DAMAGE_DOWN:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_LONG_DISTANCE_DAMAGE_DOWN, (double)abilityInfo.m_fLongDistanceDamageDown);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_SHORTDISTANCEDAMAGEDOWN:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_SHORTDISTANCEDAMAGEDOWN, (double)abilityInfo.m_fShortDistanceDamageDown);
+		case CommDefine.AbilityType.AT_SHORT_DISTANCE_DAMAGE_DOWN:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SHORT_DISTANCE_DAMAGE_DOWN, (double)abilityInfo.m_fShortDistanceDamageDown);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_BLEEDINGRESIST:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_BLEEDINGRESIST, (double)abilityInfo.m_fBleedingResist);
+		case CommDefine.AbilityType.AT_BLEEDING_RESIST:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_BLEEDING_RESIST, (double)abilityInfo.m_fBleedingResist);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_FREEZINGRESIST:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_FREEZINGRESIST, (double)abilityInfo.m_fFreezingResist);
+		case CommDefine.AbilityType.AT_FREEZING_RESIST:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_FREEZING_RESIST, (double)abilityInfo.m_fFreezingResist);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_STUNRESIST:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_STUNRESIST, (double)abilityInfo.m_fStunResist);
+		case CommDefine.AbilityType.AT_STUN_RESIST:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_STUN_RESIST, (double)abilityInfo.m_fStunResist);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_KNOCKBACKRESIST:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_KNOCKBACKRESIST, (double)abilityInfo.m_fKnockBackResist);
+		case CommDefine.AbilityType.AT_KNOCK_BACK_RESIST:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_KNOCK_BACK_RESIST, (double)abilityInfo.m_fKnockBackResist);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_MOVESPEEDUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_MOVESPEEDUP, (double)abilityInfo.m_fMoveSpeedUp);
+		case CommDefine.AbilityType.AT_MOVE_SPEED_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_MOVE_SPEED_UP, (double)abilityInfo.m_fMoveSpeedUp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_ATTACKSPEEDUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_ATTACKSPEEDUP, (double)abilityInfo.m_fAttackSpeedUp);
+		case CommDefine.AbilityType.AT_ATTACK_SPEED_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_ATTACK_SPEED_UP, (double)abilityInfo.m_fAttackSpeedUp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_HITHPGET:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_HITHPGET, (double)abilityInfo.m_fHitGetHp);
+		case CommDefine.AbilityType.AT_HIT_GET_HP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_HIT_GET_HP, (double)abilityInfo.m_fHitGetHp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_DEAD_HPGET:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_DEAD_HPGET, (double)abilityInfo.m_fDeadGetHp);
+		case CommDefine.AbilityType.AT_DEAD_GET_HP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_DEAD_GET_HP, (double)abilityInfo.m_fDeadGetHp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_PER_SEC_HPRECOVERY:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_PER_SEC_HPRECOVERY, (double)abilityInfo.m_fRecoveryPerSecond);
+		case CommDefine.AbilityType.AT_RECOVERY_PER_SECOND:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_RECOVERY_PER_SECOND, (double)abilityInfo.m_fRecoveryPerSecond);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_BOSSDAMAGEUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_BOSSDAMAGEUP, (double)abilityInfo.m_fBossDamageUp);
+		case CommDefine.AbilityType.AT_BOSS_DAMAGE_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_BOSS_DAMAGE_UP, (double)abilityInfo.m_fBossDamageUp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_HOLYBULLETDAMAGEUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_HOLYBULLETDAMAGEUP, (double)abilityInfo.m_fHolyBulletDamageUp);
+		case CommDefine.AbilityType.AT_HOLY_BULLET_DAMAGE_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_HOLY_BULLET_DAMAGE_UP, (double)abilityInfo.m_fHolyBulletDamageUp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_ATTACKUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_ATTACKUP, (double)abilityInfo.m_fAttackUp);
+		case CommDefine.AbilityType.AT_ATTACK_ABILITY_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_ATTACK_ABILITY_UP, (double)abilityInfo.m_fAttackUp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_SKILLATTACKUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_SKILLATTACKUP, (double)abilityInfo.m_fSkillAttackUp);
+		case CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP, (double)abilityInfo.m_fSkillAttackUp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_DEFENCEUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_DEFENCEUP, (double)abilityInfo.m_fDefenceUp);
+		case CommDefine.AbilityType.AT_DEFENCE_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_DEFENCE_UP, (double)abilityInfo.m_fDefenceUp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_HPUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_HPUP, (double)abilityInfo.m_fHpUp);
+		case CommDefine.AbilityType.AT_HP_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_HP_UP, (double)abilityInfo.m_fHpUp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_SKILLCOOLTIMEDOWN:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_SKILLCOOLTIMEDOWN, (double)abilityInfo.m_fSkillCoolTimeDown);
+		case CommDefine.AbilityType.AT_SKILL_COOLTIME_DOWN:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SKILL_COOLTIME_DOWN, (double)abilityInfo.m_fSkillCoolTimeDown);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_GOLDGAINUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_GOLDGAINUP, (double)abilityInfo.m_fGoldGainUp);
+		case CommDefine.AbilityType.AT_GOLD_GAIN_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_GOLD_GAIN_UP, (double)abilityInfo.m_fGoldGainUp);
 			break;
-		case CommDefine.AbilityType.ABILITYTYPE_TOKENGAINUP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.ABILITYTYPE_TOKENGAINUP, (double)abilityInfo.m_fTokenGainUp);
+		case CommDefine.AbilityType.AT_TOKEN_GAIN_UP:
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_TOKEN_GAIN_UP, (double)abilityInfo.m_fTokenGainUp);
 			break;
 		}
 		if (bPositionalNumber)
@@ -235,28 +235,28 @@ public static class UIFuntion
 	{
 		return new List<UIFuntion.stUIAbilityString>
 		{
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_CRITICALDAMAGERATEUP, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_CRITICALUSABLERATEUP, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_LONGDISTANCEDAMAGEDOWN, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_SHORTDISTANCEDAMAGEDOWN, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_BLEEDINGRESIST, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_FREEZINGRESIST, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_STUNRESIST, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_KNOCKBACKRESIST, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_MOVESPEEDUP, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_ATTACKSPEEDUP, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_HITHPGET, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_DEAD_HPGET, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_PER_SEC_HPRECOVERY, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_BOSSDAMAGEUP, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_HOLYBULLETDAMAGEUP, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_ATTACKUP, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_SKILLATTACKUP, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_DEFENCEUP, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_HPUP, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_SKILLCOOLTIMEDOWN, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_GOLDGAINUP, abilityInfo, false),
-			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.ABILITYTYPE_TOKENGAINUP, abilityInfo, false)
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_CRITICAL_DAMAGE_RATE_UP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_LONG_DISTANCE_DAMAGE_DOWN, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_SHORT_DISTANCE_DAMAGE_DOWN, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_BLEEDING_RESIST, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_FREEZING_RESIST, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_STUN_RESIST, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_KNOCK_BACK_RESIST, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_MOVE_SPEED_UP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_ATTACK_SPEED_UP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_HIT_GET_HP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_DEAD_GET_HP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_RECOVERY_PER_SECOND, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_BOSS_DAMAGE_UP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_HOLY_BULLET_DAMAGE_UP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_ATTACK_ABILITY_UP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_DEFENCE_UP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_HP_UP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_SKILL_COOLTIME_DOWN, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_GOLD_GAIN_UP, abilityInfo, false),
+			UIFuntion.GetAbilityStringAndValueString(CommDefine.AbilityType.AT_TOKEN_GAIN_UP, abilityInfo, false)
 		};
 	}
 
@@ -287,19 +287,19 @@ public static class UIFuntion
 		uIAbilityString.m_strName = UIFuntion.GetMainAbilityString(eType);
 		uIAbilityString.m_strValue = string.Empty;
 		uIAbilityString.m_strMark = string.Empty;
-		if (eType == CommDefine.MainAbilityType.MAINABILITYTYPE_ATTACK)
+		if (eType == CommDefine.MainAbilityType.MAT_Attack)
 		{
 			uIAbilityString.m_strValue = UIFuntion.GetMeasureString(unitInfo.GetAttackValue());
 		}
-		else if (eType == CommDefine.MainAbilityType.MAINABILITYTYPE_DEFENCE)
+		else if (eType == CommDefine.MainAbilityType.MAT_Defence)
 		{
 			uIAbilityString.m_strValue = UIFuntion.GetMeasureString(unitInfo.GetDefenceValue());
 		}
-		else if (eType == CommDefine.MainAbilityType.MAINABILITYTYPE_SKILLATTACK)
+		else if (eType == CommDefine.MainAbilityType.MAT_SkillAttack)
 		{
 			uIAbilityString.m_strValue = UIFuntion.GetMeasureString(unitInfo.GetSkillAttackValue());
 		}
-		else if (eType == CommDefine.MainAbilityType.MAINABILITYTYPE_MAXHP)
+		else if (eType == CommDefine.MainAbilityType.MAT_HP)
 		{
 			uIAbilityString.m_strValue = UIFuntion.GetMeasureString(unitInfo.GetMaxHp());
 		}
@@ -308,19 +308,19 @@ public static class UIFuntion
 
 	public static string GetMainAbilityString(CommDefine.MainAbilityType eType)
 	{
-		if (eType == CommDefine.MainAbilityType.MAINABILITYTYPE_ATTACK)
+		if (eType == CommDefine.MainAbilityType.MAT_Attack)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_Attack");
 		}
-		if (eType == CommDefine.MainAbilityType.MAINABILITYTYPE_MAXHP)
+		if (eType == CommDefine.MainAbilityType.MAT_HP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_HP");
 		}
-		if (eType == CommDefine.MainAbilityType.MAINABILITYTYPE_SKILLATTACK)
+		if (eType == CommDefine.MainAbilityType.MAT_SkillAttack)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_SkillAttack");
 		}
-		if (eType == CommDefine.MainAbilityType.MAINABILITYTYPE_DEFENCE)
+		if (eType == CommDefine.MainAbilityType.MAT_Defence)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_Defence");
 		}
@@ -329,19 +329,19 @@ public static class UIFuntion
 
 	public static string GetMainAbilityIconName(CommDefine.MainAbilityType eType)
 	{
-		if (eType == CommDefine.MainAbilityType.MAINABILITYTYPE_ATTACK)
+		if (eType == CommDefine.MainAbilityType.MAT_Attack)
 		{
 			return "Icon_Contents_Attack";
 		}
-		if (eType == CommDefine.MainAbilityType.MAINABILITYTYPE_MAXHP)
+		if (eType == CommDefine.MainAbilityType.MAT_HP)
 		{
 			return "Icon_Contents_Life";
 		}
-		if (eType == CommDefine.MainAbilityType.MAINABILITYTYPE_SKILLATTACK)
+		if (eType == CommDefine.MainAbilityType.MAT_SkillAttack)
 		{
 			return "Icon_Contents_Skill";
 		}
-		if (eType == CommDefine.MainAbilityType.MAINABILITYTYPE_DEFENCE)
+		if (eType == CommDefine.MainAbilityType.MAT_Defence)
 		{
 			return "Icon_Contents_Deffence";
 		}
@@ -350,91 +350,91 @@ public static class UIFuntion
 
 	public static string GetAbilityString(CommDefine.AbilityType eType)
 	{
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_CRITICALDAMAGERATEUP)
+		if (eType == CommDefine.AbilityType.AT_CRITICAL_DAMAGE_RATE_UP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_CriticalDamageRateUp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_CRITICALUSABLERATEUP)
+		if (eType == CommDefine.AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_CriticalUsableRateUp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_LONGDISTANCEDAMAGEDOWN)
+		if (eType == CommDefine.AbilityType.AT_LONG_DISTANCE_DAMAGE_DOWN)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_LongDistanceDamageDown");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_SHORTDISTANCEDAMAGEDOWN)
+		if (eType == CommDefine.AbilityType.AT_SHORT_DISTANCE_DAMAGE_DOWN)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_ShortDistanceDamageDown");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_BLEEDINGRESIST)
+		if (eType == CommDefine.AbilityType.AT_BLEEDING_RESIST)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_BleedingResist");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_FREEZINGRESIST)
+		if (eType == CommDefine.AbilityType.AT_FREEZING_RESIST)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_FreezingResist");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_STUNRESIST)
+		if (eType == CommDefine.AbilityType.AT_STUN_RESIST)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_StunResist");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_KNOCKBACKRESIST)
+		if (eType == CommDefine.AbilityType.AT_KNOCK_BACK_RESIST)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_KnockBackResist");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_MOVESPEEDUP)
+		if (eType == CommDefine.AbilityType.AT_MOVE_SPEED_UP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_MoveSpeedUp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_ATTACKSPEEDUP)
+		if (eType == CommDefine.AbilityType.AT_ATTACK_SPEED_UP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_AttackSpeedUp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_HITHPGET)
+		if (eType == CommDefine.AbilityType.AT_HIT_GET_HP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_HitGetHp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_DEAD_HPGET)
+		if (eType == CommDefine.AbilityType.AT_DEAD_GET_HP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_DeadGetHp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_PER_SEC_HPRECOVERY)
+		if (eType == CommDefine.AbilityType.AT_RECOVERY_PER_SECOND)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_RecoveryPerSecond");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_BOSSDAMAGEUP)
+		if (eType == CommDefine.AbilityType.AT_BOSS_DAMAGE_UP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_BossDamageUp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_HOLYBULLETDAMAGEUP)
+		if (eType == CommDefine.AbilityType.AT_HOLY_BULLET_DAMAGE_UP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_HolyBulletDamageUp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_ATTACKUP)
+		if (eType == CommDefine.AbilityType.AT_ATTACK_ABILITY_UP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_AttackAbilityUp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_SKILLATTACKUP)
+		if (eType == CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_SkillAttackDamageUp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_DEFENCEUP)
+		if (eType == CommDefine.AbilityType.AT_DEFENCE_UP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_DefenceUp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_HPUP)
+		if (eType == CommDefine.AbilityType.AT_HP_UP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_HpUp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_SKILLCOOLTIMEDOWN)
+		if (eType == CommDefine.AbilityType.AT_SKILL_COOLTIME_DOWN)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_SkillCoolTimeDown");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_GOLDGAINUP)
+		if (eType == CommDefine.AbilityType.AT_GOLD_GAIN_UP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_GoldGainUp");
 		}
-		if (eType == CommDefine.AbilityType.ABILITYTYPE_TOKENGAINUP)
+		if (eType == CommDefine.AbilityType.AT_TOKEN_GAIN_UP)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_Ability_TokenGainUp");
 		}
@@ -448,15 +448,15 @@ public static class UIFuntion
 	{
 		switch (eGrade)
 		{
-		case CommDefine.EQUIP_GRADE.EG_COMON:
+		case CommDefine.EQUIP_GRADE.EG_NORMAL:
 			return "Grade_01";
-		case CommDefine.EQUIP_GRADE.EG_UNCOMMON:
+		case CommDefine.EQUIP_GRADE.EG_HIGH:
 			return "Grade_02";
-		case CommDefine.EQUIP_GRADE.EG_RARE:
+		case CommDefine.EQUIP_GRADE.EG_UNIQUE:
 			return "Grade_03";
-		case CommDefine.EQUIP_GRADE.EG_EPIC:
+		case CommDefine.EQUIP_GRADE.EG_HERO:
 			return "Grade_04";
-		case CommDefine.EQUIP_GRADE.EG_LEGENDARY:
+		case CommDefine.EQUIP_GRADE.EG_LEGEND:
 			return "Grade_05";
 		default:
 			return "Grade_01";
@@ -470,15 +470,15 @@ public static class UIFuntion
 	{
 		switch (eGrade)
 		{
-		case CommDefine.EQUIP_GRADE.EG_COMON:
+		case CommDefine.EQUIP_GRADE.EG_NORMAL:
 			return "Equip_Back";
-		case CommDefine.EQUIP_GRADE.EG_UNCOMMON:
+		case CommDefine.EQUIP_GRADE.EG_HIGH:
 			return "Equip_Back_Green";
-		case CommDefine.EQUIP_GRADE.EG_RARE:
+		case CommDefine.EQUIP_GRADE.EG_UNIQUE:
 			return "Equip_Back_Blue";
-		case CommDefine.EQUIP_GRADE.EG_EPIC:
+		case CommDefine.EQUIP_GRADE.EG_HERO:
 			return "Equip_Back_Purple";
-		case CommDefine.EQUIP_GRADE.EG_LEGENDARY:
+		case CommDefine.EQUIP_GRADE.EG_LEGEND:
 			return "Equip_Back_Red";
 		default:
 			return "Equip_Back";
@@ -509,11 +509,11 @@ public static class UIFuntion
 		// goes through the item-type rule. Only the equip table outside that group is sent to
 		// "Item_Grade".
 		rtDataEnum.GROUP eGroup = (rtDataEnum.GROUP)Macro.HIWORD((int)data.Table);
-		if (eGroup == rtDataEnum.GROUP.GROUP_ITEM)
+		if (eGroup == rtDataEnum.GROUP.Item)
 		{
 			return UIFuntion.GetSpriteAtlas(curAtlas, data as rtDataItem);
 		}
-		if (data.Table == rtDataEnum.TABLE.TABLE_EQUIP)
+		if (data.Table == rtDataEnum.TABLE.Equip)
 		{
 			return UIFuntion.GetSpriteAtlas(curAtlas, "Item_Grade");
 		}
@@ -547,15 +547,15 @@ public static class UIFuntion
 	{
 		switch (eType)
 		{
-		case CommDefine.EQUIP_DETAIL_TYPE.EDT_HAT:
+		case CommDefine.EQUIP_DETAIL_TYPE.EDT_HELMET:
 			return NonStopDataManager.ToLocalize("$strKey_UI_Helmet");
 		case CommDefine.EQUIP_DETAIL_TYPE.EDT_ARMOR:
 			return NonStopDataManager.ToLocalize("$strKey_UI_Armor");
 		case CommDefine.EQUIP_DETAIL_TYPE.EDT_GLOVES:
 			return NonStopDataManager.ToLocalize("$strKey_UI_Gloves");
-		case CommDefine.EQUIP_DETAIL_TYPE.EDT_BOOTS:
+		case CommDefine.EQUIP_DETAIL_TYPE.EDT_SHOES:
 			return NonStopDataManager.ToLocalize("$strKey_UI_Shoes");
-		case CommDefine.EQUIP_DETAIL_TYPE.EDT_WING:
+		case CommDefine.EQUIP_DETAIL_TYPE.EDT_WINGS:
 			return NonStopDataManager.ToLocalize("$strKey_UI_Wing");
 		case CommDefine.EQUIP_DETAIL_TYPE.EDT_WEAPON:
 			return NonStopDataManager.ToLocalize("$strKey_UI_Weapon");
@@ -568,15 +568,15 @@ public static class UIFuntion
 	{
 		switch (eType)
 		{
-		case CommDefine.GOODS_TYPE.GOODS_GOLD:
+		case CommDefine.GOODS_TYPE.GT_GOLD:
 			return NonStopDataManager.ToLocalize("$strKey_gold_1");
-		case CommDefine.GOODS_TYPE.GOODS_JEWEL:
+		case CommDefine.GOODS_TYPE.GT_GEM:
 			return NonStopDataManager.ToLocalize("$strKey_jewel_1");
-		case CommDefine.GOODS_TYPE.GOODS_TOKEN:
+		case CommDefine.GOODS_TYPE.GT_TOKEN:
 			return NonStopDataManager.ToLocalize("$strKey_token_1");
-		case CommDefine.GOODS_TYPE.GOODS_SOUL_STONE:
+		case CommDefine.GOODS_TYPE.GT_MEDAL:
 			return NonStopDataManager.ToLocalize("$strKey_medal_1");
-		case CommDefine.GOODS_TYPE.GOODS_BUILDSTONE:
+		case CommDefine.GOODS_TYPE.GT_ENCHANTSTONE:
 			return NonStopDataManager.ToLocalize("$strKey_buildstone_1");
 		default:
 			return string.Empty;
@@ -585,15 +585,15 @@ public static class UIFuntion
 
 	public static string GetShopCategoryType(CommDefine.SHOP_CATEGORY_TYPE eType)
 	{
-		if (eType == CommDefine.SHOP_CATEGORY_TYPE.SHOP_SPECIALPRICE)
+		if (eType == CommDefine.SHOP_CATEGORY_TYPE.SCT_SpecialPriceGoods)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_UI_Shop_SpecialPriceGoods");
 		}
-		if (eType == CommDefine.SHOP_CATEGORY_TYPE.SHOP_EQUIPBOX)
+		if (eType == CommDefine.SHOP_CATEGORY_TYPE.SCT_EquipGacha)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_UI_Shop_EquipBox");
 		}
-		if (eType == CommDefine.SHOP_CATEGORY_TYPE.SHOP_GEM)
+		if (eType == CommDefine.SHOP_CATEGORY_TYPE.SCT_Gem)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_UI_Shop_Gem");
 		}
@@ -699,7 +699,7 @@ public static class UIFuntion
 
 	public static string GetOptionName(OptionType eType)
 	{
-		if (eType == OptionType.OT_BGSound)
+		if (eType == OptionType.OT_BackgroundSound)
 		{
 			return NonStopDataManager.ToLocalize("$strKey_UI_Option_BackGround");
 		}
@@ -741,7 +741,7 @@ public static class UIFuntion
 
 	public static string GetOptionIconName(OptionType eType)
 	{
-		if (eType == OptionType.OT_BGSound)
+		if (eType == OptionType.OT_BackgroundSound)
 		{
 			return "Icon_Option_BGM";
 		}
@@ -884,11 +884,11 @@ public static class UIFuntion
 	/// </summary>
 	public static int GetBuffDeBuff(rtDataBuff buffData)
 	{
-		if (buffData.m_buffType == CommDefine.BUFF_TYPE.BT_ATTACKUP || buffData.m_buffType == CommDefine.BUFF_TYPE.BT_DEFENCEUP || buffData.m_buffType == CommDefine.BUFF_TYPE.BT_SKILLDAMAGEUP || buffData.m_buffType == CommDefine.BUFF_TYPE.BT_MOVESPEEDUP)
+		if (buffData.m_buffType == CommDefine.BUFF_TYPE.BT_ATTACK || buffData.m_buffType == CommDefine.BUFF_TYPE.BT_DEFENCE_UP || buffData.m_buffType == CommDefine.BUFF_TYPE.BT_SKILLATTACK || buffData.m_buffType == CommDefine.BUFF_TYPE.BT_MOVE_SPEED)
 		{
 			return 0;
 		}
-		if (buffData.m_buffType != CommDefine.BUFF_TYPE.BT_ATTACKSPEEDUP && buffData.m_buffType != CommDefine.BUFF_TYPE.BT_SKILLCOOLTIMEDOWN)
+		if (buffData.m_buffType != CommDefine.BUFF_TYPE.BT_ATTACK_SPEED && buffData.m_buffType != CommDefine.BUFF_TYPE.BT_SKILL_COOLTIME_DOWN)
 		{
 			return 1;
 		}

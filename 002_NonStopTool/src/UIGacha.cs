@@ -4,7 +4,6 @@ using UnityEngine;
 using nonstopCommon;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.Evolution;
 
 /// <summary>
 /// Card-draw popup: cards are dealt, then laid out, then opened, and then the player confirms or
@@ -117,10 +116,10 @@ public class UIGacha : UIPopUp
 
 	void UpdateGoods( PlayerGameInfo gameInfo )
 	{
-		UpdateGoods( CommDefine.GOODS_TYPE.GOODS_GOLDCOIN, gameInfo.GetGold() );
-		UpdateGoods( CommDefine.GOODS_TYPE.GOODS_GEM, gameInfo.GetGem() );
-		UpdateGoods( CommDefine.GOODS_TYPE.GOODS_TOKEN, gameInfo.GetToken() );
-		UpdateGoods( CommDefine.GOODS_TYPE.GOODS_MEDAL, gameInfo.GetMedal() );
+		UpdateGoods( CommDefine.GOODS_TYPE.GT_GOLD, gameInfo.GetGold() );
+		UpdateGoods( CommDefine.GOODS_TYPE.GT_GEM, gameInfo.GetGem() );
+		UpdateGoods( CommDefine.GOODS_TYPE.GT_TOKEN, gameInfo.GetToken() );
+		UpdateGoods( CommDefine.GOODS_TYPE.GT_MEDAL, gameInfo.GetMedal() );
 		UpdateLevelInfo( UnitySingleton<PlayerGameInfo>.Instance.GetPlayerLevel(), UnitySingleton<PlayerGameInfo>.Instance.GetCurExpRate(), UnitySingleton<PlayerGameInfo>.Instance.IsLevelMax() );
 	}
 

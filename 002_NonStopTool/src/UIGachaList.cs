@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using nonstopCommon;
 using nonstopCommon.Data;
-using nonstopCommon.Table.Engine;
-using nonstopCommon.Engine;
 
 public class UIGachaList : UIListBase 
 {

@@ -1,10 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data.Engine;
 using nonstopCommon.Data;
 using nonstopCommon;
-using nonstopCommon.Common;
 
 public class UIGameResource : GameResource<GameObject>
 {

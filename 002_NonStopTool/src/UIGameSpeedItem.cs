@@ -1,7 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.Data.TableExcel;
 
 /// <summary>
 /// Toggle button for the game speed item. The on or off state is saved back into PlayerGameInfo on

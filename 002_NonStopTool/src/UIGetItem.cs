@@ -1,7 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.Data.TableExcel;
 
 /// <summary>
 /// An icon that flies to a counter. It first drifts along its start direction, then speeds up while

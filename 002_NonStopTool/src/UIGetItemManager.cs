@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.Data.TableExcel;
 
 /// <summary>
 /// Pools the flying icons. Finished icons go onto a stack and are popped for reuse before a new one

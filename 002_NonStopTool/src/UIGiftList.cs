@@ -35,7 +35,7 @@ public class UIGiftList : UIListBase
                 nCreateItemIndex++;
             }
 
-            nonstopCommon.Data.rtDataItem itemData = (nonstopCommon.Data.rtDataItem)NonStopDataManager.GetMethod().GetData((nonstopCommon.Data.Engine.rtDataEnum.GROUP.ITEM), listCouponData[i].nItemIndex);
+            nonstopCommon.Data.rtDataItem itemData = (nonstopCommon.Data.rtDataItem)NonStopDataManager.GetMethod().GetData((nonstopCommon.Data.Engine.rtDataEnum.GROUP.Item), listCouponData[i].nItemIndex);
             // A coupon whose item is not in the data table keeps its row active but leaves it with
             // whatever it showed before.
             if (itemData == null)

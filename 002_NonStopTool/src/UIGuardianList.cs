@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.eServicePackage;
 using nonstopCommon.Data.Engine;
 
 /// <summary>
@@ -40,7 +39,7 @@ public class UIGuardianList : UIListBase
         m_nSelectItemIndex = -1;
 
         // Item Create
-        Dictionary<int, rtData> mapRtData = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.TABLE_GUARDIAN);
+        Dictionary<int, rtData> mapRtData = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Guardian);
         Dictionary<int, rtData>.Enumerator enumerator = mapRtData.GetEnumerator();
         // One item per table row, in dictionary order.
         while (enumerator.MoveNext())

@@ -1,6 +1,5 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.eServicePackage;
 
 /// <summary>
 /// Grid cell for one guardian; it stays grey until its soul stone reaches level 1.

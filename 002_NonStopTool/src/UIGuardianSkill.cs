@@ -1,7 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.Data.TableExcel;
 
 /// <summary>
 /// Skill button for a summoned guardian. It reports use and despawn by the guardian's index.

@@ -4,8 +4,6 @@ using nonstopCommon;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 
-public delegate bool NonStopEventListeneGuardianDataParam(rtDataGuardian guardianData);
-
 /// <summary>
 /// One item per row of the guardian table, reusing existing items by position.
 /// </summary>
@@ -17,7 +15,7 @@ public class UIGuardianSpawnList : UIListBase
 		float fStartY = 0.0f;
 		int nCount = 0;
 		
-		Dictionary<int, rtData> dicUnit = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.GUARDIAN);
+		Dictionary<int, rtData> dicUnit = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Guardian);
 		foreach (KeyValuePair<int, rtData> pair in dicUnit)
 		{
 			rtDataGuardian guardian = (rtDataGuardian)pair.Value;

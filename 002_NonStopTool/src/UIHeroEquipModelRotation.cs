@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using nonstopCommon.CommData;
 
 /// <summary>
 /// Turns the hero model around its vertical axis when the user drags.

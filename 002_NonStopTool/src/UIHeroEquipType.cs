@@ -1,7 +1,6 @@
 using UnityEngine;
 
-using nonstopCommon.CommDefine;
-using nonstopCommon.CommData;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Marks a scene object with the equipment slot it stands for.

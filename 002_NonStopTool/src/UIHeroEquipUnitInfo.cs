@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
-using nonstopCommon.CommDefine;
-using nonstopCommon.CommData;
-using nonstopCommon.CommStruct;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Unit info used to work out stats for a trial equipment set.

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using nonstopCommon.CommDefine;
-using nonstopCommon.CommStruct;
-using nonstopCommon.CommData;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// The hero equipment screen: the 3D model, name and level, four stat rows and the comparison for a
@@ -67,9 +65,9 @@ public class UIHeroEquipWindow : MonoBehaviour
 
         ChangeExpandModel(m_bExpandModel);
 
-        Create(MainAbilityType.MAT_ATTACK, Vector3.zero, m_prefabsMainAbility);
-        Create(MainAbilityType.MAT_SKILL_ATTACK, new Vector3(0.0f, -100.0f, 0.0f), m_prefabsMainAbility);
-        Create(MainAbilityType.MAT_DEFENCE, new Vector3(0.0f, -200.0f, 0.0f), m_prefabsMainAbility);
+        Create(MainAbilityType.MAT_Attack, Vector3.zero, m_prefabsMainAbility);
+        Create(MainAbilityType.MAT_SkillAttack, new Vector3(0.0f, -100.0f, 0.0f), m_prefabsMainAbility);
+        Create(MainAbilityType.MAT_Defence, new Vector3(0.0f, -200.0f, 0.0f), m_prefabsMainAbility);
         Create(MainAbilityType.MAT_HP, new Vector3(0.0f, -300.0f, 0.0f), m_prefabsMainAbility);
     }
 
@@ -129,17 +127,17 @@ public class UIHeroEquipWindow : MonoBehaviour
             int nFixedLevel = m_getPlayerGameInfo.GetFixedUnitEnchantLevel(m_listHeroEquipMainAility[i].m_eType);
             double dAbilityValue = 0.0d;
             double dNextAbilityValue = 0.0d;
-            if (m_listHeroEquipMainAility[i].m_eType == MainAbilityType.MAT_ATTACK)
+            if (m_listHeroEquipMainAility[i].m_eType == MainAbilityType.MAT_Attack)
             {
                 dAbilityValue = m_getPlayerUnitInfo.GetAttackValue();
                 dNextAbilityValue = m_getPlayerUnitInfo.GetNextUpgradeAttackValue();
             }
-            else if (m_listHeroEquipMainAility[i].m_eType == MainAbilityType.MAT_SKILL_ATTACK)
+            else if (m_listHeroEquipMainAility[i].m_eType == MainAbilityType.MAT_SkillAttack)
             {
                 dAbilityValue = m_getPlayerUnitInfo.GetSkillAttackValue();
                 dNextAbilityValue = m_getPlayerUnitInfo.GetNextUpgradeSkillAttackValue();
             }
-            else if (m_listHeroEquipMainAility[i].m_eType == MainAbilityType.MAT_DEFENCE)
+            else if (m_listHeroEquipMainAility[i].m_eType == MainAbilityType.MAT_Defence)
             {
                 dAbilityValue = m_getPlayerUnitInfo.GetDefenceValue();
                 dNextAbilityValue = m_getPlayerUnitInfo.GetNextUpgradeDefenceValue();
@@ -193,16 +191,16 @@ public class UIHeroEquipWindow : MonoBehaviour
         {
             double dAbilityValue = 0.0d;
 
-            if (m_listHeroEquipMainAility[i].m_eType == MainAbilityType.MAT_ATTACK)
+            if (m_listHeroEquipMainAility[i].m_eType == MainAbilityType.MAT_Attack)
             {
                 // A positive result means the candidate item raises the stat.
                 dAbilityValue = m_unitInfoForEquipCompare.GetAttackValue() - m_getPlayerUnitInfo.GetAttackValue();
             }
-            else if (m_listHeroEquipMainAility[i].m_eType == MainAbilityType.MAT_SKILL_ATTACK)
+            else if (m_listHeroEquipMainAility[i].m_eType == MainAbilityType.MAT_SkillAttack)
             {
                 dAbilityValue = m_unitInfoForEquipCompare.GetSkillAttackValue() - m_getPlayerUnitInfo.GetSkillAttackValue();
             }
-            else if (m_listHeroEquipMainAility[i].m_eType == MainAbilityType.MAT_DEFENCE)
+            else if (m_listHeroEquipMainAility[i].m_eType == MainAbilityType.MAT_Defence)
             {
                 dAbilityValue = m_unitInfoForEquipCompare.GetDefenceValue() - m_getPlayerUnitInfo.GetDefenceValue();
             }

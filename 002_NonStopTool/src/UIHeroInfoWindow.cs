@@ -1,5 +1,5 @@
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -52,10 +52,10 @@ public class UIHeroInfoWindow : UIMenuInGameWindow
 				prefabName = "UI_EnchantForBossDungeon";
 			}
 			GameObject uIPrefab = UnitySingleton<ResourceManager>.Instance.GetUIPrefab(prefabName);
-			Create(MainAbilityType.ATK, Vector3.zero, uIPrefab);
-			Create(MainAbilityType.SKIL, new Vector3(0f, -116f, 0f), uIPrefab);
-			Create(MainAbilityType.DEF, new Vector3(0f, -232f, 0f), uIPrefab);
-			Create(MainAbilityType.HP, new Vector3(0f, -348f, 0f), uIPrefab);
+			Create(MainAbilityType.MAT_Attack, Vector3.zero, uIPrefab);
+			Create(MainAbilityType.MAT_SkillAttack, new Vector3(0f, -116f, 0f), uIPrefab);
+			Create(MainAbilityType.MAT_Defence, new Vector3(0f, -232f, 0f), uIPrefab);
+			Create(MainAbilityType.MAT_HP, new Vector3(0f, -348f, 0f), uIPrefab);
 		}
 	}
 
@@ -93,22 +93,22 @@ public class UIHeroInfoWindow : UIMenuInGameWindow
 		int fixedUnitEnchantLevel = m_getPlayerGameInfo.GetFixedUnitEnchantLevel(uiEnchant.m_eType);
 		double num = 0.0;
 		double num2 = 0.0;
-		if (uiEnchant.m_eType == MainAbilityType.ATK)
+		if (uiEnchant.m_eType == MainAbilityType.MAT_Attack)
 		{
 			num = m_getPlayerUnitInfo.GetAttackValue();
 			num2 = m_getPlayerUnitInfo.GetNextUpgradeAttackValue();
 		}
-		else if (uiEnchant.m_eType == MainAbilityType.SKIL)
+		else if (uiEnchant.m_eType == MainAbilityType.MAT_SkillAttack)
 		{
 			num = m_getPlayerUnitInfo.GetSkillAttackValue();
 			num2 = m_getPlayerUnitInfo.GetNextUpgradeSkillAttackValue();
 		}
-		else if (uiEnchant.m_eType == MainAbilityType.DEF)
+		else if (uiEnchant.m_eType == MainAbilityType.MAT_Defence)
 		{
 			num = m_getPlayerUnitInfo.GetDefenceValue();
 			num2 = m_getPlayerUnitInfo.GetNextUpgradeDefenceValue();
 		}
-		else if (uiEnchant.m_eType == MainAbilityType.HP)
+		else if (uiEnchant.m_eType == MainAbilityType.MAT_HP)
 		{
 			num = m_getPlayerUnitInfo.GetMaxHp();
 			num2 = m_getPlayerUnitInfo.GetNextUpgradeMaxHp();
@@ -122,19 +122,19 @@ public class UIHeroInfoWindow : UIMenuInGameWindow
 		int nCurLevel = 1;
 		int fixedUnitEnchantLevel = m_getPlayerGameInfo.GetFixedUnitEnchantLevel(uiEnchant.m_eType);
 		double num = 0.0;
-		if (uiEnchant.m_eType == MainAbilityType.ATK)
+		if (uiEnchant.m_eType == MainAbilityType.MAT_Attack)
 		{
 			num = m_getPlayerUnitInfo.GetAttackValue();
 		}
-		else if (uiEnchant.m_eType == MainAbilityType.SKIL)
+		else if (uiEnchant.m_eType == MainAbilityType.MAT_SkillAttack)
 		{
 			num = m_getPlayerUnitInfo.GetSkillAttackValue();
 		}
-		else if (uiEnchant.m_eType == MainAbilityType.DEF)
+		else if (uiEnchant.m_eType == MainAbilityType.MAT_Defence)
 		{
 			num = m_getPlayerUnitInfo.GetDefenceValue();
 		}
-		else if (uiEnchant.m_eType == MainAbilityType.HP)
+		else if (uiEnchant.m_eType == MainAbilityType.MAT_HP)
 		{
 			num = m_getPlayerUnitInfo.GetMaxHp();
 		}
@@ -170,7 +170,7 @@ public class UIHeroInfoWindow : UIMenuInGameWindow
 	{
 		for (int i = 0; i < m_listEnchant.Count; i++)
 		{
-			if (m_listEnchant[i].m_eType == MainAbilityType.DEF)
+			if (m_listEnchant[i].m_eType == MainAbilityType.MAT_Defence)
 			{
 				return m_listEnchant[i].GetCost() <= m_getPlayerGameInfo.GetGold();
 			}

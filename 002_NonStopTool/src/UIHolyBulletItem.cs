@@ -1,7 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.Data.TableExcel;
 
 /// <summary>
 /// Toggle for the holy bullet item. When there is no stock it opens the buy window and shows an

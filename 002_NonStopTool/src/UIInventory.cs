@@ -157,33 +157,33 @@ public class UIInventory : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Maps stored new-item markers to tabs. EQUIP_ALL marks the weapon tab. The other tab, or any
+	/// Maps stored new-item markers to tabs. EDT_WEAPON marks the weapon tab. The other tab, or any
 	/// unlisted marker, never shows a mark. An empty list returns false.
 	/// </summary>
 	bool IsExclamationEquipItem(UIInventoryTabType tabType)
 	{
 		for(int i = 0, iMax = m_getPlayerGameInfo.m_listExclamationEquipItemType.Count; i < iMax; ++ i){
-			if(m_getPlayerGameInfo.m_listExclamationEquipItemType[i] == nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EQUIP_ALL
+			if(m_getPlayerGameInfo.m_listExclamationEquipItemType[i] == nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_WEAPON
 			   && tabType == UIInventoryTabType.UITT_WEAPON)
 			{
 				return true;
-			}else if (m_getPlayerGameInfo.m_listExclamationEquipItemType[i] ==  nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EQUIP_HELMET
+			}else if (m_getPlayerGameInfo.m_listExclamationEquipItemType[i] ==  nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_HELMET
 			          && tabType == UIInventoryTabType.UITT_HELMET)
 			{
 				return true;
-			}else if (m_getPlayerGameInfo.m_listExclamationEquipItemType[i] ==  nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EQUIP_ARMOR
+			}else if (m_getPlayerGameInfo.m_listExclamationEquipItemType[i] ==  nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_ARMOR
 			          && tabType == UIInventoryTabType.UITT_ARMOR)
 			{
 				return true;
-			}else if (m_getPlayerGameInfo.m_listExclamationEquipItemType[i] ==  nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EQUIP_GLOVES
+			}else if (m_getPlayerGameInfo.m_listExclamationEquipItemType[i] ==  nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_GLOVES
 			          && tabType == UIInventoryTabType.UITT_GLOVES)
 			{
 				return true;
-			}else if (m_getPlayerGameInfo.m_listExclamationEquipItemType[i] ==  nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EQUIP_SHOES
+			}else if (m_getPlayerGameInfo.m_listExclamationEquipItemType[i] ==  nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_SHOES
 			          && tabType == UIInventoryTabType.UITT_SHOES)
 			{
 				return true;
-			}else if (m_getPlayerGameInfo.m_listExclamationEquipItemType[i] ==  nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EQUIP_WINGS
+			}else if (m_getPlayerGameInfo.m_listExclamationEquipItemType[i] ==  nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_WINGS
 			          && tabType == UIInventoryTabType.UITT_WINGS)
 			{
 				return true;
@@ -200,17 +200,17 @@ public class UIInventory : MonoBehaviour {
 	void HideExclamationEquipItem()
 	{
 		if(m_SelectTab.m_eInventoryTabType == UIInventoryTabType.UITT_WEAPON){
-			m_getPlayerGameInfo.DelNewGetEquipItem(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EQUIP_ALL);
+			m_getPlayerGameInfo.DelNewGetEquipItem(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_WEAPON);
 		}else if (m_SelectTab.m_eInventoryTabType == UIInventoryTabType.UITT_HELMET){
-			m_getPlayerGameInfo.DelNewGetEquipItem(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EQUIP_HELMET);
+			m_getPlayerGameInfo.DelNewGetEquipItem(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_HELMET);
 		}else if (m_SelectTab.m_eInventoryTabType == UIInventoryTabType.UITT_ARMOR){
-			m_getPlayerGameInfo.DelNewGetEquipItem(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EQUIP_ARMOR);
+			m_getPlayerGameInfo.DelNewGetEquipItem(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_ARMOR);
 		}else if (m_SelectTab.m_eInventoryTabType == UIInventoryTabType.UITT_GLOVES){
-			m_getPlayerGameInfo.DelNewGetEquipItem(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EQUIP_GLOVES);
+			m_getPlayerGameInfo.DelNewGetEquipItem(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_GLOVES);
 		}else if (m_SelectTab.m_eInventoryTabType == UIInventoryTabType.UITT_SHOES){
-			m_getPlayerGameInfo.DelNewGetEquipItem(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EQUIP_SHOES);
+			m_getPlayerGameInfo.DelNewGetEquipItem(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_SHOES);
 		}else if (m_SelectTab.m_eInventoryTabType == UIInventoryTabType.UITT_WINGS){
-			m_getPlayerGameInfo.DelNewGetEquipItem(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EQUIP_WINGS);
+			m_getPlayerGameInfo.DelNewGetEquipItem(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_WINGS);
 		}else if (m_SelectTab.m_eInventoryTabType == UIInventoryTabType.UITT_OTHER){
 		}
 

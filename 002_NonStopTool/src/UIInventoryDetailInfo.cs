@@ -1,6 +1,5 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.Game;
 
 /// <summary>
 /// Item detail popup: current and next-level main stats, sub abilities, and upgrade, reroll and
@@ -178,13 +177,13 @@ public class UIInventoryDetailInfo : UIPopUp {
 		// Each stat with a positive apply rate takes one row, in this order: attack, defence,
 		// skill attack, HP. With more stats than rows, the extra ones are not shown.
 		if(equipData.m_AttackApplyRate > 0.0f){
-			SetAbilityUpgradeInfo(equipData, equipEnchantData, nextEquipEnchantData, nonstopCommon.CommDefine.MainAbilityType.MAT_ATTACK);
+			SetAbilityUpgradeInfo(equipData, equipEnchantData, nextEquipEnchantData, nonstopCommon.CommDefine.MainAbilityType.MAT_Attack);
 		}
 		if(equipData.m_DefenceApplyRate > 0.0f){
-			SetAbilityUpgradeInfo(equipData, equipEnchantData, nextEquipEnchantData, nonstopCommon.CommDefine.MainAbilityType.MAT_DEFENCE);
+			SetAbilityUpgradeInfo(equipData, equipEnchantData, nextEquipEnchantData, nonstopCommon.CommDefine.MainAbilityType.MAT_Defence);
 		}
 		if(equipData.m_SkillAttackApplyRate > 0.0f){
-			SetAbilityUpgradeInfo(equipData, equipEnchantData, nextEquipEnchantData, nonstopCommon.CommDefine.MainAbilityType.MAT_SKILL_ATTACK);
+			SetAbilityUpgradeInfo(equipData, equipEnchantData, nextEquipEnchantData, nonstopCommon.CommDefine.MainAbilityType.MAT_SkillAttack);
 		}
 		if(equipData.m_HPApplyRate > 0.0f){
 			SetAbilityUpgradeInfo(equipData, equipEnchantData, nextEquipEnchantData, nonstopCommon.CommDefine.MainAbilityType.MAT_HP);

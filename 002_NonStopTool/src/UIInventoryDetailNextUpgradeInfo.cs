@@ -41,11 +41,11 @@ public class UIInventoryDetailNextUpgradeInfo : MonoBehaviour {
 	float GetEquipMainAbilityValue(nonstopCommon.Data.rtDataEquip equipData, nonstopCommon.Data.rtDataEquipEnchant equipEnchantData, nonstopCommon.CommDefine.MainAbilityType eAbilityType)
 	{
 		float fMainAbilityValue = 0.0f;
-		if(eAbilityType == nonstopCommon.CommDefine.MainAbilityType.MAT_ATTACK){
+		if(eAbilityType == nonstopCommon.CommDefine.MainAbilityType.MAT_Attack){
 			fMainAbilityValue = equipData.m_AttackApplyRate * equipEnchantData.m_AttackRate;
-		}else if (eAbilityType == nonstopCommon.CommDefine.MainAbilityType.MAT_DEFENCE){
+		}else if (eAbilityType == nonstopCommon.CommDefine.MainAbilityType.MAT_Defence){
 			fMainAbilityValue = equipData.m_DefenceApplyRate * equipEnchantData.m_DefenceRate;
-		}else if (eAbilityType == nonstopCommon.CommDefine.MainAbilityType.MAT_SKILL_ATTACK){
+		}else if (eAbilityType == nonstopCommon.CommDefine.MainAbilityType.MAT_SkillAttack){
 			fMainAbilityValue = equipData.m_SkillAttackApplyRate * equipEnchantData.m_SkillAttackRate;
 		}else if (eAbilityType == nonstopCommon.CommDefine.MainAbilityType.MAT_HP){
 			fMainAbilityValue = equipData.m_HPApplyRate * equipEnchantData.m_HPRate;

@@ -100,7 +100,7 @@ public class UIInventoryItem : UIItem
 
         // Non-equipment keeps whatever target the cell held before, since cells are reused across
         // tabs.
-        if (m_ItemData.m_itemType == nonstopCommon.CommDefine.ITEM_TYPE.EQUIPMENT)
+        if (m_ItemData.m_itemType == nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP)
             SetItemTargetCount (((nonstopCommon.Data.rtDataEquip)m_ItemData).m_Grade, 1);
 
         SetItemCount(0f, false, false);
@@ -155,7 +155,7 @@ public class UIInventoryItem : UIItem
         RUITools.SetActive (m_objSelectEquiped, false);
 
         // Both markers stay hidden for non-equipment and empty cells.
-        if (m_ItemInfo == null || m_ItemInfo.GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.EQUIPMENT)
+        if (m_ItemInfo == null || m_ItemInfo.GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP)
         {
             return;
         }
@@ -184,7 +184,7 @@ public class UIInventoryItem : UIItem
     {
         bool bAbilityUp = false;
 
-        if (m_ItemInfo != null && m_ItemInfo.GetItemType () == nonstopCommon.CommDefine.ITEM_TYPE.EQUIPMENT)
+        if (m_ItemInfo != null && m_ItemInfo.GetItemType () == nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP)
         {
             EquipItemInfo equipItemInfo = (EquipItemInfo)m_ItemInfo;
             // A rate of 1.0 or more means enough copies are held to enchant. For example, 5 of 5
@@ -211,13 +211,13 @@ public class UIInventoryItem : UIItem
     /// </summary>
     public nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE GetEquipDeatilType()
     {
-        if (m_ItemInfo.GetItemType () == nonstopCommon.CommDefine.ITEM_TYPE.EQUIPMENT)
+        if (m_ItemInfo.GetItemType () == nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP)
         {
             EquipItemInfo equipItemInfo = (EquipItemInfo)m_ItemInfo;
             return equipItemInfo.GetEquipData().m_equipDetailType;
         }
 
-        return nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.NONE;
+        return nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_NONE;
     }
 
     public override void SetItemCount(double dCount, bool bMeasure = false, bool bPlus = false)

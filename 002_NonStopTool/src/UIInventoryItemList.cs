@@ -21,7 +21,7 @@ public class UIInventoryItemList : UIListBase
     List<ItemInfo> m_listHaveEquip = new List<ItemInfo>();
     List<nonstopCommon.Data.rtDataEquip> m_listNotHaveEquip = new List<nonstopCommon.Data.rtDataEquip>();
 
-    UIInventoryTabType eInventoryTabType = UIInventoryTabType.UITT_CUBE;
+    UIInventoryTabType eInventoryTabType = UIInventoryTabType.UITT_WEAPON;
 
     NonStopEventListenerUIInventoryItemParam OnEquipItemEvent;
     NonStopEventListenerUIInventoryItemParam OnShowDetailInfoEvent;
@@ -84,36 +84,36 @@ public class UIInventoryItemList : UIListBase
         // 해당 탭의 타입 리스트를 얻어온다.
         List<nonstopCommon.Data.rtDataEquip> typeList = null;
         
-        // The cube tab reads the ACCESSORY list.
-        if (eInventoryTabType == UIInventoryTabType.UITT_CUBE)
+        // The weapon tab reads the weapon list.
+        if (eInventoryTabType == UIInventoryTabType.UITT_WEAPON)
         {
             // 큐브 리스트
-            m_getPlayerGameInfo.m_dicInventoryEquipItemInfo.TryGetValue(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.ACCESSORY, out typeList);
+            m_getPlayerGameInfo.m_dicInventoryEquipItemInfo.TryGetValue(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_WEAPON, out typeList);
         }
         else if (eInventoryTabType == UIInventoryTabType.UITT_HELMET)
         {
             // 투구 리스트
-            m_getPlayerGameInfo.m_dicInventoryEquipItemInfo.TryGetValue(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.HELMET, out typeList);
+            m_getPlayerGameInfo.m_dicInventoryEquipItemInfo.TryGetValue(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_HELMET, out typeList);
         }
         else if (eInventoryTabType == UIInventoryTabType.UITT_ARMOR)
         {
             // 전신갑옷 리스트
-            m_getPlayerGameInfo.m_dicInventoryEquipItemInfo.TryGetValue(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.ARMOUR, out typeList);
+            m_getPlayerGameInfo.m_dicInventoryEquipItemInfo.TryGetValue(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_ARMOR, out typeList);
         }
         else if (eInventoryTabType == UIInventoryTabType.UITT_GLOVES)
         {
             // 장갑 리스트
-            m_getPlayerGameInfo.m_dicInventoryEquipItemInfo.TryGetValue(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.GLOVES, out typeList);
+            m_getPlayerGameInfo.m_dicInventoryEquipItemInfo.TryGetValue(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_GLOVES, out typeList);
         }
         else if (eInventoryTabType == UIInventoryTabType.UITT_SHOES)
         {
             // 신발 리스트
-            m_getPlayerGameInfo.m_dicInventoryEquipItemInfo.TryGetValue(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.SHOES, out typeList);
+            m_getPlayerGameInfo.m_dicInventoryEquipItemInfo.TryGetValue(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_SHOES, out typeList);
         }
         else if (eInventoryTabType == UIInventoryTabType.UITT_WINGS)
         {
             // 날개 리스트
-            m_getPlayerGameInfo.m_dicInventoryEquipItemInfo.TryGetValue(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.WINGS, out typeList);
+            m_getPlayerGameInfo.m_dicInventoryEquipItemInfo.TryGetValue(nonstopCommon.CommDefine.EQUIP_DETAIL_TYPE.EDT_WINGS, out typeList);
         }
         else if (eInventoryTabType == UIInventoryTabType.UITT_OTHER)
         {
@@ -319,7 +319,7 @@ public class UIInventoryItemList : UIListBase
 
             // Only two non-equipment items count as equal; a pair with just one equipment item
             // falls through to the cast below.
-            if (xitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.EQUIPMENT && yitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.EQUIPMENT)
+            if (xitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP && yitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP)
                 return 0;
 
             EquipItemInfo equipItemInfo1 = (EquipItemInfo)xitem.GetItemInfo ();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using nonstopCommon;
 using nonstopCommon.Data;
-using nonstopCommon.Data.Quest;
 
 /// <summary>
 /// Item slot showing icon, grade frame and background, level, name, count and grade stars. A null
@@ -55,7 +54,7 @@ public class UIItem : UIListItemBase
         RUITools.SetLabelText(m_labelLevel, string.Empty);
 
         // Equip Grade
-        if (m_ItemInfo.GetItemType() == CommDefine.ITEM_TYPE.EQUIP)
+        if (m_ItemInfo.GetItemType() == CommDefine.ITEM_TYPE.IT_EQUIP)
         {
             // SetData already set the grade from the item data. This call runs last, so the item's
             // own grade is the one shown.
@@ -91,7 +90,7 @@ public class UIItem : UIListItemBase
         RUITools.SetLabelText(m_labelLevel, string.Empty);
         RUITools.SetActive(m_spriteEquipGrade, false);
         RUITools.SetLabelText(m_labelItemName, NonStopDataManager.ToLocalize(itemData.m_strName));
-        if (itemData.m_itemType == CommDefine.ITEM_TYPE.EQUIP)
+        if (itemData.m_itemType == CommDefine.ITEM_TYPE.IT_EQUIP)
         {
             // This cast needs every EQUIP item data to be an rtDataEquip, or it throws
             // InvalidCastException.

@@ -1,6 +1,6 @@
 using nonstopCommon.Data;
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 public class UIItemBuyHolyBullet : UIItemBuy
 {
@@ -44,7 +44,7 @@ public class UIItemBuyHolyBullet : UIItemBuy
 	{
 		if (OnItemBuyEvent != null && m_bBuyEnable)
 		{
-			OnItemBuyEvent(GAMEITEM_TYPE.GIT_HOLYBULLET, 1);
+			OnItemBuyEvent(GAMEITEM_TYPE.GAT_HOLYBULLET, 1);
 			ShowBuyEffect();
 		}
 	}

@@ -1,6 +1,6 @@
 using nonstopCommon.Data;
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using UnityEngine;
 
 public class UIItemBuyPotion : UIItemBuy
@@ -88,7 +88,7 @@ public class UIItemBuyPotion : UIItemBuy
 	{
 		if (OnItemBuyEvent != null && m_bBuyEnable)
 		{
-			OnItemBuyEvent(GAMEITEM_TYPE.GIT_POTION, 1);
+			OnItemBuyEvent(GAMEITEM_TYPE.GAT_POTION, 1);
 			ShowBuyEffect();
 		}
 	}

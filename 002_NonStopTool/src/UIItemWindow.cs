@@ -1,4 +1,3 @@
-using nonstopCommon.Data.Engine.Method;
 using nonstopCommon.Data.Engine;
 using nonstopCommon.Data;
 using nonstopCommon;
@@ -32,9 +31,9 @@ public class UIItemWindow : UIMenuInGameWindow
 	{
 		Init(gameInfo, unitInfo, alramEvent, closeEvent);
 		m_UIItemGoldExchange.SetInfo(gameInfo, goldExchangeEvent);
-		rtDataShop shopData = (rtDataShop)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.TABLE_SHOP, 9000);
+		rtDataShop shopData = (rtDataShop)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Shop, 9000);
 		m_UIItemBuyPotion.SetInfo(shopData, gameInfo.GetPotionItem(), gameInfo, itemBuyEvent);
-		shopData = (rtDataShop)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.TABLE_SHOP, 9001);
+		shopData = (rtDataShop)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Shop, 9001);
 		m_UIItemBuyHolyBullet.SetInfo(shopData, gameInfo.GetHolyBulletItem(), itemBuyEvent);
 	}
 

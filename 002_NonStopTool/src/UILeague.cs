@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using nonstopCommon.CommData;
 
 /// <summary>
 /// League ranking popup: the top three, a scrolling list, the player's own rank, tabs, and the time

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using nonstopCommon.CommDefine;
-using nonstopCommon.CommData;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Recycling ranking list that starts at rank 4, because the first three are shown separately.

@@ -162,10 +162,10 @@ public class UIManager : MonoBehaviour
 
     public void UpdateGoods(PlayerGameInfo gameInfo)
     {
-        UpdateGoods(CommDefine.GOODS_TYPE.GOODS_GOLD, gameInfo.GetGold());
-        UpdateGoods(CommDefine.GOODS_TYPE.GOODS_GEM, gameInfo.GetGem());
-        UpdateGoods(CommDefine.GOODS_TYPE.GOODS_TOKEN, gameInfo.GetToken());
-        UpdateGoods(CommDefine.GOODS_TYPE.GOODS_MEDAL, gameInfo.GetMedal());
+        UpdateGoods(CommDefine.GOODS_TYPE.GT_GOLD, gameInfo.GetGold());
+        UpdateGoods(CommDefine.GOODS_TYPE.GT_GEM, gameInfo.GetGem());
+        UpdateGoods(CommDefine.GOODS_TYPE.GT_TOKEN, gameInfo.GetToken());
+        UpdateGoods(CommDefine.GOODS_TYPE.GT_MEDAL, gameInfo.GetMedal());
     }
 
     public void UpdateGoods(CommDefine.GOODS_TYPE goodsType, double dValue)

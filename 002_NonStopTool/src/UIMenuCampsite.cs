@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
-using nonstopCommon.CommDefine.PacketParam;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon;
 using nonstopCommon.Data.Engine;

@@ -41,7 +41,7 @@ public class UIMenuGoods : MonoBehaviour {
         objTarget.transform.localPosition = Vector3.zero;
         objTarget.transform.localScale = Vector3.one;
 
-        rtDataGoods goodsData = (rtDataGoods)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.GOODS, nGoodsIndex);
+        rtDataGoods goodsData = (rtDataGoods)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Goods, nGoodsIndex);
 
         UIGoods uiGoods = objTarget.GetComponent<UIGoods>();
         uiGoods.Init(goodsData, bMeasureString);

@@ -1,5 +1,4 @@
 using System;
-using NaraNet;
 using nonstopCommon;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using nonstopCommon.CommDefine;
-using nonstopCommon.CommData;
-using nonstopCommon.CommStruct;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data.Engine;
 
 /// <summary>

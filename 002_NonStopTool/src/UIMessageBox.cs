@@ -1,8 +1,7 @@
 using UnityEngine;
-using nonstopCommon.IO;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Yes/no message box; OK and Cancel run the supplied callbacks, or just close when none was given.

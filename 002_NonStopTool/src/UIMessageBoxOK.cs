@@ -1,8 +1,7 @@
 using UnityEngine;
-using nonstopCommon.IO;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Single-button variant; only the first localized label exists here.

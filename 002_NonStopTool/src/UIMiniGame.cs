@@ -1,8 +1,7 @@
 using UnityEngine;
-using nonstopCommon.IO;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using AvoEx;
 
 /// <summary>
@@ -183,7 +182,7 @@ public class UIMiniGame : UIPopUp
     {
         for (int nCount = 0; nCount < m_MiniGame.Length; ++nCount)
         {
-            if (m_MiniGame[nCount].GetMiniGameType() == MiniGameType.MGT_ROULETTE)
+            if (m_MiniGame[nCount].GetMiniGameType() == MiniGameType.MGT_Roulette)
             {
                 ((UIMiniGameRoulette)m_MiniGame[nCount]).OnRouletteStart(rewardData, nIndex);
                 break;
@@ -195,7 +194,7 @@ public class UIMiniGame : UIPopUp
     {
         for (int nCount = 0; nCount < m_MiniGame.Length; ++nCount)
         {
-            if (m_MiniGame[nCount].GetMiniGameType() == MiniGameType.MGT_POKE)
+            if (m_MiniGame[nCount].GetMiniGameType() == MiniGameType.MGT_Dart)
             {
                 ((UIMiniGameDart)m_MiniGame[nCount]).OnDartStart();
                 break;
@@ -207,7 +206,7 @@ public class UIMiniGame : UIPopUp
     {
         for (int nCount = 0; nCount < m_MiniGame.Length; ++nCount)
         {
-            if (m_MiniGame[nCount].GetMiniGameType() == MiniGameType.MGT_CARD)
+            if (m_MiniGame[nCount].GetMiniGameType() == MiniGameType.MGT_CardGame)
             {
                 ((UIMiniGameCard)m_MiniGame[nCount]).OnCardGameStart();
                 break;
@@ -219,7 +218,7 @@ public class UIMiniGame : UIPopUp
     {
         for (int nCount = 0; nCount < m_MiniGame.Length; ++nCount)
         {
-            if (m_MiniGame[nCount].GetMiniGameType() == MiniGameType.MGT_SLOT)
+            if (m_MiniGame[nCount].GetMiniGameType() == MiniGameType.MGT_Slot)
             {
                 ((UIMiniGameSlot)m_MiniGame[nCount]).OnStartSlotGame();
                 break;

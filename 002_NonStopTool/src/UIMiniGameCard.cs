@@ -2,11 +2,10 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 using AvoEx;
-using Swiss;
 
 /// <summary>
 /// Card mini-game: one pick card sets how many reward cards are drawn, the player opens them, and
@@ -14,7 +13,7 @@ using Swiss;
 /// </summary>
 public class UIMiniGameCard : UIMiniGameBase
 {
-    public override MiniGameType GetMiniGameType() { return MiniGameType.MGT_CARD; }
+    public override MiniGameType GetMiniGameType() { return MiniGameType.MGT_CardGame; }
     /// <summary>
     /// Order matters: IsGamePlaying treats CGP_RESTART up to, not including, CGP_END as a round in
     /// progress.
@@ -61,7 +60,7 @@ public class UIMiniGameCard : UIMiniGameBase
         base.Awake();
         // Group 1 rows are the pick cards, group 2 rows are the reward cards; other groups are
         // ignored.
-        Dictionary<int, rtData> tableData = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.MINI_GAME_CARD);
+        Dictionary<int, rtData> tableData = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.CardGame);
         Dictionary<int, rtData>.Enumerator begin = tableData.GetEnumerator();
         while (begin.MoveNext())
         {
@@ -261,7 +260,7 @@ public class UIMiniGameCard : UIMiniGameBase
                 if (nSelectWeight <= weight)
                 {
                     listSelectCard.Add(m_listTempCard[nIndex]);
-                    if (m_listTempCard[nIndex].m_ItemType == CardGameItemType.CGIT_COUNT)
+                    if (m_listTempCard[nIndex].m_ItemType == CardGameItemType.CGIT_Pick)
                     {
                         nCount += (int)(m_listTempCard[nIndex].m_dValue);
                     }
@@ -304,7 +303,7 @@ public class UIMiniGameCard : UIMiniGameBase
         UIMiniGameCardItem miniGameCardItem = (UIMiniGameCardItem)openedCard;
         // The round ends only when no picks are left and the last card did not add picks. The
         // remaining cards are then revealed before the reward.
-        if ((m_nPickCount == 0) && miniGameCardItem.GetCardData().m_ItemType != CardGameItemType.CGIT_COUNT)
+        if ((m_nPickCount == 0) && miniGameCardItem.GetCardData().m_ItemType != CardGameItemType.CGIT_Pick)
         {
             m_eCardGamePhase = CardGamePhase.CGP_REWARD;
             RUITools.SetActive(m_objBlock, true);
@@ -347,7 +346,7 @@ public class UIMiniGameCard : UIMiniGameBase
     {
         UIMiniGameReward popup = (UIMiniGameReward)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_MINIGAME_REWARD, false);
         popup.SetEvent(StartGetReward);
-        ItemInfo itemGoodsInfo = UnitySingleton<PlayerGameInfo>.Instance.GetItemGoods(GOODS_TYPE.GT_ITEM_04);
+        ItemInfo itemGoodsInfo = UnitySingleton<PlayerGameInfo>.Instance.GetItemGoods(GOODS_TYPE.GT_GOLD);
         rtDataItem itemData = itemGoodsInfo.GetItemData();
         Extentions.Clear(GlobalFuntion.strLocal);
         // Gold shown and paid is the summed card gold times the bet multiplier.
@@ -362,7 +361,7 @@ public class UIMiniGameCard : UIMiniGameBase
     /// </summary>
     void StartGetReward()
     {
-        ItemInfo itemGoodsInfo = UnitySingleton<PlayerGameInfo>.Instance.GetItemGoods(GOODS_TYPE.GT_ITEM_04);
+        ItemInfo itemGoodsInfo = UnitySingleton<PlayerGameInfo>.Instance.GetItemGoods(GOODS_TYPE.GT_GOLD);
 
         if (OnMiniGameRewardEvent != null)
         {
@@ -394,7 +393,7 @@ public class UIMiniGameCard : UIMiniGameBase
         info.strText = "+" + rtCard.m_dValue;
         // Pick-count cards credit their raw value.
         m_baseInfo.m_dCount = rtCard.m_dValue;
-        if (rtCard.m_ItemType == CardGameItemType.CGIT_GOODS)
+        if (rtCard.m_ItemType == CardGameItemType.CGIT_Item)
         {
             // Gold cards credit value times base gold, dropping the fraction: 1.5 × 101 gives 151.
             m_baseInfo.m_dCount = (double)Math.Truncate(rtCard.m_dValue * m_dBaseMonsterRewardGold);

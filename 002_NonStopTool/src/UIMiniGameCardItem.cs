@@ -1,7 +1,6 @@
 using UnityEngine;
 using nonstopCommon;
 using nonstopCommon.Data;
-using nonstopCommon.Data.local;
 
 public class UIMiniGameCardItem : UICardItem
 {
@@ -36,7 +35,7 @@ public class UIMiniGameCardItem : UICardItem
 		double dRate = cardGameData.m_dValue;
 		m_bSelect = bSelect;
 
-		if( m_CardGameData.m_ItemType == CommDefine.CardGameItemType.Pick )
+		if( m_CardGameData.m_ItemType == CommDefine.CardGameItemType.CGIT_Pick )
 		{
 			SetData( null );
 			GlobalFuntion.strLocal.Clear();
@@ -44,7 +43,7 @@ public class UIMiniGameCardItem : UICardItem
 			RUITools.SetLabelText( m_labelPickCount, GlobalFuntion.strLocal );
 			RUITools.SetActive( m_labelItemCount, false );
 		}
-		else if( m_CardGameData.m_ItemType == CommDefine.CardGameItemType.Item )
+		else if( m_CardGameData.m_ItemType == CommDefine.CardGameItemType.CGIT_Item )
 		{
 			SetData( m_CardGameData.linkRewardItem.GetData() );
 			dRate = System.Math.Truncate( dRate * dBaseMonsterRewardGold );
@@ -60,7 +59,7 @@ public class UIMiniGameCardItem : UICardItem
 		base.OpenItem();
 
 		// 패 돌림
-		if( m_CardGameData.m_ItemType == CommDefine.CardGameItemType.Pick )
+		if( m_CardGameData.m_ItemType == CommDefine.CardGameItemType.CGIT_Pick )
 		{
 			m_spriteBG.transform.localRotation = Quaternion.Euler( 0, 180f, 0 );
 		}
@@ -95,7 +94,7 @@ public class UIMiniGameCardItem : UICardItem
 
 	protected override string GetCardFrontImageName()
 	{
-		if( m_CardGameData.m_ItemType == CommDefine.CardGameItemType.Pick )
+		if( m_CardGameData.m_ItemType == CommDefine.CardGameItemType.CGIT_Pick )
 		{
 			return "Card_Minigame_03";
 		}

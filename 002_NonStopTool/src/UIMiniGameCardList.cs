@@ -259,7 +259,7 @@ public class UIMiniGameCardList : UIListBase
 			{
 				if( listSelectCard[k].Index == listCard[i].Index )
 				{
-					if( listSelectCard[k].m_ItemType == CommDefine.CardGameItemType.Pick )
+					if( listSelectCard[k].m_ItemType == CommDefine.CardGameItemType.CGIT_Pick )
 					{
 						nPickCount--;
 					}
@@ -278,7 +278,7 @@ public class UIMiniGameCardList : UIListBase
 		// 뽑기
 		for( int i = (m_listTempCard.Count - 1); i >= 0; i-- )
 		{
-			if( m_listTempCard[i].m_ItemType == CommDefine.CardGameItemType.Pick && nPickCount > 0 )
+			if( m_listTempCard[i].m_ItemType == CommDefine.CardGameItemType.CGIT_Pick && nPickCount > 0 )
 			{
 				m_listTempCard2.Add( m_listTempCard[i] );
 				m_listTempCard.Remove( m_listTempCard[i] );

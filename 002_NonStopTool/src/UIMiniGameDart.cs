@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using nonstopCommon;
 using nonstopCommon.Data;
-using nonstopCommon.Data.local;
 
 public class UIMiniGameDart : UIMiniGameBase 
 {
@@ -32,7 +31,7 @@ public class UIMiniGameDart : UIMiniGameBase
 
 	public override CommDefine.MiniGameType GetMiniGameType()
 	{
-		return CommDefine.MiniGameType.Dart;
+		return CommDefine.MiniGameType.MGT_Dart;
 	}
 
 	/// <summary>

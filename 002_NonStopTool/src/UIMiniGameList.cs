@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using nonstopCommon.Data.Engine;
 using nonstopCommon.Data;
-using nonstopCommon.Data.local;
 using nonstopCommon;
 using NT = nonstopCommon.Data.Engine.rtDataEnum.TABLE;
 
@@ -18,7 +17,7 @@ public class UIMiniGameList : UIListBase
 		float fY = 0;
 		int nIndex = 0;
 
-		Dictionary<int, rtData > table = NonStopDataManager.GetMethod().GetTable( NT.TB_mini_game );
+		Dictionary<int, rtData > table = NonStopDataManager.GetMethod().GetTable( NT.MiniGame );
 
 		foreach( var item in table )
 		{

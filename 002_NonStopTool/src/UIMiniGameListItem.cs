@@ -1,6 +1,5 @@
 using UnityEngine;
 using nonstopCommon.Data;
-using nonstopCommon.Data.local;
 
 public class UIMiniGameListItem : UIListItemBase 
 {

@@ -45,7 +45,7 @@ public class UIMiniGameRoulette : UIMiniGameBase
     // virtual function
     public override nonstopCommon.CommDefine.MiniGameType GetMiniGameType()
     {
-        return nonstopCommon.CommDefine.MiniGameType.MGT_ROULETTE;
+        return nonstopCommon.CommDefine.MiniGameType.MGT_Roulette;
     }
 
     protected override void SetLocalize()
@@ -58,7 +58,7 @@ public class UIMiniGameRoulette : UIMiniGameBase
     protected override void Start()
     {
         int nCount = 0;
-        Dictionary<int, nonstopCommon.Data.Engine.rtData> tableRoulette = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.ROULETTE);
+        Dictionary<int, nonstopCommon.Data.Engine.rtData> tableRoulette = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.Roulette);
         foreach(var tempData in tableRoulette)
         {
             nonstopCommon.Data.rtDataRoulette rtData = tempData.Value as nonstopCommon.Data.rtDataRoulette;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 
 public class UIMiniGameSlot : UIMiniGameBase
@@ -56,7 +56,7 @@ public class UIMiniGameSlot : UIMiniGameBase
 
 		public void Init()
 		{
-			m_eSlotType = SlotGameCombinationType.SGCT_NONE;
+			m_eSlotType = SlotGameCombinationType.SGCT_None;
 			m_UISlotItem = null;
 		}
 
@@ -69,7 +69,7 @@ public class UIMiniGameSlot : UIMiniGameBase
 
 	public override MiniGameType GetMiniGameType()
 	{
-		return MiniGameType.MGT_SLOT;
+		return MiniGameType.MGT_Slot;
 	}
 
 	protected override void Awake()
@@ -304,7 +304,7 @@ public class UIMiniGameSlot : UIMiniGameBase
 			{
 				if (j == 0 && m_listTempCombinationData.Count == 0)
 				{
-					var tableItempairs = NonStopDataManager.GetMethod().GetTable((rtDataEnum.TABLE)rtDataEnum.TABLE.TABLE_SLOTGAME_COMBINATION);
+					var tableItempairs = NonStopDataManager.GetMethod().GetTable((rtDataEnum.TABLE)rtDataEnum.TABLE.SlotGame);
 					foreach(KeyValuePair<int, rtData> obj in tableItempairs)
 					{
 						rtDataSlotGame dataSlotGame = (rtDataSlotGame)obj.Value;
@@ -365,7 +365,7 @@ public class UIMiniGameSlot : UIMiniGameBase
 				{
 					// 호환되는 유형 체크
 					// 갯수밖에 체크하지 않도록
-					var tableItempairs = NonStopDataManager.GetMethod().GetTable((rtDataEnum.TABLE)rtDataEnum.TABLE.TABLE_SLOTGAME_COMBINATION);
+					var tableItempairs = NonStopDataManager.GetMethod().GetTable((rtDataEnum.TABLE)rtDataEnum.TABLE.SlotGame);
 					foreach(KeyValuePair<int, rtData> obj in tableItempairs)
 					{
 						rtDataSlotGame dataSlotGame = (rtDataSlotGame)obj.Value;
@@ -494,7 +494,7 @@ public class UIMiniGameSlot : UIMiniGameBase
 			{
 				rtDataGoods goodsData = (rtDataGoods)itemData;
 
-				if (goodsData.m_GoodsType == GOODS_TYPE.GOODS_GOLD)
+				if (goodsData.m_GoodsType == GOODS_TYPE.GT_GOLD)
 				{
 
 					// Only a gold reward at the head drives the win counter.

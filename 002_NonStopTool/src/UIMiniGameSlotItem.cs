@@ -1,6 +1,6 @@
 using UnityEngine;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 public class UIMiniGameSlotItem : UIListItemBase
 {
@@ -19,27 +19,27 @@ public class UIMiniGameSlotItem : UIListItemBase
 
 		// The win highlight is always reset whenever the symbol changes.
 		string strSpriteName = string.Empty;
-		if (m_eSlotItemType == SlotGameCombinationType.SGCT_DIA)
+		if (m_eSlotItemType == SlotGameCombinationType.SGCT_1)
         {
 			strSpriteName = "Icon_Dia";
 		}
-		else if (m_eSlotItemType == SlotGameCombinationType.SGCT_TOKEN)
+		else if (m_eSlotItemType == SlotGameCombinationType.SGCT_2)
         {
 			strSpriteName = "Icon_Token";
 		}
-		else if (m_eSlotItemType == SlotGameCombinationType.SGCT_COIN)
+		else if (m_eSlotItemType == SlotGameCombinationType.SGCT_3)
         {
 			strSpriteName = "Icon_Medal";
 		}
-		else if (m_eSlotItemType == SlotGameCombinationType.SGCT_GOLD)
+		else if (m_eSlotItemType == SlotGameCombinationType.SGCT_4)
         {
 			strSpriteName = "Icon_coin";
 		}
-		else if (m_eSlotItemType == SlotGameCombinationType.SGCT_BULLET_1)	// 노멀 탄환
+		else if (m_eSlotItemType == SlotGameCombinationType.SGCT_5)	// 노멀 탄환
 		{
 			strSpriteName = "Item_Bullet_Img";
 		}
-		else if (m_eSlotItemType == SlotGameCombinationType.SGCT_HP_1)		// 노멀 구급상자
+		else if (m_eSlotItemType == SlotGameCombinationType.SGCT_6)		// 노멀 구급상자
 		{
 			strSpriteName = "Item_Drug_Img";
 		}

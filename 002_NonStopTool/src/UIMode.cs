@@ -162,7 +162,7 @@ public abstract class UIMode : MonoBehaviour
 
 		// Title items also refresh the unit's title list, but only when a unit is bound to this
 		// mode.
-		if (newItem.GetItemType() == nonstopCommon.CommDefine.ITEM_TYPE.IT_TITLE && m_getPlayerUnitInfo != null)
+		if (newItem.GetItemType() == nonstopCommon.CommDefine.ITEM_TYPE.IT_TITLENAME && m_getPlayerUnitInfo != null)
 		{
 			m_getPlayerUnitInfo.SetTitleItem(UnitySingleton<PlayerGameInfo>.Instance.m_dicTitleName);
 		}

@@ -193,7 +193,7 @@ public class UIOption : UIPopUp
             // Save Reward
             PlayerGameInfo.Instance.SetSecretReward(60003);
 
-            rtDataSecretReward rewardData = (rtDataSecretReward)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.SECRET_REWARD, 60003);
+            rtDataSecretReward rewardData = (rtDataSecretReward)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.SecretReward, 60003);
             
             ContentsManager.Instance.AddItem(rewardData.linkRewardItem.GetData(), rewardData.m_RewardItemCount);
 

@@ -24,7 +24,7 @@ public class UIOptionSelectLanguage : UIPopUp
                                             "Русский",
                                             "Indonesia",
                                             "tiếng việt"};
-    rtDataEnum.TABLE m_selectLanguage = rtDataEnum.TABLE.LANGUAGE_ENGLISH;
+    rtDataEnum.TABLE m_selectLanguage = rtDataEnum.TABLE.LanguageEnglish;
 
     public override UI_ID GetPopUIID()
     {

@@ -1,5 +1,5 @@
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using UnityEngine;
 
 public class UIRebirthWindow : UIMenuInGameWindow
@@ -82,7 +82,7 @@ public class UIRebirthWindow : UIMenuInGameWindow
 		RUITools.SetLabelText(m_labelBaseReward, (!m_bEnable) ? "0" : UIFuntion.GetMeasureString(num));
 		if (m_getPlayerUnitInfo != null)
 		{
-			UIFuntion.stUIAbilityString abilityStringAndValueString = UIFuntion.GetAbilityStringAndValueString(AbilityType.TOKEN_GAIN_UP, m_getPlayerUnitInfo.GetAbilityTokenGainUpValue(), true);
+			UIFuntion.stUIAbilityString abilityStringAndValueString = UIFuntion.GetAbilityStringAndValueString(AbilityType.AT_TOKEN_GAIN_UP, m_getPlayerUnitInfo.GetAbilityTokenGainUpValue(), true);
 			GlobalFuntion.strLocal.Clear();
 			GlobalFuntion.strLocal.Append("+");
 			GlobalFuntion.strLocal.Append(abilityStringAndValueString.m_strValue);

@@ -138,7 +138,7 @@ public class UIRevival : UIPopUp
 		UnitySingleton<AdsManager>.Instance.ShowAds(null, new NonStopEventListenerShopItemDataIntParam(ADSFinish), new NonStopEventListener(CancleADS), new NonStopEventListener(CancleADS));
 	}    
 
-	private void ADSFinish( rtDataShop rewardItem, int nCount )
+	private void ADSFinish( nonstopCommon.Data.rtDataShop rewardItem, int nCount )
 	{
 		if( OnRevivalUseEvent != null )
 			OnRevivalUseEvent(true);

@@ -23,9 +23,9 @@ public class UIRewardBox : UIPopUp
 	[SerializeField]
 	NonStopEventListenerRewardItemInfoParam OnRewadSaveEvent = null;
 
-	public override PopUpUIManager.UI_ID GetPopUIID()
+	public override UI_ID GetPopUIID()
 	{
-		return PopUpUIManager.UI_ID.UI_REWARD_BOX;
+		return UI_ID.UI_REWARD_BOX;
 	}
 
 	protected override void Awake()

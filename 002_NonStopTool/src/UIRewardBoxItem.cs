@@ -23,7 +23,7 @@ public class UIRewardBoxItem : UIListItemBase
 
 	public void SetInfo(CItemBaseInfo itemInfo)
 	{
-		rtDataItem itemData = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.ITEM, itemInfo.m_nDataIndex);
+		rtDataItem itemData = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Item, itemInfo.m_nDataIndex);
 
 		RUITools.SetLabelText(m_labelCount, "x" + itemInfo.m_dCount);
 		RUITools.SetSprite(m_spriteItemIcon, UIFuntion.GetSpriteAtlas(m_spriteItemIcon.atlas, itemData), itemData.m_strIconName);
@@ -36,7 +36,7 @@ public class UIRewardBoxItem : UIListItemBase
 		m_spriteItemIcon.height = 84;
 		
 		// 아이템의 종류에 따라서 별을 추가하거나 배경을 변경한다.
-		if (nonstopCommon.CommDefine.ITEM_TYPE.EQUIP == itemData.m_itemType)
+		if (nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP == itemData.m_itemType)
 		{
 			rtDataEquip equipData = (rtDataEquip)itemData;
 			SetEquipGrade(equipData.m_Grade);

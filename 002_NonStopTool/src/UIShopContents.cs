@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 
 /// <summary>
@@ -39,9 +39,9 @@ public class UIShopContents : UIListItemBase
 
         // Red is the default title, purple marks gems and blue marks ads.
         string strImageName = "Title_Back_Red";
-        if (eCategoryType == SHOP_CATEGORY_TYPE.SHOP_CAT_GEM)
+        if (eCategoryType == SHOP_CATEGORY_TYPE.SCT_Gem)
             strImageName = "Title_Back_Purple" ;
-        else if(eCategoryType == SHOP_CATEGORY_TYPE.SHOP_CAT_ADS )
+        else if(eCategoryType == SHOP_CATEGORY_TYPE.SCT_ADS )
             strImageName = "Title_Back_Blue" ;
 
         RUITools.SetSprite( m_spriteTitleL, strImageName, false );

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 
 /// <summary>
@@ -42,8 +42,8 @@ public class UIShopItem : UIListItemBase
     {
         m_ShopItemData = shopItemData;
 
-        RUITools.SetActive(m_objBG, shopItemData.m_ShopCategoryType != SHOP_CATEGORY_TYPE.SPECIAL_DEAL);
-        RUITools.SetActive(m_objBGSpecial, shopItemData.m_ShopCategoryType == SHOP_CATEGORY_TYPE.SPECIAL_DEAL);
+        RUITools.SetActive(m_objBG, shopItemData.m_ShopCategoryType != SHOP_CATEGORY_TYPE.SCT_SpecialPriceGoods);
+        RUITools.SetActive(m_objBGSpecial, shopItemData.m_ShopCategoryType == SHOP_CATEGORY_TYPE.SCT_SpecialPriceGoods);
 
         // 구매 아이템 아이콘 이미지 세팅
         RUITools.SetSprite(m_spriteBuyItem, (shopItemData.m_strIconName != null && shopItemData.m_strIconName != string.Empty) ? shopItemData.m_strIconName : shopItemData.linkBuyItem.GetData().m_strIconName);
@@ -54,7 +54,7 @@ public class UIShopItem : UIListItemBase
         // A random box counts as the sum of all its gacha draws, not as the shop's buy count, so a
         // box with draws {1, 5, 10} shows 16.
         int nItemCount = 0;
-        if (buyItemData.m_itemType == ITEM_TYPE.RANDOM_BOX)
+        if (buyItemData.m_itemType == ITEM_TYPE.IT_RANDOMBOX)
         {
             rtDataRandomBox randomBoxData = (rtDataRandomBox)m_ShopItemData.linkBuyItem.GetData();
             for (int i = 0; i < randomBoxData.m_GachaCount.Length; i++)
@@ -161,7 +161,7 @@ public class UIShopItem : UIListItemBase
     /// </summary>
     private float GetVAT_Tex(string strCurrencyName)
     {
-        Dictionary<int, nonstopCommon.Data.Engine.rtData> tableData = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.DATA_VATTEX);
+        Dictionary<int, nonstopCommon.Data.Engine.rtData> tableData = NonStopDataManager.GetMethod().GetTable(nonstopCommon.Data.Engine.rtDataEnum.TABLE.VAT_Tex);
         foreach (var item in tableData)
         {
             rtDataVATTex vatTex = (rtDataVATTex)item.Value;

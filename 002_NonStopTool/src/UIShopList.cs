@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Top-level shop list; each child is one category section, keyed by the category enum value.
@@ -16,7 +16,7 @@ public class UIShopList : UIListBase
 
     private NonStopEventListenerShopItemDataIntParam OnShopItemBuyEvent = null;
 
-    private SHOP_MARKET_ID m_eShopMarketID = SHOP_MARKET_ID.SHOP_GOOGLEMARKET;
+    private SHOP_MARKET_ID m_eShopMarketID = SHOP_MARKET_ID.SMI_Aos;
 
     void Awake()
     {
@@ -52,20 +52,20 @@ public class UIShopList : UIListBase
             shopContents.InitRePos();
         }
 
-        Dictionary<int , rtData> tableShop = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.DATA_SHOP);
+        Dictionary<int , rtData> tableShop = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Shop);
         Dictionary<int, rtData>.Enumerator tableIt = tableShop.GetEnumerator();
         while (tableIt.MoveNext())
         {
             rtDataShop shopData = (rtDataShop)tableIt.Current.Value;
 
-            // Entries for another market are skipped; SHOP_ALL entries appear in every market.
-            if (shopData.m_ShopMarketID != SHOP_MARKET_ID.SHOP_ALL &&
+            // Entries for another market are skipped; SMI_All entries appear in every market.
+            if (shopData.m_ShopMarketID != SHOP_MARKET_ID.SMI_All &&
                 shopData.m_ShopMarketID != m_eShopMarketID)
                 continue;
 
             // 특별상품, 대표상품 은 막아둘것
-            if ( shopData.m_ShopCategoryType == SHOP_CATEGORY_TYPE.SPECIAL_SKILL || 
-                 shopData.m_ShopCategoryType == SHOP_CATEGORY_TYPE.TAB_REPRESENTATIVE ||
+            if ( shopData.m_ShopCategoryType == SHOP_CATEGORY_TYPE.SCT_InGame || 
+                 shopData.m_ShopCategoryType == SHOP_CATEGORY_TYPE.SCT_ADS ||
                  ( shopData.m_NeedAcountLevel > m_getPlayerGameInfo.GetPlayerLevel() && shopData.m_ShowShopItemByNeedAcountLevel == false ) )
                 continue;
             

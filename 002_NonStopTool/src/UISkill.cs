@@ -45,8 +45,8 @@ public class UISkill : MonoBehaviour
         OnUseSkillEvent = useSkillEvent;
         m_nSlotIndex = slotIndex;
         m_eGameModeType = eGameModeType;
-        // The usable effect is hidden in GMT_GOLD and GMT_BAR modes.
-        if (m_eGameModeType == GAME_MODE_TYPE.GMT_GOLD || m_eGameModeType == GAME_MODE_TYPE.GMT_BAR)
+        // The usable effect is hidden in GMT_GOLD_DUNGEON and GMT_BAR modes.
+        if (m_eGameModeType == GAME_MODE_TYPE.GMT_GOLD_DUNGEON || m_eGameModeType == GAME_MODE_TYPE.GMT_BAR)
         {
             RUITools.SetActive(m_EffectUsable, false);
         }

@@ -1,5 +1,5 @@
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 using System;
@@ -169,14 +169,14 @@ public class UISkillItem : UIListItemBase
         if ((m_PlayerSkillInfo == null && m_PlayerSkillData.m_linkSkillRune[0].Index != runeItem.GetRuneData().Index) ||   // 기본 스킬이 아니고 스킬을 배우지 않았는데.
             (m_PlayerSkillInfo != null && m_PlayerSkillInfo.IsLearnRune(runeItem.GetRuneData().m_SkillLearnConditionIndex) == false))	// 스킬을 배웠는데, 배운 정보에 해당 Index가 없을때.    
         {
-            rtDataSkill condtionSkill = (rtDataSkill)(NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.SKILL, runeItem.GetRuneData().m_SkillLearnConditionIndex));
+            rtDataSkill condtionSkill = (rtDataSkill)(NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Skill, runeItem.GetRuneData().m_SkillLearnConditionIndex));
             // strLocal is a shared builder, so it is cleared before each use.
             GlobalFuntion.strLocal.Clear();
             GlobalFuntion.strLocal.AppendFormat(NonStopDataManager.ToLocalize("$strKey_UI_Skill_Rune_LearnCondition"), NonStopDataManager.ToLocalize(condtionSkill.m_strName));
             stMessageData messageData = MessageData.CreateMessageStringData(GlobalFuntion.strLocal.ToString());
             PopUpManager.Instance.OpenMessageBox(messageData);
         }
-        else if (OnCheckGoodsEvent != null && OnCheckGoodsEvent(GOODS_TYPE.GT_GOODS_SK, runeItem.GetRuneData().m_SkillLearnCost, true) == true)   // 재화가 있을 때만. OK!!
+        else if (OnCheckGoodsEvent != null && OnCheckGoodsEvent(GOODS_TYPE.GT_GEM, runeItem.GetRuneData().m_SkillLearnCost, true) == true)   // 재화가 있을 때만. OK!!
         {
             if (OnLearnRuneEvent != null)
                 OnLearnRuneEvent(m_PlayerSkillData.Index, runeItem.GetRuneData().Index);

@@ -1,5 +1,5 @@
 using nonstopCommon;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
 using System;
@@ -41,7 +41,7 @@ public class UISkillList : UIListBase
         float fItemHeight = 0f;
         int nCount = 0;
 
-        Dictionary<int, rtData> skillDic = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.PLAYERSKILL);
+        Dictionary<int, rtData> skillDic = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.PlayerSkill);
         // Items are reused by position. Existing ones are reactivated and counted here, and new
         // ones get their count advanced by CreateItem. An item's index follows table order, not
         // the skill index.

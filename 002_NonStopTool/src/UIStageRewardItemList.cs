@@ -48,7 +48,7 @@ public class UIStageRewardItemList : UIListBase
 			UIItem invenItem = (UIItem)GetItem(i);
 
 			EffectManager.AddEffectInPool("FX_UI_acquire_success2", invenItem.transform.position, Quaternion.identity);
-			rtDataItem itemData = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.ITEM, itemInfo.m_nDataIndex);
+			rtDataItem itemData = (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Item, itemInfo.m_nDataIndex);
 
 			invenItem.SetData(itemData);
 			

@@ -14,7 +14,7 @@ public class UISurvivalDay : MonoBehaviour {
 
         for (int i = 0; i < m_Days.Length; ++i)
         {
-            NonStopData pData = NonStopDataManager.GetMethod().GetKeyValue("SurvivalModeBossStageCount");
+            nonstopCommon.Data.rtDataKeyValue pData = NonStopDataManager.GetMethod().GetKeyValue("SurvivalModeBossStageCount");
             bool bBossDay = ((nStartDay % pData.m_dValue) == 0.0) ? true : false;
             m_Days[i].SetInfo(nStartDay++, bBossDay);
         }

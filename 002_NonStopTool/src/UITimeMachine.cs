@@ -1,4 +1,4 @@
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Time-travel popup; it lists the days the player can jump to and starts a jump either by paying a

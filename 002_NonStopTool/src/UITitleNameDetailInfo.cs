@@ -3,7 +3,7 @@ using UnityEngine;
 using nonstopCommon;
 using nonstopCommon.Data;
 using nonstopCommon.Data.Engine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Detail view for a title; titles the player has not confirmed are masked.

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class UITitleNameTab : UITabEx
 {
-    TitleNameStateType m_eTitleNameSortType = TitleNameStateType.TNST_NONE;
+    TitleNameStateType m_eTitleNameSortType = TitleNameStateType.TNST_ALL;
 
     public void SetInfo(TitleNameStateType eType)
     {

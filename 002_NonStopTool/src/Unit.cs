@@ -1,5 +1,5 @@
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Base MonoBehaviour for all units. Awake creates managers and ModelControl, and Start initialises
@@ -456,7 +456,7 @@ public class Unit : MonoBehaviour
             m_UnitInfo.SetGameItem(item, bUse);
         }
 
-        if(item.GetGameItemType() == GAMEITEM_TYPE.GIT_HOLLY_BULLET)
+        if(item.GetGameItemType() == GAMEITEM_TYPE.GAT_HOLYBULLET)
         {
             ShowHolyBulletEffect(HollyBulletEffectUse.HBEU_GameItem, bUse);
         }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Base unit model: each getter returns a neutral default, so a subclass overrides only the stats

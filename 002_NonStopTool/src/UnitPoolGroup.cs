@@ -132,15 +132,15 @@ public class UnitPoolGroup : PoolGroup
 	protected nonstopCommon.Data.rtDataUnit GetUnitData( int nIndex, UNIT_TYPE eType )
 	{
 		if( eType == UNIT_TYPE.UT_PLAYER || eType == UNIT_TYPE.UT_PK || eType == UNIT_TYPE.UT_TUTORIAL_PLAYER ) {
-			return NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.PLAYER, nIndex ) as nonstopCommon.Data.rtDataPlayer;
+			return NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.Player, nIndex ) as nonstopCommon.Data.rtDataPlayer;
 		}
 		else if( eType == UNIT_TYPE.UT_MONSTER ) {
-			return NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.ENEMY, nIndex ) as nonstopCommon.Data.rtDataEnemy;	
+			return NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.Enemy, nIndex ) as nonstopCommon.Data.rtDataEnemy;	
 		}
 		else if( eType == UNIT_TYPE.UT_GUARDIAN ) {
-			return NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.GUARDIAN, nIndex ) as nonstopCommon.Data.rtDataGuardian;
+			return NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.Guardian, nIndex ) as nonstopCommon.Data.rtDataGuardian;
 		} else if( eType == UNIT_TYPE.UT_CLONEONESELF ) {
-			return NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.UNIT, nIndex ) as nonstopCommon.Data.rtDataUnit;
+			return NonStopDataManager.GetMethod().GetData( nonstopCommon.Data.Engine.rtDataEnum.TABLE.Unit, nIndex ) as nonstopCommon.Data.rtDataUnit;
 		}
 		
 		return null;

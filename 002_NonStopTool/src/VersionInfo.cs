@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MiniJSON;
 
 public class VersionInfo : SerializerJson
 {
@@ -55,7 +54,7 @@ public class VersionInfo : SerializerJson
         app_type = APP_TYPE.APP_ANDROID;
 		
         List<int> listVersion = new List<int>();
-        IsnaraFuntion.ParsingStringSpitToInt(listVersion, version_number, '.');
+        TelrariaFuntion.ParsingStringSpitToInt(listVersion, version_number, '.');
 
 		season_version = listVersion[1];
         store_version = listVersion[2];

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using nonstopCommon.CommDefine;
+using static nonstopCommon.CommDefine;
 
 /// <summary>
 /// Lobby preview model. It has no AI, movement or state managers, uses the lobby animator and idle

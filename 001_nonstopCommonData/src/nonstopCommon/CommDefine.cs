@@ -141,6 +141,7 @@ namespace nonstopCommon
 
         public enum ITEM_TYPE : Byte
         {
+            IT_NONE = 0, // no item type
             /// <summary>
             /// Item types start at 1. Zero is not a valid item type.
             /// </summary>
@@ -373,14 +374,6 @@ namespace nonstopCommon
             SlangWord,
             BanWord,
             SpecialWord,
-        }
-
-        public enum UNIT_TYPE
-        {
-            UT_NONE = 0,
-            UT_CHARACTER = 1,
-            UT_MOB = 2,
-            UT_NPC = 3,
         }
 
         public enum SlotGameCombinationType : Byte

@@ -1,5 +1,4 @@
 using UnityEngine;
-using IsnaraMath;
 using nonstopCommon.Data;
 
 namespace NonStopTool

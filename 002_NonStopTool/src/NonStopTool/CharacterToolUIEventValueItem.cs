@@ -13,7 +13,7 @@ namespace NonStopTool
         /// <summary>
         /// listItems may be null; if so, OnListVIew does nothing.
         /// </summary>
-        public void SetEventValue(string strValue, CharacterToolUIEventViewer owner, List<string> listItems)
+        public void SetEventValue(string strValue, CharacterToolUIEventViewer owner, List<string> listItems = null)
         {
             if (m_EventValue != null)
             {

@@ -13,7 +13,7 @@ namespace NonStopTool
         public UIInput m_EventYValue;
         public UIInput m_EventZValue;
 
-        public void SetEventValue(Vector3 vValue, CharacterToolUIEventViewer owner, List<string> listItems)
+        public void SetEventValue(Vector3 vValue, CharacterToolUIEventViewer owner, List<string> listItems = null)
         {
             SetEventValue(string.Empty, owner, listItems);
 

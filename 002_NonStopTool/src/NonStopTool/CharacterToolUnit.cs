@@ -37,7 +37,7 @@ namespace NonStopTool
             // preview correctly.
             if (m_UnitInfo.GetUnitModelName().IndexOf("Hero") >= 0)
             {
-                m_ModelControl.ChangeParts("Hero_Weapon_01", string.Empty, CommDefine.EQUIP_DETAIL_TYPE.WEAPON_SWORD, 0);
+                m_ModelControl.ChangeParts("Hero_Weapon_01", string.Empty, CommDefine.EQUIP_DETAIL_TYPE.EDT_WEAPON, 0);
             }
         }
 

@@ -102,7 +102,7 @@ namespace NonStopTool
                 m_spriteFolding.transform.localRotation = new Quaternion(0, 0, 0, 1);
                 // Starts from the current height, so toggling mid-animation reverses smoothly
                 // without jumping.
-                m_faderFolding.Start(m_spriteBG.height, 50.0f, 0.5f, IsnaraMath.EaseType.easeInOutQuart);
+                m_faderFolding.Start(m_spriteBG.height, 50.0f, 0.5f, TelrariaMath.EaseType.easeInOutQuart);
 
                 // Folding hides the info at once. Unfolding only reveals it when the animation
                 // ends.
@@ -112,7 +112,7 @@ namespace NonStopTool
             {
                 // The quaternion (0,0,1,0) is a 180-degree turn about Z.
                 m_spriteFolding.transform.localRotation = new Quaternion(0, 0, 1, 0);
-                m_faderFolding.Start(m_spriteBG.height, 500.0f, 0.5f, IsnaraMath.EaseType.easeInOutQuart);                                
+                m_faderFolding.Start(m_spriteBG.height, 500.0f, 0.5f, TelrariaMath.EaseType.easeInOutQuart);                                
             }
         }
 
