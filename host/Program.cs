@@ -1,0 +1,44 @@
+// The start: plays the Unity player's part. It loads the first scene (01_Title unless another name is
+// given), runs the frame loop at 30 frames a second, and takes each typed line as the player's tap on
+// the handler it names.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+static class Program
+{
+	const float FRAME_TIME = 1f / 30f;
+
+	static void Main(string[] args)
+	{
+		ConcurrentQueue<string> queueLine = new ConcurrentQueue<string>();
+		new Thread(() => { string strLine; while ((strLine = Console.ReadLine()) != null) queueLine.Enqueue(strLine.Trim()); }) { IsBackground = true }.Start();
+		Console.CancelKeyPress += (sender, e) => { e.Cancel = true; queueLine.Enqueue(null); };
+
+		Engine.SceneLoader = Scenes.Load;
+		SceneManager.LoadScene(args.Length > 0 ? args[0] : "01_Title");
+		Stopwatch watch = Stopwatch.StartNew();
+		while (!Engine.IsQuitting)
+		{
+			string strLine;
+			while (queueLine.TryDequeue(out strLine))
+			{
+				if (strLine == null)
+				{
+					// Leaving the program pauses the game before it quits, as the device does.
+					Engine.Pause(true);
+					Application.Quit();
+				}
+				else if (strLine.Length > 0 && !Scenes.Tap(strLine))
+					Console.WriteLine("no object holds " + strLine);
+			}
+			Engine.Frame(FRAME_TIME);
+			int nWait = (int)(Time.frameCount * FRAME_TIME * 1000 - watch.ElapsedMilliseconds);
+			if (nWait > 0)
+				Thread.Sleep(nWait);
+		}
+	}
+}
