@@ -15,7 +15,7 @@ static class Program
 	static void Main(string[] args)
 	{
 		ConcurrentQueue<string> queueLine = new ConcurrentQueue<string>();
-		new Thread(() => { string strLine; while ((strLine = Console.ReadLine()) != null) queueLine.Enqueue(strLine.Trim()); }) { IsBackground = true }.Start();
+		new Thread(() => { string strLine; while ((strLine = Console.ReadLine()) != null) queueLine.Enqueue(strLine.Trim()); queueLine.Enqueue(null); }) { IsBackground = true }.Start();
 		Console.CancelKeyPress += (sender, e) => { e.Cancel = true; queueLine.Enqueue(null); };
 
 		Engine.SceneLoader = Scenes.Load;
