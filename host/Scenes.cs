@@ -24,7 +24,7 @@ public static class Scenes
 		{ "Character Tool", new[] { typeof(CharacterToolManager) } },
 	};
 
-	const int PLACEHOLDER_DEPTH = 2;
+	const int PLACEHOLDER_DEPTH = 3;
 
 	public static void Load(string strScene, LoadSceneMode mode)
 	{
@@ -38,50 +38,64 @@ public static class Scenes
 		{
 			GameObject root = new GameObject(type.Name);
 			root.SetActive(false);
-			Fill(root.AddComponent(type), 0);
+			Component component = root.AddComponent(type);
+			Fill(component, component, 0);
 			listRoot.Add(root);
 		}
 		foreach (GameObject root in listRoot)
 			root.SetActive(true);
 	}
 
-	static void Fill(Component component, int nDepth)
+	// Fills a blank object's references as a scene's are filled.
+	public static void Fill(Component component)
 	{
-		for (Type type = component.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+		Fill(component, component, 0);
+	}
+
+	// Fills the serialized references of a component (or of a plain serializable class it holds) that
+	// are still empty: a component already on the owner's object, else a blank child holding one.
+	static void Fill(object target, Component owner, int nDepth)
+	{
+		for (Type type = target.GetType(); type != null && type.Assembly != typeof(GameObject).Assembly; type = type.BaseType)
 		{
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				if ((!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) || field.IsNotSerialized || field.GetValue(component) != null)
-					continue;
 				Type fieldType = field.FieldType;
+				object value = field.GetValue(target);
+				if ((!field.IsPublic && !field.IsDefined(typeof(SerializeField))) || field.IsNotSerialized || (value is UnityEngine.Object obj ? obj != null : value != null))
+					continue;
 				if (fieldType.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(fieldType.GetElementType()))
-					field.SetValue(component, Array.CreateInstance(fieldType.GetElementType(), 0));
-				else if (fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>) && typeof(UnityEngine.Object).IsAssignableFrom(fieldType.GetGenericArguments()[0]))
-					field.SetValue(component, Activator.CreateInstance(fieldType));
-				else if (typeof(UnityEngine.Object).IsAssignableFrom(fieldType))
-					field.SetValue(component, Placeholder(fieldType, field.Name, component.transform, nDepth));
+					field.SetValue(target, Array.CreateInstance(fieldType.GetElementType(), 0));
+				else if (fieldType == typeof(GameObject))
+					field.SetValue(target, Child(owner, field.Name));
+				else if (fieldType == typeof(Transform))
+					field.SetValue(target, Child(owner, field.Name).transform);
+				else if (typeof(Component).IsAssignableFrom(fieldType) && !fieldType.IsAbstract)
+				{
+					Component component = owner.GetComponent(fieldType);
+					if (component == null)
+					{
+						component = Child(owner, field.Name).AddComponent(fieldType);
+						if (nDepth < PLACEHOLDER_DEPTH)
+							Fill(component, component, nDepth + 1);
+					}
+					field.SetValue(target, component);
+				}
+				else if (fieldType.IsClass && fieldType.IsSerializable && fieldType.Assembly == typeof(TitleManager).Assembly && !fieldType.IsSubclassOf(typeof(Delegate)) && fieldType.GetConstructor(Type.EmptyTypes) != null)
+				{
+					value = Activator.CreateInstance(fieldType);
+					field.SetValue(target, value);
+					Fill(value, owner, nDepth);
+				}
 			}
 		}
 	}
 
-	static UnityEngine.Object Placeholder(Type type, string strName, Transform parent, int nDepth)
+	static GameObject Child(Component owner, string strName)
 	{
-		if (type == typeof(GameObject) || type == typeof(Transform) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract))
-		{
-			GameObject obj = new GameObject(strName);
-			obj.transform.SetParent(parent, false);
-			if (type == typeof(GameObject))
-				return obj;
-			if (type == typeof(Transform))
-				return obj.transform;
-			Component component = obj.AddComponent(type);
-			// The game's own components hold references of their own.
-			if (nDepth < PLACEHOLDER_DEPTH && type.Assembly == typeof(TitleManager).Assembly)
-				Fill(component, nDepth + 1);
-			return component;
-		}
-		ConstructorInfo constructor = type.GetConstructor(Type.EmptyTypes);
-		return constructor != null && !type.IsAbstract ? (UnityEngine.Object)constructor.Invoke(null) : null;
+		GameObject obj = new GameObject(strName);
+		obj.transform.SetParent(owner.transform, false);
+		return obj;
 	}
 
 	// Calls the named handler on the first live object that holds it, as a button's onClick would.

@@ -88,7 +88,7 @@ public class UICamera : MonoBehaviour
 {
 	static readonly List<UICamera> s_list = new List<UICamera>();
 
-	public static Camera mainCamera { get { return s_list.Count > 0 ? s_list[0].GetComponent<Camera>() : null; } }
+	public static Camera mainCamera { get { UICamera camera = s_list.Find(c => c != null); return camera != null ? camera.GetComponent<Camera>() : null; } }
 
 	void OnEnable() { s_list.Add(this); }
 	void OnDisable() { s_list.Remove(this); }

@@ -23,6 +23,7 @@ public class UIPanel : UIRect
 	}
 }
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
 	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }

@@ -3,7 +3,8 @@ using UnityEngine;
 namespace NonStopTool
 {
     /// <summary>
-    /// Builds the tool's model-info path under the project's Assets folder.
+    /// Keeps a model's info as (model)_ModelInfo.bytes in two copies of one format (file header
+    /// plus EncodeDecode): the tool's plain copy and the game's encrypted Info/Character copy.
     /// </summary>
     public class CharacterToolInfoLoadSave
     {
@@ -14,16 +15,22 @@ namespace NonStopTool
 		}
 
         /// <summary>
-        /// Clears the animation info, then saves it back through SaveInfo with the animator.
+        /// Reads the tool's copy into the cleared info (a model with no file starts empty), then
+        /// saves it back through SaveInfo.
         /// </summary>
         public static void LoadInfo(string strModelName, CharacterInfoForTool clientCharacter, Animator aniCharacter)
         {
             clientCharacter.ClearAniInfo();
+            clientCharacter.Init(strModelName);
+            clientCharacter.m_fMoveColRoundRate = 0.0f;
+            SerializerLib.LoadToBinary(GetModelInfoPathForTool() + strModelName + "_ModelInfo.bytes", clientCharacter);
             SaveInfo(strModelName, clientCharacter, aniCharacter);
         }
 
         public static void SaveInfo(string strModelName, CharacterInfoForTool clientCharacter, Animator aniCharacter)
         {
+            SerializerLib.SaveToBinary(GetModelInfoPathForTool() + strModelName + "_ModelInfo.bytes", clientCharacter);
+            SerializerLib.SaveToBinary(System.Environment.CurrentDirectory + "/Assets" + ToolDefine.CHARACTER_INFO_BINARY_DIRECTORY + strModelName + "_ModelInfo.bytes", clientCharacter.GetInfoCopyForClient(), true);
         }
     }
 }

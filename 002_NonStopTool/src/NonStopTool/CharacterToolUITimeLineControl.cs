@@ -129,12 +129,12 @@ namespace NonStopTool
         }
 
         /// <summary>
-        /// Turns a local x distance into a fraction of the bar. For example, 50 on a length of 200
-        /// gives 0.25.
+        /// The inverse of CalPositionX: a local x on the bar back to a fraction. For example, with
+        /// the start at -100 and a length of 200, x 0 gives 0.5.
         /// </summary>
         public float CalTimeScale(float fX)
         {
-            return fX / m_fTimeBarDistance;
+            return (fX - m_tnStart.localPosition.x) / m_fTimeBarDistance;
         }
     }
 }

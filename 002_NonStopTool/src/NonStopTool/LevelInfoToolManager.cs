@@ -94,10 +94,21 @@ namespace NonStopTool
 
         public void LoadStageLevelInfo(string strPathAndName)
         {
+            using (var stream = System.IO.File.OpenRead(strPathAndName))
+            {
+                Singleton<LevelInfoManager>.Instance.ChangeLevelInfo((StageLevelInfo)new XmlSerializer(typeof(StageLevelInfo)).Deserialize(stream));
+            }
         }
 
+        // Writes the tool's XML and the game's encrypted copy, which stage data names as Info/LevelDesign/(file name).
         public void SaveStageLevelInfo(string strPath,string strName)
         {
+            var levelInfo = Singleton<LevelInfoManager>.Instance.GetLevelInfo();
+            using (var stream = System.IO.File.Create(strPath + "/" + strName))
+            {
+                new XmlSerializer(typeof(StageLevelInfo)).Serialize(stream, levelInfo);
+            }
+            SerializerLib.SaveToBinary("Assets" + ToolDefine.MAP_INFO_BINARY_DIRECTORY + strName + ".bytes", levelInfo, true);
         }
     }
 }

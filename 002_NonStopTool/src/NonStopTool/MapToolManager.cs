@@ -123,7 +123,7 @@ namespace NonStopTool
 
         private void OnOpenLevel(stFileItem fileInfo)
         {
-            m_LevelInfoManager.LoadStageLevelInfo(ToolDefine.LEVEL_INFO_DIRECTORY + "/" + fileInfo.strFileName);
+            m_LevelInfoManager.LoadStageLevelInfo("Assets" + ToolDefine.LEVEL_INFO_DIRECTORY + "/" + fileInfo.strFileName);
 
             var strSceneName = Singleton<LevelInfoManager>.Instance.GetLevelInfo().m_strSceneName;
 
@@ -155,12 +155,14 @@ namespace NonStopTool
             m_ToolUIManager.SetLevelInfo(Singleton<LevelInfoManager>.Instance.GetLevelInfo());
             // The new level is saved before it is opened, so it exists on disk for the load step.
             OnSaveLevelInfo(fileInfo);
+            // Even on the same map the tool scene reloads, so the level list holds and selects the new file.
+            UnitySingleton<MapToolShareInfo>.Instance.m_strMapSceneName = string.Empty;
             OnOpenLevel(fileInfo);
         }
 
         private void OnSaveLevelInfo(stFileItem fileInfo)
         {
-            m_LevelInfoManager.SaveStageLevelInfo(ToolDefine.LEVEL_INFO_DIRECTORY, fileInfo.strFileName);
+            m_LevelInfoManager.SaveStageLevelInfo("Assets" + ToolDefine.LEVEL_INFO_DIRECTORY, fileInfo.strFileName);
         }
 
         private void OnSelectGroup(int nGroupIndex)

@@ -399,7 +399,7 @@ public class MapToolUnitManager
         if (UpdateTouch(ref vTouchPosition) == false)
             return;
 
-        if (m_EditState == EditState.EDIT_TRANSLATE && m_TouchState == TouchState.TS_DOWN)
+        if (m_EditState == EditState.EDIT_MOVE && m_TouchState == TouchState.TS_DOWN)
         {
             RaycastHit hit1;
             Ray ray1 = Camera.main.ScreenPointToRay(vTouchPosition);
@@ -475,7 +475,7 @@ public class MapToolUnitManager
 
         // Release after press in translate mode picks a unit when nothing moved, otherwise writes
         // the moved positions to the level data.
-        if (m_EditState == EditState.EDIT_TRANSLATE)
+        if (m_EditState == EditState.EDIT_MOVE)
         {
             if (m_TouchState == TouchState.TS_UP || m_TouchState == TouchState.TS_NONE)
             {

@@ -1,0 +1,229 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using NonStopTool;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// Jobs 29 and 30: the character tool and the map tool, started as the host starts them, save their
+// files and read them back, and the game reads what they saved.
+public class ToolTests : IDisposable
+{
+	static GameObject Child(Component owner, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = owner.transform;
+		return go;
+	}
+
+	// Starts a tool as the host does: loading its scene builds it, then the assets are added.
+	static void StartTool(string scene, Action assets)
+	{
+		Engine.SceneLoader = (name, mode) =>
+		{
+			if (name != scene) return;
+			Scenes.Load(name, mode);
+			assets();
+		};
+		SceneManager.SyncLoadScene(scene);
+		Frames();
+	}
+
+	static void Frames()
+	{
+		for (int i = 0; i < 3; i++) Engine.Frame();
+	}
+
+	// What the scenes' other objects and their prefab assets (not in the tree) give the tools.
+	static T Prefab<T>(Component tool) where T : Component
+	{
+		var c = Child(tool, typeof(T).Name).AddComponent<T>();
+		Scenes.Fill(c);
+		return c;
+	}
+
+	static void MapToolAssets()
+	{
+		var tool = Object.FindObjectOfType<MapToolManager>();
+		var ui = tool.m_ToolUIManager;
+		Child(tool, "Spawn");
+		Child(tool, "Main Camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
+		Child(tool, "UI Camera").AddComponent<Camera>().gameObject.AddComponent<UICamera>();
+		tool.m_objUnit = Enumerable.Range(0, 5).Select(_ => Prefab<ToolObjectUnit>(tool)).ToArray();
+		tool.m_GroupIndicatePrefabs = Prefab<GroupObject>(tool).gameObject;
+		ui.m_LevelList.m_ItemPrefab = ui.m_SpawnEditor.m_GroupIndexList.m_ItemPrefab = Prefab<UIListItemBase>(tool).gameObject;
+		ui.m_SpawnEditor.m_AddSwapwnWindow.m_ItemPrefab = Prefab<ToolUIUnitItem>(tool).gameObject;
+		ui.m_SpawnEditor.m_btnControlToggle = new[] { EditState.EDIT_MOVE, EditState.EDIT_ROTATION, EditState.EDIT_SCALE }.Select(state =>
+		{
+			var toggle = Prefab<ToolContolToggle>(tool);
+			toggle.m_EditState = state;
+			return toggle;
+		}).ToArray();
+	}
+
+	static void CharacterToolAssets()
+	{
+		var tool = Object.FindObjectOfType<CharacterToolManager>();
+		var ui = tool.m_ToolUIManager;
+		ui.m_CharacterList.m_ItemPrefab = Prefab<UIListItemBase>(tool).gameObject;
+		ui.m_AnimationList.m_ItemPrefab = Prefab<CharacterToolUIAnimationListItem>(tool).gameObject;
+		ui.m_AddEventWindow.m_ItemPrefab = Prefab<CharacterToolUIEventInfoItem>(tool).gameObject;
+		ui.m_AddEventWindow.m_btnToggles = new[] { Prefab<NUIToggle>(tool) };
+		var viewer = Prefab<CharacterToolUIEventViewer>(tool);
+		viewer.m_ItemPrefab = Prefab<CharacterToolUIEventValueItem>(tool).gameObject;
+		ui.m_AddEventWindow.m_EditEventPrefab = ui.m_EditEventWindow.m_EditEventPrefab = viewer.gameObject;
+		ui.m_AnimationContorl.m_EventPrefab = Prefab<CharacterToolUIEvent>(tool).gameObject;
+	}
+
+	readonly string m_Dir = Path.Combine(Path.GetTempPath(), "nonstop-tool-" + Guid.NewGuid().ToString("N"));
+	readonly string m_OldDir = Environment.CurrentDirectory;
+
+	public ToolTests()
+	{
+		Engine.Reset();
+		foreach (var d in new[] { "_Tool/ToolResource/Info/LevelDesign", "_Tool/ToolResource/Info/Character", "_NonStop/Resources/Info/LevelDesign", "_NonStop/Resources/Info/Character", "_NonStop/Resources/Character/00_Hero" })
+			Directory.CreateDirectory(Path.Combine(m_Dir, "Assets", d));
+		Application.persistentDataPath = Path.Combine(m_Dir, "data");
+		Environment.CurrentDirectory = m_Dir;
+		Resources.ProjectRoot = m_Dir;
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		Engine.SceneLoader = null;
+		Environment.CurrentDirectory = m_OldDir;
+		Resources.ProjectRoot = null;
+		Directory.Delete(m_Dir, true);
+	}
+
+	static void Pick(UIListBase list, int index)
+	{
+		list.SelectItemByIndex(index);
+		list.SelectItem();
+	}
+
+	// A level on map Map_T made through the level list (the tool scene reloads with the map), with
+	// group 1 and its first spawn.
+	static MapToolUIManager NewLevel(string name)
+	{
+		var ui = Object.FindObjectOfType<MapToolManager>().m_ToolUIManager;
+		ui.m_LevelList.m_NewLevel.m_inputNewLevel.value = name;
+		ui.m_LevelList.m_NewLevel.m_inputSelectMap.value = "Map_T.unity";
+		ui.m_LevelList.OnNewLevelOK();
+		Frames();
+		ui = Object.FindObjectOfType<MapToolManager>().m_ToolUIManager;
+		Pick(ui.m_SpawnEditor.m_GroupIndexList, 0);
+		AddSpawn(ui, 0);
+		return ui;
+	}
+
+	static void AddSpawn(MapToolUIManager ui, int unitItem)
+	{
+		ui.m_SpawnEditor.OpenAddSpawn();
+		Pick(ui.m_SpawnEditor.m_AddSwapwnWindow, unitItem);
+	}
+
+	static Vector3[] Positions(StageLevelInfo info) => info.m_listSpawnGroup.SelectMany(g => g.m_listSpawn).Select(s => s.m_vPos).ToArray();
+
+	[Fact]
+	public void MapTool_NewLevelWithAGroupOfTwoSpawns_OneMoved_IsSavedReopenedAndReadByTheGame()
+	{
+		StartTool("Map Tool", MapToolAssets);
+		var ui = NewLevel("Stage_T");
+		AddSpawn(ui, 2);
+		// A finished drag writes the unit's new place this way (the drag itself needs ground hits).
+		Object.FindObjectOfType<LevelInfoToolManager>().SetSpawnPosition(102, new Vector3(4f, 0f, 2f));
+		ui.m_LevelList.OnSaveLevel();
+		Assert.True(File.Exists("Assets/_Tool/ToolResource/Info/LevelDesign/Stage_T.xml"));
+
+		Object.FindObjectOfType<LevelInfoToolManager>().NewStageLevelInfo();
+		Pick(ui.m_LevelList, 0);
+		var reopened = Singleton<LevelInfoManager>.Instance.GetLevelInfo();
+		Assert.Equal("Map_T", reopened.m_strSceneName);
+		Assert.Equal(new[] { 101, 102 }, reopened.GetSpawnGroup(1).m_listSpawn.Select(s => s.m_nIndex));
+		Assert.Equal(new[] { 1, 3 }, reopened.GetSpawnGroup(1).m_listSpawn.Select(s => s.m_nUnitIndex));
+		Assert.Equal(new[] { Vector3.zero, new Vector3(4f, 0f, 2f) }, Positions(reopened));
+
+		// A second new level on the same map is listed and selected, so saving it leaves Stage_T be.
+		NewLevel("Stage_U").m_LevelList.OnSaveLevel();
+
+		Singleton<LevelInfoManager>.Instance.ChangeLevelInfo("Stage_T.xml");
+		var game = Singleton<LevelInfoManager>.Instance.GetLevelInfo();
+		Assert.Equal("Stage_T.xml", game.m_strLevelInfoName);
+		Assert.Equal(new[] { Vector3.zero, new Vector3(4f, 0f, 2f) }, Positions(game));
+	}
+
+	[Fact]
+	public void MapTool_WKeyPutsTheDragCodeInMoveMode_WhereAPlainClickPicksAnew()
+	{
+		StartTool("Map Tool", MapToolAssets);
+		NewLevel("Stage_W");
+		var marker = GameObject.Find("Spawn").GetComponentInChildren<ToolObjectUnit>().m_objSelect;
+		foreach (var key in new[] { KeyCode.E, KeyCode.W })
+		{
+			Assert.True(marker.activeSelf);
+			// A mode key acts with a left-button release; then a click without a drag.
+			Input.PressKey(key);
+			Input.ReleaseMouseButton(0);
+			Engine.Frame();
+			Input.PressMouseButton(0);
+			Engine.Frame();
+			Input.ReleaseMouseButton(0);
+			Engine.Frame();
+		}
+		// In move mode the click picks what is under the cursor (nothing here), dropping the selection.
+		Assert.False(marker.activeSelf);
+	}
+
+	[Fact]
+	public void TimeLine_CalTimeScaleUndoesCalPositionX()
+	{
+		var line = Prefab<CharacterToolUITimeLineControl>(new GameObject("time line").transform);
+		line.m_tnStart.localPosition = new Vector3(-100f, 0f, 0f);
+		line.m_tnEnd.localPosition = new Vector3(100f, 0f, 0f);
+		Engine.Frame();
+		Assert.Equal(-50f, line.CalPositionX(0.25f));
+		Assert.Equal(0.25f, line.CalTimeScale(-50f));
+	}
+
+	[Fact]
+	public void CharacterTool_AnEventAddedToAnAnimation_IsSavedAndReadBackByTheToolAndTheGame()
+	{
+		// The animations come from the model's Animator controller, which isn't in the tree: the
+		// model info starts with one, and a bare model stands in for the prefab.
+		var seed = new CharacterInfoForTool();
+		seed.Init("Hero");
+		seed.m_listAniInfo.Add(new AniInfo { m_strAniName = "Attack01", m_strAniPlayName = "Attack01" });
+		CharacterToolInfoLoadSave.SaveInfo("Hero", seed, null);
+		File.WriteAllText("Assets/_NonStop/Resources/Character/00_Hero/Hero.prefab", "");
+		StartTool("Character Tool", CharacterToolAssets);
+		var model = new GameObject("Hero");
+		model.AddComponent<Animator>();
+		ToolResourceManager.Instance.GetUnitPrefabResource().GetAllResource()["Hero"] = model;
+
+		var ui = Object.FindObjectOfType<CharacterToolManager>().m_ToolUIManager;
+		Pick(ui.m_CharacterList, 0);
+		Frames();
+		ui.m_AnimationList.SelectItemByIndex(0);
+		ui.m_AnimationContorl.OnAddEvent();
+		Assert.Equal(13, ui.m_AddEventWindow.GetItemCount());
+		ui.m_AddEventWindow.SelectItemByIndex(5);
+		ui.m_AddEventWindow.OnClickNext();
+		var viewer = ui.m_AddEventWindow.GetComponentInChildren<CharacterToolUIEventViewer>();
+		viewer.m_ScrollViewItems.GetComponentInChildren<CharacterToolUIEventValueItem>().m_EventValue.value = "sfx_hit";
+		viewer.OnClickOK();
+		Frames();
+
+		Pick(ui.m_CharacterList, 0);
+		Frames();
+		ui.m_AnimationList.SelectItemByIndex(0);
+		var toolEvent = (AniEvent_String)Assert.Single(ui.m_AnimationContorl.GetCurAniInfo().m_listAniEvent);
+		Assert.Equal(("OnEvent_SoundPlay", "sfx_hit"), (toolEvent.m_strEventName, toolEvent.m_strValue));
+
+		var gameEvent = (AniEvent_String)Assert.Single(new CharacterModelInfoManager().GetClientCharacter("Hero").GetAniInfo("Attack01").m_listAniEvent);
+		Assert.Equal(("OnEvent_SoundPlay", "sfx_hit"), (gameEvent.m_strEventName, gameEvent.m_strValue));
+	}
+}
