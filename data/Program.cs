@@ -1,15 +1,22 @@
 // Remakes the data files the game loads from Assets/_NonStop/Resources, from the readable sources
 // beside this file, with the project's own writers: TemplateData.json through rtDataMethod.Alloc,
-// AppendLinkData and SaveToBinary. Run from the repository's root: dotnet run --project data
+// AppendLinkData and SaveToBinary; the build data version, the map tool's level files
+// (Assets/_Tool/ToolResource/Info/LevelDesign/*.xml) and ModelInfo.json (with the character tool's
+// copy) through SerializerLib.
+// Run from the repository's root: dotnet run --project data
 using System;
 using System.IO;
 using System.Reflection;
+using System.Xml.Serialization;
 using Newtonsoft.Json.Linq;
 using nonstopCommon.Data.Engine;
 
 static class MakeData
 {
     const string RESOURCES = "Assets/_NonStop/Resources/";
+    const string LEVEL_DESIGN = "Assets/_Tool/ToolResource/Info/LevelDesign";
+    // Template and language versions 0, as a new install has, so the bundled files are read.
+    const string BUILD_DATA_VERSION = "a.01.001.000.0000";
 
     static void Main()
     {
@@ -27,6 +34,40 @@ static class MakeData
                 Fill(method, method.GetData(Table(table.Name), (int)row["Index"]), row, true);
 
         method.SaveToBinary(RESOURCES + theManagerData.DefaultFileName + ".bytes");
+
+        TemplateDataVersion version = new TemplateDataVersion();
+        version.m_strVersion = BUILD_DATA_VERSION;
+        SerializerLib.SaveToBinary(RESOURCES + NonStopDataManager.strBuildDataVersionName + ".bytes", version, true);
+
+        // A stage names its level by the tool's file name, which the game finds as
+        // Info/LevelDesign/<name>.bytes.
+        foreach (string strFile in Directory.GetFiles(LEVEL_DESIGN, "*.xml"))
+            using (FileStream stream = File.OpenRead(strFile))
+                SerializerLib.SaveToBinary(RESOURCES + "Info/LevelDesign/" + Path.GetFileName(strFile) + ".bytes",
+                    (StageLevelInfo)new XmlSerializer(typeof(StageLevelInfo)).Deserialize(stream), true);
+
+        // A model is {"name": [animation, ...]}; each event gets the class its name calls for.
+        foreach (JProperty model in JObject.Parse(File.ReadAllText("data/ModelInfo.json")).Properties())
+        {
+            CharacterModelInfo info = new CharacterModelInfo();
+            info.Init(model.Name);
+            foreach (JObject ani in model.Value)
+            {
+                JToken events = ani["m_listAniEvent"];
+                ani.Remove("m_listAniEvent");
+                AniInfo aniInfo = ani.ToObject<AniInfo>();
+                foreach (JObject ev in events ?? new JArray())
+                {
+                    AniEventInfo eventInfo = AniInfo.CreateAniEventInfo((string)ev["m_strEventName"]);
+                    Newtonsoft.Json.JsonSerializer.CreateDefault().Populate(ev.CreateReader(), eventInfo);
+                    aniInfo.m_listAniEvent.Add(eventInfo);
+                }
+                info.m_listAniInfo.Add(aniInfo);
+            }
+            SerializerLib.SaveToBinary(RESOURCES + "Info/Character/" + model.Name + "_ModelInfo.bytes", info, true);
+            // The character tool's own copy, so the tool opens the shipped events.
+            SerializerLib.SaveToBinary(NonStopTool.CharacterToolInfoLoadSave.GetModelInfoPathForTool() + model.Name + "_ModelInfo.bytes", info);
+        }
     }
 
     static rtDataEnum.TABLE Table(string strName)

@@ -70,7 +70,8 @@ public static class Scenes
 					field.SetValue(target, Child(owner, field.Name));
 				else if (fieldType == typeof(Transform))
 					field.SetValue(target, Child(owner, field.Name).transform);
-				else if (typeof(Component).IsAssignableFrom(fieldType) && !fieldType.IsAbstract)
+				// Actors are spawned at run time, so a reference to one stays empty.
+				else if (typeof(Component).IsAssignableFrom(fieldType) && !fieldType.IsAbstract && !typeof(Unit).IsAssignableFrom(fieldType))
 				{
 					Component component = owner.GetComponent(fieldType);
 					if (component == null)
