@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using nonstopCommon.Data.Engine;
 using UnityEngine;
 
@@ -18,6 +19,7 @@ public static class Game
 	{
 		Engine.Reset();
 		Engine.SceneLoader = Scenes.Load;
+		Resources.ProjectRoot = RepositoryRoot();
 		Directory.CreateDirectory(strSaveDir);
 		Application.persistentDataPath = strSaveDir;
 		Engine.Frame();
@@ -26,6 +28,12 @@ public static class Game
 		info.Init();
 		info.m_bTitleLoaded = true;
 		return info;
+	}
+
+	// The shipped Assets folder, wherever the tests were built.
+	static string RepositoryRoot([CallerFilePath] string strPath = "")
+	{
+		return Path.GetDirectoryName(Path.GetDirectoryName(strPath));
 	}
 
 	// The game keeps its tables for the whole process; a library test may have put another data

@@ -213,3 +213,20 @@ public class LibraryTests : IDisposable
         }
     }
 }
+
+// Job 4: the game's banned-word filter over the shipped string filter table.
+public class BannedWordTests
+{
+	[Fact]
+	public void NickNamesAreCheckedAndSlangIsReplaced()
+	{
+		Game.NewPlayer();
+		BannedWordManager filter = UnitySingleton<BannedWordManager>.Instance;
+		Assert.Equal(BannedWordManager.eInvalidName.InvalidName_BannedWord, filter.CheckValidNickName("TheAdmin"));
+		Assert.Equal(BannedWordManager.eInvalidName.InvalidName_FirstCharNumeric, filter.CheckValidNickName("1Hero"));
+		Assert.Equal(BannedWordManager.eInvalidName.InvalidName_SpecialChar, filter.CheckValidNickName("He ro"));
+		Assert.Equal(BannedWordManager.eInvalidName.InvalidName_None, filter.CheckValidNickName("Hero"));
+		// Slang is masked letter for letter, a banned word is left to the name check.
+		Assert.Equal("you *****, admin", filter.ReplaceSlangWord("you idiot, admin", "*"));
+	}
+}

@@ -82,6 +82,23 @@ public class SampleTests
 	}
 
 	[Fact]
+	public void SampleSceneGUI_ClickOnTheFirstButtonSpawnsItsEffectAtTheOrigin()
+	{
+		Engine.Reset();
+		var gui = new GameObject("gui").AddComponent<SampleSceneGUI_1>();
+		gui.effect01 = new GameObject("effect01");
+		gui.effect01.transform.position = new Vector3(5f, 5f, 5f);
+		Engine.Frame();
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("effect01"));
+		// The first button is at x 10 to 30, y 40 to 60 from the top of the screen.
+		Input.mousePosition = new Vector3(20f, Screen.height - 50f, 0f);
+		Input.PressMouseButton(0);
+		Engine.Frame();
+		var copy = UnityEngine.Object.FindObjectsOfType<Transform>().Single(t => t.name.StartsWith("effect01") && t.gameObject != gui.effect01);
+		Assert.Equal(Vector3.zero, copy.position);
+	}
+
+	[Fact]
 	public void Lifecycle_AwakeWaitsForActivation_StartRunsBeforeTheFirstUpdate()
 	{
 		Engine.Reset();

@@ -35,6 +35,7 @@ namespace UnityEngine
 			Each("Update");
 			Resume(false);
 			Each("LateUpdate");
+			Each("OnGUI");
 			Resume(true);
 			Input.EndFrame();
 			foreach (var d in s_Destroys.ToArray())

@@ -292,7 +292,13 @@ namespace UnityEngine
 	{
 		public static GUISkin skin { get; set; }
 		public static string tooltip => "";
-		public static bool Button(Rect position, GUIContent content) => false;
+		// A button answers the left click that went down over it this frame (GUI space: y from the top).
+		public static bool Button(Rect position, GUIContent content)
+		{
+			Vector3 mouse = Input.mousePosition;
+			float y = Screen.height - mouse.y;
+			return Input.GetMouseButtonDown(0) && mouse.x >= position.x && mouse.x < position.x + position.width && y >= position.y && y < position.y + position.height;
+		}
 		public static void Label(Rect position, string text) { }
 	}
 	public enum FontStyle { Normal }
