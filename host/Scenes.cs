@@ -64,7 +64,7 @@ public static class Scenes
 				object value = field.GetValue(target);
 				if ((!field.IsPublic && !field.IsDefined(typeof(SerializeField))) || field.IsNotSerialized || (value is UnityEngine.Object obj ? obj != null : value != null))
 					continue;
-				if (fieldType.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(fieldType.GetElementType()))
+				if (fieldType.IsArray && (typeof(UnityEngine.Object).IsAssignableFrom(fieldType.GetElementType()) || fieldType.GetElementType().IsSerializable))
 					field.SetValue(target, Array.CreateInstance(fieldType.GetElementType(), 0));
 				else if (fieldType == typeof(GameObject))
 					field.SetValue(target, Child(owner, field.Name));
