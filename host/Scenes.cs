@@ -18,7 +18,7 @@ public static class Scenes
 		{ "01_Title", new[] { typeof(TitleManager), typeof(PopUpManager) } },
 		{ "02_Loading_InGame", new[] { typeof(LoadingManager) } },
 		{ "12_Campsite", new[] { typeof(CampsiteManager), typeof(PopUpManager) } },
-		{ "03_InGame", new[] { typeof(GamePlayManager), typeof(CameraManager) } },
+		{ "03_InGame", new[] { typeof(CameraManager), typeof(GamePlayManager) } },
 		{ "04_UI_InGame", new[] { typeof(UIManager), typeof(PopUpManager) } },
 		{ "Map Tool", new[] { typeof(MapToolManager), typeof(LevelInfoToolManager) } },
 		{ "Character Tool", new[] { typeof(CharacterToolManager) } },
@@ -32,19 +32,24 @@ public static class Scenes
 		if (!s_dicScene.TryGetValue(strScene, out types))
 			types = new[] { typeof(TerrainManager) };
 
-		// Built inactive and then switched on, so Awake and OnEnable see the references filled.
-		List<GameObject> listRoot = new List<GameObject>();
+		// Built inactive and then switched on, so Awake and OnEnable see the references filled; a
+		// reference to one of the scene's root components points at it.
+		List<Component> listRoot = new List<Component>();
 		foreach (Type type in types)
 		{
 			GameObject root = new GameObject(type.Name);
 			root.SetActive(false);
-			Component component = root.AddComponent(type);
-			Fill(component, component, 0);
-			listRoot.Add(root);
+			listRoot.Add(root.AddComponent(type));
 		}
-		foreach (GameObject root in listRoot)
-			root.SetActive(true);
+		s_listSceneRoot = listRoot;
+		foreach (Component component in listRoot)
+			Fill(component, component, 0);
+		s_listSceneRoot = new List<Component>();
+		foreach (Component component in listRoot)
+			component.gameObject.SetActive(true);
 	}
+
+	static List<Component> s_listSceneRoot = new List<Component>();
 
 	// Fills a blank object's references as a scene's are filled.
 	public static void Fill(Component component)
@@ -73,7 +78,7 @@ public static class Scenes
 				// Actors are spawned at run time, so a reference to one stays empty.
 				else if (typeof(Component).IsAssignableFrom(fieldType) && !fieldType.IsAbstract && !typeof(Unit).IsAssignableFrom(fieldType))
 				{
-					Component component = owner.GetComponent(fieldType);
+					Component component = owner.GetComponent(fieldType) ?? s_listSceneRoot.Find(root => fieldType.IsInstanceOfType(root));
 					if (component == null)
 					{
 						component = Child(owner, field.Name).AddComponent(fieldType);

@@ -119,10 +119,8 @@ public class AdventureMode : GameMode {
 			return (stage.m_PlayerSpawnGroupIndex - 1);
 		}
 		
-		// Fallback when the stage names no valid start group. Random.Range with int arguments
-		// excludes the upper bound, so with 4 groups this returns 0..2 and the last group is never
-		// chosen here. With a single group the range is (0,0), which yields 0.
-		return UnityEngine.Random.Range(0, (levelInfo.m_listSpawnGroup.Count-1));
+		// Fallback when the stage names no valid start group: any group, the last one included.
+		return UnityEngine.Random.Range(0, levelInfo.m_listSpawnGroup.Count);
 	}
 
 	protected virtual Spawn GetPlayerStartSpawn( int nGroupIndex ) {
@@ -145,10 +143,9 @@ public class AdventureMode : GameMode {
 
 		StageLevelInfo levelInfo = Singleton<LevelInfoManager>.Instance.GetLevelInfo();
 
-		// The int overload of Random.Range excludes the maximum, so with next-index counts of 1 or
-		// 2 this always yields 0. The count-0 case is rejected on the next check before the index
+		// Any of the next indices; the count-0 case is rejected on the next check before the index
 		// is used.
-		int randomNextIndex = UnityEngine.Random.Range(0, levelInfo.m_listSpawnGroup[m_nSpawnGroupIndex].m_listNextIndex.Count - 1);
+		int randomNextIndex = UnityEngine.Random.Range(0, levelInfo.m_listSpawnGroup[m_nSpawnGroupIndex].m_listNextIndex.Count);
 		// Next Index가 0이면 끝나는 Map이다.
 		if (levelInfo.m_listSpawnGroup[m_nSpawnGroupIndex].m_listNextIndex.Count == 0) {
 			return -1;

@@ -118,7 +118,7 @@ WithID(productId);
                     // that call throws.
                     storeController.InitiatePurchase(product);
 
-                    // ProcessPurchase clears this flag.
+                    // ProcessPurchase or OnPurchaseFailed clears this flag.
                     m_bInAppPurchaserProcess = true;
                 }
                 // Otherwise ...
@@ -313,6 +313,8 @@ WithID(productId);
 			product.definition.storeSpecificId, 
 			failureReason,
             product.definition.id));
+
+        m_bInAppPurchaserProcess = false;
 
         if (OnBuyFailEvent != null)
         {

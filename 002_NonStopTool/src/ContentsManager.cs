@@ -1039,6 +1039,8 @@ public class ContentsManager : UnitySingleton<ContentsManager>
         BaseReward.SetInfo(questInfo);
 
         questInfo.SetGetedReward();
+        if (questInfo.GetAssignmentType() == ASSIGNMENT_TYPE.ASST_CHALLENGE)
+            UnitySingleton<PlayerGameInfo>.Instance.GetGameData().m_ChallengeInfo.AddSucessCount();
 
         // The condition check runs after SetGetedReward and before sorting, so the sort sees the
         // updated state.

@@ -124,6 +124,7 @@ public class CouponManager
         // 이미 사용한 쿠폰인지 검사
         if (UnitySingleton<PlayerGameInfo>.Instance.IsUsedCouponNumber(strCouponNumber) == true)
         {
+            popupManager.GetPopUpUI(UI_ID.UI_SCREEN_BLOCK).Close();
             UIMessageBoxOK messageBoxOK = (UIMessageBoxOK)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_MESSAGEBOX_YSE);
             messageBoxOK.SetInfo(NonStopDataManager.ToLocalize("$strKey_UI_Information"), NonStopDataManager.ToLocalize("$strKey_UI_Coupon_Used_Description"), NonStopDataManager.ToLocalize("$strKey_UI_OK"), null, null);
         }

@@ -72,7 +72,7 @@ public class GiftManager : SerializerJson
                 string strUniqueID = UnitySingleton<PlayerGameInfo>.Instance.GetUniqueID();
 
                 if (data.strUniqueID != strUniqueID)
-                    continue;
+                    bResult = false;
             }
 
             if (data.strParam != string.Empty)

@@ -41,9 +41,7 @@ public class LeagueData :	SerializerJson
 
 	protected override JObject JsonEncode ()
 	{
-		// Encoding writes the key "leaguType" but decoding reads "leagueType", so encoded output
-		// does not decode the type back.
-		m_JsonObject.Add("leaguType"			, leaguType.ToString());
+		m_JsonObject.Add("leagueType"			, leaguType.ToString());
 		m_JsonObject.Add("privateCode"			, privateCode);
 		m_JsonObject.Add("publicCode"			, publicCode);
 		m_JsonObject.Add("privateCodeDev"		, privateCodeDev);

@@ -757,10 +757,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		else
 		{
 			rtDataSoulStone rtItem = (rtDataSoulStone)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.SoulStone, nIndex);
-			// A newly added soul stone is appended to m_listSoulStone here; AddItem also appends
-			// soul stones when it creates them.
 			soulStoneInfo = (SoulStoneItemInfo)this.AddItem((rtDataItem)rtItem, (double)nCount);
-			this.m_listSoulStone.Add(soulStoneInfo);
 		}
 	}
 
@@ -1350,6 +1347,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		this.m_PlayerGameData.m_PlayerInfo.m_nAddDefenceLevel = 1;
 		this.InitUnitEnchant();
 		this.m_PlayerGameData.m_nRebirthCount++;
+		UnitySingleton<QuestManager>.Instance.SetQuestFullFill(1.0, 0, QuestType.QT_Rebirth);
 		this.m_PlayerGameData.m_nTokenRewardDayCount = 1;
 		this.m_PlayerGameData.m_nCurRebirthBestLiveDay = 1;
 		this.m_bRebirthComplete = true;

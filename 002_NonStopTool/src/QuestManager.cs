@@ -31,8 +31,8 @@ public class QuestManager : UnitySingleton<QuestManager>
 	}
 
 	/// <summary>
-	/// The lists are stored before building because CreateAchievement looks up and appends to the
-	/// saved achievement list. Story quests and challenges are not built here.
+	/// The lists are stored before building because the builders look up and append to the saved
+	/// lists. A new save, or a challenge set whose rewards are all taken, gets three new challenges.
 	/// </summary>
 	public void Init (PlayerGameInfo gameInfo, List<CQuestInfo> listMission, CChallengeInfo questInfo, List<CAchievementInfo> listAchievementInfo)
 	{
@@ -40,6 +40,11 @@ public class QuestManager : UnitySingleton<QuestManager>
         m_ChallengeInfo = questInfo;
         m_listAchievementInfo = listAchievementInfo;
 
+        CreateQuest(gameInfo.GetTutorialCompleted(FirstTutorialPhase.FTP_Training));
+        if (m_ChallengeInfo.m_listChallengeInfo.TrueForAll(info => info.m_bGetedReward))
+            ResetChallenge();
+        else
+            CreateChallenge();
         CreateAchievement(gameInfo);
 	    CreateLevelUpAchievement();
 	}
@@ -87,7 +92,7 @@ public class QuestManager : UnitySingleton<QuestManager>
     /// </summary>
     void CreateQuest(bool bTutorialComplete)
     {
-        m_listQuestInfo.Clear();
+        m_listQuest.Clear();
 
         Dictionary<int, rtData> table = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.Quest);
         foreach (KeyValuePair<int, rtData> pair in table)
@@ -502,6 +507,9 @@ public class QuestManager : UnitySingleton<QuestManager>
             if (info.GetQuestType() == questType)
                 QuestFullFill(info, dCount, nConditionParam1, QuestKindType.QKT_Achievement);
         }
+        foreach (QuestInfo info in m_listChallenge)
+            if (info.GetQuestType() == questType)
+                QuestFullFill(info, dCount, nConditionParam1, QuestKindType.QKT_Challenge);
 
         // Re-sorted after every event so finished achievements move up before listeners refresh.
         SortAchievements();
@@ -522,6 +530,9 @@ public class QuestManager : UnitySingleton<QuestManager>
             if (info.GetQuestType() == questType)
                 QuestFullFill(info, dCount, arrayConditionParam1, QuestKindType.QKT_Achievement);
         }
+        foreach (QuestInfo info in m_listChallenge)
+            if (info.GetQuestType() == questType)
+                QuestFullFill(info, dCount, arrayConditionParam1, QuestKindType.QKT_Challenge);
 
         SortAchievements();
 
@@ -541,6 +552,9 @@ public class QuestManager : UnitySingleton<QuestManager>
             if (info.GetQuestType() == questType)
                 QuestFullFill(info, itemInfo, dCount, QuestKindType.QKT_Achievement);
         }
+        foreach (QuestInfo info in m_listChallenge)
+            if (info.GetQuestType() == questType)
+                QuestFullFill(info, itemInfo, dCount, QuestKindType.QKT_Challenge);
 
         SortAchievements();
 
@@ -560,6 +574,9 @@ public class QuestManager : UnitySingleton<QuestManager>
             if (info.GetQuestType() == questType)
                 QuestFullFill(info, unit, nCount, QuestKindType.QKT_Achievement);
         }
+        foreach (QuestInfo info in m_listChallenge)
+            if (info.GetQuestType() == questType)
+                QuestFullFill(info, unit, nCount, QuestKindType.QKT_Challenge);
 
         SortAchievements();
 

@@ -208,8 +208,7 @@ public class SocialTestManager : TitleManager
         {
             if (nRandom == nCount)
             {
-                // This cast throws if the chosen row is not an equipment entry.
-                rtDataEquip Item = (rtDataEquip)block.Value;
+                rtDataItem Item = (rtDataItem)block.Value;
 
                 UnitySingleton<PlayerGameInfo>.Instance.AddItem(Item, 1);
                 break;

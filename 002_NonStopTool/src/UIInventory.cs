@@ -300,7 +300,7 @@ public class UIInventory : MonoBehaviour {
 
 	/// <summary>
 	/// Reroll flow. An item whose first sub-ability count is missing or zero gets an error message,
-	/// and the hold screen stays on. If gold is short, or there is no goods check, the hold screen
+	/// and the hold screen stays on. If gems are short, or there is no goods check, the hold screen
 	/// is released and nothing happens. Otherwise a yes/no box asks for confirmation.
 	/// </summary>
 	public void OnClickItemOptionChange(UIInventoryDetailInfo item)
@@ -315,7 +315,7 @@ public class UIInventory : MonoBehaviour {
 		}
 
 		if(OnCheckGoodsEvent != null){
-			if(OnCheckGoodsEvent(nonstopCommon.CommDefine.GOODS_TYPE.GT_GOLD, equipItem.GetEquipEnchantData().m_SubAbilityChangeCost, true) == false){
+			if(OnCheckGoodsEvent(nonstopCommon.CommDefine.GOODS_TYPE.GT_GEM, equipItem.GetEquipEnchantData().m_SubAbilityChangeCost, true) == false){
 				
 				item.DoneHoldScreen();
 
@@ -371,7 +371,7 @@ public class UIInventory : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Upgrade flow. Gold is checked against the current level's enchant cost. The start callback
+	/// Upgrade flow. Gems are checked against the current level's enchant cost. The start callback
 	/// runs before the effect, so the wait below gives it time to apply the new level.
 	/// </summary>
 	public void OnClickItemEnchant(UIInventoryDetailInfo item)
@@ -380,7 +380,7 @@ public class UIInventory : MonoBehaviour {
 		EquipItemInfo equipItem = (EquipItemInfo)item.GetItemInfo();
 
 		if(OnCheckGoodsEvent != null){
-			if(OnCheckGoodsEvent(nonstopCommon.CommDefine.GOODS_TYPE.GT_GOLD, equipItem.GetEquipEnchantData().m_EnchantCost, true) == false){
+			if(OnCheckGoodsEvent(nonstopCommon.CommDefine.GOODS_TYPE.GT_GEM, equipItem.GetEquipEnchantData().m_EnchantCost, true) == false){
 				
 				item.DoneHoldScreen();
 

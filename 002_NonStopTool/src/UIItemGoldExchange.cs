@@ -79,7 +79,7 @@ public class UIItemGoldExchange : UIItemBuy
 
 	private void UpdateGoldExchange()
 	{
-		m_dExchangeGold = System.Math.Truncate((m_dExchangeBaseValue + m_getPlayerGameInfo.GetAccrueGold() + m_getPlayerGameInfo.GetGold()) * 0.01f) * 100.0;
+		m_dExchangeGold = System.Math.Truncate((m_dExchangeBaseValue + m_getPlayerGameInfo.GetAccrueGold() + m_getPlayerGameInfo.GetGold()) * 0.01) * 100.0;
 		RUITools.SetLabelText(m_labelBuyCount, UIFuntion.GetMeasureString(m_dExchangeGold));
 	}
 

@@ -186,7 +186,13 @@ namespace UnityEngine
 		{
 			bool more;
 			try { more = co.m_Routine.MoveNext(); }
-			catch (Exception ex) { Debug.LogException(ex); more = false; }
+			catch (Exception ex)
+			{
+				// A coroutine that throws ends there, unfinished: one waiting on it is not resumed.
+				Debug.LogException(ex);
+				s_Coroutines.Remove(co);
+				return;
+			}
 			if (co.m_Done) return;
 			if (!more)
 			{

@@ -56,7 +56,7 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, false, default, default);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, true, position, rotation);
 
-		// Copies an asset, or a GameObject tree with its components; references inside the tree point to the copies.
+		// Copies an asset, or a GameObject tree with its components, at the root; references inside the tree point to the copies.
 		static Object Clone(Object original, bool place, Vector3 pos, Quaternion rot)
 		{
 			if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -74,6 +74,7 @@ namespace UnityEngine
 			foreach (var pair in map)
 				if (pair.Key is Component c)
 					CopyFields(c, pair.Value, c.GetType(), map, 0);
+			root.transform.m_Parent = null;
 			if (place)
 			{
 				root.transform.m_LocalPosition = pos;

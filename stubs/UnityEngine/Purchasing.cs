@@ -1,5 +1,5 @@
 // Stands in for Unity IAP: the store answers unpaid. It initializes with the declared products, every
-// purchase fails (PaymentDeclined) and the receipt validator never accepts.
+// purchase fails (PaymentDeclined) on a later frame and the receipt validator never accepts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -143,8 +143,17 @@ namespace UnityEngine.Purchasing
 
 			public ProductCollection products { get; }
 
+			// The store answers on a later frame, as a real store's purchase dialog does.
 			public void InitiatePurchase(Product product)
 			{
+				var co = new Coroutine { m_Routine = Answer(product) };
+				Engine.s_Coroutines.Add(co);
+				Engine.Step(co);
+			}
+
+			IEnumerator Answer(Product product)
+			{
+				yield return null;
 				if (TestBuyableProductIds.Contains(product.definition.id))
 				{
 					product.receipt = "{\"Store\":\"" + GooglePlay.Name + "\",\"TransactionID\":\"\",\"Payload\":\"\"}";

@@ -1,0 +1,468 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using nonstopCommon.Data;
+using nonstopCommon.Data.Engine;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+using static nonstopCommon.CommDefine;
+using Object = UnityEngine.Object;
+
+// Jobs 21 to 23: the shop, the mini games, attendance, the rest bonus and the time machine, reached
+// from the campsite (whose start stops at the missing goods bar, after the hero and the game info are
+// set up). Prefabs a job's path goes on past are given as bare objects; popups that end a path (a
+// message, the gacha's show) stay missing.
+public class ShopTests : IDisposable
+{
+	// The store connection is static: each test's purchaser is to be its listener, as in a new process.
+	public ShopTests() => typeof(CommonInAppPurchaser).GetField("storeController", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+
+	public void Dispose()
+	{
+		UnityPurchasing.TestBuyableProductIds.Clear();
+		Engine.Reset();
+	}
+
+	static ContentsManager Contents => UnitySingleton<ContentsManager>.Instance;
+
+	static rtDataShop Shop(int index) => (rtDataShop)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Shop, index);
+
+	static IEnumerable<T> Rows<T>(rtDataEnum.TABLE table) => NonStopDataManager.GetMethod().GetTable(table).Values.Cast<T>();
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) Engine.Frame();
+	}
+
+	static CampsiteManager Campsite()
+	{
+		SceneManager.SyncLoadScene("12_Campsite");
+		Engine.Frame();
+		return Object.FindObjectOfType<CampsiteManager>();
+	}
+
+	static GameObject s_Assets;
+
+	// A prefab that isn't in the tree: a bare object kept out of play.
+	static T Asset<T>(Action<T> fill = null) where T : Component
+	{
+		if (s_Assets == null)
+		{
+			s_Assets = new GameObject("assets");
+			s_Assets.SetActive(false);
+			Object.DontDestroyOnLoad(s_Assets);
+		}
+		var asset = Part<T>(s_Assets.transform);
+		fill?.Invoke(asset);
+		return asset;
+	}
+
+	static T Part<T>(Component owner) where T : Component
+	{
+		var go = new GameObject(typeof(T).Name);
+		go.transform.parent = owner.transform;
+		var part = go.AddComponent<T>();
+		Scenes.Fill(part);
+		return part;
+	}
+
+	// In the UI resources before the scene's UIManager reads them (to be found by name or as a popup).
+	static T UIAsset<T>(string name, Action<T> fill = null) where T : Component
+	{
+		var asset = Asset(fill);
+		UnitySingleton<ResourceManager>.Instance.m_UIPrefabResource.GetAllResource()[name] = asset.gameObject;
+		return asset;
+	}
+
+	static T Popup<T>(UI_ID id) where T : UIPopUp => (T)PopUpManager.Instance.GetPopUpUI(id);
+
+	static Dictionary<int, double> Owned(PlayerGameInfo info) => info.m_listItems.ToDictionary(i => i.GetItemIndex(), i => i.GetItemCount());
+
+	// The items whose count changed since the snapshot, with the change.
+	static (int, double)[] Gained(PlayerGameInfo info, Dictionary<int, double> before) =>
+		Owned(info).Select(p => (p.Key, p.Value - before.GetValueOrDefault(p.Key))).Where(p => p.Item2 != 0).ToArray();
+
+	[Fact]
+	public void InAppPurchase_TheStoreAnswersUnpaid_TheFailPathRunsAndNothingIsGranted()
+	{
+		var info = Game.NewPlayer();
+		UIAsset<UIScreenBlock>("UI_ScreenBlock");
+		Campsite();
+		var gems = Shop(9400);
+		var store = UnitySingleton<InAppPurchaserManager>.Instance;
+
+		Contents.OnShopItemBuy(gems, 0);
+		var block = Popup<UIScreenBlock>(UI_ID.UI_SCREEN_BLOCK);
+		Assert.True(block.IsOpened() && store.IsInAppPurchaserProcess());
+		Engine.Frame();
+
+		Assert.False(block.IsOpened());
+		Assert.False(store.IsUseInAppPurchaser());
+		Assert.False(store.IsInAppPurchaserProcess());
+		Assert.Equal(0, info.GetGem());
+		Assert.Equal(0, UnitySingleton<ShopManager>.Instance.GetShopBuyItemTotalCount(gems.Index));
+	}
+
+	[Fact]
+	public void AdRewardItem_NoAdIsReady_NothingIsGranted()
+	{
+		var info = Game.NewPlayer();
+		Campsite();
+		var reward = UnitySingleton<ShopManager>.Instance.GetADSRewardItem();
+
+		Contents.OnShopItemBuy(Shop(9100), 0);
+
+		Assert.False(UnitySingleton<AdsManager>.Instance.IsShowADS());
+		Assert.Equal((0d, 0d), (info.GetGold(), info.GetGem()));
+		Assert.Same(reward, UnitySingleton<ShopManager>.Instance.GetADSRewardItem());
+	}
+
+	[Fact]
+	public void ItemWindow_FastBuysAPotionAndAHolyBulletForGems_AndExchangesGemsForGold()
+	{
+		var info = Game.NewPlayer();
+		Campsite();
+		Contents.UpdateAddGem(40);
+		var shop = UnitySingleton<ShopManager>.Instance;
+		var (potions, bullets) = (info.GetPotionItem().GetItemCount(), info.GetHolyBulletItem().GetItemCount());
+
+		Contents.OnShopItemFastBuy(shop.GetShopDataForFastBuy(GAMEITEM_TYPE.GAT_POTION));
+		Contents.OnShopItemFastBuy(shop.GetShopDataForFastBuy(GAMEITEM_TYPE.GAT_HOLYBULLET));
+		Assert.Equal((potions + 1, bullets + 1, 20d), (info.GetPotionItem().GetItemCount(), info.GetHolyBulletItem().GetItemCount(), info.GetGem()));
+
+		// The exchange button: the base value plus the gold held and earned, in whole hundreds.
+		var exchange = Part<UIItemGoldExchange>(new GameObject().transform);
+		exchange.SetInfo(info, Contents.OnGoldExchnage);
+		exchange.SetEnable(exchange.GetCost() <= info.GetGem());
+		exchange.OnClickBuy();
+		Assert.Equal((1000d, 0d, 1), (info.GetGold(), info.GetGem(), info.GetGoldExchangeCount()));
+	}
+
+	[Fact]
+	public void RandomBoxForGems_GrantsAnEquipOfTheLevelsGroup_BeforeTheMissingGachaPopup()
+	{
+		var info = Game.NewPlayer();
+		Campsite();
+		Contents.UpdateAddGem(30);
+		// Level 1 draws from the first account row's shop group.
+		var group = Rows<rtDataReward>(rtDataEnum.TABLE.RandomBoxItemList).Where(r => r.m_GroupIndex == 1).Select(r => r.linkItem.GetDataIndex()).ToArray();
+		Func<double> owned = () => group.Sum(i => info.GetItem(i)?.GetItemCount() ?? 0);
+		var before = owned();
+
+		Assert.Throws<KeyNotFoundException>(() => Contents.OnShopItemBuy(Shop(9300), 0));
+
+		Assert.Equal((0d, before + 1), (info.GetGem(), owned()));
+		Assert.Equal(1, UnitySingleton<ShopManager>.Instance.GetShopBuyItemTotalCount(9300));
+	}
+
+	[Fact]
+	public void Purchases_ThatCantBePaidOrPassed_GrantNothing()
+	{
+		var info = Game.NewPlayer();
+		UIAsset<UIScreenBlock>("UI_ScreenBlock");
+		Campsite();
+		var before = Owned(info);
+
+		// Short of gems: the fast buy is silent, the others say so in popups that aren't here.
+		Contents.OnShopItemFastBuy(UnitySingleton<ShopManager>.Instance.GetShopDataForFastBuy(GAMEITEM_TYPE.GAT_POTION));
+		Assert.Throws<KeyNotFoundException>(() => Contents.OnGoldExchnage(1000));
+		Assert.Throws<KeyNotFoundException>(() => Contents.OnShopItemBuy(Shop(9300), 0));
+		// Above the player's level.
+		Assert.Throws<KeyNotFoundException>(() => Contents.OnShopItemBuy(Shop(9301), 0));
+		// A store that takes the payment (the test switch): its receipt still fails validation.
+		UnityPurchasing.TestBuyableProductIds.Add(Shop(9400).m_ShopMarketProductID);
+		Contents.OnShopItemBuy(Shop(9400), 0);
+		Engine.Frame();
+		Assert.False(UnitySingleton<InAppPurchaserManager>.Instance.IsInAppPurchaserProcess());
+
+		Assert.Empty(Gained(info, before));
+		Assert.Equal((0, 0), (info.GetGoldExchangeCount(), UnitySingleton<ShopManager>.Instance.GetShopBuyItemTotalCount(9400)));
+	}
+
+	static rtDataMiniGame MiniGame(int index) => (rtDataMiniGame)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.MiniGame, index);
+
+	// The campsite's mini game popup with its four games (and the prefabs they use), and its reward popup.
+	static UIMiniGame MiniGames(double medals)
+	{
+		UIAsset<UIMiniGame>("UI_MiniGame", hub =>
+		{
+			hub.m_MiniGameList.m_ItemPrefab = Asset<UIMiniGameListItem>().gameObject;
+			var roulette = Part<UIMiniGameRoulette>(hub);
+			roulette.m_transRoulettePrefabs = Asset<UIMiniGameRouletteItem>().transform;
+			roulette.m_aniBar.AddClip(new AnimationClip { length = 1f }, "roulettebarStart");
+			var slot = Part<UIMiniGameSlot>(hub);
+			slot.m_objSlotLinePrefabs = Asset<UIMiniGameSlotLine>(line =>
+			{
+				line.m_list.m_ItemPrefab = Asset<UIMiniGameSlotItem>().gameObject;
+				line.m_list.m_ScrollView.movement = UIScrollView.Movement.Vertical;
+			}).gameObject;
+			slot.m_spriteLineNos = Enumerable.Range(0, 5).Select(_ => Part<UISprite>(slot)).ToArray();
+			slot.m_spriteLines = Enumerable.Range(0, 5).Select(_ => Part<UISprite>(slot)).ToArray();
+			var card = Part<UIMiniGameCard>(hub);
+			card.m_labelLocalize = new[] { Part<UILabel>(card), Part<UILabel>(card) };
+			card.m_CardList.m_ItemPrefab = Asset<UIMiniGameCardItem>(c => c.m_aniCardOpen.AddClip(new AnimationClip { length = 0.5f }, "gachacard_rot")).gameObject;
+			card.m_UIGetItemManager.m_prefabs = Asset<UIGetItem>(g => g.gameObject.AddComponent<UISprite>()).gameObject;
+			hub.m_MiniGame = new UIMiniGameBase[] { roulette, slot, card, Part<UIMiniGameDart>(hub) };
+		});
+		UIAsset<UIMiniGameReward>("UI_MiniGameReward");
+		Campsite();
+		// The UI root's scale, which the flying gold icons cross the screen by.
+		PopUpManager.Instance.transform.localScale = Vector3.one / 360f;
+		Contents.UpdateAddMedal(medals);
+		Object.FindObjectOfType<UICampsiteMode>().OpenMiniGame();
+		return Popup<UIMiniGame>(UI_ID.UI_MINIGAME);
+	}
+
+	static T Play<T>(UIMiniGame hub, int row) where T : UIMiniGameBase
+	{
+		hub.OnClickMiniGame(MiniGame(row));
+		Frames(10);
+		return (T)hub.m_CurMiniGame;
+	}
+
+	// Runs the round to its end, pressing OK on each reward popup.
+	static void Finish(UIMiniGameBase game)
+	{
+		for (int i = 0; i < 3000 && game.IsGamePlaying(); i++)
+		{
+			Engine.Frame();
+			var reward = Popup<UIMiniGameReward>(UI_ID.UI_MINIGAME_REWARD);
+			if (reward != null && reward.IsOpened())
+				reward.Close();
+		}
+		Assert.False(game.IsGamePlaying());
+	}
+
+	[Fact]
+	public void Roulette_BetTwice_PaysTwiceTheCost_AndWinsARowTwice()
+	{
+		var info = Game.NewPlayer();
+		var roulette = Play<UIMiniGameRoulette>(MiniGames(100), 1);
+
+		roulette.OnClickBattingUp();
+		roulette.OnClickStart();
+		Assert.Equal(80, info.GetMedal());
+		var paid = Owned(info);
+		Finish(roulette);
+
+		var rows = Rows<rtDataRoulette>(rtDataEnum.TABLE.Roulette).Select(r => (r.linkRouletteItem.GetDataIndex(), r.m_nItemCount * 2d));
+		Assert.Contains(Assert.Single(Gained(info, paid)), rows);
+	}
+
+	[Fact]
+	public void Slot_OneLine_PaysTheCost_AndAWinIsARowsReward()
+	{
+		var info = Game.NewPlayer();
+		var slot = Play<UIMiniGameSlot>(MiniGames(100), 2);
+
+		slot.OnClickStart();
+		Assert.Equal(95, info.GetMedal());
+		var paid = Owned(info);
+		Finish(slot);
+
+		// The reels stop at random: a line of three (or a leading pair) wins its row.
+		var rows = Rows<rtDataSlotGame>(rtDataEnum.TABLE.SlotGame).Select(r => (r.linkSlotGameRewardItem.GetDataIndex(), (double)r.m_nRewardItemCount));
+		Assert.All(Gained(info, paid), won => Assert.Contains(won, rows));
+	}
+
+	[Fact]
+	public void CardGame_BetTwice_PaysTwiceTheCost_AndWinsTheOpenedCardsGoldTwice()
+	{
+		var info = Game.NewPlayer();
+		var card = Play<UIMiniGameCard>(MiniGames(100), 3);
+		Frames(150);
+
+		card.OnClickBattingUp();
+		card.OnClickStart();
+		Assert.Equal(60, info.GetMedal());
+		// The player taps a face-down card whenever the board takes taps: a pick card, then the picks.
+		var opened = new List<UIMiniGameCardItem>();
+		var cards = Enumerable.Range(0, card.m_CardList.GetItemCount()).Select(k => (UIMiniGameCardItem)card.m_CardList.GetItem(k)).ToArray();
+		for (int i = 0; i < 3000 && card.IsGamePlaying(); i++)
+		{
+			Engine.Frame();
+			// A card that isn't ready ignores the tap.
+			var tapped = card.m_objBlock.activeSelf ? null : cards.Where(c => !c.IsOpen()).FirstOrDefault(c => { c.OpenCard(); return c.IsOpen(); });
+			if (tapped != null)
+				opened.Add(tapped);
+		}
+		Assert.True(Popup<UIMiniGameReward>(UI_ID.UI_MINIGAME_REWARD).IsOpened());
+		Popup<UIMiniGameReward>(UI_ID.UI_MINIGAME_REWARD).Close();
+
+		double gold = RewardManager.GetMonsterRewardGold(info.GetSurvivalModeLiveDay(), 1);
+		var won = opened.Select(c => c.GetCardData()).Where(c => c.m_ItemType == CardGameItemType.CGIT_Item);
+		Assert.Equal(won.Sum(c => Math.Truncate(c.m_dValue * gold)) * 2, info.GetGold());
+	}
+
+	[Fact]
+	public void Darts_Start_SetsTenTargetsOnASpinningBoard()
+	{
+		Game.NewPlayer();
+		var dart = Play<UIMiniGameDart>(MiniGames(100), 4);
+
+		dart.OnClickStart();
+		Frames(30);
+
+		Assert.Equal(10, dart.m_transDartBoardGrid.GetComponentsInChildren<Transform>().Count(t => t.parent == dart.m_transDartBoardGrid));
+		var turned = dart.m_transDartBoard.localRotation;
+		Assert.NotEqual(Quaternion.identity, turned);
+		dart.OnClickStop();
+		Frames(5);
+		Assert.Equal(turned, dart.m_transDartBoard.localRotation);
+	}
+
+	[Fact]
+	public void MiniGames_WithTooFewMedals_DontStartOrRaiseTheBet()
+	{
+		var info = Game.NewPlayer();
+		var hub = MiniGames(5);
+		var roulette = Play<UIMiniGameRoulette>(hub, 1);
+		roulette.OnClickBattingUp();
+		Assert.Equal("x1", roulette.m_labelBetting.text);
+
+		// The message that the medals are short is a popup that isn't here.
+		Assert.Throws<KeyNotFoundException>(roulette.OnClickStart);
+		var card = Play<UIMiniGameCard>(hub, 3);
+		Frames(150);
+		Assert.Throws<KeyNotFoundException>(card.OnClickStart);
+		Assert.Throws<KeyNotFoundException>(Play<UIMiniGameDart>(hub, 4).OnClickStart);
+
+		Assert.Equal(5, info.GetMedal());
+		Assert.False(roulette.IsGamePlaying() || card.IsGamePlaying());
+	}
+
+	[Fact]
+	public void BuffRoulette_SpinsToARowsBuff_WhichWantsTheHeroThatIsntHere()
+	{
+		var info = Game.NewPlayer();
+		UIAsset<UIBuffRoulette>("UI_BuffRoulette", popup =>
+		{
+			var wheel = popup.m_BuffRouletteMiniGame;
+			wheel.m_transRoulettePrefabs = Asset<UIBuffRouletteItem>(item => item.m_UIBuffItems = new[] { Part<UIBuff>(item) }).transform;
+			wheel.m_aniBar.AddClip(new AnimationClip { length = 1f }, "roulettebarStart");
+			popup.m_BuffList.m_ItemPrefab = Asset<UIBuffRouletteBuffListItem>().gameObject;
+		});
+		UIAsset<UIBaseReward>("UI_BaseReward");
+		Campsite();
+		// As the stage's UI opens it once an ad has played, for the hero (whose prefab isn't here).
+		var roulette = (UIBuffRoulette)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_BUFF_ROULETTE, false);
+		roulette.SetInfo(null);
+		Frames(2);
+
+		roulette.m_BuffRouletteMiniGame.OnClickStart();
+		for (int i = 0; i < 1000 && Popup<UIBaseReward>(UI_ID.UI_BASE_REWARD) == null; i++)
+			Engine.Frame();
+		var reward = Popup<UIBaseReward>(UI_ID.UI_BASE_REWARD);
+		var buffs = Rows<rtDataBuffRoulette>(rtDataEnum.TABLE.BuffRoulette).Select(r => NonStopDataManager.ToLocalize(r.linkRouletteBuffItem.GetData().m_strName));
+		Assert.Contains(reward.m_UIItem.m_labelItemName.text, buffs);
+		reward.Close();
+
+		// OK closes the roulette; with no hero the buff and the roulette's wait are left out.
+		Assert.False(roulette.IsOpened());
+		Assert.Equal(new DateTime(2016, 1, 1), info.GetADSNexBuffRouletteADSTime());
+	}
+
+	// What the campsite's start goes on to do past the missing goods bar: the camera for its pages,
+	// then the daily attendance check.
+	static UIAttendance CheckAttendance(CampsiteManager camp)
+	{
+		camp.m_UICampsiteMode.SetCameraMove(camp.m_CameraMove);
+		camp.StartCoroutine("CheckAttendance");
+		Frames(90);
+		var attendance = Popup<UIAttendance>(UI_ID.UI_ATTENDANCE);
+		attendance?.Close();
+		return attendance;
+	}
+
+	static CampsiteManager AttendanceCampsite(PlayerGameInfo info)
+	{
+		info.SetTutorialComplete(FirstTutorialPhase.FTP_CampsiteIntroduction);
+		UIAsset<UIAttendance>("UI_Attendance", popup => popup.m_ListAttendance.m_ItemPrefab = Asset<UIAttendanceItem>().gameObject);
+		UIAsset<UIAttendanceRewardItem>("UI_AttendanceRewardItem");
+		return Campsite();
+	}
+
+	[Fact]
+	public void Attendance_TheCampsitesDailyCheckGivesTheFirstDaysReward()
+	{
+		var info = Game.NewPlayer();
+		var camp = AttendanceCampsite(info);
+
+		Assert.NotNull(CheckAttendance(camp));
+
+		Assert.Equal(1000, info.GetGold());
+		Assert.Equal(1, info.GetAttendanceInfo().m_nRewardLastDay);
+		Assert.Equal(DateTime.UtcNow.Date, info.GetAttendanceInfo().m_NextRewardDate);
+	}
+
+	[Fact]
+	public void Attendance_BeforeTheDailyReset_GivesNothing_AndAfterASkippedDay_StartsAgainAtDayOne()
+	{
+		var info = Game.NewPlayer();
+		var camp = AttendanceCampsite(info);
+		var attendance = info.GetAttendanceInfo();
+		CheckAttendance(camp);
+		var before = Owned(info);
+
+		CheckAttendance(camp);
+		Assert.Empty(Gained(info, before));
+
+		attendance.m_NextRewardDate = attendance.m_NextRewardDate.AddDays(-1);
+		CheckAttendance(camp);
+		Assert.Equal(new[] { (3000, 3d) }, Gained(info, before));
+		Assert.Equal(2, attendance.m_nRewardLastDay);
+
+		attendance.m_NextRewardDate = attendance.m_NextRewardDate.AddDays(-2);
+		before = Owned(info);
+		CheckAttendance(camp);
+		Assert.Equal(new[] { (1001, 1000d) }, Gained(info, before));
+		Assert.Equal(1, attendance.m_nRewardLastDay);
+	}
+
+	[Fact]
+	public void RestBonus_LeavingSetsTheNotification_AndComingBackTwoHoursLaterPaysGold()
+	{
+		var info = Game.NewPlayer();
+		info.SetTutorialComplete(FirstTutorialPhase.FTP_Training);
+		info.SetTutorialComplete(FirstTutorialPhase.FTP_CampsiteIntroduction);
+		UIAsset<UIRestBonusReward>("UI_RestBonusReward");
+		var camp = Campsite();
+
+		Engine.Pause(true);
+		var notification = UnitySingleton<NonStopGameSystem>.Instance.GetLocalNotification();
+		var ids = (List<int>)typeof(AOSLocalNotification).GetField("m_listLocalNotificationID", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(notification);
+		Assert.Equal(new[] { 1000 + (int)LanguageCode.GetToTable() }, ids);
+
+		// Two hours away; the campsite's start (past the missing goods bar) checks the bonus.
+		info.GetGameData().m_RestBonusRewardInfo.m_LastPlayDateTime -= TimeSpan.FromHours(2);
+		camp.gameObject.SendMessage("CheckRestReward");
+		Popup<UIRestBonusReward>(UI_ID.UI_REST_BONUS_REWARD).Close();
+
+		Assert.True(info.GetGold() > 0);
+		Assert.False(info.GetRestBonusReward());
+	}
+
+	[Fact]
+	public void TimeMachine_AfterARebirth_JumpsForwardTwoStepsForTheirGems()
+	{
+		var info = Game.NewPlayer();
+		UIAsset<UITimeMachine>("UI_TimeMachine", popup => popup.m_ListTimeMachine.m_ItemPrefab = Asset<UITimeMachineItem>().gameObject);
+		UIAsset<UITimeMachineInfoBox>("UI_TimeMachineInfoBox");
+		Campsite();
+		// Day 25 reached, then a rebirth starts the days over.
+		info.SetSurvivalModeLiveDay(25);
+		info.SetSurvivalModeLiveDay(1);
+		Contents.UpdateAddGem(50);
+
+		Object.FindObjectOfType<UICampsiteMode>().OpenTimeMachine();
+		var days = Popup<UITimeMachine>(UI_ID.UI_TIME_MACHINE).m_ListTimeMachine.m_ScrollViewItems.GetComponentsInChildren<UITimeMachineItem>();
+		days.Single(d => d.GetJumpDay() == 21).OnClickTimeMachine();
+		// The jump's start effect is a popup that isn't here.
+		Assert.Throws<KeyNotFoundException>(Popup<UITimeMachineInfoBox>(UI_ID.UI_TIME_MACHINEINFOBOX).OnGoBackToTheFuture);
+
+		Assert.Equal((21, 10d), (info.GetSurvivalModeLiveDay(), info.GetGem()));
+		Assert.False(Popup<UITimeMachine>(UI_ID.UI_TIME_MACHINE).IsOpened());
+	}
+}
