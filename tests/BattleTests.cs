@@ -11,78 +11,28 @@ using Object = UnityEngine.Object;
 // by the frame loop, and the rules the battles rest on.
 public class BattleTests
 {
-	// The engine assets the battle loads are not in the tree: blank placeholders, as the host gives,
-	// the modes' UI kept asleep.
-	static T Asset<T>(string name = null) where T : Component
-	{
-		var go = new GameObject(name ?? typeof(T).Name);
-		Object.DontDestroyOnLoad(go);
-		go.SetActive(name == null || !name.EndsWith("ModeUI"));
-		var c = Fill(go.AddComponent<T>());
-		if (name != null)
-			UnitySingleton<ResourceManager>.Instance.m_UIPrefabResource.GetAllResource()[name] = go;
-		return c;
-	}
-
-	static T Child<T>(Component owner) where T : Component
-	{
-		return Fill(new GameObject(typeof(T).Name) { transform = { parent = owner.transform } }.AddComponent<T>());
-	}
-
-	// Scenes.Fill, and a prefab's lists of labels, slots and icons get six blank elements each.
-	static T Fill<T>(T c) where T : Component
-	{
-		Scenes.Fill(c);
-		foreach (var comp in c.GetComponentsInChildren<Component>(true))
-			foreach (var f in comp.GetType().GetFields().Where(f => f.FieldType.IsArray && typeof(Component).IsAssignableFrom(f.FieldType.GetElementType()) && !f.FieldType.GetElementType().IsAbstract && ((Array)f.GetValue(comp))?.Length == 0))
-			{
-				var arr = Array.CreateInstance(f.FieldType.GetElementType(), 6);
-				for (int i = 0; i < arr.Length; i++)
-					arr.SetValue(new GameObject(f.Name) { transform = { parent = comp.transform } }.AddComponent(f.FieldType.GetElementType()), i);
-				f.SetValue(comp, arr);
-			}
-		return c;
-	}
-
+	// The engine assets the battle loads (not in the tree) as bare prefabs, the modes' UI kept asleep.
 	static void Assets()
 	{
-		var rm = UnitySingleton<ResourceManager>.Instance;
-		foreach (var name in new[] { "Hero_01", "Mon_Slime", "Mon_Goblin", "Mon_Orc", "Mon_GoldGolem", "Boss_OrcKing", "Boss_Dragon", "Pet_Wolf", "Pet_Fairy" })
-		{
-			var model = Asset<ModelControl>();
-			model.gameObject.AddComponent<CapsuleCollider>(); model.gameObject.AddComponent<SphereCollider>();
-			model.gameObject.AddComponent<Animator>(); model.gameObject.AddComponent<UnityEngine.AI.NavMeshAgent>();
-			rm.m_UnitPrefabResource.GetAllResource()[name] = model.gameObject;
-		}
-		foreach (var fx in new[] { "FX_UI_HollyBullet", "FX_UI_posion_active" })
-			rm.m_EffectResource.GetAllResource()[fx] = Asset<ManagedParticleRes>().gameObject;
-		Asset<UIAlramLevelUp>("UI_LevelUp");
-		var ui = Asset<UIAdventureMode>("AdventureModeUI");
-		Asset<UISurvivalMode>("SurvivalModeUI");
-		Asset<UITrainingMode>("TrainingModeUI");
-		Asset<UIEnchant>("UI_Enchant");
-		Asset<UIEnchant>("UI_EnchantForBossDungeon");
-		Asset<UIMenuGoods>("Menu_Goods").m_objGoodsPrefabs = Asset<UIGoods>().gameObject;
-		ui.m_objSkillPrefabs = Asset<UISkill>().gameObject;
-		ui.m_objGuardianSkillPrefabs = Asset<UIGuardianSkill>().gameObject;
-		ui.m_UIInfoWindow = new UIMenuInGameWindow[] { Child<UIHeroInfoWindow>(ui), Child<UIGuardianWindow>(ui), Child<UIItemWindow>(ui), Child<UIRebirthWindow>(ui) };
-		var item = Asset<UIGetItem>();
-		item.gameObject.AddComponent<UISprite>();
-		ui.m_UIGetItemManager.m_prefabs = item.gameObject;
+		Game.Models();
+		Game.UIAsset<UIAlramLevelUp>();
+		var ui = Game.UIAsset<UIAdventureMode>("AdventureModeUI", mode => mode.m_UIInfoWindow = new UIMenuInGameWindow[] { Game.Blank<UIHeroInfoWindow>(mode), Game.Blank<UIGuardianWindow>(mode), Game.Blank<UIItemWindow>(mode), Game.Blank<UIRebirthWindow>(mode) });
+		foreach (var mode in new UIMode[] { ui, Game.UIAsset<UISurvivalMode>("SurvivalModeUI"), Game.UIAsset<UITrainingMode>("TrainingModeUI") })
+			mode.gameObject.SetActive(false);
+		Game.UIAsset<UIEnchant>();
+		Game.UIAsset<UIEnchant>("UI_EnchantForBossDungeon");
+		Game.UIAsset<UIMenuGoods>("Menu_Goods").m_objGoodsPrefabs = Game.Asset<UIGoods>().gameObject;
+		ui.m_objSkillPrefabs = Game.Asset<UISkill>().gameObject;
+		ui.m_objGuardianSkillPrefabs = Game.Asset<UIGuardianSkill>().gameObject;
+		ui.m_UIGetItemManager.m_prefabs = Game.Asset<UIGetItem>(item => item.gameObject.AddComponent<UISprite>()).gameObject;
 		foreach (var hud in new[] { ui.m_AllyHUDRoot, ui.m_EnemyHUDRoot })
 		{
-			hud.m_HUDTextNamePrefabs = Asset<HUDTextViewUnitName>().gameObject;
-			hud.m_HUDTextDamagePrefabs = Asset<HUDTextDamage>().gameObject;
-			hud.m_HpGagePrefabs = Asset<HUDViewUnitGage>().gameObject;
-			hud.m_HUDTextGoldPrefabs = Asset<HUDTextGold>().gameObject;
+			hud.m_HUDTextNamePrefabs = Game.Asset<HUDTextViewUnitName>().gameObject;
+			hud.m_HUDTextDamagePrefabs = Game.Asset<HUDTextDamage>().gameObject;
+			hud.m_HpGagePrefabs = Game.Asset<HUDViewUnitGage>().gameObject;
+			hud.m_HUDTextGoldPrefabs = Game.Asset<HUDTextGold>().gameObject;
 			hud.m_Fonts = new[] { "name", "Damage", "Heal", "Gold" }.Select(k => new FontData { m_Key = k }).ToArray();
 		}
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-			Engine.Frame();
 	}
 
 	// A new player enters the battle as the game does: the stage is chosen, then the loading scene.
@@ -92,7 +42,7 @@ public class BattleTests
 		Assets();
 		chooseStage(info);
 		UnityEngine.SceneManagement.SceneManager.LoadScene("02_Loading_InGame");
-		Frames(90);
+		Game.Frames(90);
 		return Object.FindObjectOfType<Player>().GetAdventureMode();
 	}
 
@@ -141,7 +91,7 @@ public class BattleTests
 		mode.StartBossBattle();
 		Unit boss = Assert.Single(mode.GetUnitManager().GetBoss());
 		Assert.Equal(GameModePhase.GMP_BossSpawn, mode.GetGameModePhase());
-		Frames(150);
+		Game.Frames(150);
 		Assert.Equal(GameModePhase.GMP_Play, mode.GetGameModePhase());
 		Kill(boss);
 		Assert.Equal(GameModePhase.GMP_BossClear, mode.GetGameModePhase());
@@ -168,7 +118,7 @@ public class BattleTests
 		Assert.Equal(152, boss.GetUnitInfo().GetUnitIndex());
 		Assert.Equal(3, mode.GetUnitManager().GetMonsters().Count); // the boss and its two troops
 		Assert.Equal(GameModePhase.GMP_BossSpawn, mode.GetGameModePhase());
-		Frames(150);
+		Game.Frames(150);
 		Assert.Equal(GameModePhase.GMP_Play, mode.GetGameModePhase());
 		double hp = boss.GetUnitInfo().GetCurHp();
 		Hit(boss);
@@ -182,7 +132,7 @@ public class BattleTests
 		Assert.IsType<GoldDungeonMode>(mode);
 		Kill(NextMonster(mode));
 		Assert.Equal(GameModePhase.GMP_Play, mode.GetGameModePhase());
-		Frames(30 * (int)NonStopDataManager.GetMethod().GetKeyValue("GoldDungeonPlayTime").m_dValue);
+		Game.Frames(30 * (int)NonStopDataManager.GetMethod().GetKeyValue("GoldDungeonPlayTime").m_dValue);
 		Kill(NextMonster(mode));
 		Assert.Equal(GameModePhase.GMP_StageClear, mode.GetGameModePhase());
 	}

@@ -18,7 +18,7 @@ public class OnlineTests : IDisposable
 	{
 		WWW.DownloadDir = m_Dir;
 		m_Info = Game.NewPlayer();
-		Load("04_UI_InGame");
+		Game.Load("04_UI_InGame");
 	}
 
 	public void Dispose()
@@ -36,65 +36,6 @@ public class OnlineTests : IDisposable
 		File.WriteAllText(path, text);
 	}
 
-	static void Load(string scene)
-	{
-		UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
-		Frames(1);
-	}
-
-	static void Frames(int n = 3)
-	{
-		for (int i = 0; i < n; i++) Engine.Frame();
-	}
-
-	// The UI prefabs on a path (engine assets, not in the tree) as bare objects in the game's UI resources.
-	static void Assets(params Type[] types)
-	{
-		var res = ResourceManager.Instance.m_UIPrefabResource;
-		var assets = new GameObject("Assets");
-		assets.SetActive(false);
-		UnityEngine.Object.DontDestroyOnLoad(assets);
-		foreach (var type in types)
-		{
-			var prefab = new GameObject(type.Name);
-			prefab.transform.parent = assets.transform;
-			var ui = prefab.AddComponent(type);
-			if (ui is UIPopUp popup)
-				popup.m_labelLocalize = Enumerable.Range(0, 3).Select(_ => new GameObject()).Select(go =>
-				{
-					go.transform.parent = prefab.transform;
-					return go.AddComponent<UILabel>();
-				}).ToArray();
-			Scenes.Fill(ui);
-			res.GetAllResource()["UI_" + type.Name.Substring(2)] = prefab;
-		}
-		res.Init();
-	}
-
-	// A component whose scene or prefab isn't in the tree (a debug screen, the stage's UI mode), on a blank object.
-	static T Blank<T>() where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		var c = go.AddComponent<T>();
-		Scenes.Fill(c);
-		go.SetActive(true);
-		return c;
-	}
-
-	// What the engine writes to the console while the action runs.
-	static string Logged(Action action)
-	{
-		var log = new StringWriter();
-		var stdout = Console.Out;
-		var error = Console.Error;
-		Console.SetOut(log);
-		Console.SetError(log);
-		try { action(); }
-		finally { Console.SetOut(stdout); Console.SetError(error); }
-		return log.ToString();
-	}
-
 	static T Top<T>() where T : UIPopUp => (T)PopUpManager.Instance.GetTopPopUpUI();
 
 	static string Message() => Top<UIMessageBox>().m_labelDecription.text;
@@ -105,7 +46,7 @@ public class OnlineTests : IDisposable
 	// The options screen, as the campsite's and the stage's option buttons open it.
 	static UIOption OpenOption(params Type[] more)
 	{
-		Assets(more.Concat(new[] { typeof(UIOption), typeof(UIOptionButton), typeof(UIOptionRadioButton), typeof(UIScreenBlock), typeof(UIMessageBoxOK), typeof(UIBaseReward) }).ToArray());
+		Game.Popups(more.Concat(new[] { typeof(UIOption), typeof(UIOptionButton), typeof(UIOptionRadioButton), typeof(UIScreenBlock), typeof(UIMessageBoxOK), typeof(UIBaseReward) }).ToArray());
 		return (UIOption)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_OPTION, false);
 	}
 
@@ -113,7 +54,7 @@ public class OnlineTests : IDisposable
 	{
 		option.m_inputCoupon.value = input;
 		option.OnCouponInputSubmit();
-		Frames();
+		Game.Frames(3);
 	}
 
 	static T Item<T>(UIOption option, OptionType type) where T : UIOptioinItem =>
@@ -122,7 +63,7 @@ public class OnlineTests : IDisposable
 	static void Click(UIOption option, OptionType type)
 	{
 		Item<UIOptionButton>(option, type).OnClickButton();
-		Frames();
+		Game.Frames(3);
 	}
 
 	[Fact]
@@ -170,9 +111,9 @@ public class OnlineTests : IDisposable
 	public void GiftsAreListedFromTheDownloadAndRewardedOnce()
 	{
 		Serve(GiftManager.NONSTOP_GIFT_URL, $"[{Coupon("G1")}, {Coupon("G2", google: 0)}, {Coupon("G3", date: "20160101")}, {Coupon("G4", unique: "someone")}]");
-		Assets(typeof(UIBaseReward));
+		Game.Popups(typeof(UIBaseReward));
 		PopUpManager.Instance.StartCoroutine(m_Info.LoadGiftData());
-		Frames();
+		Game.Frames(3);
 		Assert.Equal(new[] { "G1" }, m_Info.GetGiftList().Select(g => g.strCouponNumber));
 
 		// What the campsite does when the gift box's item is taken.
@@ -183,7 +124,7 @@ public class OnlineTests : IDisposable
 		Assert.False(m_Info.IsNewGiftItem());
 
 		PopUpManager.Instance.StartCoroutine(m_Info.LoadGiftData());
-		Frames();
+		Game.Frames(3);
 		Assert.False(m_Info.IsNewGiftItem());
 	}
 
@@ -203,13 +144,13 @@ public class OnlineTests : IDisposable
 
 		// The credits roll stops at each box in turn: 60000 and 60001 are opened, 60002 is reached.
 		option.OnOpenCredit();
-		Frames();
+		Game.Frames(3);
 		var credit = Top<UICredit>();
 		foreach (var box in new[] { credit.m_UISecretReward, credit.m_UISecretReward2 })
 		{
 			box.OnClickReward();
 			Top<UIBaseReward>().Close();
-			Frames(11 * 30);
+			Game.Frames(11 * 30);
 		}
 		Assert.Equal(gem + 150, m_Info.GetGem());
 		Assert.Equal(gold + 5000, m_Info.GetGold());
@@ -219,17 +160,17 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void WithoutSignInTheRankingAndCloudButtonsAskToSignIn()
 	{
-		Load("12_Campsite");
-		Assets(typeof(UIOption), typeof(UIOptionButton), typeof(UIOptionRadioButton), typeof(UIMessageBox), typeof(UIScreenBlock), typeof(UIRanking));
+		Game.Load("12_Campsite");
+		Game.Popups(typeof(UIOption), typeof(UIOptionButton), typeof(UIOptionRadioButton), typeof(UIMessageBox), typeof(UIScreenBlock), typeof(UIRanking));
 		SocialManager.Instance.SocialInitialization(CloudDataManager.Instance.OnTitleSocialLoginComplete);
-		Frames();
+		Game.Frames(3);
 		Assert.True(SocialManager.Instance.IsSignInProcessDone());
 		Assert.False(SocialManager.Instance.IsSocialAuthenticated());
 
 		Scenes.Tap("OpenRank");
 		Assert.Equal("$strKey_UI_GooglePlay_Login_Question".ToLocalize(), Message());
 		Top<UIMessageBox>().OnOk();
-		Frames();
+		Game.Frames(3);
 		Assert.Null(PopUpManager.Instance.GetTopPopUpUI());
 		Assert.Null(PopUpManager.Instance.GetPopUpUI(UI_ID.UI_RANKING));
 
@@ -248,7 +189,7 @@ public class OnlineTests : IDisposable
 			$"{{\"leagueType\": \"League_Goal\", \"strLeagueID\": \"L2\", \"showDateTime\": \"{Date(-2)}\", \"startDateTime\": \"{Date(-1)}\", \"endDateTime\": \"{Date(6)}\"}}, " +
 			$"{{\"leagueType\": \"League_Base\", \"strLeagueID\": \"L1\", \"showDateTime\": \"{Date(-9)}\", \"startDateTime\": \"{Date(-8)}\", \"endDateTime\": \"{Date(-1)}\"}}]}}");
 		Game.NewPlayer();
-		Frames();
+		Game.Frames(3);
 
 		var league = LeagueManager.Instance.GetLeagueData();
 		Assert.IsType<LeagueGoalData>(league);
@@ -275,7 +216,7 @@ public class OnlineTests : IDisposable
 			var select = Top<UIOptionSelectLanguage>();
 			select.m_tranSelect.GetComponentsInChildren<UIRadioButton>()[1].OnClickOnButton();	// 한국어
 			select.Close();
-			Frames(30);
+			Game.Frames(30);
 
 			Assert.Equal(rtDataEnum.TABLE.LanguageKorean, NonStopDataManager.GetLanguage());
 			Assert.Equal(rtDataEnum.TABLE.LanguageKorean, LanguageCode.GetToTable());
@@ -297,14 +238,14 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void BackKeyClosesTheTopPopupThenAsksToQuit()
 	{
-		Blank<UIAdventureMode>();	// the stage's UI, whose prefab isn't here
-		Assets(typeof(UIMessageBoxOK));
+		Game.Blank<UIAdventureMode>();	// the stage's UI, whose prefab isn't here
+		Game.Popups(typeof(UIMessageBoxOK));
 		var box = PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_MESSAGEBOX_YSE);
 		Back();
 		Assert.False(box.IsOpened());
 
 		// With no popup open the back key asks to quit; the question's message box prefab isn't here.
-		string log = Logged(Back);
+		string log = Game.Logged(Back);
 		Assert.Contains("KeyNotFoundException", log);
 		Assert.Contains("AndroidKeyManager.MessageApplicationQuit", log);
 		Assert.False(Engine.IsQuitting);
@@ -319,9 +260,9 @@ public class OnlineTests : IDisposable
 	{
 		if (strVersion != null)
 			Serve(PatchManager.NONSTOP_PATCH_URL, $"{{\"nonstop_android_version\": \"{strVersion}\"}}");
-		Assets(typeof(UIMessageBoxOK));
-		Load("01_Title");
-		Frames(30 * 30);
+		Game.Popups(typeof(UIMessageBoxOK));
+		Game.Load("01_Title");
+		Game.Frames(30 * 30);
 
 		Assert.Equal(!bHeld, UnityEngine.Object.FindObjectOfType<TitleManager>().m_objGameStart.activeSelf);
 		if (bHeld)
@@ -339,7 +280,7 @@ public class OnlineTests : IDisposable
 		Assert.Equal(gem, m_Info.GetGem());
 
 		PopUpManager.Instance.StartCoroutine(m_Info.LoadGiftData());
-		Frames();
+		Game.Frames(3);
 		Assert.False(m_Info.IsNewGiftItem());
 		Assert.Null(LeagueManager.Instance.GetLeagueData());
 	}
@@ -359,8 +300,8 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void SocialTestScreenButtonsAnswerWithoutSignIn()
 	{
-		var test = Blank<SocialTestManager>();
-		Frames(30 * 20);
+		var test = Game.Blank<SocialTestManager>();
+		Game.Frames(30 * 20);
 
 		test.OnClickLeaderBoardScoreUp();
 		test.OnClickSave();
@@ -375,7 +316,7 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void AdsTestButtonPlaysAnAdOnlyWhenOneIsReady()
 	{
-		var test = Blank<ADSTestManager>();
+		var test = Game.Blank<ADSTestManager>();
 		DateTime next = m_Info.GetADSNexADSRewardTime();
 		test.OpenADSReward();
 		Assert.Equal(next, m_Info.GetADSNexADSRewardTime());
@@ -396,17 +337,17 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void DebugStringAndFrameCounterAndAwsFormShowWhatTheyAreGiven()
 	{
-		Assets(typeof(UIDebugString));
+		Game.Popups(typeof(UIDebugString));
 		TestDebug.SetDebugString("one");
 		TestDebug.SetDebugString("two");
 		Assert.Equal("\none\ntwo", Top<UIDebugString>().m_labelDebugString.text);
 
-		var fps = Blank<TestDebug>();
-		Frames(30);
+		var fps = Game.Blank<TestDebug>();
+		Game.Frames(30);
 		Assert.Equal("30.00 FPS", fps.m_CheckFrameLabel.text);
 
-		var aws = Blank<AWSTest>();
+		var aws = Game.Blank<AWSTest>();
 		aws.m_inputNickName.value = "Hero";
-		Assert.Contains("m_inputNickName: Hero", Logged(() => aws.OnSumbit(null)));
+		Assert.Contains("m_inputNickName: Hero", Game.Logged(() => aws.OnSumbit(null)));
 	}
 }

@@ -20,29 +20,12 @@ public class ProgressionTests
 
 	static rtDataItem Item(int index) => (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Item, index);
 
-	static void Frames(float seconds)
-	{
-		for (int i = 0; i < seconds * 30; i++) Engine.Frame();
-	}
-
-	// The campsite as the player reaches it, with bare stand-ins for the popups given (their prefabs
-	// are engine assets, not in the tree). Its screens act on the hero it builds.
+	// The campsite as the player reaches it, with bare popups of the types given (their prefabs are
+	// engine assets, not in the tree). Its screens act on the hero it builds.
 	static PlayerUnitInfo Campsite(params Type[] popups)
 	{
-		var res = UnitySingleton<ResourceManager>.Instance.m_UIPrefabResource;
-		foreach (Type type in popups)
-		{
-			var go = new GameObject(type.Name);
-			go.SetActive(false);
-			Object.DontDestroyOnLoad(go);
-			var popup = (UIPopUp)go.AddComponent(type);
-			popup.m_labelLocalize = Enumerable.Range(0, 4).Select(_ => new GameObject().AddComponent<UILabel>()).ToArray();
-			Scenes.Fill(popup);
-			res.GetAllResource()[go.name] = go;
-		}
-		res.Init();
-		SceneManager.LoadScene("12_Campsite");
-		Engine.Frame();
+		Game.Popups(popups);
+		Game.Load("12_Campsite");
 		return (PlayerUnitInfo)typeof(CampsiteManager).GetField("m_PlayerUnitInfo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<CampsiteManager>());
 	}
 
@@ -221,7 +204,7 @@ public class ProgressionTests
 		Contents.AddItem(Item(1000), 100);
 		Assert.Equal(2, info.GetPlayerLevel());
 
-		Frames(2);
+		Game.Frames(60);
 		Assert.True(PopUpManager.Instance.GetPopUpUI(UI_ID.UI_LEVELUP_REWARD_INFO).IsOpened());
 		Assert.Equal(2, info.GetAchievemneInfo().Single(q => q.GetQuestType() == QuestType.QT_UserLevel).GetQuestConditonCount());
 	}
@@ -326,8 +309,7 @@ public class ProgressionTests
 		// before, at its missing goods bar, and this one at the hero window's missing parts.
 		UIInventory inventory = Object.FindObjectOfType<UICampsiteMode>().m_UIInventory;
 		Assert.ThrowsAny<Exception>(() => inventory.Init(item => Contents.OnItemEnchantStart(hero, item), item => Contents.OnItemOptionChangeDone(hero, item), null, Contents.OnCheckGoods, null, null));
-		var detail = new GameObject().AddComponent<UIInventoryDetailInfo>();
-		Scenes.Fill(detail);
+		var detail = Game.Blank<UIInventoryDetailInfo>();
 		Assert.Throws<ArgumentException>(() => detail.SetInfo(weapon));
 
 		// Equipment enchant and option change cost gems, not gold.
@@ -378,8 +360,7 @@ public class ProgressionTests
 		{
 			int reward = quest.GetQuestRewardItem().Index;
 			double before = info.GetItemCount(reward);
-			var row = new GameObject().AddComponent<UIAchievementListItem>();
-			Scenes.Fill(row);
+			var row = Game.Blank<UIAchievementListItem>();
 			row.Init(Contents.OnChallengeReward);
 			row.SetInfo(quest);
 			row.OnClickReward();

@@ -31,49 +31,10 @@ public class ShopTests : IDisposable
 
 	static IEnumerable<T> Rows<T>(rtDataEnum.TABLE table) => NonStopDataManager.GetMethod().GetTable(table).Values.Cast<T>();
 
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++) Engine.Frame();
-	}
-
 	static CampsiteManager Campsite()
 	{
-		SceneManager.SyncLoadScene("12_Campsite");
-		Engine.Frame();
+		Game.Load("12_Campsite");
 		return Object.FindObjectOfType<CampsiteManager>();
-	}
-
-	static GameObject s_Assets;
-
-	// A prefab that isn't in the tree: a bare object kept out of play.
-	static T Asset<T>(Action<T> fill = null) where T : Component
-	{
-		if (s_Assets == null)
-		{
-			s_Assets = new GameObject("assets");
-			s_Assets.SetActive(false);
-			Object.DontDestroyOnLoad(s_Assets);
-		}
-		var asset = Part<T>(s_Assets.transform);
-		fill?.Invoke(asset);
-		return asset;
-	}
-
-	static T Part<T>(Component owner) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.transform.parent = owner.transform;
-		var part = go.AddComponent<T>();
-		Scenes.Fill(part);
-		return part;
-	}
-
-	// In the UI resources before the scene's UIManager reads them (to be found by name or as a popup).
-	static T UIAsset<T>(string name, Action<T> fill = null) where T : Component
-	{
-		var asset = Asset(fill);
-		UnitySingleton<ResourceManager>.Instance.m_UIPrefabResource.GetAllResource()[name] = asset.gameObject;
-		return asset;
 	}
 
 	static T Popup<T>(UI_ID id) where T : UIPopUp => (T)PopUpManager.Instance.GetPopUpUI(id);
@@ -88,7 +49,7 @@ public class ShopTests : IDisposable
 	public void InAppPurchase_TheStoreAnswersUnpaid_TheFailPathRunsAndNothingIsGranted()
 	{
 		var info = Game.NewPlayer();
-		UIAsset<UIScreenBlock>("UI_ScreenBlock");
+		Game.UIAsset<UIScreenBlock>();
 		Campsite();
 		var gems = Shop(9400);
 		var store = UnitySingleton<InAppPurchaserManager>.Instance;
@@ -133,7 +94,7 @@ public class ShopTests : IDisposable
 		Assert.Equal((potions + 1, bullets + 1, 20d), (info.GetPotionItem().GetItemCount(), info.GetHolyBulletItem().GetItemCount(), info.GetGem()));
 
 		// The exchange button: the base value plus the gold held and earned, in whole hundreds.
-		var exchange = Part<UIItemGoldExchange>(new GameObject().transform);
+		var exchange = Game.Blank<UIItemGoldExchange>();
 		exchange.SetInfo(info, Contents.OnGoldExchnage);
 		exchange.SetEnable(exchange.GetCost() <= info.GetGem());
 		exchange.OnClickBuy();
@@ -161,7 +122,7 @@ public class ShopTests : IDisposable
 	public void Purchases_ThatCantBePaidOrPassed_GrantNothing()
 	{
 		var info = Game.NewPlayer();
-		UIAsset<UIScreenBlock>("UI_ScreenBlock");
+		Game.UIAsset<UIScreenBlock>();
 		Campsite();
 		var before = Owned(info);
 
@@ -186,27 +147,26 @@ public class ShopTests : IDisposable
 	// The campsite's mini game popup with its four games (and the prefabs they use), and its reward popup.
 	static UIMiniGame MiniGames(double medals)
 	{
-		UIAsset<UIMiniGame>("UI_MiniGame", hub =>
+		Game.UIAsset<UIMiniGame>(fill: hub =>
 		{
-			hub.m_MiniGameList.m_ItemPrefab = Asset<UIMiniGameListItem>().gameObject;
-			var roulette = Part<UIMiniGameRoulette>(hub);
-			roulette.m_transRoulettePrefabs = Asset<UIMiniGameRouletteItem>().transform;
+			hub.m_MiniGameList.m_ItemPrefab = Game.Asset<UIMiniGameListItem>().gameObject;
+			var roulette = Game.Blank<UIMiniGameRoulette>(hub);
+			roulette.m_transRoulettePrefabs = Game.Asset<UIMiniGameRouletteItem>().transform;
 			roulette.m_aniBar.AddClip(new AnimationClip { length = 1f }, "roulettebarStart");
-			var slot = Part<UIMiniGameSlot>(hub);
-			slot.m_objSlotLinePrefabs = Asset<UIMiniGameSlotLine>(line =>
+			var slot = Game.Blank<UIMiniGameSlot>(hub);
+			slot.m_objSlotLinePrefabs = Game.Asset<UIMiniGameSlotLine>(line =>
 			{
-				line.m_list.m_ItemPrefab = Asset<UIMiniGameSlotItem>().gameObject;
+				line.m_list.m_ItemPrefab = Game.Asset<UIMiniGameSlotItem>().gameObject;
 				line.m_list.m_ScrollView.movement = UIScrollView.Movement.Vertical;
 			}).gameObject;
-			slot.m_spriteLineNos = Enumerable.Range(0, 5).Select(_ => Part<UISprite>(slot)).ToArray();
-			slot.m_spriteLines = Enumerable.Range(0, 5).Select(_ => Part<UISprite>(slot)).ToArray();
-			var card = Part<UIMiniGameCard>(hub);
-			card.m_labelLocalize = new[] { Part<UILabel>(card), Part<UILabel>(card) };
-			card.m_CardList.m_ItemPrefab = Asset<UIMiniGameCardItem>(c => c.m_aniCardOpen.AddClip(new AnimationClip { length = 0.5f }, "gachacard_rot")).gameObject;
-			card.m_UIGetItemManager.m_prefabs = Asset<UIGetItem>(g => g.gameObject.AddComponent<UISprite>()).gameObject;
-			hub.m_MiniGame = new UIMiniGameBase[] { roulette, slot, card, Part<UIMiniGameDart>(hub) };
+			slot.m_spriteLineNos = Enumerable.Range(0, 5).Select(_ => Game.Blank<UISprite>(slot)).ToArray();
+			slot.m_spriteLines = Enumerable.Range(0, 5).Select(_ => Game.Blank<UISprite>(slot)).ToArray();
+			var card = Game.Blank<UIMiniGameCard>(hub);
+			card.m_CardList.m_ItemPrefab = Game.Asset<UIMiniGameCardItem>(c => c.m_aniCardOpen.AddClip(new AnimationClip { length = 0.5f }, "gachacard_rot")).gameObject;
+			card.m_UIGetItemManager.m_prefabs = Game.Asset<UIGetItem>(g => g.gameObject.AddComponent<UISprite>()).gameObject;
+			hub.m_MiniGame = new UIMiniGameBase[] { roulette, slot, card, Game.Blank<UIMiniGameDart>(hub) };
 		});
-		UIAsset<UIMiniGameReward>("UI_MiniGameReward");
+		Game.UIAsset<UIMiniGameReward>();
 		Campsite();
 		// The UI root's scale, which the flying gold icons cross the screen by.
 		PopUpManager.Instance.transform.localScale = Vector3.one / 360f;
@@ -218,7 +178,7 @@ public class ShopTests : IDisposable
 	static T Play<T>(UIMiniGame hub, int row) where T : UIMiniGameBase
 	{
 		hub.OnClickMiniGame(MiniGame(row));
-		Frames(10);
+		Game.Frames(10);
 		return (T)hub.m_CurMiniGame;
 	}
 
@@ -272,7 +232,7 @@ public class ShopTests : IDisposable
 	{
 		var info = Game.NewPlayer();
 		var card = Play<UIMiniGameCard>(MiniGames(100), 3);
-		Frames(150);
+		Game.Frames(150);
 
 		card.OnClickBattingUp();
 		card.OnClickStart();
@@ -303,13 +263,13 @@ public class ShopTests : IDisposable
 		var dart = Play<UIMiniGameDart>(MiniGames(100), 4);
 
 		dart.OnClickStart();
-		Frames(30);
+		Game.Frames(30);
 
 		Assert.Equal(10, dart.m_transDartBoardGrid.GetComponentsInChildren<Transform>().Count(t => t.parent == dart.m_transDartBoardGrid));
 		var turned = dart.m_transDartBoard.localRotation;
 		Assert.NotEqual(Quaternion.identity, turned);
 		dart.OnClickStop();
-		Frames(5);
+		Game.Frames(5);
 		Assert.Equal(turned, dart.m_transDartBoard.localRotation);
 	}
 
@@ -325,7 +285,7 @@ public class ShopTests : IDisposable
 		// The message that the medals are short is a popup that isn't here.
 		Assert.Throws<KeyNotFoundException>(roulette.OnClickStart);
 		var card = Play<UIMiniGameCard>(hub, 3);
-		Frames(150);
+		Game.Frames(150);
 		Assert.Throws<KeyNotFoundException>(card.OnClickStart);
 		Assert.Throws<KeyNotFoundException>(Play<UIMiniGameDart>(hub, 4).OnClickStart);
 
@@ -337,19 +297,19 @@ public class ShopTests : IDisposable
 	public void BuffRoulette_SpinsToARowsBuff_WhichWantsTheHeroThatIsntHere()
 	{
 		var info = Game.NewPlayer();
-		UIAsset<UIBuffRoulette>("UI_BuffRoulette", popup =>
+		Game.UIAsset<UIBuffRoulette>(fill: popup =>
 		{
 			var wheel = popup.m_BuffRouletteMiniGame;
-			wheel.m_transRoulettePrefabs = Asset<UIBuffRouletteItem>(item => item.m_UIBuffItems = new[] { Part<UIBuff>(item) }).transform;
+			wheel.m_transRoulettePrefabs = Game.Asset<UIBuffRouletteItem>(item => item.m_UIBuffItems = new[] { Game.Blank<UIBuff>(item) }).transform;
 			wheel.m_aniBar.AddClip(new AnimationClip { length = 1f }, "roulettebarStart");
-			popup.m_BuffList.m_ItemPrefab = Asset<UIBuffRouletteBuffListItem>().gameObject;
+			popup.m_BuffList.m_ItemPrefab = Game.Asset<UIBuffRouletteBuffListItem>().gameObject;
 		});
-		UIAsset<UIBaseReward>("UI_BaseReward");
+		Game.UIAsset<UIBaseReward>();
 		Campsite();
 		// As the stage's UI opens it once an ad has played, for the hero (whose prefab isn't here).
 		var roulette = (UIBuffRoulette)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_BUFF_ROULETTE, false);
 		roulette.SetInfo(null);
-		Frames(2);
+		Game.Frames(2);
 
 		roulette.m_BuffRouletteMiniGame.OnClickStart();
 		for (int i = 0; i < 1000 && Popup<UIBaseReward>(UI_ID.UI_BASE_REWARD) == null; i++)
@@ -370,7 +330,7 @@ public class ShopTests : IDisposable
 	{
 		camp.m_UICampsiteMode.SetCameraMove(camp.m_CameraMove);
 		camp.StartCoroutine("CheckAttendance");
-		Frames(90);
+		Game.Frames(90);
 		var attendance = Popup<UIAttendance>(UI_ID.UI_ATTENDANCE);
 		attendance?.Close();
 		return attendance;
@@ -379,8 +339,8 @@ public class ShopTests : IDisposable
 	static CampsiteManager AttendanceCampsite(PlayerGameInfo info)
 	{
 		info.SetTutorialComplete(FirstTutorialPhase.FTP_CampsiteIntroduction);
-		UIAsset<UIAttendance>("UI_Attendance", popup => popup.m_ListAttendance.m_ItemPrefab = Asset<UIAttendanceItem>().gameObject);
-		UIAsset<UIAttendanceRewardItem>("UI_AttendanceRewardItem");
+		Game.UIAsset<UIAttendance>(fill: popup => popup.m_ListAttendance.m_ItemPrefab = Game.Asset<UIAttendanceItem>().gameObject);
+		Game.UIAsset<UIAttendanceRewardItem>();
 		return Campsite();
 	}
 
@@ -427,7 +387,7 @@ public class ShopTests : IDisposable
 		var info = Game.NewPlayer();
 		info.SetTutorialComplete(FirstTutorialPhase.FTP_Training);
 		info.SetTutorialComplete(FirstTutorialPhase.FTP_CampsiteIntroduction);
-		UIAsset<UIRestBonusReward>("UI_RestBonusReward");
+		Game.UIAsset<UIRestBonusReward>();
 		var camp = Campsite();
 
 		Engine.Pause(true);
@@ -448,8 +408,8 @@ public class ShopTests : IDisposable
 	public void TimeMachine_AfterARebirth_JumpsForwardTwoStepsForTheirGems()
 	{
 		var info = Game.NewPlayer();
-		UIAsset<UITimeMachine>("UI_TimeMachine", popup => popup.m_ListTimeMachine.m_ItemPrefab = Asset<UITimeMachineItem>().gameObject);
-		UIAsset<UITimeMachineInfoBox>("UI_TimeMachineInfoBox");
+		Game.UIAsset<UITimeMachine>(fill: popup => popup.m_ListTimeMachine.m_ItemPrefab = Game.Asset<UITimeMachineItem>().gameObject);
+		Game.UIAsset<UITimeMachineInfoBox>();
 		Campsite();
 		// Day 25 reached, then a rebirth starts the days over.
 		info.SetSurvivalModeLiveDay(25);

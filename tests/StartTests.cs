@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Reflection;
 using nonstopCommon.Data.Engine;
 using UnityEngine;
@@ -12,21 +10,6 @@ using Object = UnityEngine.Object;
 public class StartTests
 {
 	static string ActiveScene => Loader.GetActiveScene().name;
-
-	static void Run(int frames)
-	{
-		for (int i = 0; i < frames; i++) Engine.Frame(0.1f);
-	}
-
-	// What the game logs while the action runs (missing assets and the exceptions they cause).
-	static string Errors(Action action)
-	{
-		TextWriter saved = Console.Error;
-		StringWriter errors = new StringWriter();
-		Console.SetError(errors);
-		try { action(); } finally { Console.SetError(saved); }
-		return errors.ToString();
-	}
 
 	// A fresh engine on the current save folder: the title plays its logos, loads and signs in until
 	// the start button shows.
@@ -65,8 +48,10 @@ public class StartTests
 		Assert.False(UnitySingleton<SocialManager>.Instance.IsSocialAuthenticated());
 		Assert.True(UnitySingleton<CloudDataManager>.Instance.GetCloudDataComplete());
 
+		// The loading scene preloads the engine's models, which aren't in the tree: blank ones.
+		Game.Models();
 		Scenes.Tap("GameStartButton");
-		Run(50);
+		Game.Frames(50, 0.1f);
 		Assert.Equal(1001, player.GetCurStageIndex());
 		Assert.Equal("12_Campsite", ActiveScene);
 	}
@@ -77,26 +62,40 @@ public class StartTests
 		Game.NewPlayer();
 		Title();
 		PlayerGameInfo player = UnitySingleton<PlayerGameInfo>.Instance;
-		string errors = Errors(() => { Scenes.Tap("GameStartButton"); Run(25); });
+		string errors = Game.Logged(() => { Scenes.Tap("GameStartButton"); Game.Frames(25, 0.1f); });
 		Assert.Contains("KeyNotFoundException: The given key 'UI_INTRO'", errors);
 		Assert.False(player.IsIntroDone());
 		Assert.Equal("01_Title", ActiveScene);
 
 		Scenes.Tap("StartTraining");
-		Run(1);
+		Game.Frames(1, 0.1f);
 		Assert.True(player.IsIntroDone());
 		Assert.Equal(1000, player.GetCurStageIndex());
 		Assert.Equal("02_Loading_InGame", ActiveScene);
 	}
 
-	[Fact]
-	public void Loading_StopsPreloadingAtTheMissingHeroModel_AndStillLoadsTheStagesScene()
+	// A new player's training stage, through the loading scene, without or with the models it preloads.
+	static string LoadTraining(bool bModels)
 	{
 		PlayerGameInfo player = Game.NewPlayer();
+		if (bModels) Game.Models();
 		player.SetCurStageIndex(1000);
-		string errors = Errors(() => { Loader.LoadScene("02_Loading_InGame"); Run(10); });
+		return Game.Logged(() => { Loader.LoadScene("02_Loading_InGame"); Game.Frames(10, 0.1f); });
+	}
+
+	[Fact]
+	public void Loading_StopsPreloadingAtTheMissingHeroModel_AndWithTheModelsLoadsTheStagesScene()
+	{
+		string errors = LoadTraining(false);
 		Assert.Contains("DoLoadFailed() - failed. name = Hero_01", errors);
 		Assert.Contains("at LoadingManager.PreLoading", errors);
+		Assert.Equal("02_Loading_InGame", ActiveScene);
+		Assert.False(Loader.GetSceneByName("03_InGame").isLoaded);
+
+		errors = LoadTraining(true);
+		Assert.DoesNotContain("at LoadingManager.PreLoading", errors);
+		// The pools of the hero, the stage's two monsters and the guardians.
+		Assert.All(new[] { "1", "101", "151", "201", "202" }, n => Assert.NotNull(UnitySingleton<UnitMemPoolManager>.Instance.GetPoolGroup(n)));
 		Assert.Equal("Map_Training", Singleton<LevelInfoManager>.Instance.GetLevelInfo().m_strSceneName);
 		Assert.Equal("Map_Training", ActiveScene);
 		Assert.True(Loader.GetSceneByName("03_InGame").isLoaded);
@@ -106,14 +105,14 @@ public class StartTests
 	public void Campsite_StartStopsAtTheMissingGoodsBar_AndBattleStartLoadsASurvivalStage()
 	{
 		PlayerGameInfo player = Game.NewPlayer();
-		string errors = Errors(() => { Loader.LoadScene("12_Campsite"); Run(3); });
+		string errors = Game.Logged(() => { Loader.LoadScene("12_Campsite"); Game.Frames(3, 0.1f); });
 		Assert.Contains("at UIManager.UpdateLevelInfo", errors);
 		Assert.Contains("at CampsiteManager.SetCampsiteInfo", errors);
 		Assert.Equal(GAME_LOCATION_TYPE.GLT_Campsite, player.m_eGameLocation);
 		Assert.False(Object.FindObjectOfType<UICampsiteMode>().m_objTimeMachine.activeSelf);
 
 		Scenes.Tap("OnBattleStart");
-		Run(1);
+		Game.Frames(1, 0.1f);
 		Assert.Equal(2001, player.GetCurStageIndex());
 		Assert.Equal("02_Loading_InGame", ActiveScene);
 	}

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using NonStopTool;
 using UnityEngine;
 using Xunit;
@@ -27,23 +26,12 @@ public class ToolTests : IDisposable
 			Scenes.Load(name, mode);
 			assets();
 		};
-		SceneManager.SyncLoadScene(scene);
-		Frames();
+		Game.Load(scene);
+		Game.Frames(2);
 	}
 
-	static void Frames()
-	{
-		for (int i = 0; i < 3; i++) Engine.Frame();
-	}
-
-	// What the scenes' other objects and their prefab assets (not in the tree) give the tools.
-	static T Prefab<T>(Component tool) where T : Component
-	{
-		var c = Child(tool, typeof(T).Name).AddComponent<T>();
-		Scenes.Fill(c);
-		return c;
-	}
-
+	// What the scenes' other objects and their prefab assets (not in the tree) give the tools: blank
+	// objects under the tool.
 	static void MapToolAssets()
 	{
 		var tool = Object.FindObjectOfType<MapToolManager>();
@@ -51,13 +39,13 @@ public class ToolTests : IDisposable
 		Child(tool, "Spawn");
 		Child(tool, "Main Camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
 		Child(tool, "UI Camera").AddComponent<Camera>().gameObject.AddComponent<UICamera>();
-		tool.m_objUnit = Enumerable.Range(0, 5).Select(_ => Prefab<ToolObjectUnit>(tool)).ToArray();
-		tool.m_GroupIndicatePrefabs = Prefab<GroupObject>(tool).gameObject;
-		ui.m_LevelList.m_ItemPrefab = ui.m_SpawnEditor.m_GroupIndexList.m_ItemPrefab = Prefab<UIListItemBase>(tool).gameObject;
-		ui.m_SpawnEditor.m_AddSwapwnWindow.m_ItemPrefab = Prefab<ToolUIUnitItem>(tool).gameObject;
+		tool.m_objUnit = Enumerable.Range(0, 5).Select(_ => Game.Blank<ToolObjectUnit>(tool)).ToArray();
+		tool.m_GroupIndicatePrefabs = Game.Blank<GroupObject>(tool).gameObject;
+		ui.m_LevelList.m_ItemPrefab = ui.m_SpawnEditor.m_GroupIndexList.m_ItemPrefab = Game.Blank<UIListItemBase>(tool).gameObject;
+		ui.m_SpawnEditor.m_AddSwapwnWindow.m_ItemPrefab = Game.Blank<ToolUIUnitItem>(tool).gameObject;
 		ui.m_SpawnEditor.m_btnControlToggle = new[] { EditState.EDIT_MOVE, EditState.EDIT_ROTATION, EditState.EDIT_SCALE }.Select(state =>
 		{
-			var toggle = Prefab<ToolContolToggle>(tool);
+			var toggle = Game.Blank<ToolContolToggle>(tool);
 			toggle.m_EditState = state;
 			return toggle;
 		}).ToArray();
@@ -67,14 +55,14 @@ public class ToolTests : IDisposable
 	{
 		var tool = Object.FindObjectOfType<CharacterToolManager>();
 		var ui = tool.m_ToolUIManager;
-		ui.m_CharacterList.m_ItemPrefab = Prefab<UIListItemBase>(tool).gameObject;
-		ui.m_AnimationList.m_ItemPrefab = Prefab<CharacterToolUIAnimationListItem>(tool).gameObject;
-		ui.m_AddEventWindow.m_ItemPrefab = Prefab<CharacterToolUIEventInfoItem>(tool).gameObject;
-		ui.m_AddEventWindow.m_btnToggles = new[] { Prefab<NUIToggle>(tool) };
-		var viewer = Prefab<CharacterToolUIEventViewer>(tool);
-		viewer.m_ItemPrefab = Prefab<CharacterToolUIEventValueItem>(tool).gameObject;
+		ui.m_CharacterList.m_ItemPrefab = Game.Blank<UIListItemBase>(tool).gameObject;
+		ui.m_AnimationList.m_ItemPrefab = Game.Blank<CharacterToolUIAnimationListItem>(tool).gameObject;
+		ui.m_AddEventWindow.m_ItemPrefab = Game.Blank<CharacterToolUIEventInfoItem>(tool).gameObject;
+		ui.m_AddEventWindow.m_btnToggles = new[] { Game.Blank<NUIToggle>(tool) };
+		var viewer = Game.Blank<CharacterToolUIEventViewer>(tool);
+		viewer.m_ItemPrefab = Game.Blank<CharacterToolUIEventValueItem>(tool).gameObject;
 		ui.m_AddEventWindow.m_EditEventPrefab = ui.m_EditEventWindow.m_EditEventPrefab = viewer.gameObject;
-		ui.m_AnimationContorl.m_EventPrefab = Prefab<CharacterToolUIEvent>(tool).gameObject;
+		ui.m_AnimationContorl.m_EventPrefab = Game.Blank<CharacterToolUIEvent>(tool).gameObject;
 	}
 
 	readonly string m_Dir = Path.Combine(Path.GetTempPath(), "nonstop-tool-" + Guid.NewGuid().ToString("N"));
@@ -113,7 +101,7 @@ public class ToolTests : IDisposable
 		ui.m_LevelList.m_NewLevel.m_inputNewLevel.value = name;
 		ui.m_LevelList.m_NewLevel.m_inputSelectMap.value = "Map_T.unity";
 		ui.m_LevelList.OnNewLevelOK();
-		Frames();
+		Game.Frames(3);
 		ui = Object.FindObjectOfType<MapToolManager>().m_ToolUIManager;
 		Pick(ui.m_SpawnEditor.m_GroupIndexList, 0);
 		AddSpawn(ui, 0);
@@ -181,7 +169,7 @@ public class ToolTests : IDisposable
 	[Fact]
 	public void TimeLine_CalTimeScaleUndoesCalPositionX()
 	{
-		var line = Prefab<CharacterToolUITimeLineControl>(new GameObject("time line").transform);
+		var line = Game.Blank<CharacterToolUITimeLineControl>();
 		line.m_tnStart.localPosition = new Vector3(-100f, 0f, 0f);
 		line.m_tnEnd.localPosition = new Vector3(100f, 0f, 0f);
 		Engine.Frame();
@@ -206,7 +194,7 @@ public class ToolTests : IDisposable
 
 		var ui = Object.FindObjectOfType<CharacterToolManager>().m_ToolUIManager;
 		Pick(ui.m_CharacterList, 0);
-		Frames();
+		Game.Frames(3);
 		ui.m_AnimationList.SelectItemByIndex(0);
 		ui.m_AnimationContorl.OnAddEvent();
 		Assert.Equal(13, ui.m_AddEventWindow.GetItemCount());
@@ -215,10 +203,10 @@ public class ToolTests : IDisposable
 		var viewer = ui.m_AddEventWindow.GetComponentInChildren<CharacterToolUIEventViewer>();
 		viewer.m_ScrollViewItems.GetComponentInChildren<CharacterToolUIEventValueItem>().m_EventValue.value = "sfx_hit";
 		viewer.OnClickOK();
-		Frames();
+		Game.Frames(3);
 
 		Pick(ui.m_CharacterList, 0);
-		Frames();
+		Game.Frames(3);
 		ui.m_AnimationList.SelectItemByIndex(0);
 		var toolEvent = (AniEvent_String)Assert.Single(ui.m_AnimationContorl.GetCurAniInfo().m_listAniEvent);
 		Assert.Equal(("OnEvent_SoundPlay", "sfx_hit"), (toolEvent.m_strEventName, toolEvent.m_strValue));

@@ -290,10 +290,6 @@ public class Actor : Unit
 
         dDamage = CalDotHitDamage(dDamage);
 
-        // HP is reduced here and again inside Damage, so a damage-over-time tick is subtracted
-        // twice.
-        m_UnitInfo.AddHp(-dDamage);
-
         HitInfo hitInfo;
         hitInfo.unitAttacker = unitAttacker;
         hitInfo.nHitCount = 0;

@@ -40,6 +40,7 @@ public class StateHit : StateDmg
 				// Resist 0.3 gives a 70% chance to be knocked; resist at or above 1 always
 				// prevents both knock and knockback.
 				float fKnockBackResist = 1.0f - m_OwnerUnit.GetUnitInfo().GetAbilityKnockBackResistValue();
+				m_bMoveBack = fKnockBackResist > 0.0f;
 				if( fKnockBackResist > 0.0f )
 				{
 					float fCheckPer = UnityEngine.Random.Range( 0.0f, 1.0f );
