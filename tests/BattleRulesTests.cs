@@ -15,10 +15,7 @@ public class BattleRulesTests
 	// A new player's hero (index 0) or a monster, from blank placeholder models; started by one frame.
 	static Actor Make(int nEnemy = 0, int nLevel = 1, bool bBoss = false)
 	{
-		var go = new GameObject();
-		Scenes.Fill(go.AddComponent<ModelControl>());
-		go.AddComponent<CapsuleCollider>(); go.AddComponent<SphereCollider>(); go.AddComponent<Animator>(); go.AddComponent<UnityEngine.AI.NavMeshAgent>();
-		UnitySingleton<ResourceManager>.Instance.m_UnitPrefabResource.GetAllResource()[nEnemy == 0 ? "Hero_01" : ((rtDataUnit)Data(rtDataEnum.TABLE.Enemy, nEnemy)).m_strPrefab] = go;
+		Game.Models();
 		var pool = UnitySingleton<UnitMemPoolManager>.Instance;
 		Actor unit = nEnemy == 0 ? pool.CreatePlayer(UnitySingleton<PlayerGameInfo>.Instance, Vector3.zero, Vector3.forward, UNIT_TYPE.UT_PLAYER)
 			: pool.CreateMonster(nEnemy, nLevel, Vector3.forward * 2, Vector3.back, null, bBoss);

@@ -11,14 +11,22 @@ using Object = UnityEngine.Object;
 // by the frame loop, and the rules the battles rest on.
 public class BattleTests
 {
-	// The engine assets the battle loads (not in the tree) as bare prefabs, the modes' UI kept asleep.
+	// The engine assets the battle loads (not in the tree) as bare prefabs.
 	static void Assets()
 	{
 		Game.Models();
 		Game.UIAsset<UIAlramLevelUp>();
+		Game.UIAsset<UILevelupRewardInfo>(fill: info => info.m_UIShopGetItemList.m_ItemPrefab = info.m_UIBossGetItemList.m_ItemPrefab = Game.Asset<UILevelupRewardInfoItem>().gameObject);
+		Game.UIAsset<UISprite>("UI_Star");
+		Game.UIAsset<UIRewardBox>(fill: box =>
+		{
+			box.m_RewardBoxList.m_ScrollView = Game.Blank<UIScrollViewOptimize>(box);
+			box.m_RewardBoxList.m_ScrollView.gameObject.AddComponent<UIPanel>();
+			box.m_RewardBoxList.m_ItemPrefab = Game.Asset<UIRewardBoxItem>().gameObject;
+		});
 		var ui = Game.UIAsset<UIAdventureMode>("AdventureModeUI", mode => mode.m_UIInfoWindow = new UIMenuInGameWindow[] { Game.Blank<UIHeroInfoWindow>(mode), Game.Blank<UIGuardianWindow>(mode), Game.Blank<UIItemWindow>(mode), Game.Blank<UIRebirthWindow>(mode) });
-		foreach (var mode in new UIMode[] { ui, Game.UIAsset<UISurvivalMode>("SurvivalModeUI"), Game.UIAsset<UITrainingMode>("TrainingModeUI") })
-			mode.gameObject.SetActive(false);
+		Game.UIAsset<UISurvivalMode>("SurvivalModeUI");
+		Game.UIAsset<UITrainingMode>("TrainingModeUI");
 		Game.UIAsset<UIEnchant>();
 		Game.UIAsset<UIEnchant>("UI_EnchantForBossDungeon");
 		Game.UIAsset<UIMenuGoods>("Menu_Goods").m_objGoodsPrefabs = Game.Asset<UIGoods>().gameObject;
@@ -36,31 +44,32 @@ public class BattleTests
 	}
 
 	// A new player enters the battle as the game does: the stage is chosen, then the loading scene.
-	static AdventureMode Enter(Action<PlayerGameInfo> chooseStage)
+	static AdventureMode Enter(Action<PlayerGameInfo> chooseStage, params Type[] popups)
 	{
 		PlayerGameInfo info = Game.NewPlayer();
 		Assets();
+		Game.Popups(popups);
 		chooseStage(info);
 		UnityEngine.SceneManagement.SceneManager.LoadScene("02_Loading_InGame");
 		Game.Frames(90);
 		return Object.FindObjectOfType<Player>().GetAdventureMode();
 	}
 
-	// The player's normal attack on a unit, landed as its animation's hit event would land it (the
-	// stand-in engine plays no animation and has no navmesh to walk).
-	static void Hit(Unit target)
+	// A normal attack on a unit (by default the player's), landed as its animation's hit event would
+	// land it (the stand-in engine plays no animation and has no navmesh to walk).
+	static void Hit(Unit target, Unit attacker = null)
 	{
-		Player player = Object.FindObjectOfType<Player>();
-		player.InitMoveData(target.GetPosition() - Vector3.forward, Vector3.forward);
-		player.GetStateManager().StateAttack(target, player.GetUnitInfo().GetNormalSkill());
-		player.GetSkillManager().OnAttack_Hit(new AniEvent_AttackHit { m_strEffectName = "" });
+		attacker = attacker ?? Object.FindObjectOfType<Player>();
+		attacker.InitMoveData(target.GetPosition() - Vector3.forward, Vector3.forward);
+		attacker.GetStateManager().StateAttack(target, attacker.GetUnitInfo().GetNormalSkill());
+		attacker.GetSkillManager().OnAttack_Hit(new AniEvent_AttackHit { m_strEffectName = "" });
 		Engine.Frame();
 	}
 
-	static void Kill(Unit target)
+	static void Kill(Unit target, Unit attacker = null)
 	{
 		for (int i = 0; i < 200 && !target.IsDead(); i++)
-			Hit(target);
+			Hit(target, attacker);
 	}
 
 	static Unit NextMonster(AdventureMode mode)
@@ -73,13 +82,14 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void SurvivalDay_FromTheCampsiteStart_FightsItsMonstersThenItsBoss()
+	public void SurvivalDay_FromTheCampsiteStart_FightsItsMonstersThenItsBoss_ThenWarpsToTheNextDay()
 	{
 		AdventureMode mode = Enter(info => info.SetSurvivalStageMode(info.GetSurvivalModeLiveDay(), true));
 		PlayerGameInfo player = UnitySingleton<PlayerGameInfo>.Instance;
 		Assert.IsType<SurvivalMode>(mode);
 		Assert.Equal(2001, player.GetCurStageIndex());
 		Assert.Equal(GameModePhase.GMP_Play, mode.GetGameModePhase());
+		int nStageRewards = player.GetCurStageData().m_StageRewardMaxCount;
 
 		float fExp = player.GetCurExpRate();
 		for (int i = 0; i < player.GetCurSurvivalModeData().m_ClearPoint; i++)
@@ -96,6 +106,70 @@ public class BattleTests
 		Kill(boss);
 		Assert.Equal(GameModePhase.GMP_BossClear, mode.GetGameModePhase());
 		Assert.All(mode.GetUnitManager().GetMonsters(), m => Assert.False(m.m_bActive && !m.IsDead()));
+
+		// The boss's and the day's reward boxes save their rewards unopened; then the warp leads to
+		// the next day on the same scene, and the day's stage (or, by chance, its bonus stage).
+		Game.Frames(30 * 27);
+		Assert.Equal(GameModePhase.GMP_Play, mode.GetGameModePhase());
+		Assert.Equal((2, 2), (player.GetSurvivalModeLiveDay(), player.GetClearDayCount()));
+		Assert.Contains(player.GetCurStageIndex(), new[] { 2002, 2099 });
+		Assert.True(player.GetUnconfirmedRewardInfo().Count > nStageRewards);
+		Assert.Same(mode, Object.FindObjectOfType<Player>().GetAdventureMode());
+	}
+
+	// A death in a boss fight offers the revival; its gem button asks for the shop without the gems,
+	// and with them pays and stands the player up again in the same fight.
+	[Fact]
+	public void Revival_AfterADeathInTheBossFight_IsPaidInGemsAndThePlayerStandsAgain()
+	{
+		AdventureMode mode = Enter(info => info.SetSurvivalStageMode(1, true), typeof(UIRevival), typeof(UIMessageBox));
+		PlayerGameInfo info = UnitySingleton<PlayerGameInfo>.Instance;
+		mode.StartBossBattle();
+		Game.Frames(150);
+		Player player = Object.FindObjectOfType<Player>();
+		Kill(player, mode.GetUnitManager().GetBossFirst());
+		Assert.True(player.IsDead());
+		Game.Frames(30 * 5);
+		var revival = Assert.IsType<UIRevival>(PopUpManager.Instance.GetTopPopUpUI());
+
+		revival.OnClickUse();
+		Assert.IsType<UIMessageBox>(PopUpManager.Instance.GetTopPopUpUI());
+		Assert.True(player.IsDead());
+		((UIMessageBox)PopUpManager.Instance.GetTopPopUpUI()).OnCancle();
+
+		double cost = NonStopDataManager.GetMethod().GetKeyValue("IngameRevivalCost").m_dValue;
+		UnitySingleton<ContentsManager>.Instance.UpdateAddGem(cost + 5);
+		revival.OnClickUse();
+		Assert.Equal(5, info.GetGem());
+		Assert.Equal((false, player.GetUnitInfo().GetMaxHp()), (player.IsDead(), player.GetUnitInfo().GetCurHp()));
+		Assert.Equal(STATES_TYPE.UST_REVIVAL, player.GetStateManager().GetCurStateType());
+		Assert.Equal(GameModePhase.GMP_Play, mode.GetGameModePhase());
+		Assert.True(mode.GetUnitManager().GetBossFirst().m_bActive);
+	}
+
+	// The battle's rebirth window (open after enough days cleared) asks to confirm; the rebirth then
+	// warps to the campsite with the days cleared kept for its reward.
+	[Fact]
+	public void Rebirth_FromTheBattlesRebirthWindow_WarpsToTheCampsiteWithItsReward()
+	{
+		Enter(info =>
+		{
+			for (int i = 1; i < 41; i++) info.AddClearDayCount();
+			info.SetSurvivalModeLiveDay(41);
+			info.SetSurvivalStageMode(41, true);
+		}, typeof(UIMessageBox));
+		PlayerGameInfo info = UnitySingleton<PlayerGameInfo>.Instance;
+		UnitySingleton<ContentsManager>.Instance.UpdateAddGold(500);
+		var ui = UIManager.Instance.m_listUIMode.OfType<UIAdventureMode>().Single();
+		((UIRebirthWindow)ui.m_UIInfoWindow[3]).OnClickRebirthEvent();
+		((UIMessageBox)PopUpManager.Instance.GetTopPopUpUI()).OnOk();
+
+		// The run restarts at the campsite, whose start pays the tokens for the days cleared (it stops
+		// before that here, for want of the campsite's window prefabs).
+		Game.Frames(30 * 10);
+		Assert.NotNull(Object.FindObjectOfType<CampsiteManager>());
+		Assert.Equal((1001, 1, 1, 0d), (info.GetCurStageIndex(), info.GetSurvivalModeLiveDay(), info.GetRebirthCount(), info.GetGold()));
+		Assert.Equal((true, 41), (info.m_bRebirthComplete, info.m_nRebirthLevel));
 	}
 
 	[Fact]
