@@ -19,6 +19,7 @@ static class Program
 		Console.CancelKeyPress += (sender, e) => { e.Cancel = true; queueLine.Enqueue(null); };
 
 		Engine.SceneLoader = Scenes.Load;
+		Engine.Prefabs = Assets.Load;
 		SceneManager.LoadScene(args.Length > 0 ? args[0] : "01_Title");
 		Stopwatch watch = Stopwatch.StartNew();
 		while (!Engine.IsQuitting)
@@ -35,6 +36,8 @@ static class Program
 				else if (strLine.Length > 0 && !Scenes.Tap(strLine))
 					Console.WriteLine("no object holds " + strLine);
 			}
+			if (Engine.IsQuitting)
+				break;
 			Engine.Frame(FRAME_TIME);
 			int nWait = (int)(Time.frameCount * FRAME_TIME * 1000 - watch.ElapsedMilliseconds);
 			if (nWait > 0)

@@ -12,54 +12,60 @@ using NonStopTool;
 
 public static class Scenes
 {
-	// A name not listed is a stage's map scene.
-	static readonly Dictionary<string, Type[]> s_dicScene = new Dictionary<string, Type[]>
+	// A scene's root objects: one holding each script (or scripts), and a blank one for each name
+	// (found by it). The popups open under the UI's root. A name not listed is a stage's map scene: as
+	// the game loads it, with the terrain manager that loads the stage's play and UI scenes; laid under
+	// the map tool (additively), the map's ground alone.
+	static readonly Type[] s_UIRoot = { typeof(PopUpManager), typeof(UIRoot) };
+	static readonly Dictionary<string, object[]> s_dicScene = new Dictionary<string, object[]>
 	{
-		{ "01_Title", new[] { typeof(TitleManager), typeof(PopUpManager) } },
-		{ "02_Loading_InGame", new[] { typeof(LoadingManager) } },
-		{ "12_Campsite", new[] { typeof(CampsiteManager), typeof(PopUpManager) } },
-		{ "03_InGame", new[] { typeof(CameraManager), typeof(GamePlayManager) } },
-		{ "04_UI_InGame", new[] { typeof(UIManager), typeof(PopUpManager) } },
-		{ "Map Tool", new[] { typeof(MapToolManager), typeof(LevelInfoToolManager) } },
-		{ "Character Tool", new[] { typeof(CharacterToolManager) } },
+		{ "01_Title", new object[] { typeof(TitleManager), s_UIRoot } },
+		{ "02_Loading_InGame", new object[] { typeof(LoadingManager) } },
+		{ "12_Campsite", new object[] { typeof(CampsiteManager), s_UIRoot } },
+		{ "03_InGame", new object[] { typeof(CameraManager), typeof(GamePlayManager) } },
+		{ "04_UI_InGame", new object[] { typeof(UIManager), s_UIRoot } },
+		{ "Map Tool", new object[] { typeof(MapToolManager), typeof(LevelInfoToolManager), typeof(UICamera), "Spawn" } },
+		{ "Character Tool", new object[] { typeof(CharacterToolManager) } },
 	};
-
-	const int PLACEHOLDER_DEPTH = 3;
 
 	public static void Load(string strScene, LoadSceneMode mode)
 	{
-		Type[] types;
-		if (!s_dicScene.TryGetValue(strScene, out types))
-			types = new[] { typeof(TerrainManager) };
+		object[] entries;
+		if (!s_dicScene.TryGetValue(strScene, out entries))
+			entries = mode == LoadSceneMode.Single ? new object[] { typeof(TerrainManager) } : new object[] { strScene };
 
 		// Built inactive and then switched on, so Awake and OnEnable see the references filled; a
 		// reference to one of the scene's root components points at it.
-		List<Component> listRoot = new List<Component>();
-		foreach (Type type in types)
+		List<GameObject> listRoot = new List<GameObject>();
+		foreach (object entry in entries)
 		{
-			GameObject root = new GameObject(type.Name);
+			Type[] types = entry as Type[] ?? (entry is Type type ? new[] { type } : new Type[0]);
+			GameObject root = new GameObject(entry as string ?? types[0].Name);
 			root.SetActive(false);
-			listRoot.Add(root.AddComponent(type));
+			s_listSceneRoot.AddRange(types.Select(script => root.AddComponent(script)));
+			listRoot.Add(root);
 		}
-		s_listSceneRoot = listRoot;
-		foreach (Component component in listRoot)
-			Fill(component, component, 0);
-		s_listSceneRoot = new List<Component>();
-		foreach (Component component in listRoot)
-			component.gameObject.SetActive(true);
+		foreach (Component component in s_listSceneRoot.ToArray())
+			Fill(component);
+		s_listSceneRoot.Clear();
+		foreach (GameObject root in listRoot)
+			root.SetActive(true);
 	}
 
-	static List<Component> s_listSceneRoot = new List<Component>();
+	static readonly List<Component> s_listSceneRoot = new List<Component>();
 
 	// Fills a blank object's references as a scene's are filled.
 	public static void Fill(Component component)
 	{
-		Fill(component, component, 0);
+		s_listFilling.Add(component.GetType());
+		try { Fill(component, component); }
+		finally { s_listFilling.RemoveAt(s_listFilling.Count - 1); }
 	}
 
 	// Fills the serialized references of a component (or of a plain serializable class it holds) that
-	// are still empty: a component already on the owner's object, else a blank child holding one.
-	static void Fill(object target, Component owner, int nDepth)
+	// are still empty: a prefab placeholder where Assets names one, a component already on the owner's
+	// object, else a blank child holding one; arrays get the length that Assets gives them.
+	static void Fill(object target, Component owner)
 	{
 		for (Type type = target.GetType(); type != null && type.Assembly != typeof(GameObject).Assembly; type = type.BaseType)
 		{
@@ -69,32 +75,74 @@ public static class Scenes
 				object value = field.GetValue(target);
 				if ((!field.IsPublic && !field.IsDefined(typeof(SerializeField))) || field.IsNotSerialized || (value is UnityEngine.Object obj ? obj != null : value != null))
 					continue;
-				if (fieldType.IsArray && (typeof(UnityEngine.Object).IsAssignableFrom(fieldType.GetElementType()) || fieldType.GetElementType().IsSerializable))
-					field.SetValue(target, Array.CreateInstance(fieldType.GetElementType(), 0));
-				else if (fieldType == typeof(GameObject))
-					field.SetValue(target, Child(owner, field.Name));
-				else if (fieldType == typeof(Transform))
-					field.SetValue(target, Child(owner, field.Name).transform);
-				// Actors are spawned at run time, so a reference to one stays empty.
-				else if (typeof(Component).IsAssignableFrom(fieldType) && !fieldType.IsAbstract && !typeof(Unit).IsAssignableFrom(fieldType))
+				GameObject prefab = Assets.Referenced(target.GetType(), field.Name);
+				if (fieldType.IsArray)
 				{
-					Component component = owner.GetComponent(fieldType) ?? s_listSceneRoot.Find(root => fieldType.IsInstanceOfType(root));
-					if (component == null)
-					{
-						component = Child(owner, field.Name).AddComponent(fieldType);
-						if (nDepth < PLACEHOLDER_DEPTH)
-							Fill(component, component, nDepth + 1);
-					}
-					field.SetValue(target, component);
+					Type elementType = fieldType.GetElementType();
+					if (!typeof(UnityEngine.Object).IsAssignableFrom(elementType) && !elementType.IsSerializable)
+						continue;
+					Type[] elementTypes = Assets.Elements(target.GetType(), field.Name) ?? Enumerable.Repeat(elementType, Assets.Length(target.GetType(), field.Name)).ToArray();
+					Array array = Array.CreateInstance(elementType, elementTypes.Length);
+					for (int i = 0; i < array.Length; i++)
+						array.SetValue(Make(elementTypes[i], null, owner, field.Name), i);
+					field.SetValue(target, array);
 				}
-				else if (fieldType.IsClass && fieldType.IsSerializable && fieldType.Assembly == typeof(TitleManager).Assembly && !fieldType.IsSubclassOf(typeof(Delegate)) && fieldType.GetConstructor(Type.EmptyTypes) != null)
-				{
-					value = Activator.CreateInstance(fieldType);
-					field.SetValue(target, value);
-					Fill(value, owner, nDepth);
-				}
+				else if (prefab != null)
+					field.SetValue(target, fieldType == typeof(GameObject) ? prefab : fieldType == typeof(Transform) ? prefab.transform : prefab.GetComponent(fieldType));
+				else if (Placeholder(fieldType))
+					field.SetValue(target, Existing(fieldType, target, owner) ?? Make(fieldType, Assets.Part(target.GetType(), field.Name), owner, field.Name));
+				else if (fieldType.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(fieldType))
+					field.SetValue(target, Make(fieldType, null, owner, field.Name));
 			}
 		}
+		Assets.Wire(target);
+	}
+
+	// A component that the owner's object holds (not the target itself), or a root of the scene.
+	static Component Existing(Type type, object target, Component owner)
+	{
+		if (!type.IsSubclassOf(typeof(Component)) || type == typeof(Transform))
+			return null;
+		Component component = owner.GetComponent(type);
+		return component != null && component != target ? component : s_listSceneRoot.Find(root => type.IsInstanceOfType(root));
+	}
+
+	// Actors are spawned at run time, so a reference to one stays empty.
+	static bool Placeholder(Type type)
+	{
+		return type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !typeof(Unit).IsAssignableFrom(type));
+	}
+
+	// The scripts of the blank children being filled: a placeholder holds no copy of itself, so a
+	// reference to one of them from within stays empty.
+	static readonly List<Type> s_listFilling = new List<Type>();
+
+	// A new element for a field: a blank child holding the scripts (by default the field's own type),
+	// filled; or a plain serializable class of the game's, filled; null for other types.
+	static object Make(Type type, Type[] scripts, Component owner, string strName)
+	{
+		if (Placeholder(type))
+		{
+			scripts = scripts ?? (type == typeof(GameObject) ? new Type[0] : new[] { type });
+			if (scripts.Any(s_listFilling.Contains))
+				return null;
+			GameObject child = Child(owner, strName);
+			s_listFilling.AddRange(scripts);
+			try
+			{
+				foreach (Component script in scripts.Select(script => child.AddComponent(script)).ToArray())
+					Fill(script, script);
+			}
+			finally { s_listFilling.RemoveRange(s_listFilling.Count - scripts.Length, scripts.Length); }
+			return type == typeof(GameObject) ? child : child.GetComponent(type);
+		}
+		if (type.IsClass && type.IsSerializable && type.Assembly == typeof(TitleManager).Assembly && !type.IsSubclassOf(typeof(Delegate)) && type.GetConstructor(Type.EmptyTypes) != null)
+		{
+			object value = Activator.CreateInstance(type);
+			Fill(value, owner);
+			return value;
+		}
+		return null;
 	}
 
 	static GameObject Child(Component owner, string strName)
@@ -104,17 +152,25 @@ public static class Scenes
 		return obj;
 	}
 
-	// Calls the named handler on the first live object that holds it, as a button's onClick would.
+	// Calls the named handler (one that takes no arguments) on the first live object that holds it, as
+	// a button's onClick would; what it throws is logged, as the engine logs it, and play goes on.
 	public static bool Tap(string strHandler)
 	{
 		foreach (MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
 		{
-			MethodInfo method = behaviour.GetType().GetMethod(strHandler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo method = behaviour.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.FirstOrDefault(m => m.Name == strHandler && m.GetParameters().All(p => p.HasDefaultValue));
 			if (method == null || !behaviour.enabled)
 				continue;
-			object result = method.Invoke(behaviour, method.GetParameters().Select(p => p.HasDefaultValue ? p.DefaultValue : null).ToArray());
-			if (result is IEnumerator routine)
-				behaviour.StartCoroutine(routine);
+			try
+			{
+				if (method.Invoke(behaviour, method.GetParameters().Select(p => p.DefaultValue).ToArray()) is IEnumerator routine)
+					behaviour.StartCoroutine(routine);
+			}
+			catch (TargetInvocationException e)
+			{
+				Debug.LogException(e.InnerException);
+			}
 			return true;
 		}
 		return false;

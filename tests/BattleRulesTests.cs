@@ -12,10 +12,9 @@ public class BattleRulesTests
 {
 	static rtData Data(rtDataEnum.TABLE table, int nIndex) => NonStopDataManager.GetMethod().GetData(table, nIndex);
 
-	// A new player's hero (index 0) or a monster, from blank placeholder models; started by one frame.
+	// A new player's hero (index 0) or a monster, from the program's blank models; started by one frame.
 	static Actor Make(int nEnemy = 0, int nLevel = 1, bool bBoss = false)
 	{
-		Game.Models();
 		var pool = UnitySingleton<UnitMemPoolManager>.Instance;
 		Actor unit = nEnemy == 0 ? pool.CreatePlayer(UnitySingleton<PlayerGameInfo>.Instance, Vector3.zero, Vector3.forward, UNIT_TYPE.UT_PLAYER)
 			: pool.CreateMonster(nEnemy, nLevel, Vector3.forward * 2, Vector3.back, null, bBoss);

@@ -11,44 +11,10 @@ using Object = UnityEngine.Object;
 // by the frame loop, and the rules the battles rest on.
 public class BattleTests
 {
-	// The engine assets the battle loads (not in the tree) as bare prefabs.
-	static void Assets()
-	{
-		Game.Models();
-		Game.UIAsset<UIAlramLevelUp>();
-		Game.UIAsset<UILevelupRewardInfo>(fill: info => info.m_UIShopGetItemList.m_ItemPrefab = info.m_UIBossGetItemList.m_ItemPrefab = Game.Asset<UILevelupRewardInfoItem>().gameObject);
-		Game.UIAsset<UISprite>("UI_Star");
-		Game.UIAsset<UIRewardBox>(fill: box =>
-		{
-			box.m_RewardBoxList.m_ScrollView = Game.Blank<UIScrollViewOptimize>(box);
-			box.m_RewardBoxList.m_ScrollView.gameObject.AddComponent<UIPanel>();
-			box.m_RewardBoxList.m_ItemPrefab = Game.Asset<UIRewardBoxItem>().gameObject;
-		});
-		var ui = Game.UIAsset<UIAdventureMode>("AdventureModeUI", mode => mode.m_UIInfoWindow = new UIMenuInGameWindow[] { Game.Blank<UIHeroInfoWindow>(mode), Game.Blank<UIGuardianWindow>(mode), Game.Blank<UIItemWindow>(mode), Game.Blank<UIRebirthWindow>(mode) });
-		Game.UIAsset<UISurvivalMode>("SurvivalModeUI");
-		Game.UIAsset<UITrainingMode>("TrainingModeUI");
-		Game.UIAsset<UIEnchant>();
-		Game.UIAsset<UIEnchant>("UI_EnchantForBossDungeon");
-		Game.UIAsset<UIMenuGoods>("Menu_Goods").m_objGoodsPrefabs = Game.Asset<UIGoods>().gameObject;
-		ui.m_objSkillPrefabs = Game.Asset<UISkill>().gameObject;
-		ui.m_objGuardianSkillPrefabs = Game.Asset<UIGuardianSkill>().gameObject;
-		ui.m_UIGetItemManager.m_prefabs = Game.Asset<UIGetItem>(item => item.gameObject.AddComponent<UISprite>()).gameObject;
-		foreach (var hud in new[] { ui.m_AllyHUDRoot, ui.m_EnemyHUDRoot })
-		{
-			hud.m_HUDTextNamePrefabs = Game.Asset<HUDTextViewUnitName>().gameObject;
-			hud.m_HUDTextDamagePrefabs = Game.Asset<HUDTextDamage>().gameObject;
-			hud.m_HpGagePrefabs = Game.Asset<HUDViewUnitGage>().gameObject;
-			hud.m_HUDTextGoldPrefabs = Game.Asset<HUDTextGold>().gameObject;
-			hud.m_Fonts = new[] { "name", "Damage", "Heal", "Gold" }.Select(k => new FontData { m_Key = k }).ToArray();
-		}
-	}
-
 	// A new player enters the battle as the game does: the stage is chosen, then the loading scene.
-	static AdventureMode Enter(Action<PlayerGameInfo> chooseStage, params Type[] popups)
+	static AdventureMode Enter(Action<PlayerGameInfo> chooseStage)
 	{
 		PlayerGameInfo info = Game.NewPlayer();
-		Assets();
-		Game.Popups(popups);
 		chooseStage(info);
 		UnityEngine.SceneManagement.SceneManager.LoadScene("02_Loading_InGame");
 		Game.Frames(90);
@@ -122,7 +88,7 @@ public class BattleTests
 	[Fact]
 	public void Revival_AfterADeathInTheBossFight_IsPaidInGemsAndThePlayerStandsAgain()
 	{
-		AdventureMode mode = Enter(info => info.SetSurvivalStageMode(1, true), typeof(UIRevival), typeof(UIMessageBox));
+		AdventureMode mode = Enter(info => info.SetSurvivalStageMode(1, true));
 		PlayerGameInfo info = UnitySingleton<PlayerGameInfo>.Instance;
 		mode.StartBossBattle();
 		Game.Frames(150);
@@ -157,19 +123,20 @@ public class BattleTests
 			for (int i = 1; i < 41; i++) info.AddClearDayCount();
 			info.SetSurvivalModeLiveDay(41);
 			info.SetSurvivalStageMode(41, true);
-		}, typeof(UIMessageBox));
+		});
 		PlayerGameInfo info = UnitySingleton<PlayerGameInfo>.Instance;
 		UnitySingleton<ContentsManager>.Instance.UpdateAddGold(500);
 		var ui = UIManager.Instance.m_listUIMode.OfType<UIAdventureMode>().Single();
 		((UIRebirthWindow)ui.m_UIInfoWindow[3]).OnClickRebirthEvent();
 		((UIMessageBox)PopUpManager.Instance.GetTopPopUpUI()).OnOk();
 
-		// The run restarts at the campsite, whose start pays the tokens for the days cleared (it stops
-		// before that here, for want of the campsite's window prefabs).
+		// The run restarts at the campsite, whose start pays the tokens for the days cleared.
 		Game.Frames(30 * 10);
 		Assert.NotNull(Object.FindObjectOfType<CampsiteManager>());
 		Assert.Equal((1001, 1, 1, 0d), (info.GetCurStageIndex(), info.GetSurvivalModeLiveDay(), info.GetRebirthCount(), info.GetGold()));
-		Assert.Equal((true, 41), (info.m_bRebirthComplete, info.m_nRebirthLevel));
+		Assert.Equal((false, 41), (info.m_bRebirthComplete, info.m_nRebirthLevel));
+		Assert.True(info.GetToken() >= GlobalFuntion.GetRebirthRewardCount(41));
+		Assert.IsType<UIBaseReward>(PopUpManager.Instance.GetTopPopUpUI());
 	}
 
 	[Fact]

@@ -6,9 +6,9 @@ using nonstopCommon.Data.Engine;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-// The job tests' common start: a fresh engine and an empty save folder, the host's scenes, the shipped
-// data loaded as the title loads it, and the player's game info initialised (a new save); and the
-// tests' shared means: frames, scene loads, the console's log and the engine assets as blank prefabs.
+// The job tests' common start: a fresh engine and an empty save folder, the host's scenes and engine
+// assets, the shipped data loaded as the title loads it, and the player's game info initialised (a new
+// save); and the tests' shared means: frames, scene loads, the console's log and blank objects.
 public static class Game
 {
 	public static PlayerGameInfo NewPlayer()
@@ -21,6 +21,7 @@ public static class Game
 	{
 		Engine.Reset();
 		Engine.SceneLoader = Scenes.Load;
+		Engine.Prefabs = Assets.Load;
 		Resources.ProjectRoot = RepositoryRoot();
 		Directory.CreateDirectory(strSaveDir);
 		Application.persistentDataPath = strSaveDir;
@@ -93,69 +94,5 @@ public static class Game
 		Scenes.Fill(component);
 		go.SetActive(true);
 		return component;
-	}
-
-	static GameObject s_Assets;
-
-	// An engine asset (a prefab) that isn't in the tree: a blank object under a root kept out of play.
-	// After the fill, its lists of labels, slots and icons still empty get six blank elements each.
-	public static T Asset<T>(Action<T> fill = null) where T : Component => (T)Asset(typeof(T), c => fill?.Invoke((T)c));
-
-	static Component Asset(Type type, Action<Component> fill = null)
-	{
-		if (s_Assets == null)
-		{
-			s_Assets = new GameObject("Assets");
-			s_Assets.SetActive(false);
-			Object.DontDestroyOnLoad(s_Assets);
-		}
-		Component asset = Blank(type, s_Assets.transform);
-		fill?.Invoke(asset);
-		foreach (Component part in asset.GetComponentsInChildren<Component>(true))
-			foreach (FieldInfo field in part.GetType().GetFields())
-			{
-				Type element = field.FieldType.GetElementType();
-				if (element == null || !typeof(Component).IsAssignableFrom(element) || element.IsAbstract || ((Array)field.GetValue(part))?.Length != 0)
-					continue;
-				Array list = Array.CreateInstance(element, 6);
-				for (int i = 0; i < list.Length; i++)
-					list.SetValue(new GameObject(field.Name) { transform = { parent = part.transform } }.AddComponent(element), i);
-				field.SetValue(part, list);
-			}
-		return asset;
-	}
-
-	// A UI prefab in the game's UI resources under the name the code looks it up by: by default "UI_"
-	// and the class name after "UI" (a popup is found by its id once the resources are read).
-	public static T UIAsset<T>(string strName = null, Action<T> fill = null) where T : Component => (T)UIAsset(Asset(fill), strName);
-
-	static Component UIAsset(Component asset, string strName = null)
-	{
-		UnitySingleton<ResourceManager>.Instance.m_UIPrefabResource.GetAllResource()[strName ?? "UI_" + asset.GetType().Name.Substring(2)] = asset.gameObject;
-		return asset;
-	}
-
-	// Bare popups (and UI prefabs) in the UI resources, which are then read (they are read once).
-	public static void Popups(params Type[] types)
-	{
-		foreach (Type type in types)
-			UIAsset(Asset(type));
-		UnitySingleton<ResourceManager>.Instance.m_UIPrefabResource.Init();
-	}
-
-	// The unit models and effects a battle's loading preloads, as bare prefabs.
-	public static void Models()
-	{
-		ResourceManager res = UnitySingleton<ResourceManager>.Instance;
-		foreach (string strName in new[] { "Hero_01", "Mon_Slime", "Mon_Goblin", "Mon_Orc", "Mon_GoldGolem", "Boss_OrcKing", "Boss_Dragon", "Pet_Wolf", "Pet_Fairy" })
-			res.m_UnitPrefabResource.GetAllResource()[strName] = Asset<ModelControl>(model =>
-			{
-				model.gameObject.AddComponent<CapsuleCollider>();
-				model.gameObject.AddComponent<SphereCollider>();
-				model.gameObject.AddComponent<Animator>();
-				model.gameObject.AddComponent<UnityEngine.AI.NavMeshAgent>();
-			}).gameObject;
-		foreach (string strName in new[] { "FX_UI_HollyBullet", "FX_UI_posion_active" })
-			res.m_EffectResource.GetAllResource()[strName] = Asset<ManagedParticleRes>().gameObject;
 	}
 }

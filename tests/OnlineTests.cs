@@ -44,9 +44,8 @@ public class OnlineTests : IDisposable
 		$"{{\"coupon\": \"{number}\", \"unique\": \"{unique}\", \"google\": {google}, \"item_index\": 1002, \"item_count\": 30, \"limite_date\": \"{date}\"}}";
 
 	// The options screen, as the campsite's and the stage's option buttons open it.
-	static UIOption OpenOption(params Type[] more)
+	static UIOption OpenOption()
 	{
-		Game.Popups(more.Concat(new[] { typeof(UIOption), typeof(UIOptionButton), typeof(UIOptionRadioButton), typeof(UIScreenBlock), typeof(UIMessageBoxOK), typeof(UIBaseReward) }).ToArray());
 		return (UIOption)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_OPTION, false);
 	}
 
@@ -111,7 +110,6 @@ public class OnlineTests : IDisposable
 	public void GiftsAreListedFromTheDownloadAndRewardedOnce()
 	{
 		Serve(GiftManager.NONSTOP_GIFT_URL, $"[{Coupon("G1")}, {Coupon("G2", google: 0)}, {Coupon("G3", date: "20160101")}, {Coupon("G4", unique: "someone")}]");
-		Game.Popups(typeof(UIBaseReward));
 		PopUpManager.Instance.StartCoroutine(m_Info.LoadGiftData());
 		Game.Frames(3);
 		Assert.Equal(new[] { "G1" }, m_Info.GetGiftList().Select(g => g.strCouponNumber));
@@ -131,7 +129,7 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void SecretRewardsComeFromTheLikeButtonAndTheCredits()
 	{
-		var option = OpenOption(typeof(UICredit));
+		var option = OpenOption();
 		double gem = m_Info.GetGem(), gold = m_Info.GetGold();
 
 		// The like button's reward is given when the game comes back from the page it opened.
@@ -161,7 +159,6 @@ public class OnlineTests : IDisposable
 	public void WithoutSignInTheRankingAndCloudButtonsAskToSignIn()
 	{
 		Game.Load("12_Campsite");
-		Game.Popups(typeof(UIOption), typeof(UIOptionButton), typeof(UIOptionRadioButton), typeof(UIMessageBox), typeof(UIScreenBlock), typeof(UIRanking));
 		SocialManager.Instance.SocialInitialization(CloudDataManager.Instance.OnTitleSocialLoginComplete);
 		Game.Frames(3);
 		Assert.True(SocialManager.Instance.IsSignInProcessDone());
@@ -205,9 +202,7 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void SoundAndLanguageAreChangedFromTheOptions()
 	{
-		var option = OpenOption(typeof(UIOptionSelectLanguage), typeof(UIRadioButton));
-		var res = ResourceManager.Instance;
-		res.GetUIPrefab("UI_OptionSelectLanguage").GetComponent<UIOptionSelectLanguage>().m_objPrefabs = res.GetUIPrefab("UI_RadioButton");
+		var option = OpenOption();
 		Item<UIOptionRadioButton>(option, OptionType.OT_BackgroundSound).m_radioOff.OnClickOnButton();
 		Assert.False(OptionManager.GetBGMSound());
 		try
@@ -238,16 +233,16 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void BackKeyClosesTheTopPopupThenAsksToQuit()
 	{
-		Game.Blank<UIAdventureMode>();	// the stage's UI, whose prefab isn't here
-		Game.Popups(typeof(UIMessageBoxOK));
+		Game.Load("12_Campsite");
 		var box = PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_MESSAGEBOX_YSE);
 		Back();
 		Assert.False(box.IsOpened());
 
-		// With no popup open the back key asks to quit; the question's message box prefab isn't here.
-		string log = Game.Logged(Back);
-		Assert.Contains("KeyNotFoundException", log);
-		Assert.Contains("AndroidKeyManager.MessageApplicationQuit", log);
+		// With no popup open the back key asks to quit.
+		while (PopUpManager.Instance.GetTopPopUpUI() is UIPopUp open)
+			open.Close();
+		Back();
+		Assert.Equal("$strKey_UI_Message_Application_Quit_Question".ToLocalize(), Message());
 		Assert.False(Engine.IsQuitting);
 	}
 
@@ -260,7 +255,6 @@ public class OnlineTests : IDisposable
 	{
 		if (strVersion != null)
 			Serve(PatchManager.NONSTOP_PATCH_URL, $"{{\"nonstop_android_version\": \"{strVersion}\"}}");
-		Game.Popups(typeof(UIMessageBoxOK));
 		Game.Load("01_Title");
 		Game.Frames(30 * 30);
 
@@ -337,7 +331,6 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void DebugStringAndFrameCounterAndAwsFormShowWhatTheyAreGiven()
 	{
-		Game.Popups(typeof(UIDebugString));
 		TestDebug.SetDebugString("one");
 		TestDebug.SetDebugString("two");
 		Assert.Equal("\none\ntwo", Top<UIDebugString>().m_labelDebugString.text);

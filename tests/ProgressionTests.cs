@@ -20,11 +20,9 @@ public class ProgressionTests
 
 	static rtDataItem Item(int index) => (rtDataItem)NonStopDataManager.GetMethod().GetData(rtDataEnum.GROUP.Item, index);
 
-	// The campsite as the player reaches it, with bare popups of the types given (their prefabs are
-	// engine assets, not in the tree). Its screens act on the hero it builds.
-	static PlayerUnitInfo Campsite(params Type[] popups)
+	// The campsite as the player reaches it. Its screens act on the hero it builds.
+	static PlayerUnitInfo Campsite()
 	{
-		Game.Popups(popups);
 		Game.Load("12_Campsite");
 		return (PlayerUnitInfo)typeof(CampsiteManager).GetField("m_PlayerUnitInfo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<CampsiteManager>());
 	}
@@ -122,7 +120,7 @@ public class ProgressionTests
 	public void SkillsAndRunes_LearnARuneForGems_ChangeIt_EquipAndUnequipASkill()
 	{
 		PlayerGameInfo info = Game.NewPlayer();
-		PlayerUnitInfo hero = Campsite(typeof(UIMessageString));
+		PlayerUnitInfo hero = Campsite();
 		Contents.UpdateAddGem(50);
 		Contents.OnLearnSkillRune(10200, 11101);
 		Assert.True(info.GetLearnSkillInfo(10200).IsLearnRune(11101));
@@ -157,7 +155,7 @@ public class ProgressionTests
 	public void Achievements_CountFromPlay_AndTheStepsRewardMovesTheChainOn()
 	{
 		PlayerGameInfo info = Game.NewPlayer();
-		Campsite(typeof(UIBaseReward));
+		Campsite();
 		info.SetTutorialComplete(FirstTutorialPhase.FTP_Training);
 		QuestInfo stage = info.GetAchievemneInfo().Single(q => q.GetQuestType() == QuestType.QT_StageClear);
 		// Stages cleared, as the survival mode counts them.
@@ -174,7 +172,7 @@ public class ProgressionTests
 	{
 		PlayerGameInfo info = Game.NewPlayer();
 		string dir = Application.persistentDataPath;
-		Campsite(typeof(UIBaseReward));
+		Campsite();
 		info.SetTutorialComplete(FirstTutorialPhase.FTP_Training);
 		// A forced reload, as a cloud save's load does, builds the story quests and the challenges once.
 		info.Init(true);
@@ -199,7 +197,7 @@ public class ProgressionTests
 	public void LevelUp_FromExperience_ItsAlarmShowsTheLevelsRewardAndCountsTheLevelAchievement()
 	{
 		PlayerGameInfo info = Game.NewPlayer();
-		Campsite(typeof(UIAlramLevelUp), typeof(UILevelupRewardInfo));
+		Campsite();
 		info.SetTutorialComplete(FirstTutorialPhase.FTP_Training);
 		Contents.AddItem(Item(1000), 100);
 		Assert.Equal(2, info.GetPlayerLevel());
@@ -213,7 +211,7 @@ public class ProgressionTests
 	public void Rebirth_ResetsTheRunAndTheNextCampsiteGrantsTokens_AndRevivalIsPaidInGems()
 	{
 		PlayerGameInfo info = Game.NewPlayer();
-		PlayerUnitInfo hero = Campsite(typeof(UIBaseReward));
+		PlayerUnitInfo hero = Campsite();
 		info.SetTutorialComplete(FirstTutorialPhase.FTP_Training);
 		double cost = GlobalFuntion.GetUnitUpGradeGoldCost(MainAbilityType.MAT_Attack, 1);
 		Contents.UpdateAddGold(cost + 1000);
@@ -224,11 +222,10 @@ public class ProgressionTests
 		info.RebirthStart();
 		Assert.Equal((0d, 1, 1), (info.GetGold(), info.GetUnitEnchantLevel(MainAbilityType.MAT_Attack), info.GetRebirthCount()));
 		Assert.True(info.GetAchievemneInfo().Single(q => q.GetQuestType() == QuestType.QT_Rebirth).IsDone());
-		// The rebirth leads to the campsite, whose start stops at its missing goods bar; what it does
-		// next grants the tokens.
+		// The rebirth leads to the campsite, whose start grants the tokens.
 		Campsite();
-		typeof(CampsiteManager).GetMethod("OpenRebirthComplete", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Object.FindObjectOfType<CampsiteManager>(), null);
 		Assert.Equal(GlobalFuntion.GetRebirthRewardCount(40), info.GetToken());
+		Assert.IsType<UIBaseReward>(PopUpManager.Instance.GetTopPopUpUI());
 
 		// A revival, as the revival popup's gem button and the stage's play manager pay for it.
 		double revival = NonStopDataManager.GetMethod().GetKeyValue("IngameRevivalCost").m_dValue;
@@ -255,7 +252,7 @@ public class ProgressionTests
 	public void Artifacts_BoughtForTokens_LevelledUp_AndTheOffersRefreshedForGems()
 	{
 		PlayerGameInfo info = Game.NewPlayer();
-		PlayerUnitInfo hero = Campsite(typeof(UIArtifactLevelUp));
+		PlayerUnitInfo hero = Campsite();
 		List<CItemBaseInfo> offers = info.GetArtifactBuyItemList();
 		// The first offer's buy button buys its next level, until one bought is offered again.
 		while (info.m_listArtifact.All(a => a.GetItemLevel() < 2))
@@ -289,8 +286,9 @@ public class ProgressionTests
 		PlayerGameInfo next = Game.Start(dir);
 		Campsite();
 		var campsite = Object.FindObjectOfType<UICampsiteMode>();
-		// The reward box popup's prefab isn't in the tree; each chest it opens hands its first reward on.
-		Assert.Throws<KeyNotFoundException>(campsite.OpenUnconfirmedReward);
+		// The reward box popup; each chest it opens hands its first reward on.
+		campsite.OpenUnconfirmedReward();
+		Assert.IsType<UIRewardBox>(PopUpManager.Instance.GetTopPopUpUI());
 		campsite.OnRewardBoxOpen(next.GetUnconfirmedRewardInfo()[0]);
 		Assert.Equal((0d, 5d), (next.GetGold(), next.GetGem()));
 		campsite.OnRewardBoxOpen(next.GetUnconfirmedRewardInfo()[0]);
@@ -302,15 +300,13 @@ public class ProgressionTests
 	public void ShortOfGoldGemsTokensOrMedals_NothingIsSpentOrGiven_AndTheShopIsOffered()
 	{
 		PlayerGameInfo info = Game.NewPlayer();
-		PlayerUnitInfo hero = Campsite(typeof(UIMessageBox));
+		PlayerUnitInfo hero = Campsite();
 		Contents.UpdateAddGold(100000);
 		var weapon = (EquipItemInfo)Contents.AddItem(Item(4206), 2);
-		// The inventory's handlers, as the campsite's UI start hands them over; that start stops
-		// before, at its missing goods bar, and this one at the hero window's missing parts.
+		// The weapon's detail window, as the inventory opens it.
 		UIInventory inventory = Object.FindObjectOfType<UICampsiteMode>().m_UIInventory;
-		Assert.ThrowsAny<Exception>(() => inventory.Init(item => Contents.OnItemEnchantStart(hero, item), item => Contents.OnItemOptionChangeDone(hero, item), null, Contents.OnCheckGoods, null, null));
-		var detail = Game.Blank<UIInventoryDetailInfo>();
-		Assert.Throws<ArgumentException>(() => detail.SetInfo(weapon));
+		var detail = (UIInventoryDetailInfo)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_INVENTORY_DETAIL_INFO, false);
+		detail.SetInfo(weapon);
 
 		// Equipment enchant and option change cost gems, not gold.
 		inventory.OnClickItemEnchant(detail);
@@ -348,21 +344,21 @@ public class ProgressionTests
 	public void Rewards_TappedTwice_AreGivenOnce()
 	{
 		PlayerGameInfo info = Game.NewPlayer();
-		Campsite(typeof(UIBaseReward));
+		Campsite();
 		info.SetTutorialComplete(FirstTutorialPhase.FTP_Training);
 		info.RebirthStart();
 		QuestInfo rebirth = info.GetAchievemneInfo().Single(q => q.GetQuestType() == QuestType.QT_Rebirth);
 		QuestInfo challenge = info.GetChallengeInfo()[0];
 		for (int i = 0; i < challenge.GetQuestTargetConditonCount(); i++) Quests.SetQuestFullFill(1, 0, challenge.GetQuestType());
 
-		// The reward button of each quest's row in its list.
-		foreach (QuestInfo quest in new[] { rebirth, challenge })
+		// The reward button of each quest's row in its list, the achievements' and the challenges'.
+		FieldInfo rowQuest = typeof(UIQuestListItem).GetField("m_QuestInfo", BindingFlags.Instance | BindingFlags.NonPublic);
+		foreach ((QuestInfo quest, string open) in new[] { (rebirth, "OpenAchievement"), (challenge, "OpenChallenge") })
 		{
 			int reward = quest.GetQuestRewardItem().Index;
 			double before = info.GetItemCount(reward);
-			var row = Game.Blank<UIAchievementListItem>();
-			row.Init(Contents.OnChallengeReward);
-			row.SetInfo(quest);
+			Scenes.Tap(open);
+			var row = Object.FindObjectsOfType<UIQuestListItem>().Single(item => rowQuest.GetValue(item) == quest);
 			row.OnClickReward();
 			row.OnClickReward();
 			Assert.Equal(before + quest.GetQuestRewardCount(), info.GetItemCount(reward));

@@ -11,9 +11,7 @@ using static nonstopCommon.CommDefine;
 using Object = UnityEngine.Object;
 
 // Jobs 21 to 23: the shop, the mini games, attendance, the rest bonus and the time machine, reached
-// from the campsite (whose start stops at the missing goods bar, after the hero and the game info are
-// set up). Prefabs a job's path goes on past are given as bare objects; popups that end a path (a
-// message, the gacha's show) stay missing.
+// from the campsite on the program's placeholders for the engine's prefabs.
 public class ShopTests : IDisposable
 {
 	// The store connection is static: each test's purchaser is to be its listener, as in a new process.
@@ -49,7 +47,6 @@ public class ShopTests : IDisposable
 	public void InAppPurchase_TheStoreAnswersUnpaid_TheFailPathRunsAndNothingIsGranted()
 	{
 		var info = Game.NewPlayer();
-		Game.UIAsset<UIScreenBlock>();
 		Campsite();
 		var gems = Shop(9400);
 		var store = UnitySingleton<InAppPurchaserManager>.Instance;
@@ -84,7 +81,9 @@ public class ShopTests : IDisposable
 	public void ItemWindow_FastBuysAPotionAndAHolyBulletForGems_AndExchangesGemsForGold()
 	{
 		var info = Game.NewPlayer();
-		Campsite();
+		info.SetCurStageIndex(2001);
+		Game.Load("02_Loading_InGame");
+		Game.Frames(90);
 		Contents.UpdateAddGem(40);
 		var shop = UnitySingleton<ShopManager>.Instance;
 		var (potions, bullets) = (info.GetPotionItem().GetItemCount(), info.GetHolyBulletItem().GetItemCount());
@@ -93,16 +92,16 @@ public class ShopTests : IDisposable
 		Contents.OnShopItemFastBuy(shop.GetShopDataForFastBuy(GAMEITEM_TYPE.GAT_HOLYBULLET));
 		Assert.Equal((potions + 1, bullets + 1, 20d), (info.GetPotionItem().GetItemCount(), info.GetHolyBulletItem().GetItemCount(), info.GetGem()));
 
-		// The exchange button: the base value plus the gold held and earned, in whole hundreds.
-		var exchange = Game.Blank<UIItemGoldExchange>();
-		exchange.SetInfo(info, Contents.OnGoldExchnage);
-		exchange.SetEnable(exchange.GetCost() <= info.GetGem());
+		// The battle's item window's exchange button: the base value plus the gold held and earned,
+		// in whole hundreds.
+		var exchange = Object.FindObjectOfType<UIItemWindow>().m_UIItemGoldExchange;
+		Game.Frames(1);
 		exchange.OnClickBuy();
 		Assert.Equal((1000d, 0d, 1), (info.GetGold(), info.GetGem(), info.GetGoldExchangeCount()));
 	}
 
 	[Fact]
-	public void RandomBoxForGems_GrantsAnEquipOfTheLevelsGroup_BeforeTheMissingGachaPopup()
+	public void RandomBoxForGems_GrantsAnEquipOfTheLevelsGroup_AndTheGachaShowsIt()
 	{
 		var info = Game.NewPlayer();
 		Campsite();
@@ -112,8 +111,9 @@ public class ShopTests : IDisposable
 		Func<double> owned = () => group.Sum(i => info.GetItem(i)?.GetItemCount() ?? 0);
 		var before = owned();
 
-		Assert.Throws<KeyNotFoundException>(() => Contents.OnShopItemBuy(Shop(9300), 0));
+		Contents.OnShopItemBuy(Shop(9300), 0);
 
+		Assert.IsType<UIGacha>(PopUpManager.Instance.GetTopPopUpUI());
 		Assert.Equal((0d, before + 1), (info.GetGem(), owned()));
 		Assert.Equal(1, UnitySingleton<ShopManager>.Instance.GetShopBuyItemTotalCount(9300));
 	}
@@ -122,16 +122,17 @@ public class ShopTests : IDisposable
 	public void Purchases_ThatCantBePaidOrPassed_GrantNothing()
 	{
 		var info = Game.NewPlayer();
-		Game.UIAsset<UIScreenBlock>();
 		Campsite();
 		var before = Owned(info);
 
-		// Short of gems: the fast buy is silent, the others say so in popups that aren't here.
+		// Short of gems: the fast buy is silent, the others offer the shop; above the player's level,
+		// a message says so.
 		Contents.OnShopItemFastBuy(UnitySingleton<ShopManager>.Instance.GetShopDataForFastBuy(GAMEITEM_TYPE.GAT_POTION));
-		Assert.Throws<KeyNotFoundException>(() => Contents.OnGoldExchnage(1000));
-		Assert.Throws<KeyNotFoundException>(() => Contents.OnShopItemBuy(Shop(9300), 0));
-		// Above the player's level.
-		Assert.Throws<KeyNotFoundException>(() => Contents.OnShopItemBuy(Shop(9301), 0));
+		foreach (Action buy in new Action[] { () => Contents.OnGoldExchnage(1000), () => Contents.OnShopItemBuy(Shop(9300), 0), () => Contents.OnShopItemBuy(Shop(9301), 0) })
+		{
+			buy();
+			PopUpManager.Instance.GetTopPopUpUI().Close();
+		}
 		// A store that takes the payment (the test switch): its receipt still fails validation.
 		UnityPurchasing.TestBuyableProductIds.Add(Shop(9400).m_ShopMarketProductID);
 		Contents.OnShopItemBuy(Shop(9400), 0);
@@ -144,32 +145,10 @@ public class ShopTests : IDisposable
 
 	static rtDataMiniGame MiniGame(int index) => (rtDataMiniGame)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.MiniGame, index);
 
-	// The campsite's mini game popup with its four games (and the prefabs they use), and its reward popup.
+	// The campsite's mini game popup with its four games.
 	static UIMiniGame MiniGames(double medals)
 	{
-		Game.UIAsset<UIMiniGame>(fill: hub =>
-		{
-			hub.m_MiniGameList.m_ItemPrefab = Game.Asset<UIMiniGameListItem>().gameObject;
-			var roulette = Game.Blank<UIMiniGameRoulette>(hub);
-			roulette.m_transRoulettePrefabs = Game.Asset<UIMiniGameRouletteItem>().transform;
-			roulette.m_aniBar.AddClip(new AnimationClip { length = 1f }, "roulettebarStart");
-			var slot = Game.Blank<UIMiniGameSlot>(hub);
-			slot.m_objSlotLinePrefabs = Game.Asset<UIMiniGameSlotLine>(line =>
-			{
-				line.m_list.m_ItemPrefab = Game.Asset<UIMiniGameSlotItem>().gameObject;
-				line.m_list.m_ScrollView.movement = UIScrollView.Movement.Vertical;
-			}).gameObject;
-			slot.m_spriteLineNos = Enumerable.Range(0, 5).Select(_ => Game.Blank<UISprite>(slot)).ToArray();
-			slot.m_spriteLines = Enumerable.Range(0, 5).Select(_ => Game.Blank<UISprite>(slot)).ToArray();
-			var card = Game.Blank<UIMiniGameCard>(hub);
-			card.m_CardList.m_ItemPrefab = Game.Asset<UIMiniGameCardItem>(c => c.m_aniCardOpen.AddClip(new AnimationClip { length = 0.5f }, "gachacard_rot")).gameObject;
-			card.m_UIGetItemManager.m_prefabs = Game.Asset<UIGetItem>(g => g.gameObject.AddComponent<UISprite>()).gameObject;
-			hub.m_MiniGame = new UIMiniGameBase[] { roulette, slot, card, Game.Blank<UIMiniGameDart>(hub) };
-		});
-		Game.UIAsset<UIMiniGameReward>();
 		Campsite();
-		// The UI root's scale, which the flying gold icons cross the screen by.
-		PopUpManager.Instance.transform.localScale = Vector3.one / 360f;
 		Contents.UpdateAddMedal(medals);
 		Object.FindObjectOfType<UICampsiteMode>().OpenMiniGame();
 		return Popup<UIMiniGame>(UI_ID.UI_MINIGAME);
@@ -282,54 +261,62 @@ public class ShopTests : IDisposable
 		roulette.OnClickBattingUp();
 		Assert.Equal("x1", roulette.m_labelBetting.text);
 
-		// The message that the medals are short is a popup that isn't here.
-		Assert.Throws<KeyNotFoundException>(roulette.OnClickStart);
+		// A message says that the medals are short.
+		roulette.OnClickStart();
+		Assert.IsAssignableFrom<UIMessage>(PopUpManager.Instance.GetTopPopUpUI());
 		var card = Play<UIMiniGameCard>(hub, 3);
 		Game.Frames(150);
-		Assert.Throws<KeyNotFoundException>(card.OnClickStart);
-		Assert.Throws<KeyNotFoundException>(Play<UIMiniGameDart>(hub, 4).OnClickStart);
+		card.OnClickStart();
+		Play<UIMiniGameDart>(hub, 4).OnClickStart();
 
 		Assert.Equal(5, info.GetMedal());
 		Assert.False(roulette.IsGamePlaying() || card.IsGamePlaying());
 	}
 
 	[Fact]
-	public void BuffRoulette_SpinsToARowsBuff_WhichWantsTheHeroThatIsntHere()
+	public void BuffRoulette_AfterItsAd_SpinsToARowsBuff_ForTheHero()
 	{
 		var info = Game.NewPlayer();
-		Game.UIAsset<UIBuffRoulette>(fill: popup =>
+		info.SetCurStageIndex(2001);
+		Game.Load("02_Loading_InGame");
+		Game.Frames(90);
+		// The stage's roulette button asks to play an ad (one is ready: the test switch); once it has
+		// played, the roulette opens for the hero.
+		UnityEngine.Advertisements.Advertisement.TestAdReady = true;
+		try
 		{
-			var wheel = popup.m_BuffRouletteMiniGame;
-			wheel.m_transRoulettePrefabs = Game.Asset<UIBuffRouletteItem>(item => item.m_UIBuffItems = new[] { Game.Blank<UIBuff>(item) }).transform;
-			wheel.m_aniBar.AddClip(new AnimationClip { length = 1f }, "roulettebarStart");
-			popup.m_BuffList.m_ItemPrefab = Game.Asset<UIBuffRouletteBuffListItem>().gameObject;
-		});
-		Game.UIAsset<UIBaseReward>();
-		Campsite();
-		// As the stage's UI opens it once an ad has played, for the hero (whose prefab isn't here).
-		var roulette = (UIBuffRoulette)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_BUFF_ROULETTE, false);
-		roulette.SetInfo(null);
-		Game.Frames(2);
+			AdsManager.Instance.ForceCheckAds();
+			Object.FindObjectOfType<UIAdventureMode>().OpenBuffRouletteADSReward();
+			((UIMessageBox)PopUpManager.Instance.GetTopPopUpUI()).OnOk();
+			Game.Frames(2);
+		}
+		finally
+		{
+			UnityEngine.Advertisements.Advertisement.TestAdReady = false;
+		}
+		var roulette = Popup<UIBuffRoulette>(UI_ID.UI_BUFF_ROULETTE);
+		Assert.True(roulette.IsOpened());
 
 		roulette.m_BuffRouletteMiniGame.OnClickStart();
 		for (int i = 0; i < 1000 && Popup<UIBaseReward>(UI_ID.UI_BASE_REWARD) == null; i++)
 			Engine.Frame();
 		var reward = Popup<UIBaseReward>(UI_ID.UI_BASE_REWARD);
-		var buffs = Rows<rtDataBuffRoulette>(rtDataEnum.TABLE.BuffRoulette).Select(r => NonStopDataManager.ToLocalize(r.linkRouletteBuffItem.GetData().m_strName));
-		Assert.Contains(reward.m_UIItem.m_labelItemName.text, buffs);
+		var buffs = Rows<rtDataBuffRoulette>(rtDataEnum.TABLE.BuffRoulette).Select(r => r.linkRouletteBuffItem.GetData()).ToArray();
+		var won = buffs.Single(b => NonStopDataManager.ToLocalize(b.m_strName) == reward.m_UIItem.m_labelItemName.text);
 		reward.Close();
 
-		// OK closes the roulette; with no hero the buff and the roulette's wait are left out.
+		// OK closes the roulette and buffs the hero; the next roulette waits.
 		Assert.False(roulette.IsOpened());
-		Assert.Equal(new DateTime(2016, 1, 1), info.GetADSNexBuffRouletteADSTime());
+		var buff = (rtDataBuff)won.linkBuff.GetLinkData(0);
+		Assert.NotNull(Object.FindObjectOfType<Player>().GetBuffManager().GetUseBuff(buff.m_buffType));
+		Assert.True(info.GetADSNexBuffRouletteADSTime() > DateTime.Now);
 	}
 
-	// What the campsite's start goes on to do past the missing goods bar: the camera for its pages,
-	// then the daily attendance check.
+	// The campsite's daily attendance check, as its start runs it (or the next start). What it
+	// opens is closed.
 	static UIAttendance CheckAttendance(CampsiteManager camp)
 	{
-		camp.m_UICampsiteMode.SetCameraMove(camp.m_CameraMove);
-		camp.StartCoroutine("CheckAttendance");
+		camp?.StartCoroutine("CheckAttendance");
 		Game.Frames(90);
 		var attendance = Popup<UIAttendance>(UI_ID.UI_ATTENDANCE);
 		attendance?.Close();
@@ -339,8 +326,6 @@ public class ShopTests : IDisposable
 	static CampsiteManager AttendanceCampsite(PlayerGameInfo info)
 	{
 		info.SetTutorialComplete(FirstTutorialPhase.FTP_CampsiteIntroduction);
-		Game.UIAsset<UIAttendance>(fill: popup => popup.m_ListAttendance.m_ItemPrefab = Game.Asset<UIAttendanceItem>().gameObject);
-		Game.UIAsset<UIAttendanceRewardItem>();
 		return Campsite();
 	}
 
@@ -348,9 +333,9 @@ public class ShopTests : IDisposable
 	public void Attendance_TheCampsitesDailyCheckGivesTheFirstDaysReward()
 	{
 		var info = Game.NewPlayer();
-		var camp = AttendanceCampsite(info);
+		AttendanceCampsite(info);
 
-		Assert.NotNull(CheckAttendance(camp));
+		Assert.NotNull(CheckAttendance(null));
 
 		Assert.Equal(1000, info.GetGold());
 		Assert.Equal(1, info.GetAttendanceInfo().m_nRewardLastDay);
@@ -363,7 +348,7 @@ public class ShopTests : IDisposable
 		var info = Game.NewPlayer();
 		var camp = AttendanceCampsite(info);
 		var attendance = info.GetAttendanceInfo();
-		CheckAttendance(camp);
+		CheckAttendance(null);
 		var before = Owned(info);
 
 		CheckAttendance(camp);
@@ -387,7 +372,6 @@ public class ShopTests : IDisposable
 		var info = Game.NewPlayer();
 		info.SetTutorialComplete(FirstTutorialPhase.FTP_Training);
 		info.SetTutorialComplete(FirstTutorialPhase.FTP_CampsiteIntroduction);
-		Game.UIAsset<UIRestBonusReward>();
 		var camp = Campsite();
 
 		Engine.Pause(true);
@@ -395,7 +379,7 @@ public class ShopTests : IDisposable
 		var ids = (List<int>)typeof(AOSLocalNotification).GetField("m_listLocalNotificationID", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(notification);
 		Assert.Equal(new[] { 1000 + (int)LanguageCode.GetToTable() }, ids);
 
-		// Two hours away; the campsite's start (past the missing goods bar) checks the bonus.
+		// Two hours away; the campsite's start checks the bonus.
 		info.GetGameData().m_RestBonusRewardInfo.m_LastPlayDateTime -= TimeSpan.FromHours(2);
 		camp.gameObject.SendMessage("CheckRestReward");
 		Popup<UIRestBonusReward>(UI_ID.UI_REST_BONUS_REWARD).Close();
@@ -408,8 +392,6 @@ public class ShopTests : IDisposable
 	public void TimeMachine_AfterARebirth_JumpsForwardTwoStepsForTheirGems()
 	{
 		var info = Game.NewPlayer();
-		Game.UIAsset<UITimeMachine>(fill: popup => popup.m_ListTimeMachine.m_ItemPrefab = Game.Asset<UITimeMachineItem>().gameObject);
-		Game.UIAsset<UITimeMachineInfoBox>();
 		Campsite();
 		// Day 25 reached, then a rebirth starts the days over.
 		info.SetSurvivalModeLiveDay(25);
@@ -419,8 +401,8 @@ public class ShopTests : IDisposable
 		Object.FindObjectOfType<UICampsiteMode>().OpenTimeMachine();
 		var days = Popup<UITimeMachine>(UI_ID.UI_TIME_MACHINE).m_ListTimeMachine.m_ScrollViewItems.GetComponentsInChildren<UITimeMachineItem>();
 		days.Single(d => d.GetJumpDay() == 21).OnClickTimeMachine();
-		// The jump's start effect is a popup that isn't here.
-		Assert.Throws<KeyNotFoundException>(Popup<UITimeMachineInfoBox>(UI_ID.UI_TIME_MACHINEINFOBOX).OnGoBackToTheFuture);
+		Popup<UITimeMachineInfoBox>(UI_ID.UI_TIME_MACHINEINFOBOX).OnGoBackToTheFuture();
+		Assert.IsType<UITimeMachineStartEffect>(PopUpManager.Instance.GetTopPopUpUI());
 
 		Assert.Equal((21, 10d), (info.GetSurvivalModeLiveDay(), info.GetGem()));
 		Assert.False(Popup<UITimeMachine>(UI_ID.UI_TIME_MACHINE).IsOpened());

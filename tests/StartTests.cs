@@ -48,8 +48,6 @@ public class StartTests
 		Assert.False(UnitySingleton<SocialManager>.Instance.IsSocialAuthenticated());
 		Assert.True(UnitySingleton<CloudDataManager>.Instance.GetCloudDataComplete());
 
-		// The loading scene preloads the engine's models, which aren't in the tree: blank ones.
-		Game.Models();
 		Scenes.Tap("GameStartButton");
 		Game.Frames(50, 0.1f);
 		Assert.Equal(1001, player.GetCurStageIndex());
@@ -57,59 +55,53 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Title_NewPlayersStartTapStopsAtTheMissingIntroPopup_AndTheIntrosEndStartsTrainingStage1000()
+	public void Title_NewPlayersStartTapOpensTheIntro_WhoseEndStartsTrainingStage1000()
 	{
 		Game.NewPlayer();
 		Title();
 		PlayerGameInfo player = UnitySingleton<PlayerGameInfo>.Instance;
-		string errors = Game.Logged(() => { Scenes.Tap("GameStartButton"); Game.Frames(25, 0.1f); });
-		Assert.Contains("KeyNotFoundException: The given key 'UI_INTRO'", errors);
+		string log = Game.Logged(() => { Scenes.Tap("GameStartButton"); Game.Frames(25, 0.1f); });
+		Assert.DoesNotContain("Exception", log);
+		Assert.IsType<UIIntro>(PopUpManager.Instance.GetTopPopUpUI());
 		Assert.False(player.IsIntroDone());
-		Assert.Equal("01_Title", ActiveScene);
 
-		Scenes.Tap("StartTraining");
+		// The first tap shows the page at once; the next ends the intro.
+		Scenes.Tap("OnClickNext");
+		Scenes.Tap("OnClickNext");
 		Game.Frames(1, 0.1f);
 		Assert.True(player.IsIntroDone());
 		Assert.Equal(1000, player.GetCurStageIndex());
 		Assert.Equal("02_Loading_InGame", ActiveScene);
 	}
 
-	// A new player's training stage, through the loading scene, without or with the models it preloads.
-	static string LoadTraining(bool bModels)
+	[Fact]
+	public void Loading_PreloadsTheModels_AndLoadsTheStagesSceneWithTheGameAndItsModesUI()
 	{
 		PlayerGameInfo player = Game.NewPlayer();
-		if (bModels) Game.Models();
 		player.SetCurStageIndex(1000);
-		return Game.Logged(() => { Loader.LoadScene("02_Loading_InGame"); Game.Frames(10, 0.1f); });
-	}
-
-	[Fact]
-	public void Loading_StopsPreloadingAtTheMissingHeroModel_AndWithTheModelsLoadsTheStagesScene()
-	{
-		string errors = LoadTraining(false);
-		Assert.Contains("DoLoadFailed() - failed. name = Hero_01", errors);
-		Assert.Contains("at LoadingManager.PreLoading", errors);
-		Assert.Equal("02_Loading_InGame", ActiveScene);
-		Assert.False(Loader.GetSceneByName("03_InGame").isLoaded);
-
-		errors = LoadTraining(true);
-		Assert.DoesNotContain("at LoadingManager.PreLoading", errors);
+		string log = Game.Logged(() => { Loader.LoadScene("02_Loading_InGame"); Game.Frames(30, 0.1f); });
+		Assert.DoesNotContain("Exception", log);
 		// The pools of the hero, the stage's two monsters and the guardians.
 		Assert.All(new[] { "1", "101", "151", "201", "202" }, n => Assert.NotNull(UnitySingleton<UnitMemPoolManager>.Instance.GetPoolGroup(n)));
 		Assert.Equal("Map_Training", Singleton<LevelInfoManager>.Instance.GetLevelInfo().m_strSceneName);
 		Assert.Equal("Map_Training", ActiveScene);
 		Assert.True(Loader.GetSceneByName("03_InGame").isLoaded);
+		Assert.True(Loader.GetSceneByName("04_UI_InGame").isLoaded);
+		Assert.NotNull(Object.FindObjectOfType<UITrainingMode>());
 	}
 
 	[Fact]
-	public void Campsite_StartStopsAtTheMissingGoodsBar_AndBattleStartLoadsASurvivalStage()
+	public void Campsite_StartShowsTheGoodsAndLeadsANewPlayer_AndBattleStartLoadsASurvivalStage()
 	{
 		PlayerGameInfo player = Game.NewPlayer();
-		string errors = Game.Logged(() => { Loader.LoadScene("12_Campsite"); Game.Frames(3, 0.1f); });
-		Assert.Contains("at UIManager.UpdateLevelInfo", errors);
-		Assert.Contains("at CampsiteManager.SetCampsiteInfo", errors);
+		string log = Game.Logged(() => { Loader.LoadScene("12_Campsite"); Game.Frames(3, 0.1f); });
+		Assert.DoesNotContain("Exception", log);
 		Assert.Equal(GAME_LOCATION_TYPE.GLT_Campsite, player.m_eGameLocation);
 		Assert.False(Object.FindObjectOfType<UICampsiteMode>().m_objTimeMachine.activeSelf);
+		Assert.Equal(3, Object.FindObjectsOfType<UIGoods>().Length);
+		// The campsite's introduction leads a new player before the daily attendance is offered.
+		Assert.IsType<TutorialLeadCampsiteIntroduction>(Object.FindObjectOfType<UITutorialLead>().GetCurTutorialLead());
+		Assert.Null(PopUpManager.Instance.GetTopPopUpUI());
 
 		Scenes.Tap("OnBattleStart");
 		Game.Frames(1, 0.1f);

@@ -10,59 +10,11 @@ using Object = UnityEngine.Object;
 // files and read them back, and the game reads what they saved.
 public class ToolTests : IDisposable
 {
-	static GameObject Child(Component owner, string name)
+	// Starts a tool as the host does.
+	static void StartTool(string scene)
 	{
-		var go = new GameObject(name);
-		go.transform.parent = owner.transform;
-		return go;
-	}
-
-	// Starts a tool as the host does: loading its scene builds it, then the assets are added.
-	static void StartTool(string scene, Action assets)
-	{
-		Engine.SceneLoader = (name, mode) =>
-		{
-			if (name != scene) return;
-			Scenes.Load(name, mode);
-			assets();
-		};
 		Game.Load(scene);
 		Game.Frames(2);
-	}
-
-	// What the scenes' other objects and their prefab assets (not in the tree) give the tools: blank
-	// objects under the tool.
-	static void MapToolAssets()
-	{
-		var tool = Object.FindObjectOfType<MapToolManager>();
-		var ui = tool.m_ToolUIManager;
-		Child(tool, "Spawn");
-		Child(tool, "Main Camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
-		Child(tool, "UI Camera").AddComponent<Camera>().gameObject.AddComponent<UICamera>();
-		tool.m_objUnit = Enumerable.Range(0, 5).Select(_ => Game.Blank<ToolObjectUnit>(tool)).ToArray();
-		tool.m_GroupIndicatePrefabs = Game.Blank<GroupObject>(tool).gameObject;
-		ui.m_LevelList.m_ItemPrefab = ui.m_SpawnEditor.m_GroupIndexList.m_ItemPrefab = Game.Blank<UIListItemBase>(tool).gameObject;
-		ui.m_SpawnEditor.m_AddSwapwnWindow.m_ItemPrefab = Game.Blank<ToolUIUnitItem>(tool).gameObject;
-		ui.m_SpawnEditor.m_btnControlToggle = new[] { EditState.EDIT_MOVE, EditState.EDIT_ROTATION, EditState.EDIT_SCALE }.Select(state =>
-		{
-			var toggle = Game.Blank<ToolContolToggle>(tool);
-			toggle.m_EditState = state;
-			return toggle;
-		}).ToArray();
-	}
-
-	static void CharacterToolAssets()
-	{
-		var tool = Object.FindObjectOfType<CharacterToolManager>();
-		var ui = tool.m_ToolUIManager;
-		ui.m_CharacterList.m_ItemPrefab = Game.Blank<UIListItemBase>(tool).gameObject;
-		ui.m_AnimationList.m_ItemPrefab = Game.Blank<CharacterToolUIAnimationListItem>(tool).gameObject;
-		ui.m_AddEventWindow.m_ItemPrefab = Game.Blank<CharacterToolUIEventInfoItem>(tool).gameObject;
-		ui.m_AddEventWindow.m_btnToggles = new[] { Game.Blank<NUIToggle>(tool) };
-		var viewer = Game.Blank<CharacterToolUIEventViewer>(tool);
-		viewer.m_ItemPrefab = Game.Blank<CharacterToolUIEventValueItem>(tool).gameObject;
-		ui.m_AddEventWindow.m_EditEventPrefab = ui.m_EditEventWindow.m_EditEventPrefab = viewer.gameObject;
-		ui.m_AnimationContorl.m_EventPrefab = Game.Blank<CharacterToolUIEvent>(tool).gameObject;
 	}
 
 	readonly string m_Dir = Path.Combine(Path.GetTempPath(), "nonstop-tool-" + Guid.NewGuid().ToString("N"));
@@ -71,6 +23,8 @@ public class ToolTests : IDisposable
 	public ToolTests()
 	{
 		Engine.Reset();
+		Engine.SceneLoader = Scenes.Load;
+		Engine.Prefabs = Assets.Load;
 		foreach (var d in new[] { "_Tool/ToolResource/Info/LevelDesign", "_Tool/ToolResource/Info/Character", "_NonStop/Resources/Info/LevelDesign", "_NonStop/Resources/Info/Character", "_NonStop/Resources/Character/00_Hero" })
 			Directory.CreateDirectory(Path.Combine(m_Dir, "Assets", d));
 		Application.persistentDataPath = Path.Combine(m_Dir, "data");
@@ -81,7 +35,6 @@ public class ToolTests : IDisposable
 	public void Dispose()
 	{
 		Engine.Reset();
-		Engine.SceneLoader = null;
 		Environment.CurrentDirectory = m_OldDir;
 		Resources.ProjectRoot = null;
 		Directory.Delete(m_Dir, true);
@@ -119,7 +72,7 @@ public class ToolTests : IDisposable
 	[Fact]
 	public void MapTool_NewLevelWithAGroupOfTwoSpawns_OneMoved_IsSavedReopenedAndReadByTheGame()
 	{
-		StartTool("Map Tool", MapToolAssets);
+		StartTool("Map Tool");
 		var ui = NewLevel("Stage_T");
 		AddSpawn(ui, 2);
 		// A finished drag writes the unit's new place this way (the drag itself needs ground hits).
@@ -147,7 +100,7 @@ public class ToolTests : IDisposable
 	[Fact]
 	public void MapTool_WKeyPutsTheDragCodeInMoveMode_WhereAPlainClickPicksAnew()
 	{
-		StartTool("Map Tool", MapToolAssets);
+		StartTool("Map Tool");
 		NewLevel("Stage_W");
 		var marker = GameObject.Find("Spawn").GetComponentInChildren<ToolObjectUnit>().m_objSelect;
 		foreach (var key in new[] { KeyCode.E, KeyCode.W })
@@ -169,10 +122,11 @@ public class ToolTests : IDisposable
 	[Fact]
 	public void TimeLine_CalTimeScaleUndoesCalPositionX()
 	{
-		var line = Game.Blank<CharacterToolUITimeLineControl>();
+		StartTool("Character Tool");
+		var line = Object.FindObjectOfType<CharacterToolManager>().m_ToolUIManager.m_AnimationContorl.m_AnimationTimeEventControl;
 		line.m_tnStart.localPosition = new Vector3(-100f, 0f, 0f);
 		line.m_tnEnd.localPosition = new Vector3(100f, 0f, 0f);
-		Engine.Frame();
+		line.gameObject.SendMessage("Start");
 		Assert.Equal(-50f, line.CalPositionX(0.25f));
 		Assert.Equal(0.25f, line.CalTimeScale(-50f));
 	}
@@ -180,17 +134,13 @@ public class ToolTests : IDisposable
 	[Fact]
 	public void CharacterTool_AnEventAddedToAnAnimation_IsSavedAndReadBackByTheToolAndTheGame()
 	{
-		// The animations come from the model's Animator controller, which isn't in the tree: the
-		// model info starts with one, and a bare model stands in for the prefab.
+		// A model (its blank prefab file, listed by the tool) whose info has one animation.
 		var seed = new CharacterInfoForTool();
 		seed.Init("Hero");
 		seed.m_listAniInfo.Add(new AniInfo { m_strAniName = "Attack01", m_strAniPlayName = "Attack01" });
 		CharacterToolInfoLoadSave.SaveInfo("Hero", seed, null);
 		File.WriteAllText("Assets/_NonStop/Resources/Character/00_Hero/Hero.prefab", "");
-		StartTool("Character Tool", CharacterToolAssets);
-		var model = new GameObject("Hero");
-		model.AddComponent<Animator>();
-		ToolResourceManager.Instance.GetUnitPrefabResource().GetAllResource()["Hero"] = model;
+		StartTool("Character Tool");
 
 		var ui = Object.FindObjectOfType<CharacterToolManager>().m_ToolUIManager;
 		Pick(ui.m_CharacterList, 0);

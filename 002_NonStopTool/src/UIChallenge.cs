@@ -28,6 +28,7 @@ public class UIChallenge : UIPopUp
 	protected override void Awake()
 	{
 		base.Awake();
+		this.m_ChallengeList.Init();
 	}
 
 	protected override void SetLocalize()

@@ -82,8 +82,13 @@ public class UIRoot : MonoBehaviour
 
 	void OnEnable() { list.Add(this); }
 	void OnDisable() { list.Remove(this); }
+
+	// The UI is laid out in virtual pixels: the root scales them into the world, the screen's height
+	// spanning two units.
+	void Update() { float s = 2f / activeHeight; transform.localScale = new Vector3(s, s, s); }
 }
 
+[RequireComponent(typeof(Camera))]
 public class UICamera : MonoBehaviour
 {
 	static readonly List<UICamera> s_list = new List<UICamera>();

@@ -24,6 +24,7 @@ public class UIPanel : UIRect
 }
 
 [RequireComponent(typeof(UIPanel))]
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
 	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }

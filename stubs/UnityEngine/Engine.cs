@@ -13,6 +13,9 @@ namespace UnityEngine
 	{
 		// Set by the host: builds the named scene's root objects.
 		public static Action<string, LoadSceneMode> SceneLoader;
+		// Set by the host: the blank placeholders of the prefabs at a Resources path (the one named, or
+		// those in the folder named).
+		public static Func<string, GameObject[]> Prefabs;
 		public static bool IsQuitting { get; internal set; }
 
 		internal static readonly List<GameObject> s_Objects = new List<GameObject>();

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Resources: reads the project's Resources folders (every folder named
-// Resources under <ProjectRoot>/Assets). Text and binary files load as TextAssets; any other asset is not there (null).
+// Resources under <ProjectRoot>/Assets). Text and binary files load as TextAssets; a prefab is the
+// host's blank placeholder (Engine.Prefabs); any other asset is not there (null).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,15 +43,17 @@ namespace UnityEngine
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
-			foreach (var folder in Folders)
-				foreach (var ext in s_TextExtensions)
-				{
-					var file = Path.Combine(folder, path + ext);
-					if (File.Exists(file)) return Read(file);
-				}
-			return null;
+			if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+				foreach (var folder in Folders)
+					foreach (var ext in s_TextExtensions)
+					{
+						var file = Path.Combine(folder, path + ext);
+						if (File.Exists(file)) return Read(file);
+					}
+			return systemTypeInstance.IsAssignableFrom(typeof(GameObject)) ? Prefabs(path).FirstOrDefault() : null;
 		}
+
+		static GameObject[] Prefabs(string path) => Engine.Prefabs?.Invoke(path) ?? new GameObject[0];
 
 		public static Object[] LoadAll(string path)
 		{
@@ -61,6 +64,7 @@ namespace UnityEngine
 				if (Directory.Exists(dir))
 					list.AddRange(Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Where(f => s_TextExtensions.Contains(Path.GetExtension(f))).OrderBy(f => f, StringComparer.Ordinal).Select(Read));
 			}
+			list.AddRange(Prefabs(path.TrimEnd('/') + "/"));
 			return list.ToArray();
 		}
 
