@@ -81,7 +81,7 @@ public class ShopTests : IDisposable
 	public void ItemWindow_FastBuysAPotionAndAHolyBulletForGems_AndExchangesGemsForGold()
 	{
 		var info = Game.NewPlayer();
-		info.SetCurStageIndex(2001);
+		info.SetSurvivalStageMode(1, true);
 		Game.Load("02_Loading_InGame");
 		Game.Frames(90);
 		Contents.UpdateAddGem(40);
@@ -277,7 +277,7 @@ public class ShopTests : IDisposable
 	public void BuffRoulette_AfterItsAd_SpinsToARowsBuff_ForTheHero()
 	{
 		var info = Game.NewPlayer();
-		info.SetCurStageIndex(2001);
+		info.SetSurvivalStageMode(1, true);
 		Game.Load("02_Loading_InGame");
 		Game.Frames(90);
 		// The stage's roulette button asks to play an ad (one is ready: the test switch); once it has
