@@ -1,6 +1,6 @@
 // The start: plays the Unity player's part. It loads the first scene (01_Title unless another name is
-// given), runs the frame loop at 30 frames a second, and takes each typed line as the player's tap on
-// the handler it names.
+// given), runs the frame loop at 30 frames a second, and takes each typed line as the player's key,
+// text or tap (Device); after the frame that follows, it prints what the screen shows.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -25,6 +25,7 @@ static class Program
 		while (!Engine.IsQuitting)
 		{
 			string strLine;
+			bool bShow = false;
 			while (queueLine.TryDequeue(out strLine))
 			{
 				if (strLine == null)
@@ -33,12 +34,15 @@ static class Program
 					Engine.Pause(true);
 					Application.Quit();
 				}
-				else if (strLine.Length > 0 && !Scenes.Tap(strLine))
-					Console.WriteLine("no object holds " + strLine);
+				else if (strLine.Length > 0 && Device.Type(strLine) is string strMissing)
+					Console.WriteLine(strMissing);
+				bShow = true;
 			}
 			if (Engine.IsQuitting)
 				break;
-			Engine.Frame(FRAME_TIME);
+			Device.Frame(FRAME_TIME);
+			if (bShow)
+				Console.WriteLine(Device.Screen());
 			int nWait = (int)(Time.frameCount * FRAME_TIME * 1000 - watch.ElapsedMilliseconds);
 			if (nWait > 0)
 				Thread.Sleep(nWait);

@@ -151,28 +151,4 @@ public static class Scenes
 		obj.transform.SetParent(owner.transform, false);
 		return obj;
 	}
-
-	// Calls the named handler (one that takes no arguments) on the first live object that holds it, as
-	// a button's onClick would; what it throws is logged, as the engine logs it, and play goes on.
-	public static bool Tap(string strHandler)
-	{
-		foreach (MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
-		{
-			MethodInfo method = behaviour.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.FirstOrDefault(m => m.Name == strHandler && m.GetParameters().All(p => p.HasDefaultValue));
-			if (method == null || !behaviour.enabled)
-				continue;
-			try
-			{
-				if (method.Invoke(behaviour, method.GetParameters().Select(p => p.DefaultValue).ToArray()) is IEnumerator routine)
-					behaviour.StartCoroutine(routine);
-			}
-			catch (TargetInvocationException e)
-			{
-				Debug.LogException(e.InnerException);
-			}
-			return true;
-		}
-		return false;
-	}
 }

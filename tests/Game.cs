@@ -56,10 +56,10 @@ public static class Game
 			NonStopDataManager.LoadLanguageData(rtDataEnum.TABLE.LanguageEnglish, true);
 	}
 
-	// Runs n frames of dt seconds each.
+	// Runs n frames of dt seconds each, as the host runs them.
 	public static void Frames(int n, float dt = 1f / 30f)
 	{
-		for (int i = 0; i < n; i++) Engine.Frame(dt);
+		for (int i = 0; i < n; i++) Device.Frame(dt);
 	}
 
 	// Loads a scene as the game does and runs the frame it takes effect on.

@@ -49,10 +49,11 @@ public class OnlineTests : IDisposable
 		return (UIOption)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_OPTION, false);
 	}
 
+	// The coupon typed into the options' field, and its button.
 	static void Submit(UIOption option, string input)
 	{
-		option.m_inputCoupon.value = input;
-		option.OnCouponInputSubmit();
+		Assert.Null(Device.Type("m_inputCoupon=" + input));
+		Device.Type("OnCouponInputSubmit");
 		Game.Frames(3);
 	}
 
@@ -164,14 +165,14 @@ public class OnlineTests : IDisposable
 		Assert.True(SocialManager.Instance.IsSignInProcessDone());
 		Assert.False(SocialManager.Instance.IsSocialAuthenticated());
 
-		Scenes.Tap("OpenRank");
+		Device.Type("OpenRank");
 		Assert.Equal("$strKey_UI_GooglePlay_Login_Question".ToLocalize(), Message());
 		Top<UIMessageBox>().OnOk();
 		Game.Frames(3);
 		Assert.Null(PopUpManager.Instance.GetTopPopUpUI());
 		Assert.Null(PopUpManager.Instance.GetPopUpUI(UI_ID.UI_RANKING));
 
-		Scenes.Tap("OpenOption");
+		Device.Type("OpenOption");
 		Click(Top<UIOption>(), OptionType.OT_CloudData);
 		Assert.Equal("$strKey_UI_GooglePlay_Login_Question".ToLocalize(), Message());
 		m_Info.SetTutorialComplete(FirstTutorialPhase.FTP_Training);
@@ -226,24 +227,26 @@ public class OnlineTests : IDisposable
 
 	static void Back()
 	{
-		Input.PressKey(KeyCode.Escape);
-		Engine.Frame();
+		Device.Type("Escape");
+		Game.Frames(1);
 	}
 
+	// What the host shows after each line: the popups, top first, and the goods bar, with their words.
 	[Fact]
-	public void BackKeyClosesTheTopPopupThenAsksToQuit()
+	public void BackKeyClosesTheTopPopupThenAsksToQuit_AndTheScreenShowsIt()
 	{
 		Game.Load("12_Campsite");
-		var box = PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_MESSAGEBOX_YSE);
+		Device.Type("OpenOption");
+		Game.Frames(1);
+		Assert.StartsWith("[UIOption] a.01.001.000.0000 | guest", Device.Screen());
 		Back();
-		Assert.False(box.IsOpened());
+		Assert.Null(PopUpManager.Instance.GetTopPopUpUI());
 
 		// With no popup open the back key asks to quit.
-		while (PopUpManager.Instance.GetTopPopUpUI() is UIPopUp open)
-			open.Close();
 		Back();
 		Assert.Equal("$strKey_UI_Message_Application_Quit_Question".ToLocalize(), Message());
 		Assert.False(Engine.IsQuitting);
+		Assert.Equal(new[] { "[UIMessageBox] Quit | Quit the game? | Yes | No", "[UIMenuGoods] 0 | 0 | 0 | 0.0% | Lv.1" }, Device.Screen().Split('\n'));
 	}
 
 	[Theory]

@@ -357,7 +357,7 @@ public class ProgressionTests
 		{
 			int reward = quest.GetQuestRewardItem().Index;
 			double before = info.GetItemCount(reward);
-			Scenes.Tap(open);
+			Device.Type(open);
 			var row = Object.FindObjectsOfType<UIQuestListItem>().Single(item => rowQuest.GetValue(item) == quest);
 			row.OnClickReward();
 			row.OnClickReward();

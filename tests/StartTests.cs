@@ -48,7 +48,7 @@ public class StartTests
 		Assert.False(UnitySingleton<SocialManager>.Instance.IsSocialAuthenticated());
 		Assert.True(UnitySingleton<CloudDataManager>.Instance.GetCloudDataComplete());
 
-		Scenes.Tap("GameStartButton");
+		Device.Type("GameStartButton");
 		Game.Frames(50, 0.1f);
 		Assert.Equal(1001, player.GetCurStageIndex());
 		Assert.Equal("12_Campsite", ActiveScene);
@@ -60,14 +60,14 @@ public class StartTests
 		Game.NewPlayer();
 		Title();
 		PlayerGameInfo player = UnitySingleton<PlayerGameInfo>.Instance;
-		string log = Game.Logged(() => { Scenes.Tap("GameStartButton"); Game.Frames(25, 0.1f); });
+		string log = Game.Logged(() => { Device.Type("GameStartButton"); Game.Frames(25, 0.1f); });
 		Assert.DoesNotContain("Exception", log);
 		Assert.IsType<UIIntro>(PopUpManager.Instance.GetTopPopUpUI());
 		Assert.False(player.IsIntroDone());
 
 		// The first tap shows the page at once; the next ends the intro.
-		Scenes.Tap("OnClickNext");
-		Scenes.Tap("OnClickNext");
+		Device.Type("OnClickNext");
+		Device.Type("OnClickNext");
 		Game.Frames(1, 0.1f);
 		Assert.True(player.IsIntroDone());
 		Assert.Equal(1000, player.GetCurStageIndex());
@@ -103,7 +103,7 @@ public class StartTests
 		Assert.IsType<TutorialLeadCampsiteIntroduction>(Object.FindObjectOfType<UITutorialLead>().GetCurTutorialLead());
 		Assert.Null(PopUpManager.Instance.GetTopPopUpUI());
 
-		Scenes.Tap("OnBattleStart");
+		Device.Type("OnBattleStart");
 		Game.Frames(1, 0.1f);
 		Assert.Equal(2001, player.GetCurStageIndex());
 		Assert.Equal("02_Loading_InGame", ActiveScene);

@@ -97,27 +97,39 @@ public class ToolTests : IDisposable
 		Assert.Equal(new[] { Vector3.zero, new Vector3(4f, 0f, 2f) }, Positions(game));
 	}
 
+	// Typed as the host takes them: the scale by value, Delete, then a click and the mode keys.
 	[Fact]
-	public void MapTool_WKeyPutsTheDragCodeInMoveMode_WhereAPlainClickPicksAnew()
+	public void MapTool_ScaleByValue_DeleteKey_AndTheModeKeysAfterAClick()
 	{
 		StartTool("Map Tool");
-		NewLevel("Stage_W");
+		var ui = NewLevel("Stage_W");
+		AddSpawn(ui, 1);
+		Spawn[] spawns = Singleton<LevelInfoManager>.Instance.GetLevelInfo().GetSpawnGroup(1).m_listSpawn.ToArray();
+		Assert.Null(Device.Type("m_inputScale=2"));
+		Device.Type("ChangeUnitScale");
+		Assert.Equal(new[] { 1f, 2f }, spawns.Select(spawn => spawn.m_fScale));
+		Device.Type("Delete");
+		Game.Frames(2);
+		Assert.Equal(new[] { spawns[0] }, Singleton<LevelInfoManager>.Instance.GetLevelInfo().GetSpawnGroup(1).m_listSpawn);
+
+		// A mode key acts after a left-button release; in move mode a click picks what is under the
+		// cursor (nothing here), dropping the selection.
 		var marker = GameObject.Find("Spawn").GetComponentInChildren<ToolObjectUnit>().m_objSelect;
-		foreach (var key in new[] { KeyCode.E, KeyCode.W })
-		{
-			Assert.True(marker.activeSelf);
-			// A mode key acts with a left-button release; then a click without a drag.
-			Input.PressKey(key);
-			Input.ReleaseMouseButton(0);
-			Engine.Frame();
-			Input.PressMouseButton(0);
-			Engine.Frame();
-			Input.ReleaseMouseButton(0);
-			Engine.Frame();
-		}
-		// In move mode the click picks what is under the cursor (nothing here), dropping the selection.
+		Device.Type("E");
+		Game.Frames(2);
+		Assert.True(Toggle(ui, EditState.EDIT_MOVE));
+		Device.Type("Mouse0");
+		Game.Frames(2);
 		Assert.False(marker.activeSelf);
+		foreach (EditState state in new[] { EditState.EDIT_ROTATION, EditState.EDIT_SCALE, EditState.EDIT_MOVE })
+		{
+			Device.Type(state == EditState.EDIT_ROTATION ? "E" : state == EditState.EDIT_SCALE ? "R" : "W");
+			Game.Frames(2);
+			Assert.True(Toggle(ui, state));
+		}
 	}
+
+	static bool Toggle(MapToolUIManager ui, EditState state) => ui.m_SpawnEditor.m_btnControlToggle.Single(toggle => toggle.m_objSelect.activeSelf).m_EditState == state;
 
 	[Fact]
 	public void TimeLine_CalTimeScaleUndoesCalPositionX()
