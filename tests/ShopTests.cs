@@ -227,6 +227,8 @@ public class ShopTests : IDisposable
 			if (tapped != null)
 				opened.Add(tapped);
 		}
+		// The player waits for the last card's gold to fly to its counter, then takes the reward.
+		Game.Frames(60);
 		Assert.True(Popup<UIMiniGameReward>(UI_ID.UI_MINIGAME_REWARD).IsOpened());
 		Popup<UIMiniGameReward>(UI_ID.UI_MINIGAME_REWARD).Close();
 
