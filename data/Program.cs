@@ -56,6 +56,8 @@ static class MakeData
                 JToken events = ani["m_listAniEvent"];
                 ani.Remove("m_listAniEvent");
                 AniInfo aniInfo = ani.ToObject<AniInfo>();
+                // The Animator reports a state by the hash of its path on the base layer.
+                aniInfo.m_AniState = UnityEngine.Animator.StringToHash("Base Layer." + aniInfo.m_strAniPlayName);
                 foreach (JObject ev in events ?? new JArray())
                 {
                     AniEventInfo eventInfo = AniInfo.CreateAniEventInfo((string)ev["m_strEventName"]);

@@ -219,6 +219,7 @@ public static class Assets
 		{ typeof(UIMiniGameDartPin), o => Clip(((UIMiniGameDartPin)o).m_Animation, "dartpin") },
 		{ typeof(MapToolUISpawnEditor), o => Each(((MapToolUISpawnEditor)o).m_btnControlToggle, (toggle, i) => toggle.m_EditState = (EditState)(i + 1)) },
 		{ typeof(MapToolManager), o => ((MapToolManager)o).m_objUnit = Enumerable.Repeat(Prefab(typeof(ToolObjectUnit)).GetComponent<ToolObjectUnit>(), 5).ToArray() },
+		{ typeof(ModelControl), o => Controller((ModelControl)o) },
 		{ typeof(ToolCamera), o => ((ToolCamera)o).m_Camera.gameObject.tag = "MainCamera" },
 		{ typeof(HUDManager), o => Each(((HUDManager)o).m_Fonts, (font, i) => font.m_Key = new[] { "name", "Damage", "Heal", "Gold" }[i]) },
 		{ typeof(UITrainingMode), o => Each(((UITrainingMode)o).m_TutorialPhaseInfo, (info, i) => info.m_ePahse = (TutorialPhase)i) },
@@ -231,10 +232,31 @@ public static class Assets
 		list.m_ScrollView.movement = UIScrollView.Movement.Vertical;
 	}
 
-	// Missing art: a blank clip of one second.
+	// Missing art: a blank clip.
 	static void Clip(Animation animation, string strName)
 	{
-		animation.AddClip(new AnimationClip { name = strName, length = 1f }, strName);
+		animation.AddClip(new AnimationClip { name = strName }, strName);
+	}
+
+	// A unit model's Animator controller: a blank clip for each animation of the model's info, named
+	// as the Animator plays it, looping as the info says. A clip that doesn't loop goes back to Idle when
+	// it ends (a death holds); while bCombo is set, an attack goes on to the model's next attack, the
+	// last to the first, as the game chains its combos.
+	static void Controller(ModelControl model)
+	{
+		if (Resources.Load<TextAsset>("Info/Character/" + model.name + "_ModelInfo") == null)
+			return;
+		List<AniInfo> listAni = new CharacterModelInfoManager().GetClientCharacter(model.name).m_listAniInfo;
+		string strIdle = listAni.FirstOrDefault(ani => ani.m_strAniName == "Idle")?.m_strAniPlayName;
+		string[] attacks = listAni.Where(ani => ani.m_strAniName.StartsWith("Attack")).Select(ani => ani.m_strAniPlayName).ToArray();
+		RuntimeAnimatorController controller = new RuntimeAnimatorController
+		{
+			animationClips = listAni.Select(ani => new AnimationClip { name = ani.m_strAniPlayName, isLooping = ani.m_bLoop }).ToArray(),
+		};
+		if (strIdle != null)
+			controller.exits.AddRange(listAni.Where(ani => !ani.m_bLoop && !ani.m_strAniName.StartsWith("Death") && ani.m_strAniName != "DeSpawn").Select(ani => (ani.m_strAniPlayName, (string)null, strIdle)));
+		controller.exits.AddRange(attacks.Select((attack, i) => (attack, "bCombo", attacks[(i + 1) % attacks.Length])));
+		model.GetComponent<Animator>().runtimeAnimatorController = controller;
 	}
 
 	static void Each<T>(T[] array, Action<T, int> set)

@@ -1,7 +1,8 @@
 // The device (the player's part): a typed line is a key pressed for one frame (Escape, W, Delete,
 // F1, Mouse0 ...), text typed into the input field of that name (field=text), or a tap on the handler
 // it names; the screen on top takes them first, as a finger would reach it. What the screen shows is
-// given as text: the open popups, top first, and the goods bar, with the words of their visible labels.
+// given as text: the open popups, top first, a tutorial's lead, and the goods bar, with the words of
+// their visible labels.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -83,15 +84,18 @@ public static class Device
 		return false;
 	}
 
-	// What is on top of the screen, a line each: the open popups, top first, and the goods bar, with
-	// the words of their visible labels; where there are none (the title, the tools), the screen's.
+	// What is on top of the screen, a line each: the open popups, top first, a tutorial's lead that
+	// waits for a tap, and the goods bar, with the words of their visible labels; where there are none
+	// (the title, the tools), the screen's.
 	public static string Screen()
 	{
-		IEnumerable<MonoBehaviour> onTop = Object.FindObjectsOfType<UIPopUp>().Where(popup => popup.IsOpened()).OrderByDescending(popup => popup.GetDepth());
-		onTop = onTop.Concat(Object.FindObjectsOfType<UIMenuGoods>()).ToList();
-		if (!onTop.Any())
+		List<MonoBehaviour> listTop = Object.FindObjectsOfType<UIPopUp>().Where(popup => popup.IsOpened()).OrderByDescending(popup => popup.GetDepth()).ToList<MonoBehaviour>();
+		listTop.AddRange(Object.FindObjectsOfType<UITrainingMode>().Where(training => training.GetActive()));
+		listTop.AddRange(Object.FindObjectsOfType<UITutorialLead>().Where(lead => lead.IsActive()));
+		listTop.AddRange(Object.FindObjectsOfType<UIMenuGoods>());
+		if (listTop.Count == 0)
 			return "[screen] " + Words(Object.FindObjectsOfType<UILabel>());
-		return string.Join("\n", onTop.Select(ui => "[" + ui.GetType().Name + "] " + Words(ui.GetComponentsInChildren<UILabel>())));
+		return string.Join("\n", listTop.Select(ui => "[" + ui.GetType().Name + "] " + Words(ui.GetComponentsInChildren<UILabel>())));
 	}
 
 	static string Words(IEnumerable<UILabel> labels)

@@ -107,10 +107,11 @@ public static class Scenes
 		return component != null && component != target ? component : s_listSceneRoot.Find(root => type.IsInstanceOfType(root));
 	}
 
-	// Actors are spawned at run time, so a reference to one stays empty.
+	// Actors are spawned at run time, and an Animator plays art (a popup's open and close): a
+	// reference to either stays empty.
 	static bool Placeholder(Type type)
 	{
-		return type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !typeof(Unit).IsAssignableFrom(type));
+		return type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !typeof(Unit).IsAssignableFrom(type) && type != typeof(Animator));
 	}
 
 	// The scripts of the blank children being filled: a placeholder holds no copy of itself, so a

@@ -6,6 +6,7 @@ using nonstopCommon.Data;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using Loader = UnityEngine.SceneManagement.SceneManager;
 
 // Jobs 9-14 and 28: the battle modes, started from the loading scene as the game starts them and run
 // by the frame loop, and the rules the battles rest on.
@@ -21,36 +22,38 @@ public class BattleTests
 		return Object.FindObjectOfType<Player>().GetAdventureMode();
 	}
 
-	// A normal attack on a unit (by default the player's), landed as its animation's hit event would
-	// land it (the stand-in engine plays no animation and has no navmesh to walk).
-	static void Hit(Unit target, Unit attacker = null)
+	// The battle fights by itself (the units' AI, and the hits their animations' events land): it runs
+	// until the unit is dead.
+	static void Kill(Unit target)
 	{
-		attacker = attacker ?? Object.FindObjectOfType<Player>();
-		attacker.InitMoveData(target.GetPosition() - Vector3.forward, Vector3.forward);
-		attacker.GetStateManager().StateAttack(target, attacker.GetUnitInfo().GetNormalSkill());
-		attacker.GetSkillManager().OnAttack_Hit(new AniEvent_AttackHit { m_strEffectName = "" });
-		Engine.Frame();
+		for (int i = 0; i < 30 * 300 && !target.IsDead(); i++)
+			Engine.Frame();
+		Assert.True(target.IsDead());
 	}
 
-	static void Kill(Unit target, Unit attacker = null)
+	// Runs the battle until one of the monsters now fighting is dead.
+	static void KillOne(AdventureMode mode)
 	{
-		for (int i = 0; i < 200 && !target.IsDead(); i++)
-			Hit(target, attacker);
-	}
-
-	static Unit NextMonster(AdventureMode mode)
-	{
-		for (int i = 0; i < 300; i++, Engine.Frame())
-			foreach (Unit unit in mode.GetUnitManager().GetMonsters())
-				if (unit.m_bActive && unit.IsReady() && !unit.IsDead())
-					return unit;
-		return null;
+		Unit[] fighting = { };
+		for (int i = 0; i < 30 * 300 && !fighting.Any(unit => unit.IsDead()); i++, Engine.Frame())
+			if (fighting.Length == 0)
+				fighting = mode.GetUnitManager().GetMonsters().Where(unit => unit.m_bActive && unit.IsReady() && !unit.IsDead()).ToArray();
+		Assert.Contains(fighting, unit => unit.IsDead());
 	}
 
 	[Fact]
 	public void SurvivalDay_FromTheCampsiteStart_FightsItsMonstersThenItsBoss_ThenWarpsToTheNextDay()
 	{
-		AdventureMode mode = Enter(info => info.SetSurvivalStageMode(info.GetSurvivalModeLiveDay(), true));
+		// A hero whose attack and HP are enchanted enough to beat the day's boss.
+		AdventureMode mode = Enter(info =>
+		{
+			for (int i = 0; i < 30; i++)
+			{
+				info.AddUnitEnchant(nonstopCommon.CommDefine.MainAbilityType.MAT_Attack);
+				info.AddUnitEnchant(nonstopCommon.CommDefine.MainAbilityType.MAT_HP);
+			}
+			info.SetSurvivalStageMode(info.GetSurvivalModeLiveDay(), true);
+		});
 		PlayerGameInfo player = UnitySingleton<PlayerGameInfo>.Instance;
 		Assert.IsType<SurvivalMode>(mode);
 		Assert.Equal(2001, player.GetCurStageIndex());
@@ -59,7 +62,7 @@ public class BattleTests
 
 		float fExp = player.GetCurExpRate();
 		for (int i = 0; i < player.GetCurSurvivalModeData().m_ClearPoint; i++)
-			Kill(NextMonster(mode));
+			KillOne(mode);
 		Assert.True(player.GetPlayerLevel() > 1 || player.GetCurExpRate() > fExp);
 		Assert.Empty(mode.GetUnitManager().GetBoss());
 
@@ -90,10 +93,12 @@ public class BattleTests
 	{
 		AdventureMode mode = Enter(info => info.SetSurvivalStageMode(1, true));
 		PlayerGameInfo info = UnitySingleton<PlayerGameInfo>.Instance;
+		for (int i = 0; i < info.GetCurSurvivalModeData().m_ClearPoint; i++)
+			KillOne(mode);
 		mode.StartBossBattle();
 		Game.Frames(150);
 		Player player = Object.FindObjectOfType<Player>();
-		Kill(player, mode.GetUnitManager().GetBossFirst());
+		Kill(player);
 		Assert.True(player.IsDead());
 		Game.Frames(30 * 5);
 		var revival = Assert.IsType<UIRevival>(PopUpManager.Instance.GetTopPopUpUI());
@@ -139,15 +144,31 @@ public class BattleTests
 		Assert.IsType<UIBaseReward>(PopUpManager.Instance.GetTopPopUpUI());
 	}
 
+	// The training fights by itself; each of its leads waits for the tap it asks for. Its end saves
+	// the progress and goes on to the campsite.
 	[Fact]
-	public void TrainingStage_IsTheTutorialsTrainingMode()
+	public void TrainingStage_FollowsItsLeadsToItsBoss_AndItsEndSavesTheProgress()
 	{
 		AdventureMode mode = Enter(info => info.SetCurStageIndex(1000));
+		PlayerGameInfo player = UnitySingleton<PlayerGameInfo>.Instance;
 		Assert.IsType<TrainingMode>(mode);
-		Assert.Equal(GameModePhase.GMP_Play, mode.GetGameModePhase());
-		Unit monster = NextMonster(mode);
-		Kill(monster);
-		Assert.True(monster.IsDead());
+		var phase = typeof(TrainingMode).GetField("m_eTrainingPhase", BindingFlags.Instance | BindingFlags.NonPublic);
+		var taps = new Dictionary<TutorialPhase, string>
+		{
+			{ TutorialPhase.TP_Ready, "OnClickTutorialDescription" }, { TutorialPhase.TP_SkillAttack, "OnClickSkill" },
+			{ TutorialPhase.TP_UseHolyBullet, "OnClickHolyBullet" }, { TutorialPhase.TP_Boss, "OnClickBossBattle" }, { TutorialPhase.TP_Done, "OnClickCampsite" },
+		};
+		bool bBoss = false;
+		for (int i = 0; i < 30 * 300 && Loader.GetActiveScene().name != "12_Campsite"; i++, Engine.Frame())
+		{
+			bBoss |= mode.GetUnitManager().GetBoss().Count > 0;
+			if (Object.FindObjectOfType<UITrainingMode>() is UITrainingMode ui && ui.GetActive() && taps.TryGetValue((TutorialPhase)phase.GetValue(mode), out string tap))
+				Device.Type(tap);
+		}
+		Assert.True(bBoss);
+		Assert.Equal("12_Campsite", Loader.GetActiveScene().name);
+		Assert.True(player.GetTutorialCompleted(FirstTutorialPhase.FTP_Training));
+		Assert.True(System.IO.File.Exists(Application.persistentDataPath + GlobalFuntion.strGameDataName));
 	}
 
 	[Fact]
@@ -162,7 +183,7 @@ public class BattleTests
 		Game.Frames(150);
 		Assert.Equal(GameModePhase.GMP_Play, mode.GetGameModePhase());
 		double hp = boss.GetUnitInfo().GetCurHp();
-		Hit(boss);
+		Game.Frames(30 * 10);
 		Assert.True(boss.GetUnitInfo().GetCurHp() < hp);
 	}
 
@@ -171,11 +192,13 @@ public class BattleTests
 	{
 		AdventureMode mode = Enter(info => info.SetCurStageIndex(4001));
 		Assert.IsType<GoldDungeonMode>(mode);
-		Kill(NextMonster(mode));
+		float fStart = Time.time;
+		KillOne(mode);
 		Assert.Equal(GameModePhase.GMP_Play, mode.GetGameModePhase());
-		Game.Frames(30 * (int)NonStopDataManager.GetMethod().GetKeyValue("GoldDungeonPlayTime").m_dValue);
-		Kill(NextMonster(mode));
+		for (int i = 0; i < 30 * 120 && mode.GetGameModePhase() == GameModePhase.GMP_Play; i++)
+			Engine.Frame();
 		Assert.Equal(GameModePhase.GMP_StageClear, mode.GetGameModePhase());
+		Assert.True(Time.time - fStart >= NonStopDataManager.GetMethod().GetKeyValue("GoldDungeonPlayTime").m_dValue);
 	}
 
 	// The next group is drawn from all of the group's links, the last one too.

@@ -246,7 +246,11 @@ public class OnlineTests : IDisposable
 		Back();
 		Assert.Equal("$strKey_UI_Message_Application_Quit_Question".ToLocalize(), Message());
 		Assert.False(Engine.IsQuitting);
-		Assert.Equal(new[] { "[UIMessageBox] Quit | Quit the game? | Yes | No", "[UIMenuGoods] 0 | 0 | 0 | 0.0% | Lv.1" }, Device.Screen().Split('\n'));
+		// Under it, the campsite's first lead for a new player, and the goods bar.
+		string[] screen = Device.Screen().Split('\n');
+		Assert.Equal("[UIMessageBox] Quit | Quit the game? | Yes | No", screen[0]);
+		Assert.StartsWith("[UITutorialLead] Welcome to the campsite!", screen[1]);
+		Assert.Equal("[UIMenuGoods] 0 | 0 | 0 | 0.0% | Lv.1", screen[2]);
 	}
 
 	[Theory]

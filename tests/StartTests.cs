@@ -82,7 +82,7 @@ public class StartTests
 		string log = Game.Logged(() => { Loader.LoadScene("02_Loading_InGame"); Game.Frames(30, 0.1f); });
 		Assert.DoesNotContain("Exception", log);
 		// The pools of the hero, the stage's two monsters and the guardians.
-		Assert.All(new[] { "1", "101", "151", "201", "202" }, n => Assert.NotNull(UnitySingleton<UnitMemPoolManager>.Instance.GetPoolGroup(n)));
+		Assert.All(new[] { "1", "101", "150", "201", "202" }, n => Assert.NotNull(UnitySingleton<UnitMemPoolManager>.Instance.GetPoolGroup(n)));
 		Assert.Equal("Map_Training", Singleton<LevelInfoManager>.Instance.GetLevelInfo().m_strSceneName);
 		Assert.Equal("Map_Training", ActiveScene);
 		Assert.True(Loader.GetSceneByName("03_InGame").isLoaded);

@@ -149,7 +149,7 @@ public class ToolTests : IDisposable
 		// A model (its blank prefab file, listed by the tool) whose info has one animation.
 		var seed = new CharacterInfoForTool();
 		seed.Init("Hero");
-		seed.m_listAniInfo.Add(new AniInfo { m_strAniName = "Attack01", m_strAniPlayName = "Attack01" });
+		seed.m_listAniInfo.Add(new AniInfo { m_strAniName = "Attack01", m_strAniPlayName = "Attack01", m_AniState = Animator.StringToHash("Base Layer.Attack01") });
 		CharacterToolInfoLoadSave.SaveInfo("Hero", seed, null);
 		File.WriteAllText("Assets/_NonStop/Resources/Character/00_Hero/Hero.prefab", "");
 		StartTool("Character Tool");
@@ -158,6 +158,11 @@ public class ToolTests : IDisposable
 		Pick(ui.m_CharacterList, 0);
 		Game.Frames(3);
 		ui.m_AnimationList.SelectItemByIndex(0);
+		// The animation plays on its time line.
+		var line = ui.m_AnimationContorl.m_AnimationTimeEventControl;
+		float fTime = line.GetCurNorValue();
+		Game.Frames(5);
+		Assert.True(line.GetCurNorValue() > fTime);
 		ui.m_AnimationContorl.OnAddEvent();
 		Assert.Equal(13, ui.m_AddEventWindow.GetItemCount());
 		ui.m_AddEventWindow.SelectItemByIndex(5);

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player loop: the live-object registry, lifecycle messages found by
-// reflection, coroutine scheduling and deferred destruction. A host drives it one Frame at a time.
+// reflection, coroutine scheduling, animators stepped on game time, and deferred destruction. A host
+// drives it one Frame at a time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,6 +38,8 @@ namespace UnityEngine
 				}
 			Each("Update");
 			Resume(false);
+			foreach (var animator in s_Objects.ToArray().Where(go => go.activeInHierarchy).SelectMany(go => go.m_Components.OfType<Animator>()))
+				if (animator.enabled) animator.Update(Time.deltaTime);
 			Each("LateUpdate");
 			Each("OnGUI");
 			Resume(true);

@@ -230,32 +230,6 @@ namespace UnityEngine
 		public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
 	}
 
-	public class AnimationClip : Object { public float length { get; set; } }
-
-	// With no controller to run, the animator stays in an empty state.
-	public class Animator : Behaviour
-	{
-		public float speed { get; set; } = 1f;
-		public bool applyRootMotion { get; set; }
-		public AnimatorCullingMode cullingMode { get; set; }
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => default;
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
-		public bool IsInTransition(int layerIndex) => false;
-		public void SetBool(string name, bool value) { }
-		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
-		public void CrossFade(string stateName, float transitionDuration) { }
-		public void Update(float deltaTime) { }
-	}
-	public enum AnimatorCullingMode { AlwaysAnimate }
-	public struct AnimatorStateInfo
-	{
-		public int fullPathHash => 0;
-		public float length => 0f;
-		public bool loop => false;
-		public float normalizedTime => 0f;
-	}
-	public class RuntimeAnimatorController : Object { }
 
 	public struct Keyframe
 	{
