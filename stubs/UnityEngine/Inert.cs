@@ -230,7 +230,6 @@ namespace UnityEngine
 		public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
 	}
 
-
 	public struct Keyframe
 	{
 		public float time, value;
