@@ -24,7 +24,6 @@ public class UIPanel : UIRect
 }
 
 [RequireComponent(typeof(UIPanel))]
-[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
 	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
