@@ -211,7 +211,7 @@ public static class Assets
 	{
 		{ typeof(UIMenuCampsite), o => Each(((UIMenuCampsite)o).m_MenuButton, (button, i) => button.m_eMenuType = (MENU_CAMPSITE_TYPE)i) },
 		{ typeof(UIMenuInGame), o => Each(((UIMenuInGame)o).m_MenuButton, (button, i) => button.m_eMenuType = (MENU_INGAME_TYPE)i) },
-		{ typeof(UIInventory), o => Each(((UIInventory)o).m_Tab, (tab, i) => tab.m_TabButton.m_eInventoryTabType = (UIInventoryTabType)i) },
+		{ typeof(UIInventory), o => Each(((UIInventory)o).m_Tab, (tab, i) => tab.m_TabButton.name = (tab.m_TabButton.m_eInventoryTabType = (UIInventoryTabType)i).ToString()) },
 		{ typeof(UISkillInfo), o => Each(((UISkillInfo)o).m_UISkillEquipItem, (slot, i) => slot.m_nSlotIndex = i) },
 		{ typeof(UIMiniGameSlotLine), o => Reel(((UIMiniGameSlotLine)o).m_list) },
 		{ typeof(UIMiniGameRoulette), o => Clip(((UIMiniGameRoulette)o).m_aniBar, "roulettebarStart") },

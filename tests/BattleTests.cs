@@ -60,14 +60,20 @@ public class BattleTests
 		Assert.Equal(GameModePhase.GMP_Play, mode.GetGameModePhase());
 		int nStageRewards = player.GetCurStageData().m_StageRewardMaxCount;
 
+		// The screen's mode line shows the day's points rising; the boss button shows once they are
+		// reached, and a tap on it calls up the boss and its troops.
 		float fExp = player.GetCurExpRate();
-		for (int i = 0; i < player.GetCurSurvivalModeData().m_ClearPoint; i++)
+		int nClear = player.GetCurSurvivalModeData().m_ClearPoint;
+		Assert.Contains(" | 0/" + nClear + " | ", Device.Screen());
+		Assert.DoesNotContain("m_objBossBtn", Device.Screen());
+		for (int i = 0; i < nClear; i++)
 			KillOne(mode);
 		Assert.True(player.GetPlayerLevel() > 1 || player.GetCurExpRate() > fExp);
 		Assert.Empty(mode.GetUnitManager().GetBoss());
-
-		// The day's points reached, the boss button calls up the boss and its troops.
-		mode.StartBossBattle();
+		Game.Frames(1);
+		Assert.Contains(" | " + nClear + "/" + nClear + " | ", Device.Screen());
+		Assert.Contains(" | m_objBossBtn", Device.Screen());
+		Assert.Null(Device.Type("StartBossBattle BossBtn"));
 		Unit boss = Assert.Single(mode.GetUnitManager().GetBoss());
 		Assert.Equal(GameModePhase.GMP_BossSpawn, mode.GetGameModePhase());
 		Game.Frames(150);

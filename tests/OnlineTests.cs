@@ -203,15 +203,16 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void SoundAndLanguageAreChangedFromTheOptions()
 	{
+		// Tapped by their words: the first Off is the music's.
 		var option = OpenOption();
-		Item<UIOptionRadioButton>(option, OptionType.OT_BackgroundSound).m_radioOff.OnClickOnButton();
+		Assert.Null(Device.Type("OnClickOnButton Off"));
 		Assert.False(OptionManager.GetBGMSound());
+		Assert.True(Item<UIOptionRadioButton>(option, OptionType.OT_EffectSound).m_radioOn.GetOn());
 		try
 		{
-			Click(option, OptionType.OT_LangurageChange);
-			var select = Top<UIOptionSelectLanguage>();
-			select.m_tranSelect.GetComponentsInChildren<UIRadioButton>()[1].OnClickOnButton();	// 한국어
-			select.Close();
+			Assert.Null(Device.Type("OnClickButton Select"));
+			Assert.Null(Device.Type("OnClickOnButton 한국어"));
+			Assert.Null(Device.Type("Close"));
 			Game.Frames(30);
 
 			Assert.Equal(rtDataEnum.TABLE.LanguageKorean, NonStopDataManager.GetLanguage());
@@ -231,7 +232,8 @@ public class OnlineTests : IDisposable
 		Game.Frames(1);
 	}
 
-	// What the host shows after each line: the popups, top first, and the goods bar, with their words.
+	// What the host shows after each line: the popups, top first, the leads, the mode's screen and the
+	// goods bar, with their words.
 	[Fact]
 	public void BackKeyClosesTheTopPopupThenAsksToQuit_AndTheScreenShowsIt()
 	{
@@ -246,11 +248,13 @@ public class OnlineTests : IDisposable
 		Back();
 		Assert.Equal("$strKey_UI_Message_Application_Quit_Question".ToLocalize(), Message());
 		Assert.False(Engine.IsQuitting);
-		// Under it, the campsite's first lead for a new player, and the goods bar.
+		// Under it, the campsite's first lead for a new player, the campsite's own screen, and the
+		// goods bar.
 		string[] screen = Device.Screen().Split('\n');
 		Assert.Equal("[UIMessageBox] Quit | Quit the game? | Yes | No", screen[0]);
 		Assert.StartsWith("[UITutorialLead] Welcome to the campsite!", screen[1]);
-		Assert.Equal("[UIMenuGoods] 0 | 0 | 0 | 0.0% | Lv.1", screen[2]);
+		Assert.StartsWith("[UICampsiteMode] Day 1 | Guardians | Inventory | Campsite | Skills | Artifacts", screen[2]);
+		Assert.Equal("[UIMenuGoods] 0 | 0 | 0 | 0.0% | Lv.1", screen[3]);
 	}
 
 	[Theory]

@@ -77,6 +77,13 @@ public class ProgressionTests
 		PlayerGameInfo info = Game.NewPlayer();
 		PlayerUnitInfo hero = Campsite();
 		ItemInfo helmet = Contents.AddItem(Item(4201));
+		// The inventory's helmet tab, tapped by its name, lists the helmets; the second, by its words,
+		// opens in the detail popup.
+		Device.Type("OpenInventory");
+		Assert.Null(Device.Type("OnClickTab HELMET"));
+		Assert.Contains("Leather Cap | 1/2 | ", Device.Screen());
+		Assert.Null(Device.Type("OnClickShowDetailInfo Iron Helm"));
+		Assert.StartsWith("[UIInventoryDetailInfo] Lv.1 | Iron Helm | 1/2", Device.Screen());
 		Contents.OnItemEquipUnEquip(hero, helmet, true);
 		Assert.Same(helmet, hero.GetEquipItem(EQUIP_DETAIL_TYPE.EDT_HELMET));
 		Assert.False(info.GetItem(4101).GetEquiped());
@@ -185,7 +192,12 @@ public class ProgressionTests
 		foreach (QuestInfo challenge in challenges)
 			for (int i = 0; i < challenge.GetQuestTargetConditonCount(); i++) Quests.SetQuestFullFill(1, 0, challenge.GetQuestType());
 		Assert.All(challenges, c => Assert.True(c.IsDone()));
-		foreach (QuestInfo challenge in challenges) Contents.OnChallengeReward(challenge);
+		// Each reward is taken on the challenge screen by its row's words: the second row's first.
+		Device.Type("OpenChallenge");
+		Assert.Null(Device.Type("OnClickReward " + challenges[1].GetQuestName()));
+		Assert.Equal(new[] { false, true, false }, challenges.Select(c => c.IsGetedReward()));
+		foreach (QuestInfo challenge in new[] { challenges[0], challenges[2] })
+			Assert.Null(Device.Type("OnClickReward " + challenge.GetQuestName()));
 		Assert.Equal(3, info.GetCurChallengeSucess5Count());
 
 		PlayerGameInfo next = Game.Start(dir);

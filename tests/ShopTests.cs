@@ -85,18 +85,17 @@ public class ShopTests : IDisposable
 		Game.Load("02_Loading_InGame");
 		Game.Frames(90);
 		Contents.UpdateAddGem(40);
-		var shop = UnitySingleton<ShopManager>.Instance;
 		var (potions, bullets) = (info.GetPotionItem().GetItemCount(), info.GetHolyBulletItem().GetItemCount());
 
-		Contents.OnShopItemFastBuy(shop.GetShopDataForFastBuy(GAMEITEM_TYPE.GAT_POTION));
-		Contents.OnShopItemFastBuy(shop.GetShopDataForFastBuy(GAMEITEM_TYPE.GAT_HOLYBULLET));
+		// The item window's buy buttons, lit on the next frame, tapped by their words.
+		Game.Frames(1);
+		Assert.Null(Device.Type("OnClickBuy Potion"));
+		Assert.Null(Device.Type("OnClickBuy Holy Bullet"));
 		Assert.Equal((potions + 1, bullets + 1, 20d), (info.GetPotionItem().GetItemCount(), info.GetHolyBulletItem().GetItemCount(), info.GetGem()));
 
 		// The battle's item window's exchange button: the base value plus the gold held and earned,
 		// in whole hundreds.
-		var exchange = Object.FindObjectOfType<UIItemWindow>().m_UIItemGoldExchange;
-		Game.Frames(1);
-		exchange.OnClickBuy();
+		Assert.Null(Device.Type("OnClickBuy Gold Exchange"));
 		Assert.Equal((1000d, 0d, 1), (info.GetGold(), info.GetGem(), info.GetGoldExchangeCount()));
 	}
 
@@ -154,9 +153,10 @@ public class ShopTests : IDisposable
 		return Popup<UIMiniGame>(UI_ID.UI_MINIGAME);
 	}
 
-	static T Play<T>(UIMiniGame hub, int row) where T : UIMiniGameBase
+	// A game of the hub's list, opened as the player taps it: by its name.
+	static T Play<T>(UIMiniGame hub, string name) where T : UIMiniGameBase
 	{
-		hub.OnClickMiniGame(MiniGame(row));
+		Assert.Null(Device.Type("OnClickPlay " + name));
 		Game.Frames(10);
 		return (T)hub.m_CurMiniGame;
 	}
@@ -178,7 +178,7 @@ public class ShopTests : IDisposable
 	public void Roulette_BetTwice_PaysTwiceTheCost_AndWinsARowTwice()
 	{
 		var info = Game.NewPlayer();
-		var roulette = Play<UIMiniGameRoulette>(MiniGames(100), 1);
+		var roulette = Play<UIMiniGameRoulette>(MiniGames(100), "Roulette");
 
 		roulette.OnClickBattingUp();
 		roulette.OnClickStart();
@@ -194,7 +194,7 @@ public class ShopTests : IDisposable
 	public void Slot_OneLine_PaysTheCost_AndAWinIsARowsReward()
 	{
 		var info = Game.NewPlayer();
-		var slot = Play<UIMiniGameSlot>(MiniGames(100), 2);
+		var slot = Play<UIMiniGameSlot>(MiniGames(100), "Slots");
 
 		slot.OnClickStart();
 		Assert.Equal(95, info.GetMedal());
@@ -210,7 +210,7 @@ public class ShopTests : IDisposable
 	public void CardGame_BetTwice_PaysTwiceTheCost_AndWinsTheOpenedCardsGoldTwice()
 	{
 		var info = Game.NewPlayer();
-		var card = Play<UIMiniGameCard>(MiniGames(100), 3);
+		var card = Play<UIMiniGameCard>(MiniGames(100), "Card Game");
 		Game.Frames(150);
 
 		card.OnClickBattingUp();
@@ -241,7 +241,7 @@ public class ShopTests : IDisposable
 	public void Darts_Start_SetsTenTargetsOnASpinningBoard()
 	{
 		Game.NewPlayer();
-		var dart = Play<UIMiniGameDart>(MiniGames(100), 4);
+		var dart = Play<UIMiniGameDart>(MiniGames(100), "Darts");
 
 		dart.OnClickStart();
 		Game.Frames(30);
@@ -259,17 +259,19 @@ public class ShopTests : IDisposable
 	{
 		var info = Game.NewPlayer();
 		var hub = MiniGames(5);
-		var roulette = Play<UIMiniGameRoulette>(hub, 1);
+		var roulette = Play<UIMiniGameRoulette>(hub, "Roulette");
 		roulette.OnClickBattingUp();
 		Assert.Equal("x1", roulette.m_labelBetting.text);
 
 		// A message says that the medals are short.
 		roulette.OnClickStart();
 		Assert.IsAssignableFrom<UIMessage>(PopUpManager.Instance.GetTopPopUpUI());
-		var card = Play<UIMiniGameCard>(hub, 3);
+		Device.Type("OnClickMiniGameClose");
+		var card = Play<UIMiniGameCard>(hub, "Card Game");
 		Game.Frames(150);
 		card.OnClickStart();
-		Play<UIMiniGameDart>(hub, 4).OnClickStart();
+		Device.Type("OnClickMiniGameClose");
+		Play<UIMiniGameDart>(hub, "Darts").OnClickStart();
 
 		Assert.Equal(5, info.GetMedal());
 		Assert.False(roulette.IsGamePlaying() || card.IsGamePlaying());

@@ -40,31 +40,32 @@ public class ToolTests : IDisposable
 		Directory.Delete(m_Dir, true);
 	}
 
-	static void Pick(UIListBase list, int index)
+	// A line typed as the host takes it: each must find what it acts on.
+	static void Type(string line)
 	{
-		list.SelectItemByIndex(index);
-		list.SelectItem();
+		Assert.Null(Device.Type(line));
+		Game.Frames(1);
 	}
 
 	// A level on map Map_T made through the level list (the tool scene reloads with the map), with
-	// group 1 and its first spawn.
+	// a new group 1 and its first spawn, the list's first unit.
 	static MapToolUIManager NewLevel(string name)
 	{
-		var ui = Object.FindObjectOfType<MapToolManager>().m_ToolUIManager;
-		ui.m_LevelList.m_NewLevel.m_inputNewLevel.value = name;
-		ui.m_LevelList.m_NewLevel.m_inputSelectMap.value = "Map_T.unity";
-		ui.m_LevelList.OnNewLevelOK();
+		Type("OpenNewLevel");
+		Type("m_inputNewLevel=" + name);
+		Type("m_inputSelectMap=Map_T.unity");
+		Type("OnNewLevelOK");
 		Game.Frames(3);
-		ui = Object.FindObjectOfType<MapToolManager>().m_ToolUIManager;
-		Pick(ui.m_SpawnEditor.m_GroupIndexList, 0);
-		AddSpawn(ui, 0);
-		return ui;
+		Type("OnDoubleClick Add");
+		AddSpawn(1);
+		return Object.FindObjectOfType<MapToolManager>().m_ToolUIManager;
 	}
 
-	static void AddSpawn(MapToolUIManager ui, int unitItem)
+	// The unit chosen by its number in the add-spawn list.
+	static void AddSpawn(int unit)
 	{
-		ui.m_SpawnEditor.OpenAddSpawn();
-		Pick(ui.m_SpawnEditor.m_AddSwapwnWindow, unitItem);
+		Type("OpenAddSpawn");
+		Type("OnDoubleClick " + unit);
 	}
 
 	static Vector3[] Positions(StageLevelInfo info) => info.m_listSpawnGroup.SelectMany(g => g.m_listSpawn).Select(s => s.m_vPos).ToArray();
@@ -74,14 +75,14 @@ public class ToolTests : IDisposable
 	{
 		StartTool("Map Tool");
 		var ui = NewLevel("Stage_T");
-		AddSpawn(ui, 2);
+		AddSpawn(3);
 		// A finished drag writes the unit's new place this way (the drag itself needs ground hits).
 		Object.FindObjectOfType<LevelInfoToolManager>().SetSpawnPosition(102, new Vector3(4f, 0f, 2f));
-		ui.m_LevelList.OnSaveLevel();
+		Type("OnSaveLevel");
 		Assert.True(File.Exists("Assets/_Tool/ToolResource/Info/LevelDesign/Stage_T.xml"));
 
 		Object.FindObjectOfType<LevelInfoToolManager>().NewStageLevelInfo();
-		Pick(ui.m_LevelList, 0);
+		Type("OnDoubleClick Stage_T.xml");
 		var reopened = Singleton<LevelInfoManager>.Instance.GetLevelInfo();
 		Assert.Equal("Map_T", reopened.m_strSceneName);
 		Assert.Equal(new[] { 101, 102 }, reopened.GetSpawnGroup(1).m_listSpawn.Select(s => s.m_nIndex));
@@ -89,7 +90,8 @@ public class ToolTests : IDisposable
 		Assert.Equal(new[] { Vector3.zero, new Vector3(4f, 0f, 2f) }, Positions(reopened));
 
 		// A second new level on the same map is listed and selected, so saving it leaves Stage_T be.
-		NewLevel("Stage_U").m_LevelList.OnSaveLevel();
+		NewLevel("Stage_U");
+		Type("OnSaveLevel");
 
 		Singleton<LevelInfoManager>.Instance.ChangeLevelInfo("Stage_T.xml");
 		var game = Singleton<LevelInfoManager>.Instance.GetLevelInfo();
@@ -103,7 +105,7 @@ public class ToolTests : IDisposable
 	{
 		StartTool("Map Tool");
 		var ui = NewLevel("Stage_W");
-		AddSpawn(ui, 1);
+		AddSpawn(2);
 		Spawn[] spawns = Singleton<LevelInfoManager>.Instance.GetLevelInfo().GetSpawnGroup(1).m_listSpawn.ToArray();
 		Assert.Null(Device.Type("m_inputScale=2"));
 		Device.Type("ChangeUnitScale");
@@ -155,26 +157,26 @@ public class ToolTests : IDisposable
 		StartTool("Character Tool");
 
 		var ui = Object.FindObjectOfType<CharacterToolManager>().m_ToolUIManager;
-		Pick(ui.m_CharacterList, 0);
+		Type("OnDoubleClick Hero.prefab");
 		Game.Frames(3);
-		ui.m_AnimationList.SelectItemByIndex(0);
+		Type("OnDoubleClick Attack01");
 		// The animation plays on its time line.
 		var line = ui.m_AnimationContorl.m_AnimationTimeEventControl;
 		float fTime = line.GetCurNorValue();
 		Game.Frames(5);
 		Assert.True(line.GetCurNorValue() > fTime);
-		ui.m_AnimationContorl.OnAddEvent();
+		Type("OnAddEvent");
 		Assert.Equal(13, ui.m_AddEventWindow.GetItemCount());
-		ui.m_AddEventWindow.SelectItemByIndex(5);
-		ui.m_AddEventWindow.OnClickNext();
-		var viewer = ui.m_AddEventWindow.GetComponentInChildren<CharacterToolUIEventViewer>();
-		viewer.m_ScrollViewItems.GetComponentInChildren<CharacterToolUIEventValueItem>().m_EventValue.value = "sfx_hit";
-		viewer.OnClickOK();
+		Type("OnClick OnEvent_SoundPlay");
+		Type("OnClickNext");
+		Type("m_EventValue=sfx_hit");
+		// The value's row shows its name; the viewer's OK under it takes the value.
+		Type("OnClickOK 사운드 이름");
 		Game.Frames(3);
 
-		Pick(ui.m_CharacterList, 0);
+		Type("OnDoubleClick Hero.prefab");
 		Game.Frames(3);
-		ui.m_AnimationList.SelectItemByIndex(0);
+		Type("OnClick Attack01");
 		var toolEvent = (AniEvent_String)Assert.Single(ui.m_AnimationContorl.GetCurAniInfo().m_listAniEvent);
 		Assert.Equal(("OnEvent_SoundPlay", "sfx_hit"), (toolEvent.m_strEventName, toolEvent.m_strValue));
 

@@ -66,11 +66,13 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
 			Engine.Subtree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.m_Components.OfType<T>()).ToArray();
-		public T GetComponentInParent<T>()
+		public T[] GetComponents<T>() => m_Components.OfType<T>().ToArray();
+		public T GetComponentInParent<T>() => GetComponentInParent(typeof(T)) is T c ? c : default;
+		public Component GetComponentInParent(Type type)
 		{
 			for (var t = m_Transform; t is not null; t = t.m_Parent)
-				if (t.m_GameObject.activeInHierarchy && t.m_GameObject.GetComponent<T>() is T c) return c;
-			return default;
+				if (t.m_GameObject.activeInHierarchy && t.m_GameObject.GetComponent(type) is Component c) return c;
+			return null;
 		}
 
 		public static GameObject Find(string name) => Engine.s_Objects.FirstOrDefault(g => g.m_Name == name && g.activeInHierarchy);

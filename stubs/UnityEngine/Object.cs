@@ -171,7 +171,9 @@ namespace UnityEngine
 		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
+		public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
 		public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
+		public Component GetComponentInParent(Type type) => m_GameObject.GetComponentInParent(type);
 	}
 
 	public class Behaviour : Component
