@@ -206,13 +206,15 @@ public static class Assets
 		{ (typeof(UIMiniGame), "m_MiniGame"), new[] { typeof(UIMiniGameRoulette), typeof(UIMiniGameSlot), typeof(UIMiniGameCard), typeof(UIMiniGameDart) } },
 	};
 
-	// What a prefab sets in its scripts beyond references, by the script: which element is which.
+	// What a prefab sets in its scripts beyond references, by the script: which element is which, and
+	// a page's rows where the code lays its items out by them.
 	static readonly Dictionary<Type, Action<object>> s_dicWire = new Dictionary<Type, Action<object>>
 	{
 		{ typeof(UIMenuCampsite), o => Each(((UIMenuCampsite)o).m_MenuButton, (button, i) => button.m_eMenuType = (MENU_CAMPSITE_TYPE)i) },
 		{ typeof(UIMenuInGame), o => Each(((UIMenuInGame)o).m_MenuButton, (button, i) => button.m_eMenuType = (MENU_INGAME_TYPE)i) },
 		{ typeof(UIInventory), o => Each(((UIInventory)o).m_Tab, (tab, i) => tab.m_TabButton.name = (tab.m_TabButton.m_eInventoryTabType = (UIInventoryTabType)i).ToString()) },
 		{ typeof(UISkillInfo), o => Each(((UISkillInfo)o).m_UISkillEquipItem, (slot, i) => slot.m_nSlotIndex = i) },
+		{ typeof(UIGuardianList), o => ((UIGuardianList)o).m_nVerticalCount = 1 },
 		{ typeof(UIMiniGameSlotLine), o => Reel(((UIMiniGameSlotLine)o).m_list) },
 		{ typeof(UIMiniGameRoulette), o => Clip(((UIMiniGameRoulette)o).m_aniBar, "roulettebarStart") },
 		{ typeof(UICardItem), o => Clip(((UICardItem)o).m_aniCardOpen, "gachacard_rot") },

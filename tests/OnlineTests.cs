@@ -219,6 +219,7 @@ public class OnlineTests : IDisposable
 			Assert.Equal(rtDataEnum.TABLE.LanguageKorean, LanguageCode.GetToTable());
 			Assert.Equal("옵션", option.m_labelLocalize[0].text);
 			Assert.Equal("언어", Item<UIOptionButton>(option, OptionType.OT_LangurageChange).m_labelOptionItemName.text);
+			Assert.Equal("배경음악", Item<UIOptionRadioButton>(option, OptionType.OT_BackgroundSound).m_labelOptionItemName.text);
 		}
 		finally
 		{

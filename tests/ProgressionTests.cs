@@ -114,9 +114,16 @@ public class ProgressionTests
 		ItemInfo composed = Contents.OnStartEquipCompose(Enumerable.Repeat(helmet, 3).ToList());
 		Assert.Equal((EQUIP_GRADE.EG_HIGH, 0d, 0d), (composed.GetEquipGrade(), helmet.GetItemCount(), info.GetGem()));
 
-		Contents.OnItemSellDone(new[] { composed }.ToList());
+		// Sold from the inventory: picked in its kind's tab by its name, then the sell button.
+		string name = NonStopDataManager.ToLocalize(composed.GetItemName());
+		Device.Type("OpenInventory");
+		Assert.Null(Device.Type("OnClickTab " + composed.GetEquipDeatilType().ToString().Substring(4)));
+		Assert.Null(Device.Type("OnClick " + name));
+		Assert.Null(Device.Type("OnClickItemSell"));
 		Assert.Null(info.GetItem(composed.GetItemIndex()));
 		Assert.Equal(150, info.GetGold());
+		Game.Frames(30);
+		Assert.EndsWith("[UIMenuGoods] 0 | 0 | 150 | 0.0% | Lv.1", Device.Screen());
 
 		Contents.UpdateAddMedal(30);
 		ItemInfo made = Contents.OnSmithyItemMake((rtDataSmithy)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.Smithy, 6201));
@@ -156,6 +163,13 @@ public class ProgressionTests
 		info.SelectGuardian(2001);
 		info.SelectGuardian(2001);
 		Assert.Equal(201, Assert.Single(info.GetSelectGuardians()).GetGuardianIndex());
+
+		// The campsite's guardian page lists every guardian (named after it); a pick shows it.
+		Campsite();
+		Device.Type("OpenGuardian");
+		Assert.Contains("Artifacts | 201 | 202 | Lv.1", Device.Screen());
+		Assert.Null(Device.Type("OnClick Fairy"));
+		Assert.Contains("Artifacts | 201 | 202 | 202 | Fairy | Lv.1", Device.Screen());
 	}
 
 	[Fact]

@@ -51,7 +51,11 @@ public class ShopTests : IDisposable
 		var gems = Shop(9400);
 		var store = UnitySingleton<InAppPurchaserManager>.Instance;
 
-		Contents.OnShopItemBuy(gems, 0);
+		// The shop lists the store's gem packs at the store's price; one is bought from its detail.
+		Device.Type("OpenShop");
+		Assert.Contains("Gems | x100 | 0.99 | $ | 0.99 | Lv. 1 | 9400 | x550 | 0.99 | $ | 0.99 | Lv. 1 | 9401", Device.Screen());
+		Assert.Null(Device.Type("OnClickBuyItem 9400"));
+		Assert.Null(Device.Type("OnClickBuyItem Purchase"));
 		var block = Popup<UIScreenBlock>(UI_ID.UI_SCREEN_BLOCK);
 		Assert.True(block.IsOpened() && store.IsInAppPurchaserProcess());
 		Engine.Frame();

@@ -157,8 +157,8 @@ public class ToolTests : IDisposable
 		StartTool("Character Tool");
 
 		var ui = Object.FindObjectOfType<CharacterToolManager>().m_ToolUIManager;
-		Type("OnDoubleClick Hero.prefab");
-		Game.Frames(3);
+		// The model's Animator starts in its first state, whose events the tool finds.
+		Assert.DoesNotContain("not found", Game.Logged(() => { Type("OnDoubleClick Hero.prefab"); Game.Frames(3); }));
 		Type("OnDoubleClick Attack01");
 		// The animation plays on its time line.
 		var line = ui.m_AnimationContorl.m_AnimationTimeEventControl;

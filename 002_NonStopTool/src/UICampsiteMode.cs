@@ -87,7 +87,8 @@ public class UICampsiteMode : UIMode
         SetSurvivalLevel();
 
         m_UIGuardian.Init(null);
-        m_UIInventory.Init(new NonStopEventListenerItemInfoParam(OnItemEnchantStart), new NonStopEventListenerItemInfoParam(OnItemOptionChangeDone), new NonStopEventListenerItemInfoAndBoolParam(OnItemEquipUnEquip), new NonStopEventListenerCheckGoods(UnitySingleton<ContentsManager>.Instance.OnCheckGoods), new NonStopEventListener(OnUpdateExclamationEquipItemIcon), new NonStopEventListenerMainAbilityTypeDoubleParam(OnFixedUnitEnchantStart));
+        m_UIGuardian.SetInfo(UnitySingleton<PlayerGameInfo>.Instance, m_getPlayerUnitInfo);
+        m_UIInventory.Init(new NonStopEventListenerItemInfoParam(OnItemEnchantStart), new NonStopEventListenerItemInfoParam(OnItemOptionChangeDone), new NonStopEventListenerItemInfoAndBoolParam(OnItemEquipUnEquip), new NonStopEventListenerCheckGoods(UnitySingleton<ContentsManager>.Instance.OnCheckGoods), new NonStopEventListener(OnUpdateExclamationEquipItemIcon), new NonStopEventListenerMainAbilityTypeDoubleParam(OnFixedUnitEnchantStart), new NonStopEventListenerItemInfoParam(OnItemSell));
         m_UIInventory.SetInfo(UnitySingleton<PlayerGameInfo>.Instance, m_getPlayerUnitInfo);
 
         m_UISkillInfo.Init(new NonStopEventListenerIntIntParam(OnSkillEquip), new NonStopEventListenerIntParam(OnSkillUnEquip), new NonStopEventListenerIntIntParam(OnChangeRune), new NonStopEventListenerIntIntParam(OnLearnSkillRune), new NonStopEventListenerCheckGoods(UnitySingleton<ContentsManager>.Instance.OnCheckGoods));
@@ -309,6 +310,10 @@ public class UICampsiteMode : UIMode
         UnitySingleton<ContentsManager>.Instance.OnItemOptionChangeDone(m_getPlayerUnitInfo, itemInfo);
         m_UIInventory.RefreshItemInfo(false);
     }
+    private void OnItemSell(ItemInfo itemInfo)
+    {
+        UnitySingleton<ContentsManager>.Instance.OnItemSellDone(new List<ItemInfo> { itemInfo });
+    }
 
     private void OnSkillEquip(int nSkillIndex, int nSlotIndex)
     {
@@ -353,6 +358,7 @@ public class UICampsiteMode : UIMode
     }
     private void OnUpdateItemInfo()
     {
+        m_UIGuardian.RefreshInfo();
         m_UIInventory.RefreshItemInfo(true);
         m_UIArtifactInfo.RefreshInfo();
     }

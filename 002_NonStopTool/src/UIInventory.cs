@@ -20,6 +20,7 @@ public class UIInventory : MonoBehaviour {
 	public Camera m_cameraEffect;
 	public UIInventoryTabWindow[] m_Tab;
 	UIInventoryTab m_SelectTab = null;
+	ItemInfo m_SelectItemInfo = null;
 	public UIInventoryItemList m_InventoryItemList;
 
 	public GameObject m_objInventory;
@@ -28,6 +29,7 @@ public class UIInventory : MonoBehaviour {
 	NonStopEventListenerItemInfoParam OnItemEnchantStartEvent = null;
 	NonStopEventListenerItemInfoParam OnItemOptionChangeDoneEvent = null;
 	NonStopEventListenerItemInfoAndBoolParam OnItemEquipUnEquipEvent = null;
+	NonStopEventListenerItemInfoParam OnItemSellEvent = null;
 	NonStopEventListenerCheckGoods OnCheckGoodsEvent = null;
 	NonStopEventListener OnUpdateExclamationEquipItemEvent = null;
 
@@ -52,11 +54,12 @@ public class UIInventory : MonoBehaviour {
 
 	//#region Init
 	
-	public void Init(NonStopEventListenerItemInfoParam itemEnchantStartEvent, NonStopEventListenerItemInfoParam itemOptionChangeDoneEvent, NonStopEventListenerItemInfoAndBoolParam itemEquipUnEquipEvent, NonStopEventListenerCheckGoods checkGoodsEvent, NonStopEventListener updateExclamationEquipItemEvent, NonStopEventListenerMainAbilityTypeDoubleParam fixedEnchantEvent)
+	public void Init(NonStopEventListenerItemInfoParam itemEnchantStartEvent, NonStopEventListenerItemInfoParam itemOptionChangeDoneEvent, NonStopEventListenerItemInfoAndBoolParam itemEquipUnEquipEvent, NonStopEventListenerCheckGoods checkGoodsEvent, NonStopEventListener updateExclamationEquipItemEvent, NonStopEventListenerMainAbilityTypeDoubleParam fixedEnchantEvent, NonStopEventListenerItemInfoParam itemSellEvent)
 	{
 		OnItemEnchantStartEvent = itemEnchantStartEvent;
 		OnItemOptionChangeDoneEvent = itemOptionChangeDoneEvent;
 		OnItemEquipUnEquipEvent = itemEquipUnEquipEvent;
+		OnItemSellEvent = itemSellEvent;
 
 		OnCheckGoodsEvent = checkGoodsEvent;
 
@@ -296,6 +299,9 @@ public class UIInventory : MonoBehaviour {
 
 	public void OnClickItemSell()
 	{
+		if(m_SelectItemInfo != null && OnItemSellEvent != null){
+			OnItemSellEvent(m_SelectItemInfo);
+		}
 	}
 
 	/// <summary>
@@ -469,6 +475,7 @@ public class UIInventory : MonoBehaviour {
 		if(item != null){
 			selectItemInfo = item.GetItemInfo();
 		}
+		m_SelectItemInfo = selectItemInfo;
 		m_HeroEquip.SetCompareAbilityItem(selectItemInfo);
 	}
 }

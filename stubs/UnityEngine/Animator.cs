@@ -1,9 +1,9 @@
 // Stand-in for the Unity engine's Animator: it plays the states of its controller's clips, which are
 // missing art (blank clips of a placeholder length). A state's normalizedTime runs on with game time
 // times speed over its clip's length; Play makes a state current from a time, CrossFade makes it the
-// next one for the fade's seconds and then the current one. When a clip that doesn't loop ends, the
-// state goes on by the controller's exits: to the one whose bool parameter is set, else to the plain one
-// (with none, it holds at its end).
+// next one for the fade's seconds and then the current one; a controller starts in its first state.
+// When a clip that doesn't loop ends, the state goes on by the controller's exits: to the one whose
+// bool parameter is set, else to the plain one (with none, it holds at its end).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,7 +47,19 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 		public bool applyRootMotion { get; set; }
 		public AnimatorCullingMode cullingMode { get; set; }
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		RuntimeAnimatorController m_Controller;
+
+		// A controller set starts in its default state, its first clip's, as Unity's enters it.
+		public RuntimeAnimatorController runtimeAnimatorController
+		{
+			get => m_Controller;
+			set
+			{
+				m_Controller = value;
+				m_Current = State(value?.animationClips.FirstOrDefault()?.name, 0f);
+				m_Next = default;
+			}
+		}
 
 		// A stable 32-bit hash of the name (FNV-1a).
 		public static int StringToHash(string name)

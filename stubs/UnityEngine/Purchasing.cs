@@ -1,5 +1,6 @@
-// Stands in for Unity IAP: the store answers unpaid. It initializes with the declared products, every
-// purchase fails (PaymentDeclined) on a later frame and the receipt validator never accepts.
+// Stands in for Unity IAP: the store answers unpaid. It initializes with the declared products, each
+// priced at one plain test price, USD 0.99 ("$0.99"); every purchase fails (PaymentDeclined) on a later
+// frame and the receipt validator never accepts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -61,12 +62,12 @@ namespace UnityEngine.Purchasing
 		}
 	}
 
-	// The store's prices can't be fetched, so the metadata is empty.
+	// The store's prices can't be fetched: every product has the test price.
 	public class ProductMetadata
 	{
-		public string isoCurrencyCode { get { return string.Empty; } }
-		public decimal localizedPrice { get { return 0m; } }
-		public string localizedPriceString { get { return string.Empty; } }
+		public string isoCurrencyCode { get { return "USD"; } }
+		public decimal localizedPrice { get { return 0.99m; } }
+		public string localizedPriceString { get { return "$0.99"; } }
 	}
 
 	public class Product
