@@ -224,6 +224,8 @@ public static class Assets
 		{ typeof(ModelControl), o => Controller((ModelControl)o) },
 		{ typeof(ToolCamera), o => ((ToolCamera)o).m_Camera.gameObject.tag = "MainCamera" },
 		{ typeof(HUDManager), o => Each(((HUDManager)o).m_Fonts, (font, i) => font.m_Key = new[] { "name", "Damage", "Heal", "Gold" }[i]) },
+		{ typeof(animation), o => Clips(((animation)o).GetComponent<Animation>(), "Hero_01_attack_ALL", "aim 1", "run 1", "fallBackward 1") },
+		{ typeof(StopCAM), o => Clips(((StopCAM)o).camAnim, "Camera")["Camera"].wrapMode = WrapMode.Loop },
 		{ typeof(UITrainingMode), o => Each(((UITrainingMode)o).m_TutorialPhaseInfo, (info, i) => info.m_ePahse = (TutorialPhase)i) },
 	};
 
@@ -238,6 +240,17 @@ public static class Assets
 	static void Clip(Animation animation, string strName)
 	{
 		animation.AddClip(new AnimationClip { name = strName }, strName);
+	}
+
+	// A legacy animation's blank clips, the first its default, playing from the start (the sample
+	// scene's hero and camera).
+	static Animation Clips(Animation animation, params string[] names)
+	{
+		foreach (string strName in names)
+			Clip(animation, strName);
+		animation.clip = animation.GetClip(names[0]);
+		animation.Play();
+		return animation;
 	}
 
 	// A unit model's Animator controller: a blank clip for each animation of the model's info, named
@@ -316,10 +329,11 @@ public static class Assets
 		return Prefab(type.Name, type.Name, new[] { type });
 	}
 
-	// The placeholder that a field of a script references, or null where the table names none.
+	// The placeholder that a field of a script references, or null where the table names none (the
+	// sample GUI's effects are all blank prefabs).
 	public static GameObject Referenced(Type type, string strField)
 	{
-		Type[] types = Find(s_dicPrefabField, type, strField);
+		Type[] types = Find(s_dicPrefabField, type, strField) ?? (type == typeof(SampleSceneGUI_1) ? new Type[0] : null);
 		return types == null ? null : Prefab(type.Name + "." + strField, strField, types);
 	}
 

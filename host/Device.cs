@@ -1,5 +1,5 @@
 // The device (the player's part): a typed line is a key pressed for one frame (Escape, W, Delete,
-// F1, Mouse0 ...), text typed into the input field of that name (field=text), a tap on the handler
+// F1, Mouse0 ...; Mouse0 x y clicks at that screen point), text typed into the input field of that name (field=text), a tap on the handler
 // it names, or a tap on what shows the words after the handler's name (Handler words); the screen on
 // top takes them first, as a finger would reach it. What the screen shows is given as text: the open
 // popups, top first, a tutorial's lead, the game mode's UI and the goods bar, with the words of
@@ -23,8 +23,12 @@ public static class Device
 		KeyCode key;
 		int nSplit = strLine.IndexOf('=');
 		int nSpace = strLine.IndexOf(' ');
-		if (strLine.StartsWith("Mouse") && int.TryParse(strLine.Substring(5), out int nButton))
+		string[] words = strLine.Split(' ');
+		Vector3? point = words.Length == 3 && float.TryParse(words[1], out float x) && float.TryParse(words[2], out float y) ? new Vector3(x, y, 0f) : (Vector3?)null;
+		if (words[0].StartsWith("Mouse") && int.TryParse(words[0].Substring(5), out int nButton) && (words.Length == 1 || point != null))
 		{
+			if (point != null)
+				Input.mousePosition = point.Value;
 			Input.PressMouseButton(nButton);
 			s_listRelease.Add(() => Input.ReleaseMouseButton(nButton));
 		}
@@ -92,12 +96,13 @@ public static class Device
 	}
 
 	// Calls the named handler (its class's or a base's) on the script if it holds it enabled, as a
-	// button's onClick would: one that takes no arguments, or, on a tap on what is shown, one whose
-	// parameter is a component met on the way up from it (a tab). What it throws is logged, as the
-	// engine logs it, and play goes on.
+	// button's onClick would: one that takes no arguments, or the object tapped (NGUI's button message),
+	// or, on a tap on what is shown, one whose parameter is a component met on the way up from it (a
+	// tab). What it throws is logged, as the engine logs it, and play goes on.
 	static bool Call(MonoBehaviour behaviour, string strHandler, Transform shown)
 	{
 		Func<ParameterInfo, object> argument = p => p.HasDefaultValue ? p.DefaultValue
+			: p.ParameterType == typeof(GameObject) ? (shown ?? behaviour.transform).gameObject
 			: shown != null && typeof(Component).IsAssignableFrom(p.ParameterType) ? shown.GetComponentInParent(p.ParameterType) : null;
 		MethodInfo method = null;
 		for (Type type = behaviour.GetType(); type != null && method == null; type = type.BaseType)
@@ -120,7 +125,7 @@ public static class Device
 	// What is on top of the screen, a line each: the open popups, top first, a tutorial's lead that
 	// waits for a tap, the game mode's UI (the campsite's, or the battle's with the modes beside it),
 	// and the goods bar, with the words of their visible labels; where there are none (the title, the
-	// tools), the screen's.
+	// tools), the screen's, and where it shows no words, the names of its live root objects.
 	public static string Screen()
 	{
 		List<string> listTop = Object.FindObjectsOfType<UIPopUp>().Where(popup => popup.IsOpened()).OrderByDescending(popup => popup.GetDepth()).Select(Line).ToList();
@@ -130,6 +135,8 @@ public static class Device
 		if (modes.Length > 0)
 			listTop.Add("[" + modes[0].GetType().Name + "] " + string.Join(" | ", new[] { Words(modes.SelectMany(mode => mode.GetComponentsInChildren<UILabel>())) }.Concat(modes.SelectMany(Parts)).Where(words => words.Length > 0)));
 		listTop.AddRange(Object.FindObjectsOfType<UIMenuGoods>().Select(Line));
+		if (listTop.Count == 0 && Words(Object.FindObjectsOfType<UILabel>()).Length == 0)
+			return "[screen] " + string.Join(" | ", UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects().Where(root => root.activeInHierarchy).Select(root => root.name));
 		if (listTop.Count == 0)
 			return "[screen] " + Words(Object.FindObjectsOfType<UILabel>());
 		return string.Join("\n", listTop);

@@ -1,9 +1,11 @@
 // The start: plays the Unity player's part. It loads the first scene (01_Title unless another name is
-// given), runs the frame loop at 30 frames a second, and takes each typed line as the player's key,
-// text or tap (Device); after the frame that follows, it prints what the screen shows.
+// given; a test screen once the title has loaded the save), runs the frame loop at 30 frames a
+// second, and takes each typed line as the player's key, text or tap (Device); after the frame that
+// follows, it prints what the screen shows.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -20,7 +22,9 @@ static class Program
 
 		Engine.SceneLoader = Scenes.Load;
 		Engine.Prefabs = Assets.Load;
-		SceneManager.LoadScene(args.Length > 0 ? args[0] : "01_Title");
+		string strScene = args.Length > 0 ? args[0] : "01_Title";
+		bool bTestScreen = Scenes.TestScreens.Contains(strScene);
+		SceneManager.LoadScene(bTestScreen ? "01_Title" : strScene);
 		Stopwatch watch = Stopwatch.StartNew();
 		while (!Engine.IsQuitting)
 		{
@@ -41,6 +45,11 @@ static class Program
 			if (Engine.IsQuitting)
 				break;
 			Device.Frame(FRAME_TIME);
+			if (bTestScreen && UnitySingleton<PlayerGameInfo>.Instance.m_bTitleLoaded)
+			{
+				bTestScreen = false;
+				SceneManager.LoadScene(strScene);
+			}
 			if (bShow)
 				Console.WriteLine(Device.Screen());
 			int nWait = (int)(Time.frameCount * FRAME_TIME * 1000 - watch.ElapsedMilliseconds);

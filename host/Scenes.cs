@@ -13,10 +13,16 @@ using NonStopTool;
 public static class Scenes
 {
 	// A scene's root objects: one holding each script (or scripts), and a blank one for each name
-	// (found by it). The popups open under the UI's root. A name not listed is a stage's map scene: as
-	// the game loads it, with the terrain manager that loads the stage's play and UI scenes; laid under
-	// the map tool (additively), the map's ground alone.
+	// (found by it, and the object that a reference of that name points at). The popups open under the
+	// UI's root. The sample scene is named after its GUI's title, and each test screen's script sits
+	// on its UI's root. A name not listed is a stage's map scene: as the game loads it, with the
+	// terrain manager that loads the stage's play and UI scenes; laid under the map tool (additively),
+	// the map's ground alone.
 	static readonly Type[] s_UIRoot = { typeof(PopUpManager), typeof(UIRoot) };
+
+	// The test screens work on the game's loaded save (PlayerGameInfo), so each is entered from the
+	// game's start once the title has loaded it, as a developer enters it.
+	public static readonly string[] TestScreens = { "SocialTest", "ADSTest", "AWSTest" };
 	static readonly Dictionary<string, object[]> s_dicScene = new Dictionary<string, object[]>
 	{
 		{ "01_Title", new object[] { typeof(TitleManager), s_UIRoot } },
@@ -26,6 +32,10 @@ public static class Scenes
 		{ "04_UI_InGame", new object[] { typeof(UIManager), s_UIRoot } },
 		{ "Map Tool", new object[] { typeof(MapToolManager), typeof(LevelInfoToolManager), typeof(UICamera), "Spawn" } },
 		{ "Character Tool", new object[] { typeof(CharacterToolManager) } },
+		{ "FT FreeSample DEMO", new object[] { typeof(SampleSceneGUI_1), typeof(move), new[] { typeof(Camera), typeof(Animation) }, new[] { typeof(animation), typeof(Animation) }, typeof(StopCAM), "BG", typeof(VisibleBG) } },
+		{ "SocialTest", new object[] { s_UIRoot.Append(typeof(SocialTestManager)).ToArray() } },
+		{ "ADSTest", new object[] { s_UIRoot.Append(typeof(ADSTestManager)).ToArray() } },
+		{ "AWSTest", new object[] { s_UIRoot.Append(typeof(AWSTest)).ToArray() } },
 	};
 
 	public static void Load(string strScene, LoadSceneMode mode)
@@ -42,7 +52,7 @@ public static class Scenes
 			Type[] types = entry as Type[] ?? (entry is Type type ? new[] { type } : new Type[0]);
 			GameObject root = new GameObject(entry as string ?? types[0].Name);
 			root.SetActive(false);
-			s_listSceneRoot.AddRange(types.Select(script => root.AddComponent(script)));
+			s_listSceneRoot.AddRange(types.Length == 0 ? new Component[] { root.transform } : types.Select(script => root.AddComponent(script)));
 			listRoot.Add(root);
 		}
 		foreach (Component component in s_listSceneRoot.ToArray())
@@ -90,7 +100,7 @@ public static class Scenes
 				else if (prefab != null)
 					field.SetValue(target, fieldType == typeof(GameObject) ? prefab : fieldType == typeof(Transform) ? prefab.transform : prefab.GetComponent(fieldType));
 				else if (Placeholder(fieldType))
-					field.SetValue(target, Existing(fieldType, target, owner) ?? Make(fieldType, Assets.Part(target.GetType(), field.Name), owner, field.Name));
+					field.SetValue(target, Existing(fieldType, target, owner, field.Name) ?? Make(fieldType, Assets.Part(target.GetType(), field.Name), owner, field.Name));
 				else if (fieldType.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(fieldType))
 					field.SetValue(target, Make(fieldType, null, owner, field.Name));
 			}
@@ -98,9 +108,12 @@ public static class Scenes
 		Assets.Wire(target);
 	}
 
-	// A component that the owner's object holds (not the target itself), or a root of the scene.
-	static Component Existing(Type type, object target, Component owner)
+	// A component that the owner's object holds (not the target itself), or a root of the scene; an
+	// object, the blank root of the reference's name.
+	static object Existing(Type type, object target, Component owner, string strName)
 	{
+		if (type == typeof(GameObject))
+			return s_listSceneRoot.Find(root => root is Transform && root.name == strName)?.gameObject;
 		if (!type.IsSubclassOf(typeof(Component)) || type == typeof(Transform))
 			return null;
 		Component component = owner.GetComponent(type);

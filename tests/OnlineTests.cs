@@ -306,13 +306,16 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void SocialTestScreenButtonsAnswerWithoutSignIn()
 	{
-		var test = Game.Blank<SocialTestManager>();
+		// The screen's scene, entered with the save loaded, and its buttons tapped.
+		Game.Load("SocialTest");
+		var test = UnityEngine.Object.FindObjectOfType<SocialTestManager>();
 		Game.Frames(30 * 20);
 
-		test.OnClickLeaderBoardScoreUp();
-		test.OnClickSave();
+		Assert.Null(Device.Type("OnClickLogin"));
+		Assert.Null(Device.Type("OnClickLeaderBoardScoreUp"));
+		Assert.Null(Device.Type("OnClickSave"));
 		for (int i = 0; i < 30; i++)
-			test.OnClickChangeRandomData();
+			Device.Type("OnClickChangeRandomData");
 
 		Assert.Equal("1", test.m_labelScore.text);
 		Assert.Contains("Success : False", test.m_UILogConsole.m_label.text);
@@ -322,16 +325,16 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void AdsTestButtonPlaysAnAdOnlyWhenOneIsReady()
 	{
-		var test = Game.Blank<ADSTestManager>();
+		Game.Load("ADSTest");
 		DateTime next = m_Info.GetADSNexADSRewardTime();
-		test.OpenADSReward();
+		Assert.Equal("", Game.Logged(() => Device.Type("OpenADSReward")));
 		Assert.Equal(next, m_Info.GetADSNexADSRewardTime());
 
 		UnityEngine.Advertisements.Advertisement.TestAdReady = true;
 		try
 		{
 			AdsManager.Instance.ForceCheckAds();
-			test.OpenADSReward();
+			Device.Type("OpenADSReward");
 			Assert.True(m_Info.GetADSNexADSRewardTime() > DateTime.Now);
 		}
 		finally
@@ -351,8 +354,8 @@ public class OnlineTests : IDisposable
 		Game.Frames(30);
 		Assert.Equal("30.00 FPS", fps.m_CheckFrameLabel.text);
 
-		var aws = Game.Blank<AWSTest>();
-		aws.m_inputNickName.value = "Hero";
-		Assert.Contains("m_inputNickName: Hero", Game.Logged(() => aws.OnSumbit(null)));
+		Game.Load("AWSTest");
+		Assert.Null(Device.Type("m_inputNickName=Hero"));
+		Assert.Contains("m_inputNickName: Hero", Game.Logged(() => Device.Type("OnSumbit")));
 	}
 }

@@ -1,97 +1,78 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 31: the sample scene scripts (003) run by the engine stand-in's frame loop.
+// Job 31: the sample scene (003), built by the host as the player starts it, run by the frame loop
+// and clicked as the host clicks.
 public class SampleTests
 {
 	static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 1e-4f, $"expected {expected}, got {actual}");
 
+	static void Start()
+	{
+		Engine.Reset();
+		Engine.SceneLoader = Scenes.Load;
+		Engine.Prefabs = Assets.Load;
+		Game.Load("FT FreeSample DEMO");
+	}
+
 	[Fact]
 	public void Move_CarriesItsTransformForwardBySpeedTimesDeltaTime()
 	{
-		Engine.Reset();
-		var go = new GameObject("mover");
-		go.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
-		go.AddComponent<move>();
+		Start();
+		Transform mover = Object.FindObjectOfType<move>().transform;
+		Vector3 start = mover.position;
 		Engine.Frame(0.02f);
-		Near(new Vector3(0.1f, 0f, 0f), go.transform.position);
+		Near(start + new Vector3(0f, 0f, 0.1f), mover.position);
 		Engine.Frame(0.02f);
-		Near(new Vector3(0.2f, 0f, 0f), go.transform.position);
+		Near(start + new Vector3(0f, 0f, 0.2f), mover.position);
 	}
 
 	[Fact]
 	public void Animation_PlaysItsFourClipsInTurn_EachAfterTheDefaultClipsLength()
 	{
-		Engine.Reset();
+		Start();
 		string[] names = { "Hero_01_attack_ALL", "aim 1", "run 1", "fallBackward 1" };
-		var go = new GameObject("hero");
-		go.SetActive(false);
-		var anim = go.AddComponent<Animation>();
-		foreach (var n in names) anim.AddClip(new AnimationClip { name = n, length = 2f }, n);
-		anim.clip = anim.GetClip(names[0]);
-		anim.clip.length = 0.5f;
-		go.AddComponent<animation>();
-		go.SetActive(true);
-		var playing = new List<string>();
-		for (int i = 0; i < 8; i++)
-		{
-			Engine.Frame(0.25f);
-			playing.Add(names.FirstOrDefault(anim.IsPlaying));
-		}
+		Animation hero = Object.FindObjectOfType<animation>().GetComponent<Animation>();
+		var playing = Enumerable.Range(0, 8).Select(i => { Engine.Frame(0.25f); return names.FirstOrDefault(hero.IsPlaying); }).ToArray();
 		Assert.Equal(new[] { names[0], names[0], names[1], names[1], names[2], names[2], names[3], names[3] }, playing);
 	}
 
+	// The camera's animation plays from the start; its button stops it and starts it again.
 	[Fact]
 	public void StopCAM_TogglesTheCameraAnimationOnEachClick()
 	{
-		Engine.Reset();
-		var cam = new GameObject("camera").AddComponent<Animation>();
-		cam.clip = new AnimationClip { name = "camMove" };
-		cam.AddClip(cam.clip, "camMove");
-		cam["camMove"].wrapMode = WrapMode.Loop;
-		cam.Play();
-		var button = new GameObject("button");
-		var stop = button.AddComponent<StopCAM>();
-		stop.camAnim = cam;
-		button.SendMessage("OnMouseDown");
-		Assert.False(stop.myCheck);
-		Assert.False(cam.isPlaying);
-		button.SendMessage("OnMouseDown");
-		Assert.True(stop.myCheck);
-		Assert.True(cam.isPlaying);
+		Start();
+		Animation camera = Object.FindObjectOfType<Camera>().GetComponent<Animation>();
+		Assert.True(camera.isPlaying);
+		Assert.Null(Device.Type("OnMouseDown StopCAM"));
+		Assert.False(camera.isPlaying);
+		Device.Type("OnMouseDown StopCAM");
+		Assert.True(camera.isPlaying);
 	}
 
+	// With no words on it, the screen names the scene's live root objects.
 	[Fact]
 	public void VisibleBG_HidesAndShowsTheBackgroundOnEachClick()
 	{
-		Engine.Reset();
-		var bg = new GameObject("BG");
-		var button = new GameObject("button");
-		var visible = button.AddComponent<VisibleBG>();
-		visible.BG = bg;
-		button.SendMessage("OnMouseDown");
-		Assert.False(bg.activeSelf);
-		button.SendMessage("OnMouseDown");
-		Assert.True(bg.activeSelf);
+		Start();
+		Assert.Equal("[screen] SampleSceneGUI_1 | move | Camera | animation | StopCAM | BG | VisibleBG", Device.Screen());
+		Assert.Null(Device.Type("OnMouseDown VisibleBG"));
+		Assert.DoesNotContain("BG |", Device.Screen());
+		Device.Type("OnMouseDown VisibleBG");
+		Assert.Contains("| BG |", Device.Screen());
 	}
 
+	// Clicks at screen points (from the bottom left): the grid's first button and its last.
 	[Fact]
-	public void SampleSceneGUI_ClickOnTheFirstButtonSpawnsItsEffectAtTheOrigin()
+	public void SampleSceneGUI_ClickOnTheFirstAndLastButtonsSpawnTheirEffectsAtTheOrigin()
 	{
-		Engine.Reset();
-		var gui = new GameObject("gui").AddComponent<SampleSceneGUI_1>();
-		gui.effect01 = new GameObject("effect01");
-		gui.effect01.transform.position = new Vector3(5f, 5f, 5f);
-		Engine.Frame();
-		Assert.Single(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("effect01"));
-		// The first button is at x 10 to 30, y 40 to 60 from the top of the screen.
-		Input.mousePosition = new Vector3(20f, Screen.height - 50f, 0f);
-		Input.PressMouseButton(0);
-		Engine.Frame();
-		var copy = UnityEngine.Object.FindObjectsOfType<Transform>().Single(t => t.name.StartsWith("effect01") && t.gameObject != gui.effect01);
-		Assert.Equal(Vector3.zero, copy.position);
+		Start();
+		Assert.Null(Device.Type("Mouse0 20 1230"));
+		Game.Frames(2);
+		Assert.Null(Device.Type("Mouse0 170 1140"));
+		Game.Frames(2);
+		Assert.EndsWith("| VisibleBG | effect01(Clone) | effect24(Clone)", Device.Screen());
+		Assert.Equal(Vector3.zero, GameObject.Find("effect24(Clone)").transform.position);
 	}
 }

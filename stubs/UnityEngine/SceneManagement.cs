@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's scene management: a load hands the scene's name to Engine.SceneLoader
 // (set by the host) at the start of the next frame.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
@@ -11,6 +12,8 @@ namespace UnityEngine.SceneManagement
 		internal string m_Name;
 		public string name => m_Name;
 		public bool isLoaded => m_Name != null && SceneManager.s_Loaded.Contains(m_Name);
+		// The root objects of the loaded scenes (one set for them all), not those kept on load.
+		public GameObject[] GetRootGameObjects() => Engine.s_Objects.Where(go => go.transform.m_Parent is null && !go.m_KeepOnLoad && !go.m_Destroyed).ToArray();
 	}
 
 	public static class SceneManager
