@@ -215,6 +215,7 @@ public static class Assets
 		{ typeof(UIInventory), o => Each(((UIInventory)o).m_Tab, (tab, i) => tab.m_TabButton.name = (tab.m_TabButton.m_eInventoryTabType = (UIInventoryTabType)i).ToString()) },
 		{ typeof(UISkillInfo), o => Each(((UISkillInfo)o).m_UISkillEquipItem, (slot, i) => slot.m_nSlotIndex = i) },
 		{ typeof(UIGuardianList), o => ((UIGuardianList)o).m_nVerticalCount = 1 },
+		{ typeof(UIEquipCompose), o => Each(((UIEquipCompose)o).m_UITab, (tab, i) => tab.name = ((nonstopCommon.CommDefine.EQUIP_GRADE)(i + 1)).ToString()) },
 		{ typeof(UIMiniGameSlotLine), o => Reel(((UIMiniGameSlotLine)o).m_list) },
 		{ typeof(UIMiniGameRoulette), o => Clip(((UIMiniGameRoulette)o).m_aniBar, "roulettebarStart") },
 		{ typeof(UICardItem), o => Clip(((UICardItem)o).m_aniCardOpen, "gachacard_rot") },
