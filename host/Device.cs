@@ -1,9 +1,9 @@
 // The device (the player's part): a typed line is a key pressed for one frame (Escape, W, Delete,
-// F1, Mouse0 ...; Mouse0 x y clicks at that screen point), text typed into the input field of that name (field=text), a tap on the handler
-// it names, or a tap on what shows the words after the handler's name (Handler words); the screen on
-// top takes them first, as a finger would reach it. What the screen shows is given as text: the open
-// popups, top first, a tutorial's lead, the game mode's UI and the goods bar, with the words of
-// their visible labels.
+// F1, Mouse0 ...; Mouse0 x y clicks at that screen point), text typed into the input field of that
+// name (field=text), a tap on the handler it names, or a tap on what shows the words after the
+// handler's name (Handler words); the screen on top takes them first, as a finger would reach it.
+// What the screen shows is given as text: the open popups, top first, a tutorial's lead, the game
+// mode's UI and the goods bar, with the words of their visible labels.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -135,11 +135,10 @@ public static class Device
 		if (modes.Length > 0)
 			listTop.Add("[" + modes[0].GetType().Name + "] " + string.Join(" | ", new[] { Words(modes.SelectMany(mode => mode.GetComponentsInChildren<UILabel>())) }.Concat(modes.SelectMany(Parts)).Where(words => words.Length > 0)));
 		listTop.AddRange(Object.FindObjectsOfType<UIMenuGoods>().Select(Line));
-		if (listTop.Count == 0 && Words(Object.FindObjectsOfType<UILabel>()).Length == 0)
-			return "[screen] " + string.Join(" | ", UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects().Where(root => root.activeInHierarchy).Select(root => root.name));
-		if (listTop.Count == 0)
-			return "[screen] " + Words(Object.FindObjectsOfType<UILabel>());
-		return string.Join("\n", listTop);
+		if (listTop.Count > 0)
+			return string.Join("\n", listTop);
+		string strWords = Words(Object.FindObjectsOfType<UILabel>());
+		return "[screen] " + (strWords.Length > 0 ? strWords : string.Join(" | ", UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects().Where(root => root.activeInHierarchy).Select(root => root.name)));
 	}
 
 	static string Line(MonoBehaviour ui)
