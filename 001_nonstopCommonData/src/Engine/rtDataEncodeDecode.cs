@@ -237,8 +237,7 @@ namespace nonstopCommon.Data.Engine
 
                 if (type.IsEnum == true)
                 {
-                    // The cast to short wraps for arrays longer than 32767 elements. For example,
-                    // 40000 becomes -25536, while all elements are still written.
+                    if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
                     Int16 count = data == null ? (short)0 : (short)data.Length;
                     m_dataEncoder.WriteShort(ref count);
                     if (count == 0) return;
@@ -316,8 +315,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
-                // Arrays longer than 32767 elements wrap to a wrong or negative count, and the
-                // reader then cannot match the elements written.
+                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -350,6 +348,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
+                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -381,6 +380,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
+                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -412,6 +412,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
+                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -443,6 +444,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
+                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -474,6 +476,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
+                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -505,6 +508,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
+                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -536,6 +540,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
+                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -567,6 +572,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
+                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -598,6 +604,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
+                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -633,6 +640,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
+                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
