@@ -140,7 +140,7 @@ namespace nonstopCommon.Data.Engine
                     lenth = (UInt16)bytes.Length;
 
                     WriteUShort(ref lenth);
-                    Write(bytes);
+                    m_listBuffer.AddRange(bytes);
                 }
             }
             else
