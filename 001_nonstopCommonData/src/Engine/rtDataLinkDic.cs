@@ -46,6 +46,7 @@ namespace nonstopCommon.Data.Engine
 		}
 
 		public override rtData GetLinkData( int nIndex ) {
+			if( m_dicLinks == null )	return null;
 			return m_dicLinks[nIndex];
 		}
 

@@ -44,8 +44,8 @@ namespace nonstopCommon.Data.Engine
 		}
 
 		public override rtData GetLinkData( int nIndex ) {
-			// Throws if nothing was appended yet or the index is absent; Find returns null
-			// instead.
+			if( m_dicLinks == null )	return null;
+			// Throws if the index is absent; Find returns null instead.
 			return m_dicLinks[nIndex];
 		}
 
