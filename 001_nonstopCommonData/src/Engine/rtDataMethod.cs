@@ -241,6 +241,7 @@ namespace nonstopCommon.Data.Engine
                 return false;
 
             dicClass.Remove(nIndex);
+            m_dicProto.Remove(Macro.MakeLong((int)eTable, nIndex));
 
             Dictionary<int, rtData> dicGroup = null;
             rtDataEnum.GROUP eTableGroup = (rtDataEnum.GROUP)(byte)Macro.HIWORD((int)eTable);
@@ -249,6 +250,7 @@ namespace nonstopCommon.Data.Engine
                 if (m_dicGroup.TryGetValue(eTableGroup, out dicGroup))
                 {
                     dicGroup.Remove(nIndex);
+                    m_dicProto.Remove(Macro.MakeLong((byte)eTableGroup, nIndex));
                 }
             }
 
@@ -260,14 +262,15 @@ namespace nonstopCommon.Data.Engine
             if (!isLanguage && m_isLoaded)
                 return true;
 
+            bool isLoadSuccess = false;
             FileStream fs = File.Open(strFilename, FileMode.Open, FileAccess.Read, FileShare.Read);
             using (BinaryReader reader = new BinaryReader(fs))
             {
                 int nLength = (int)reader.BaseStream.Length;
-                LoadFromBinary(reader.ReadBytes(nLength), nLength, isLanguage);
+                isLoadSuccess = LoadFromBinary(reader.ReadBytes(nLength), nLength, isLanguage);
             }
             fs.Close();
-            return true;
+            return isLoadSuccess;
         }
 
         public bool LoadFromBinary(byte[] buffer, int nSize, bool isLanguage)
