@@ -68,8 +68,8 @@ public class AnalyticsManager : UnitySingleton<AnalyticsManager>
     }
 
     /// <summary>
-    /// Adds the whole time since start on every call without moving the start point, so repeated
-    /// calls count overlapping time. Example: calls at 10 s and 20 s add 30 s.
+    /// Adds the time since start or the previous call, then moves the start point, so repeated
+    /// calls do not count overlapping time. Example: calls at 10 s and 20 s add 20 s.
     /// </summary>
     public void UpdatePlayTime()
     {
@@ -78,8 +78,10 @@ public class AnalyticsManager : UnitySingleton<AnalyticsManager>
             return;
         }
 
-        TimeSpan fCheckTime = DateTime.Now - m_CheckPlayTime;
+        DateTime now = DateTime.Now;
+        TimeSpan fCheckTime = now - m_CheckPlayTime;
         m_PlayTime += fCheckTime;
+        m_CheckPlayTime = now;
     }
 
     public void Transaction(string strProductID, decimal price, string strCurrency, string strReceipt, string strSignature)
