@@ -90,6 +90,7 @@ public class AniEvent
                         continue;
                     }
 
+                    eventData.m_bUsed = true;
                     m_Owner.CallEvent(eventData);
                 }
             }
