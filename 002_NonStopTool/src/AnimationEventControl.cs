@@ -117,9 +117,12 @@ public class AnimationEventControl
             return;
         }
 
-        // Dictionary.Add throws if the name is already present, so a field found again on a base
-        // type would throw here.
-        m_dicAnimationEvent.Add( strEventName, eventAction );
+        // The most derived type is visited first, so a field found again on a base type is
+        // skipped here.
+        if ( !m_dicAnimationEvent.ContainsKey( strEventName ) )
+        {
+            m_dicAnimationEvent.Add( strEventName, eventAction );
+        }
     }
 
     protected void AddEvents()
