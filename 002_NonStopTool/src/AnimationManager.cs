@@ -156,13 +156,15 @@ public class AnimationManager
         if (playAniInfo.m_bBlend == true && playAniInfo.m_fBlendTime > 0.0f && bForceNoBlend == false)
         {
             m_Animator.CrossFade(playAniInfo.m_strAniPlayName, playAniInfo.m_fBlendTime);
-            // m_AnimationEvent is used here without a null check, unlike in OnUpdate.
-            m_AnimationEvent.SetAnimationEvent(playAniInfo);
+            // m_AnimationEvent is checked for null here, as in OnUpdate.
+            if (m_AnimationEvent != null)
+                m_AnimationEvent.SetAnimationEvent(playAniInfo);
         }
         else
         {
             m_Animator.Play(playAniInfo.m_strAniPlayName, 0, 0.0f);
-            m_AnimationEvent.SetCurAnimationEvent(playAniInfo);
+            if (m_AnimationEvent != null)
+                m_AnimationEvent.SetCurAnimationEvent(playAniInfo);
         }
     }
 
