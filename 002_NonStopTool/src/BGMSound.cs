@@ -87,16 +87,24 @@ public class BGMSound
 			}
 			m_BGMSource.volume = fVolume;
 		}
+		else
+		{
+			m_BGMSource.Stop();
+			m_eCurStateType = BGMSOUND_TYPE.BST_PLAY;
+		}
 	}
 
 	public void PlayBGMSound(SoundSettingItem settingItem, AudioClip bgmClip, float fEndBlendSpeed)
 	{
-		// The first clip starts with no fade. A different clip frees the old one and fades out
-		// first. The same clip again does nothing.
+		// The first clip starts with no fade, unless a fade-out is still running. A different clip
+		// frees the old one and fades out first. The same clip again does nothing.
 		if( m_NextBGMClip == null )
 		{
 			SetBGMSound(settingItem, bgmClip);
-			m_eCurStateType = BGMSOUND_TYPE.BST_PLAY;
+			if( m_eCurStateType != BGMSOUND_TYPE.BST_END )
+			{
+				m_eCurStateType = BGMSOUND_TYPE.BST_PLAY;
+			}
 		}
 		else if( m_NextBGMClip != bgmClip )
 		{
