@@ -170,9 +170,8 @@ public class BuffManager
             {
                 if (CheckCatchBuff(buffData.m_buffType) == false)
                 {
-                    // A resisted buff ends the whole loop, so later buffs from the same skill are
-                    // dropped as well, not only this one.
-                    return;
+                    // A resisted buff is skipped; later buffs from the same skill are still tried.
+                    continue;
                 }
             }
             AddBuff(buffData, hitInfo.skill, hitInfo.unitAttacker);
