@@ -209,10 +209,9 @@ public class CameraManager : MonoBehaviour
         }
         UpdateCamera(m_curCamera.m_vPos, m_curCamera.m_vDir);
 
-        if (m_getTerrainManager != null)
+        if (m_getTerrainManager != null && target != null)
         {
-            // Reads target with no null check, so a terrain manager combined with a null target
-            // throws here.
+            // Reads target's position and radius, so it runs only while a target is set.
             m_getTerrainManager.TestTransparent(m_curCamera.m_vPos, target.GetPosition(), target.GetColRadius());
         }
     }
