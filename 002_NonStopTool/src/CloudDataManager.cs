@@ -162,7 +162,10 @@ public class CloudDataManager : UnitySingleton<CloudDataManager>
     {
         UIPopUp block = PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_SCREEN_BLOCK, false);
 
-        LoadDataFromSocial(new NonStopEventListenerstResultCloudDataParam(callbackLoadCloudData), null);
+        LoadDataFromSocial(new NonStopEventListenerstResultCloudDataParam(callbackLoadCloudData), () => {
+            if (block != null)
+                block.Close();
+        });
     }
 
     //-------------------------------------------------------------
