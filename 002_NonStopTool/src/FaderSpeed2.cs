@@ -50,7 +50,7 @@ public class FaderSpeed2
 		float fBackUpSpeed = m_fFadeSpeed;
 		// Fraction of the distance already covered; e.g. distance 100 with 30 left gives 0.7.
 		float fRate = 1.0f - fSpeed / m_fDisValue;
-		if( fRate >= m_fSpeedDownRate )
+		if( fRate >= 1.0f - m_fSpeedDownRate )
 		{
 			// Progress is re-measured inside the slowdown window; e.g. rate 0.5 with 30 of 100
 			// left gives 1 - 30/50 = 0.4 through the slowdown.
