@@ -41,11 +41,11 @@ public class FindUnitFuntion
 				continue;
 
 			float dist = Vector3.Distance( unit.GetPosition(), vPos );
-			// The range test subtracts the collision radius, but the stored minimum keeps the raw
-			// distance, so later units are compared against centre distance.
+			// The range test and the stored minimum both use the distance less the collision radius,
+			// so later units are compared against the same measure.
 			if( minDist > dist - unit.GetColRadius() )
 			{
-				minDist = dist;
+				minDist = dist - unit.GetColRadius();
 				unitResult = unit;
 			}
 		}
@@ -181,7 +181,7 @@ public class FindUnitFuntion
 			// Edge-to-edge distance: both collision radii are taken off the centre distance.
 			if( minDist > dist - unit.GetColRadius() - ownerUnit.GetColRadius() )
 			{
-				minDist = dist;
+				minDist = dist - unit.GetColRadius() - ownerUnit.GetColRadius();
 				unitResult = unit;
 			}
 		}
