@@ -235,6 +235,7 @@ public class GoogleSocialSystem : SocialSystem {
 							} else { //실패했다
 							}
 
+							m_bGoogleLoadSaveProcessDone = true;
 							if(resultCallBack != null)
 								resultCallBack(resultCloudData);
 
@@ -250,11 +251,13 @@ public class GoogleSocialSystem : SocialSystem {
 								// handle the saving
 								resultCloudData.m_bSuccess = true;
 							}
+							m_bGoogleLoadSaveProcessDone = true;
 							if(resultCallBack != null)
 								resultCallBack(resultCloudData);
 						});
 					}
 				} else { //실패했다. 없어서 실패했다면 가능성이 있지만 클라우드가 없다는 보장을 없닸다.
+					m_bGoogleLoadSaveProcessDone = true;
 					if(resultCallBack != null)
 						resultCallBack(resultCloudData);
 				}
