@@ -8,6 +8,7 @@ using nonstopCommon;
 public class HUDTextDamage : HUDText
 {
 	protected float m_fElapsedTime;
+	private Color m_Color;
 	
 	public override HUD_TYPE GetHUDType()
 	{
@@ -17,6 +18,7 @@ public class HUDTextDamage : HUDText
 	public override void SetInfo(Unit unit, string strText, FontData fontData, Vector3 vStartPos, Color color, bool bFollow)
 	{
 		m_fElapsedTime = 0.0f;
+		m_Color = color;
 		
 		base.SetInfo(unit, strText, fontData, vStartPos, color, bFollow);
 	}
@@ -56,9 +58,8 @@ public class HUDTextDamage : HUDText
 			m_transform.localPosition = m_vStartPosition + new Vector3(fOffsetX, fOffsetY);
 		}
 
-		// Resets to the FontData default color each frame, so the color passed to SetInfo is only
-		// shown before the first update.
-		m_UILabel.color = m_FontData.m_DefaultColor;
+		// Applies the color passed to SetInfo each frame before the curve alpha.
+		m_UILabel.color = m_Color;
 		m_UILabel.alpha = fAlpha;
 		// Example: size 16 with a scale of 1.5 gives 24; the result is truncated to int.
 		m_UILabel.fontSize = (int)(m_fOrgFontSize * fScale);
