@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using nonstopCommon.Data;
 using System;
+using System.Globalization;
 
 public class LeagueBase : MonoBehaviour
 {
@@ -94,7 +95,7 @@ public class LeagueBase : MonoBehaviour
 			myLeagueScore.strUID	= userSub[3];
 
 		if(userSub.Length > 4)
-			myLeagueScore.dateRecord	= System.DateTime.Parse(userSub[4]);
+			System.DateTime.TryParse(userSub[4], CultureInfo.InvariantCulture, DateTimeStyles.None, out myLeagueScore.dateRecord);
 
 		if(userSub.Length > 5)
 			myLeagueScore.rank	= (userSub[5].ToInt() + 1);
@@ -134,7 +135,7 @@ public class LeagueBase : MonoBehaviour
 				leagueScore.strUID	= userSub[3];	
 
 			if(userSub.Length > 4)
-				leagueScore.dateRecord	= System.DateTime.Parse(userSub[4]);
+				System.DateTime.TryParse(userSub[4], CultureInfo.InvariantCulture, DateTimeStyles.None, out leagueScore.dateRecord);
 
 			if(userSub.Length > 5)
 				leagueScore.rank	= (userSub[5].ToInt() + 1);
