@@ -29,7 +29,7 @@ public class ManagedParticleRes : MonoBehaviour
         if (autoDestruct != null)
         {
             // Turns off the third-party self-destruct, so the pool controls the effect's lifetime.
-            StopAllCoroutines();
+            autoDestruct.StopAllCoroutines();
             autoDestruct.enabled = false;
         }
     }
