@@ -210,10 +210,9 @@ public class ModelControl : MonoBehaviour
 					continue;
 				}
 				
-				// This writes to the renderer's first material, not to mat, so on a renderer with
-				// several materials the change lands on material 0 whichever material passed the
-				// checks.
-				skinnedMesh.material.shader = pDefaultShader;
+				// This writes to mat itself, so on a renderer with several materials only the
+				// material that passed the checks changes.
+				mat.shader = pDefaultShader;
 			}
 		}
 	}
@@ -511,12 +510,12 @@ public class ModelControl : MonoBehaviour
 					return false;
 				}
 				
-				// As in OnChangeGraphicOption, every change is written to the renderer's first
-				// material.
-				skinnedMesh.material.shader = pDissolveMat.shader;
-				skinnedMesh.material.SetTexture( "_diffuse", pDissolveMat.GetTexture( "_diffuse"));
-				skinnedMesh.material.SetTexture( "_node_9068", pNoise);
-				skinnedMesh.material.SetTexture( "_ramp", pRamp);
+				// As in OnChangeGraphicOption, every change is written to the material being
+				// checked.
+				mat.shader = pDissolveMat.shader;
+				mat.SetTexture( "_diffuse", pDissolveMat.GetTexture( "_diffuse"));
+				mat.SetTexture( "_node_9068", pNoise);
+				mat.SetTexture( "_ramp", pRamp);
 				
 				bSuccess = true;
 			}
@@ -755,14 +754,13 @@ public class ModelControl : MonoBehaviour
 			int nMatLoop = skinnedMesh.materials.Length;
 			for( int nMat = 0; nMat < nMatLoop; ++nMat)
 			{
-				// The shader is set on each material, but the alpha is written only to the first
-				// material.
+				// The shader and the alpha are both set on each material.
 				skinnedMesh.materials[nMat].shader = Shader.Find( "Transparent/Diffuse");
 				
-				if(skinnedMesh.material.HasProperty( "_Color") == true)
+				if(skinnedMesh.materials[nMat].HasProperty( "_Color") == true)
 				{
-					Color color = skinnedMesh.material.GetColor( "_Color");
-					skinnedMesh.material.SetColor( "_Color", new Color( color.r, color.g,color.b,  fVisibility));					
+					Color color = skinnedMesh.materials[nMat].GetColor( "_Color");
+					skinnedMesh.materials[nMat].SetColor( "_Color", new Color( color.r, color.g,color.b,  fVisibility));					
 				}
 			}
 		}
