@@ -143,13 +143,20 @@ namespace NonStopTool
 
             // Stepping wraps around, so with 3 events the index after 2 is 0 and the index before
             // 0 is 2.
-            m_nSelectEventIndex--;
-            if (m_nSelectEventIndex < 0)
+            for (int i = 0; i < m_listEvent.Count; i++)
             {
-                m_nSelectEventIndex = m_listEvent.Count - 1;
-            }
+                m_nSelectEventIndex--;
+                if (m_nSelectEventIndex < 0)
+                {
+                    m_nSelectEventIndex = m_listEvent.Count - 1;
+                }
 
-            OnSelectEvent(m_listEvent[m_nSelectEventIndex]);
+                if (m_listEvent[m_nSelectEventIndex].gameObject.activeSelf)
+                {
+                    OnSelectEvent(m_listEvent[m_nSelectEventIndex]);
+                    return;
+                }
+            }
         }
 
         public void OnEventRightSelect()
@@ -159,13 +166,20 @@ namespace NonStopTool
                 return;
             }
 
-            m_nSelectEventIndex++;
-            if (m_nSelectEventIndex >= m_listEvent.Count)
+            for (int i = 0; i < m_listEvent.Count; i++)
             {
-                m_nSelectEventIndex = 0;
-            }
+                m_nSelectEventIndex++;
+                if (m_nSelectEventIndex >= m_listEvent.Count)
+                {
+                    m_nSelectEventIndex = 0;
+                }
 
-            OnSelectEvent(m_listEvent[m_nSelectEventIndex]);
+                if (m_listEvent[m_nSelectEventIndex].gameObject.activeSelf)
+                {
+                    OnSelectEvent(m_listEvent[m_nSelectEventIndex]);
+                    return;
+                }
+            }
         }
 
         public void OnAddEvent()
