@@ -35,6 +35,7 @@ namespace NonStopTool
         public void SetEventInfo(AniEventInfo eventInfo)
         {
             //모두 제거
+            AllDelItem();
             m_ItemList.Init();
 
             m_AniEventInfo      = eventInfo;
