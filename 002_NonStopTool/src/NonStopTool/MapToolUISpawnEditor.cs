@@ -59,9 +59,10 @@ namespace NonStopTool
         public void SetLevelInfo( StageLevelInfo levelInfo )
         {
             m_levelInfo = levelInfo;
+            m_selectGroup = null;
             RefreshGroupList();
-            // Group 1 is selected automatically only when the level has more than one group.
-            if (m_levelInfo.m_listSpawnGroup.Count > 1)
+            // Group 1 is selected automatically whenever the level has at least one group.
+            if (m_levelInfo.m_listSpawnGroup.Count > 0)
             {
                 m_GroupIndexList.SelectItemByIndex(1);
                 SelectGroup(1);
