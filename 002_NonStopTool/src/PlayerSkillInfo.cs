@@ -93,6 +93,10 @@ public class PlayerSkillInfo : SkillInfo
 	{
 		// m_SkillInfo is set only by SetInfo(CSkillLearnInfo). Instances built from a bare index,
 		// as in PKUnitInfo, have no learn info here.
+		if( m_SkillInfo == null )
+		{
+			return false;
+		}
 		for( int i = 0, icnt = m_SkillInfo.m_listLearnRuneIndex.Count; i < icnt; ++i )
 		{
 			if( m_SkillInfo.m_listLearnRuneIndex[i] == nRuneIndex )
