@@ -201,20 +201,21 @@ public class PlayerUnitInfo : ActorUnitInfo
             if (null == itemInfo)
                 continue;
 
-            // Item stats are added onto m_AbilityInfo, which carries the running total; the
-            // equipment snapshot therefore holds everything gathered up to this point, not only
-            // the equipment share.
+            // Item stats are added onto m_AbilityInfo, which carries the running total, and onto
+            // the equipment snapshot, which holds only the equipment share.
             m_AbilityInfo += itemInfo.GetAbilityInfo();
+            m_EquipAbilityInfo += itemInfo.GetAbilityInfo();
 
             m_AbilityInfo.m_fAttackUp += itemInfo.GetAttackRateValue();
             m_AbilityInfo.m_fDefenceUp += itemInfo.GetDefenceRateValue();
             m_AbilityInfo.m_fSkillAttackUp += itemInfo.GetSkillAttackRateValue();
             m_AbilityInfo.m_fHpUp += itemInfo.GetHPRateValue();
+
+            m_EquipAbilityInfo.m_fAttackUp += itemInfo.GetAttackRateValue();
+            m_EquipAbilityInfo.m_fDefenceUp += itemInfo.GetDefenceRateValue();
+            m_EquipAbilityInfo.m_fSkillAttackUp += itemInfo.GetSkillAttackRateValue();
+            m_EquipAbilityInfo.m_fHpUp += itemInfo.GetHPRateValue();
         }
-        // This is a plain assignment, so m_EquipAbilityInfo now holds whatever m_AbilityInfo holds
-        // (the same object if AbilityInfo is a class), and the Init call above has no lasting
-        // effect on it.
-        m_EquipAbilityInfo = m_AbilityInfo;
     }
 
     protected override void CalArtifactItemAbilityInfo()
