@@ -28,8 +28,8 @@ public class ProjectA_MotionFX : MonoBehaviour
 
         if (getAnimation["Idle"] != null)
         {
-            // The idle loops sit on layer 0, below the action clips on layer 1, so an action clip
-            // overrides an idle while it plays.
+            // The idle and run loops sit on layer 0, below the action clips on layer 1, so an action
+            // clip overrides them while it plays.
             getAnimation["Idle"].layer = 0;
             getAnimation["Idle"].wrapMode = WrapMode.Loop;
         }
@@ -42,7 +42,7 @@ public class ProjectA_MotionFX : MonoBehaviour
 
         if (getAnimation["Run"] != null)
         {
-            getAnimation["Run"].layer = 1;
+            getAnimation["Run"].layer = 0;
             getAnimation["Run"].wrapMode = WrapMode.Loop;
         }
 
