@@ -27,26 +27,26 @@ public class QuestItemCollection : QuestInfo
 
     m_AssignmentInfo.m_dCurConditionCount = 0;
 
-    int nItemCount = m_listCollectionIndex.Count;
+    int nItemCount = listItemInfo.Count;
     for(int ii = 0;ii < nItemCount;ii++)
     {
       if(listItemInfo[ii].GetItemGroup() == null || listItemInfo[ii].GetItemGroup().Length == 0)
         continue;
 
       bool bBreak = false;
-      for(int jj = 0;jj < m_QuestData.m_ConditionParam1.Length;jj++)
+      for(int jj = 0;jj < m_QuestData.m_ConditionParam1.Length && !bBreak;jj++)
       {
-        if(listItemInfo[ii].GetItemGroup()[ii] == m_QuestData.m_ConditionParam1[jj])
+        for(int kk = 0;kk < listItemInfo[ii].GetItemGroup().Length;kk++)
         {
-          m_AssignmentInfo.m_dCurConditionCount++;
-          m_listCollectionIndex.Add(listItemInfo[ii].GetItemIndex());
-          bBreak = true;
-          break;
+          if(listItemInfo[ii].GetItemGroup()[kk] == m_QuestData.m_ConditionParam1[jj])
+          {
+            m_AssignmentInfo.m_dCurConditionCount++;
+            m_listCollectionIndex.Add(listItemInfo[ii].GetItemIndex());
+            bBreak = true;
+            break;
+          }
         }
       }
-
-      if(bBreak)
-        break;
     }
   }
 
@@ -59,7 +59,11 @@ public class QuestItemCollection : QuestInfo
         return false;
     }
 
-    return AddConditionCount(dCount, itemInfo.GetItemGroup());
+    bool bAdded = AddConditionCount(dCount, itemInfo.GetItemGroup());
+    if(bAdded)
+      m_listCollectionIndex.Add(itemInfo.GetItemIndex());
+
+    return bAdded;
   }
 
   protected override void NextQeust()
