@@ -201,21 +201,20 @@ public static class RUITools
     }
 
     /// <summary>
-    /// Walks upward from this widget through every ancestor and sets alpha on each UIWidget found.
-    /// Children are not visited.
+    /// Sets alpha on this widget and on every UIWidget among its descendants.
+    /// Ancestors are not visited.
     /// </summary>
     public static void SetAlphaWithChild(UIWidget uiWidget, float fAlpha)
     {
         if (uiWidget == null)
             return;
 
-        Transform trans = uiWidget.transform;
-        while (trans != null)
+        UIWidget[] widgets = uiWidget.GetComponentsInChildren<UIWidget>(true);
+        for (int i = 0; i < widgets.Length; ++i)
         {
-            UIWidget w = trans.GetComponent<UIWidget>();
+            UIWidget w = widgets[i];
             if (w != null)
                 w.alpha = fAlpha;
-            trans = trans.parent;
         }
     }
 
