@@ -229,7 +229,7 @@ public class RewardManager
             rtDataAccountInfo data = (rtDataAccountInfo)element.Value;
 
             nBossRewardWeight += data.m_BossRewardWeight;
-            if (randRate <= nBossRewardWeight)
+            if (randRate < nBossRewardWeight)
             {
                 CalReward(rtDataEnum.TABLE.BossReward, data.m_BossRewardGroupNumber, 1, ref listRewardItem);
                 break;
@@ -270,7 +270,7 @@ public class RewardManager
 							continue;
 
 			            nShopRewardWeight += data.m_ShopRewardWeight;
-			            if (randRate <= nShopRewardWeight)
+			            if (randRate < nShopRewardWeight)
 			            {
 			                CalReward(rtDataEnum.TABLE.RandomBoxItemList, data.m_ShopRewardGroupNumber, 1, ref listRewardItem);
 			                break;
@@ -351,6 +351,12 @@ public class RewardManager
         double dReward_Perframe = GetMonsterRewardGold(level, 1f);
 
         double dAttack = unitInfo.GetAttackValue() - dDefence;
+        if (dAttack <= 0)
+        {
+            nHunterMonsterCount = 0;
+            dReward = 0;
+            return;
+        }
         // Estimated time per kill is the number of hits needed times the attack interval. It is
         // never less than one attack interval.
         float hunterTime = (float)(dHp / dAttack) * normalAttackTime;

@@ -215,22 +215,21 @@ public class UIMiniGameCard : UIMiniGameBase
     private rtDataCardGame GetRandomCardOne(List<rtDataCardGame> listCard)
     {
         int nMaxWeight = GetMaxWeight(listCard);
-        // Range(0, n) for ints excludes n. Because of the <= test, the first card wins one extra
-        // value: weights 3 and 2 give 4 and 2 chances out of 5 draws... in effect values 0–3 pick
-        // the first card and 4 picks the second.
+        // Range(0, n) for ints excludes n: weights 3 and 2 give values 0-2 to the first card and
+        // 3-4 to the second.
         int nSelectWeight = UnityEngine.Random.Range(0, nMaxWeight);
         int weight = 0;
         int count = listCard.Count;
         for (int nIndex = 0; nIndex < count; ++nIndex)
         {
             weight += listCard[nIndex].m_CardGameItemWeight;
-            if (nSelectWeight <= weight)
+            if (nSelectWeight < weight)
             {
                 return listCard[nIndex];
             }
         }
-        // Reached only when the list is empty, or every weight is zero and values below the first
-        // card... a null here makes the caller's m_dValue read fail.
+        // Reached only when the list is empty or every weight is zero; a null here makes the
+        // caller's m_dValue read fail.
         return null;
     }
 
@@ -257,7 +256,7 @@ public class UIMiniGameCard : UIMiniGameBase
             for (int nIndex = 0; nIndex < count; ++nIndex)
             {
                 weight += m_listTempCard[nIndex].m_CardGameItemWeight;
-                if (nSelectWeight <= weight)
+                if (nSelectWeight < weight)
                 {
                     listSelectCard.Add(m_listTempCard[nIndex]);
                     if (m_listTempCard[nIndex].m_ItemType == CardGameItemType.CGIT_Pick)
