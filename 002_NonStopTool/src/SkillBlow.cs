@@ -34,6 +34,7 @@ public class SkillBlow : SkillAttack
         m_nTotalExplosionCount = skillInfo.GetRuneSkillValue();
         m_nCurExplosionCount = 0;
         m_fExplosionTime = 0.0f;
+        m_bBlowStart = false;
 
         m_vPosExplosion = m_OwnerUnit.GetPosition();
         m_vDirExplosion = m_OwnerUnit.GetDirection();
