@@ -127,6 +127,8 @@ public static class TelrariaFuntion
         strValue = strValue.Replace('[', ' ');
         strValue = strValue.Replace(']', ' ');
         strValue = strValue.Trim();
+        if (string.IsNullOrEmpty(strValue))
+            return list.ToArray();
         string[] list2 = strValue.Split(new char[] { ':' });
         int nCount = list2.Length;
         for (int i = 0; i < nCount; ++i)
@@ -245,7 +247,7 @@ public static class TelrariaFuntion
 
         if (0 < remainTime.Hours || bForceViewChecked || bForceViewHour)
         {
-            if (bViewHours && !bViewDayHours)
+            if (bViewHours && !(bViewDayHours && bViewDay && (0 < remainTime.Days || bForceViewChecked || bForceViewDay)))
             {
                 if (0 < strTelraria.Length) strTelraria.Append(":");
                 strTelraria.AppendFormat("{0:00}", remainTime.Hours);
@@ -327,7 +329,7 @@ public static class TelrariaFuntion
 
         if (0 < remainTime.Hours || bForceViewChecked)
         {
-            if (bViewHours && !bViewDayHours)
+            if (bViewHours && !(bViewDayHours && bViewDay && (0 < remainTime.Days || bForceViewChecked)))
             {
                 strTelraria.AppendFormat("{0:00}", remainTime.Hours);
 
@@ -696,11 +698,17 @@ public static class TelrariaFuntion
                     int nWeight = 0;
                     T value = TelrariaFuntion.Random(listSuffle.ToArray(), listWeightSuffle.ToArray(), ref nWeight);
                     listRandom.Add(value);
-                    listSuffle.Remove(value);
-                    // The weight is removed by value, not by index. When several entries share a
-                    // weight, the first equal weight is dropped, which can differ from the picked
-                    // entry's slot.
-                    listWeightSuffle.Remove(nWeight);
+                    // The slot matching both the picked value and its weight is removed from both
+                    // lists together, so remaining entries keep their own weights.
+                    for (int j = 0; j < listSuffle.Count; ++j)
+                    {
+                        if (listWeightSuffle[j] == nWeight && EqualityComparer<T>.Default.Equals(listSuffle[j], value))
+                        {
+                            listSuffle.RemoveAt(j);
+                            listWeightSuffle.RemoveAt(j);
+                            break;
+                        }
+                    }
                 }
             }
         }
@@ -840,6 +848,10 @@ public static class TelrariaFuntion
             {
                 strTelraria.Append(str.Substring(0, nTextIndex));
             }
+            else
+            {
+                break;
+            }
             str = str.Substring(nTextIndex);
         }
 
@@ -876,6 +888,11 @@ public static class TelrariaFuntion
             if (nTextIndex >= 3)
             {
                 strTelraria.Append(str.Substring(0, nTextIndex));
+            }
+            else
+            {
+                strTelraria.Append(str);
+                nTextIndex = str.Length;
             }
             strTelraria.Append("[/c]");
             str = str.Substring(nTextIndex);
