@@ -109,9 +109,9 @@ public class TitleNameManager : UnitySingleton<TitleNameManager>
         // dictionary.
         m_dicTitleNameData[nIndex] = info;
 
-        // Dictionary.Add throws if the title is already owned, so adding the same title twice
-        // fails here.
-        m_dicTitleNameGet.Add(nIndex, info);
+        // Assigning by key overwrites a title that is already owned, so adding the same title
+        // twice is harmless.
+        m_dicTitleNameGet[nIndex] = info;
 
         if (m_dicTitleNameConfirm.ContainsKey(nIndex) == true)
             m_dicTitleNameConfirm.Remove(nIndex);
