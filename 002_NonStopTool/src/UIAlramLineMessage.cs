@@ -140,7 +140,7 @@ public class UIAlramLineMessage : UIAlram
         nCount = m_listLineMessage.Count;
         for(int i = 0; i < nCount; i++)
         {
-            if (m_listLineMessage[i].m_labelMessage.text == strMessage)
+            if (m_listLineMessage[i].IsActive() && m_listLineMessage[i].m_labelMessage.text == strMessage)
             {
                 return true;
             }
