@@ -129,6 +129,7 @@ public class UIBaseReward : UIPopUp
 
         OnOKEvent = null;
         OnOKItemDataEvent = null;
+        OnOKItemInfoEvent = null;
         m_rewardItem = null;
         m_rewardItemInfo = null;
         m_dRewardCount = 0;
