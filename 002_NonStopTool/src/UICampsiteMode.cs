@@ -591,7 +591,7 @@ public class UICampsiteMode : UIMode
                     else
                     {
                         OpenLeagueRank();
-                        bBlockEnd = false;
+                        bBlockEnd = UnitySingleton<LeagueManager>.Instance.GetLeagueData() == null;
                     }
                 }
             }
