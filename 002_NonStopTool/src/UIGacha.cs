@@ -160,8 +160,8 @@ public class UIGacha : UIPopUp
 
 	public void OnClickOneMore()
 	{
-		// The phase is set before the purchase callback so the done handlers do not treat it as a
-		// first draw.
+		// The phase is set before the purchase callback; the deal that follows enables the open
+		// buttons again.
 		m_eGachaPhase = Gacha_Phase.GP_GACHA_ONEMORE;
 
 		if( OnShopItemBuyEvent != null )
@@ -177,9 +177,9 @@ public class UIGacha : UIPopUp
 
 	void OnGachaEffectDone()
 	{
-		// Only the first draw after SetInfo enables the open buttons; later draws keep them
-		// hidden.
-		if( m_eGachaPhase != Gacha_Phase.GP_GACHA_START )
+		// The first draw after SetInfo and each draw-again enable the open buttons; other phases
+		// keep them hidden.
+		if( m_eGachaPhase != Gacha_Phase.GP_GACHA_START && m_eGachaPhase != Gacha_Phase.GP_GACHA_ONEMORE )
 			return;
 		RUITools.SetActive( m_objOpenStart, true );
 		RUITools.SetActive( m_objGoStopStart, false );
