@@ -36,10 +36,10 @@ public class UIGiftList : UIListBase
             }
 
             nonstopCommon.Data.rtDataItem itemData = (nonstopCommon.Data.rtDataItem)NonStopDataManager.GetMethod().GetData((nonstopCommon.Data.Engine.rtDataEnum.GROUP.Item), listCouponData[i].nItemIndex);
-            // A coupon whose item is not in the data table keeps its row active but leaves it with
-            // whatever it showed before.
+            // A coupon whose item is not in the data table has its row hidden.
             if (itemData == null)
             {
+                RUITools.SetActive(item, false);
                 continue;
             }
             item.SetInfo(listCouponData[i], itemData);
