@@ -81,22 +81,23 @@ public class UIGuardianList : UIListBase
 
     /// <summary>
     /// Lays out pages of horizontal by vertical cells side by side. E.g. 3x2 at width 100: when row
-    /// 1 is filled the next item goes to x 300, y 0, starting the second page.
+    /// 2 is filled the next item goes to x 300, y 0, starting the second page.
     /// </summary>
     protected override void CalNextItemPosition(ref float fPosGab_X, ref float fPosGab_Y, int nWidth, int nHeight, int nIndex)
     {
-        int nSide = (nIndex / (m_nHorizontalCount * m_nVerticalCount)) + 1;
+        // nIndex counts the items placed so far, so the item just placed is nIndex - 1.
+        int nSide = ((nIndex - 1) / (m_nHorizontalCount * m_nVerticalCount)) + 1;
 
         fPosGab_X += nWidth;
         if (fPosGab_X >= nWidth * m_nHorizontalCount * nSide)
         {
-            fPosGab_X = 0.0f;
+            fPosGab_X = nWidth * m_nHorizontalCount * (nSide - 1);
             fPosGab_Y -= nHeight;
 
             if (fPosGab_Y <= -nHeight * m_nVerticalCount)
             {
                 fPosGab_Y = 0.0f;
-                fPosGab_X = nWidth * m_nHorizontalCount;
+                fPosGab_X = nWidth * m_nHorizontalCount * nSide;
             }
         }
     }
