@@ -184,6 +184,7 @@ public class UIHeroEquipWindow : MonoBehaviour
 
         // Only that one slot is swapped in the trial unit; the differences are measured against
         // the real unit info.
+        SetInitCompareAbilityItem();
         m_unitInfoForEquipCompare.SetEquipItem(equipItemInfo.GetEquipDeatilType(), equipItemInfo);
 
         int nAbilityCount = m_listHeroEquipMainAility.Count;
