@@ -18,6 +18,10 @@ public class UIKillCount : MonoBehaviour {
 
 	void Awake()
 	{
+		// When SetInfo has already cached the object, it is being shown now and must stay active.
+		if(null != m_obj)
+			return;
+
 		m_obj = gameObject;
 		RUITools.SetActive(m_obj, false);
 
