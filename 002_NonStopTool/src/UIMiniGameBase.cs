@@ -100,8 +100,12 @@ public abstract class UIMiniGameBase : MonoBehaviour
         if (GetPaymentCount() > m_dMedalCount)
         {
             // Falls back to as many bets as the medals afford: 25 medals at cost 10 gives 2. Fewer
-            // medals than one cost gives 0.
+            // medals than one cost keeps the minimum of 1.
             m_nBattingCount = (int)(m_dMedalCount / m_MiniGameData.m_MiniGameCost);
+            if (m_nBattingCount < 1)
+            {
+                m_nBattingCount = 1;
+            }
         }
         UpdateBatting();
     }
