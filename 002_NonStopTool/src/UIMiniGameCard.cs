@@ -391,6 +391,7 @@ public class UIMiniGameCard : UIMiniGameBase
         info.vEnd = m_labelPickCount.transform.position;
         info.strText = "+" + rtCard.m_dValue;
         // Pick-count cards credit their raw value.
+        m_baseInfo = new CItemBaseInfo();
         m_baseInfo.m_dCount = rtCard.m_dValue;
         if (rtCard.m_ItemType == CardGameItemType.CGIT_Item)
         {
@@ -404,7 +405,7 @@ public class UIMiniGameCard : UIMiniGameBase
         {
             m_baseInfo.m_nDataIndex = 0;
         }
-        // m_baseInfo is one shared object reused by every effect; the credit reads it when the
+        // m_baseInfo is a fresh object for each effect; the credit reads it when the
         // effect arrives.
         info.itemInfo = m_baseInfo;
         info.vStart = cardData.m_Icon.transform.position;
