@@ -102,7 +102,7 @@ public class UIMiniGameCardList : UIListBase
 		{
 			UIMiniGameCardItem cardItem = (UIMiniGameCardItem)GetItem( i );
 			int nDepth = cardItem.GetDepth();
-			if( nDepth > nBeforeDepth )
+			if( nDepth > nBeforeDepth && cardItem != openCard )
 			{
 				cardItem.SetDepth( nDepth - 1 );
 			}
@@ -383,9 +383,9 @@ public class UIMiniGameCardList : UIListBase
 					bMoving = true;
 					break;
 				}
-
-				yield return null;
 			}
+
+			yield return null;
 		}
 	}
 }
