@@ -42,17 +42,7 @@ public class UIQuestList : UIListBase
 		// bounds are stale.
 		CreateQuestItem( 0, 0.0f, 0.0f );
 
-		//해금 안된 항목들만
-		int nCount = 0;
-		for( int i = 0, max = m_listQuest.Count; i < max; i++)
-		{
-            if (m_listQuest[i].IsDone() && m_listQuest[i].IsGetedReward())
-				continue;
-
-			nCount++;
-		}
-
-		SetScrollViewBounds( m_ScrollViewOptimize, nCount );
+		SetScrollViewBounds( m_ScrollViewOptimize, m_listQuest.Count );
 		
 		InitScrollView();
 	}
