@@ -72,6 +72,9 @@ public class UIRuneList : UIListBase
 
         for (int i = nNextArrowIndex; i < m_objNextRuneArrow.Length; i++)
             RUITools.SetActive(m_objNextRuneArrow[nNextArrowIndex++], false);
+
+        for (int i = nIndex; i < m_listItem.Count; i++)
+            RUITools.SetActive(m_listItem[i], false);
     }
 
     public override UIListItemBase SelectItemByIndex (int nIndex)
