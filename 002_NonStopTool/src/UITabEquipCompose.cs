@@ -15,6 +15,8 @@ public class UITabEquipCompose : UITabEx
 
 	protected override void Awake()
 	{
+		base.Awake();
+
 		// The original positions and the size of the first sprite are saved before any selection
 		// change, as the reference for both looks.
 		m_vGradePos = new Vector3[m_spriteGrade.Length];
