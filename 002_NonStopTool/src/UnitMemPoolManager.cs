@@ -125,9 +125,12 @@ public class UnitMemPoolManager : MemPoolManager<UnitMemPoolManager>
 	
 	public void SubUnitResource( Unit unit )
     {
-		// Looks the group up by unit index; a unit of a PK group has no "PK_" prefix here, so that
-		// lookup can return a different group or none.
-		UnitPoolGroup unitPoolGroup = (UnitPoolGroup)GetPoolGroup( unit.GetUnitInfo().GetUnitIndex().ToString() );
+		// Looks the group up by unit index; a PK rival unit gets the same "PK_" prefix used when
+		// its group was created.
+		string strKey = unit.GetUnitInfo().GetUnitIndex().ToString();
+		if( unit is PKPlayer )
+			strKey = "PK_" + strKey;
+		UnitPoolGroup unitPoolGroup = (UnitPoolGroup)GetPoolGroup( strKey );
 		if( unitPoolGroup == null )
 			return;
 		
@@ -177,7 +180,7 @@ public class UnitMemPoolManager : MemPoolManager<UnitMemPoolManager>
 		}
 
 		// 유닛 생성		
-		CreatePlayer( playerGameInfo, Vector3.zero, Vector3.forward, UNIT_TYPE.UT_PLAYER );
+		CreatePlayer( playerGameInfo, Vector3.zero, Vector3.forward, eUnitType );
 
 		poolGroup = (UnitPoolGroup)GetPoolGroup( playerGameInfo.GetPlayerIndex().ToString() );
         if( poolGroup != null)
