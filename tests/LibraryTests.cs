@@ -144,6 +144,8 @@ public class LibraryTests : IDisposable
         buffer[0] ^= 0xFF;
         theManagerData.Instance.Init(new rtDataMethod());
         Assert.False(theManagerData.Instance.Load(buffer, buffer.Length, false));
+        File.WriteAllBytes(strPath + ".damaged", buffer);
+        Assert.False(theManagerData.Instance.Load(strPath + ".damaged", false));
 
         long lVersion = theManagerData.theVersion_Data;
         theManagerData.theVersion_Data = lVersion + 1;

@@ -266,6 +266,9 @@ public class ShopTests : IDisposable
 		var roulette = Play<UIMiniGameRoulette>(hub, "Roulette");
 		roulette.OnClickBattingUp();
 		Assert.Equal("x1", roulette.m_labelBetting.text);
+		// The max bet with medals short of one game stays at one game.
+		roulette.OnClickBattingMax();
+		Assert.Equal("x1", roulette.m_labelBetting.text);
 
 		// A message says that the medals are short.
 		roulette.OnClickStart();

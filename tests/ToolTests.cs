@@ -88,6 +88,9 @@ public class ToolTests : IDisposable
 		Assert.Equal(new[] { 101, 102 }, reopened.GetSpawnGroup(1).m_listSpawn.Select(s => s.m_nIndex));
 		Assert.Equal(new[] { 1, 3 }, reopened.GetSpawnGroup(1).m_listSpawn.Select(s => s.m_nUnitIndex));
 		Assert.Equal(new[] { Vector3.zero, new Vector3(4f, 0f, 2f) }, Positions(reopened));
+		// Its one group is selected, so a spawn added now goes into it.
+		AddSpawn(2);
+		Assert.Equal(3, reopened.GetSpawnGroup(1).m_listSpawn.Count);
 
 		// A second new level on the same map is listed and selected, so saving it leaves Stage_T be.
 		NewLevel("Stage_U");
