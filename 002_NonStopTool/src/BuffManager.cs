@@ -214,7 +214,7 @@ public class BuffManager
                 int nCount = m_listUseBuff.Count;
                 for (int i = 0; i < nCount; ++i)
                 {
-                    Buff buffTemp = (Buff)m_listUseBuff[i];
+                    Buff buffTemp = m_listUseBuff[i];
                     if (buffTemp.GetBuffType() == buffData.m_buffType)
                     {
                         // The first live buff of the same type but another kind stops the search,
@@ -290,7 +290,7 @@ public class BuffManager
         int nCount = m_listUsePassiveBuff.Count;
         for (int i = 0; i < nCount; ++i)
         {
-            Buff buff = (Buff)m_listUsePassiveBuff[i];
+            Buff buff = m_listUsePassiveBuff[i];
             if (buff.GetBuffType() == buffType)
             {
                 // Leaving straight after Remove keeps the loop from reading past the now-shorter
@@ -381,7 +381,7 @@ public class BuffManager
         int nCount = m_listUnUseBuff.Count;
         for (int i = 0; i < nCount; ++i)
         {
-            Buff buff = (Buff)m_listUnUseBuff[i];
+            Buff buff = m_listUnUseBuff[i];
             if (buff.GetBuffType() == buffType)
             {
                 // The buff leaves the pool as soon as it is found, so one pooled instance is never
@@ -401,7 +401,7 @@ public class BuffManager
         int nCount = m_listUseBuff.Count;
         for (int i = 0; i < nCount; ++i)
         {
-            Buff buff = (Buff)m_listUseBuff[i];
+            Buff buff = m_listUseBuff[i];
             if (buff.GetBuffType() == buffType)
             {
                 return buff;
@@ -419,7 +419,7 @@ public class BuffManager
         List<Buff>.Enumerator enumerator = m_listUseBuff.GetEnumerator();
         while (enumerator.MoveNext())
         {
-            Buff buff = (Buff)enumerator.Current;
+            Buff buff = enumerator.Current;
             if (buff.GetBuffIndex() == nIndex)
             {
                 return buff;
@@ -434,7 +434,7 @@ public class BuffManager
         int nCount = m_listUsePassiveBuff.Count;
         for (int i = 0; i < nCount; ++i)
         {
-            Buff buff = (Buff)m_listUsePassiveBuff[i];
+            Buff buff = m_listUsePassiveBuff[i];
             if (buff.GetBuffType() == buffType)
             {
                 return buff;
@@ -449,7 +449,7 @@ public class BuffManager
         int nCount = m_listUseBuff.Count;
         for (int i = 0; i < nCount; ++i)
         {
-            Buff buff = (Buff)m_listUseBuff[i];
+            Buff buff = m_listUseBuff[i];
             if (buff.IsHoldCondition() == true)
             {
                 return true;
@@ -520,7 +520,7 @@ public class BuffManager
         int nCount = m_listUseBuff.Count;
         for (int i = 0; i < nCount; ++i)
         {
-            Buff buff = (Buff)m_listUseBuff[i];
+            Buff buff = m_listUseBuff[i];
             if (buff.IsUsableHitMotion() == false)
             {
                 return false;

@@ -50,7 +50,7 @@ public class CItemBaseInfo : SerializerJson
         m_nDataIndex = nIndex;
         m_nLevel = nLevel;
         // The count is kept as an EncDouble and converted from the int argument.
-        m_dCount = (double)nCount;
+        m_dCount = nCount;
     }
 
     /// <summary>

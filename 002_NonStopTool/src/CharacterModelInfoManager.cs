@@ -40,7 +40,7 @@ public class CharacterModelInfoManager
 		int nCount = m_LoadedClientCharacter.Count;
 		for (int i = 0; i < nCount; ++i)
 		{
-			CharacterModelInfo info = (CharacterModelInfo)m_LoadedClientCharacter[i];
+			CharacterModelInfo info = m_LoadedClientCharacter[i];
 			// Cached entries are found by their stored model name; a name that differs from the
 			// requested one means the file is loaded again on each call.
 			if (info.m_strModelName == strModelName)

@@ -81,7 +81,7 @@ public class EffectManager
         if (string.IsNullOrEmpty(strEffectName))
             return null;
 
-        GameObject resource = (GameObject)UnitySingleton<EffectMemPoolManager>.Instance.AddResource( strEffectName );
+        GameObject resource = UnitySingleton<EffectMemPoolManager>.Instance.AddResource( strEffectName );
         if (resource == null)
             return null;
 
@@ -98,7 +98,7 @@ public class EffectManager
         if (string.IsNullOrEmpty(strEffectName))
             return null;
 
-        GameObject resource = (GameObject)UnitySingleton<EffectMemPoolManager>.Instance.AddResource( strEffectName );
+        GameObject resource = UnitySingleton<EffectMemPoolManager>.Instance.AddResource( strEffectName );
         if (resource == null)
             return null;
 
@@ -162,7 +162,7 @@ public class EffectManager
         if (string.IsNullOrEmpty(strEffectName))
             return;
 
-        GameObject resource = (GameObject)UnitySingleton<EffectMemPoolManager>.Instance.AddResource( strEffectName );
+        GameObject resource = UnitySingleton<EffectMemPoolManager>.Instance.AddResource( strEffectName );
         if (resource == null)
             return;
 
@@ -205,7 +205,7 @@ public class EffectManager
         if (string.IsNullOrEmpty(strEffectName))
             return;
 
-        GameObject resource = (GameObject)UnitySingleton<EffectMemPoolManager>.Instance.AddResource( strEffectName );
+        GameObject resource = UnitySingleton<EffectMemPoolManager>.Instance.AddResource( strEffectName );
         if (resource == null)
             return;
 

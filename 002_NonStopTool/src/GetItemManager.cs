@@ -48,7 +48,7 @@ public class GetItemManager
 
     GameObject CreateGetItem(stGetItemInfo itemInfo)
     {
-        GameObject itemBoxObject = (GameObject)UnitySingleton<UnitMemPoolManager>.Instance.AddResource("Obj_T_chest");
+        GameObject itemBoxObject = UnitySingleton<UnitMemPoolManager>.Instance.AddResource("Obj_T_chest");
         itemBoxObject.transform.position = itemInfo.m_vPos;
 
         // 보상 아이템 위치는 Y축 [0 , 360] 중 무작위로 위치하도록 한다.

@@ -42,7 +42,7 @@ public class GuardianUnitInfo : ActorUnitInfo
 	{				
 		// Each stat is the global curve evaluated at the added level, then multiplied by the
 		// per-unit apply rate. Types other than the four handled here leave the stats unchanged.
-		if( (byte)mainAbilityType == (byte)MainAbilityType.MAT_Attack )
+		if( mainAbilityType == (byte)MainAbilityType.MAT_Attack )
 		{
 			m_UnitAbilityInfo.m_dAttackValue = GlobalFuntion.CalAbility( fAddedLevel, 
 				NonStopDataManager.GetMethod().GetKeyValue( "MonsterBaseAbiliyAttackMinValue" ).m_dValue, 

@@ -118,7 +118,7 @@ public class HUDManager : MonoBehaviour
 			newTrans.localPosition = Vector3.zero;
 			newTrans.localScale = Vector3.one;
 			
-			newText = (HUD)newTrans.GetComponent<HUDTextDamage>();
+			newText = newTrans.GetComponent<HUDTextDamage>();
 		}
 		else if (eHudType == HUD_TYPE.HUD_GAGE)
 		{
@@ -127,7 +127,7 @@ public class HUDManager : MonoBehaviour
 			newTrans.localPosition = Vector3.zero;
 			newTrans.localScale = Vector3.one;
 			
-			newText = (HUD)newTrans.GetComponent<HUDViewUnitGage>();
+			newText = newTrans.GetComponent<HUDViewUnitGage>();
 			// Gauges are kept in a separate list so SetHpGage can find them by unit; they stay in
 			// it even while pooled.
 			m_listUnitGage.Add((HUDViewUnitGage)newText);
@@ -139,7 +139,7 @@ public class HUDManager : MonoBehaviour
 			newTrans.localPosition = Vector3.zero;
 			newTrans.localScale = Vector3.one;
 			
-			newText = (HUD)newTrans.GetComponent<HUDTextGold>();
+			newText = newTrans.GetComponent<HUDTextGold>();
 		}
 
 		// Init only runs on fresh instances; pooled ones keep the cameras from their first

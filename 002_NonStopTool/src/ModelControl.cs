@@ -383,7 +383,7 @@ public class ModelControl : MonoBehaviour
 			return;
 		}
 
-		GameObject objCloneModelParts	= ResourceManager.Instance.GetUnitPrefab( strPrefabs) as GameObject;
+		GameObject objCloneModelParts	= ResourceManager.Instance.GetUnitPrefab( strPrefabs);
 
 		string strPartsName				= GetPartsNameByType( equipType);
 		if( strPartsName == string.Empty)
@@ -399,8 +399,8 @@ public class ModelControl : MonoBehaviour
 			return;
 		}
 
-		SkinnedMeshRenderer skinnedMeshRef = newParts.GetComponent<SkinnedMeshRenderer>() as SkinnedMeshRenderer;
-		SkinnedMeshRenderer skinnedMeshNew = pParts.m_meshParts.GetComponent<SkinnedMeshRenderer>() as SkinnedMeshRenderer;
+		SkinnedMeshRenderer skinnedMeshRef = newParts.GetComponent<SkinnedMeshRenderer>();
+		SkinnedMeshRenderer skinnedMeshNew = pParts.m_meshParts.GetComponent<SkinnedMeshRenderer>();
 
 		skinnedMeshNew.sharedMesh		= skinnedMeshRef.sharedMesh;
 		skinnedMeshNew.materials		= skinnedMeshRef.materials;
@@ -496,11 +496,11 @@ public class ModelControl : MonoBehaviour
 				
 				if( pNoise == null)
 				{
-					pNoise	= Resources.Load<Texture2D>( "CustomShader/sf_noise_clouds_01") as Texture2D;
+					pNoise	= Resources.Load<Texture2D>( "CustomShader/sf_noise_clouds_01");
 				}
 				if( pRamp == null)
 				{
-					pRamp	= Resources.Load<Texture2D>( "CustomShader/sf_gradient_ramp_01") as Texture2D;
+					pRamp	= Resources.Load<Texture2D>( "CustomShader/sf_gradient_ramp_01");
 				}
 				
 				// If either texture fails to load, the method stops at once and returns false,

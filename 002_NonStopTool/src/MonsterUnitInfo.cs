@@ -67,7 +67,7 @@ public class MonsterUnitInfo : ActorUnitInfo
 	//------------------------------------------------------------------------------------------------
 	private void CalUnitAbility( MainAbilityType mainAbilityType, float fAddedLevel )
 	{				
-		if( (byte)mainAbilityType == (byte)MainAbilityType.MAT_Attack )
+		if( mainAbilityType == (byte)MainAbilityType.MAT_Attack )
 		{
 			m_UnitAbilityInfo.m_dAttackValue = GlobalFuntion.CalAbility( fAddedLevel, 
 				NonStopDataManager.GetMethod().GetKeyValue( "MonsterBaseAbiliyAttackMinValue" ).m_dValue, 

@@ -37,7 +37,7 @@ public class Player : Actor
         base.CreateManager();
 
         m_AIPlayer = new AIPlayer(this);
-        m_AI = (AI)m_AIPlayer;
+        m_AI = m_AIPlayer;
         // The buff manager calls OnAddBuff and OnSubBuff. Those stay silent until SetEvent
         // supplies listeners.
         m_BuffManager.InitEvent(OnAddBuff, OnSubBuff);

@@ -330,19 +330,19 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		this.m_listUnitEnchant.Clear();
 		stMainAbilityInfo item = default(stMainAbilityInfo);
 		item.m_eMainAbilityType = MainAbilityType.MAT_Attack;
-		item.m_nLevel = (int)(this.m_PlayerGameData.m_PlayerInfo.m_nAddAttackLevel + this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddAttackLevel);
+		item.m_nLevel = this.m_PlayerGameData.m_PlayerInfo.m_nAddAttackLevel + this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddAttackLevel;
 		this.m_listUnitEnchant.Add(item);
 		stMainAbilityInfo item2 = default(stMainAbilityInfo);
 		item2.m_eMainAbilityType = MainAbilityType.MAT_HP;
-		item2.m_nLevel = (int)(this.m_PlayerGameData.m_PlayerInfo.m_nAddHPLevel + this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddHPLevel);
+		item2.m_nLevel = this.m_PlayerGameData.m_PlayerInfo.m_nAddHPLevel + this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddHPLevel;
 		this.m_listUnitEnchant.Add(item2);
 		stMainAbilityInfo item3 = default(stMainAbilityInfo);
 		item3.m_eMainAbilityType = MainAbilityType.MAT_SkillAttack;
-		item3.m_nLevel = (int)(this.m_PlayerGameData.m_PlayerInfo.m_nAddSkillAttackLevel + this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddSkillAttackLevel);
+		item3.m_nLevel = this.m_PlayerGameData.m_PlayerInfo.m_nAddSkillAttackLevel + this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddSkillAttackLevel;
 		this.m_listUnitEnchant.Add(item3);
 		stMainAbilityInfo item4 = default(stMainAbilityInfo);
 		item4.m_eMainAbilityType = MainAbilityType.MAT_Defence;
-		item4.m_nLevel = (int)(this.m_PlayerGameData.m_PlayerInfo.m_nAddDefenceLevel + this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddDefenceLevel);
+		item4.m_nLevel = this.m_PlayerGameData.m_PlayerInfo.m_nAddDefenceLevel + this.m_PlayerGameData.m_PlayerInfo.m_nFixedAddDefenceLevel;
 		this.m_listUnitEnchant.Add(item4);
 	}
 
@@ -757,7 +757,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		else
 		{
 			rtDataSoulStone rtItem = (rtDataSoulStone)NonStopDataManager.GetMethod().GetData(rtDataEnum.TABLE.SoulStone, nIndex);
-			soulStoneInfo = (SoulStoneItemInfo)this.AddItem((rtDataItem)rtItem, (double)nCount);
+			soulStoneInfo = (SoulStoneItemInfo)this.AddItem(rtItem, nCount);
 		}
 	}
 
@@ -1052,7 +1052,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		// A level that is an exact multiple of the configured boss stage count picks a boss stage.
 		// For example, with a count of 10, levels 10, 20 and 30 are boss levels and level 15 is
 		// not.
-		double num = (double)nLevel % NonStopDataManager.GetMethod().GetKeyValue("SurvivalModeBossStageCount").m_dValue;
+		double num = nLevel % NonStopDataManager.GetMethod().GetKeyValue("SurvivalModeBossStageCount").m_dValue;
 		if (num == 0.0)
 		{
 			rtDataStage stageData = TelrariaFuntion.Random<rtDataStage>(this.m_rtSurvivalStageMode.linkInstanceSurvivalBossStage.ToList().ToArray());
@@ -1262,7 +1262,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		// Experience gained is the configured minimum plus the current survival day, scaled by the
 		// enemy rate and truncated toward zero. For example, a minimum of 10, day 5 and a rate of
 		// 1.5 give 22, not 22.5.
-		double num = Math.Truncate((NonStopDataManager.GetMethod().GetKeyValue("MonsterMinEXP").m_dValue + (double)((int)this.m_PlayerGameData.m_nSurvivalStageLiveDay)) * (double)fEnemyExpRate);
+		double num = Math.Truncate((NonStopDataManager.GetMethod().GetKeyValue("MonsterMinEXP").m_dValue + (int)this.m_PlayerGameData.m_nSurvivalStageLiveDay) * (double)fEnemyExpRate);
 		ItemInfo itemInfo = this.GetItemGoods(GOODS_TYPE.GT_EXP);
 		if (itemInfo == null)
 		{
@@ -1276,8 +1276,8 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 	{
 		// The saved experience count is cumulative across levels, so the experience within the
 		// current level is the total minus the level's accrued threshold.
-		double num = expItemInfo.GetItemCount() - (double)this.m_rtCurAccountInfo.m_AccrueEXP;
-		if (this.m_rtCurAccountInfo.m_TargetEXP > 0 && num >= (double)this.m_rtCurAccountInfo.m_TargetEXP)
+		double num = expItemInfo.GetItemCount() - this.m_rtCurAccountInfo.m_AccrueEXP;
+		if (this.m_rtCurAccountInfo.m_TargetEXP > 0 && num >= this.m_rtCurAccountInfo.m_TargetEXP)
 		{
 			// Only one level is gained per call, even when the experience would cover several
 			// levels; the next call checks again against the new account row.
@@ -1317,8 +1317,8 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		}
 		// The fraction of the current level reached. For example, a total of 150, an accrued
 		// threshold of 100 and a target of 200 give 0.25.
-		float num = (float)this.GetPlayerExp() - (float)this.m_rtCurAccountInfo.m_AccrueEXP;
-		return num / (float)this.m_rtCurAccountInfo.m_TargetEXP;
+		float num = (float)this.GetPlayerExp() - this.m_rtCurAccountInfo.m_AccrueEXP;
+		return num / this.m_rtCurAccountInfo.m_TargetEXP;
 	}
 
 	public bool IsLevelMax()
@@ -1529,7 +1529,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		// Kills only start counting toward open points after the configured minimum. Once the menu
 		// is showing, a successful roll returns true instead of adding a point, using the separate
 		// last-point probability.
-		if ((double)this.m_PlayerGameData.m_GoldDungeonInfo.m_nMonsterKillCount >= NonStopDataManager.GetMethod().GetKeyValue("GoldDungeonMinKillCount").m_dValue)
+		if (this.m_PlayerGameData.m_GoldDungeonInfo.m_nMonsterKillCount >= NonStopDataManager.GetMethod().GetKeyValue("GoldDungeonMinKillCount").m_dValue)
 		{
 			int num = (int)NonStopDataManager.GetMethod().GetKeyValue("GoldDungeonPointProb_1").m_dValue;
 			if (this.IsShowGoldDungeonMenu())
@@ -1581,7 +1581,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 		// The menu is shown once the open points reach 90% of the configured open point. For
 		// example, with 20 required the menu shows from 18 points while the dungeon itself opens
 		// at 20.
-		return (float)this.m_PlayerGameData.m_GoldDungeonInfo.m_nOpenPoint >= (float)this.m_nGoldDungeonOpenPoint * 0.9f;
+		return this.m_PlayerGameData.m_GoldDungeonInfo.m_nOpenPoint >= this.m_nGoldDungeonOpenPoint * 0.9f;
 	}
 
 	public bool IsGoldDungeonOpen()
@@ -1652,7 +1652,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 	{
 		this.m_PlayerGameData.m_byPotionIndex = byIndex;
 		// An index outside the rate table wraps back to 0.
-		if ((int)this.m_PlayerGameData.m_byPotionIndex >= this.m_arrayAutoPotionRate.Length)
+		if (this.m_PlayerGameData.m_byPotionIndex >= this.m_arrayAutoPotionRate.Length)
 		{
 			this.m_PlayerGameData.m_byPotionIndex = 0;
 		}
@@ -1907,7 +1907,7 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 
 	public int GetCurAutoPotionRateIndex()
 	{
-		return (int)this.m_PlayerGameData.m_byPotionIndex;
+		return this.m_PlayerGameData.m_byPotionIndex;
 	}
 
 	public float GetAutoPotionRate(byte byIndex)
@@ -1917,15 +1917,15 @@ public class PlayerGameInfo : UnitySingleton<PlayerGameInfo>
 			return 0f;
 		}
 		// Reads clamp too large indexes to the last rate. Without any rates the result is 0.
-		if ((int)byIndex >= this.m_arrayAutoPotionRate.Length)
+		if (byIndex >= this.m_arrayAutoPotionRate.Length)
 		{
 			byIndex = (byte)(this.m_arrayAutoPotionRate.Length - 1);
 		}
-		else if ((int)byIndex < 0)
+		else if (byIndex < 0)
 		{
 			byIndex = 0;
 		}
-		return this.m_arrayAutoPotionRate[(int)byIndex];
+		return this.m_arrayAutoPotionRate[byIndex];
 	}
 
 	public bool GetUseGameSpeedItem()

@@ -146,7 +146,7 @@ public class PlayerUnitInfo : ActorUnitInfo
             stMainAbilityInfo enchant = m_listUnitEnchant[i];
             // Enchant levels start at 1, so level 1 adds nothing: for example, level 5 passes 4
             // added levels, and the next-upgrade figure uses 5.
-            float fLevel = (float)(enchant.m_nLevel - 1);
+            float fLevel = enchant.m_nLevel - 1;
             CalUnitAbility(enchant.m_eMainAbilityType, fLevel);
         }
     }

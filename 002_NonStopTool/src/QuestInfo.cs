@@ -297,7 +297,7 @@ public abstract class QuestInfo
   {
     float fRate = 0.0f;
     if(m_AssignmentInfo.m_dCurConditionCount > 0)
-      fRate = (float)( (double)m_AssignmentInfo.m_dCurConditionCount / m_QuestData.m_ConditionCount );
+      fRate = (float)( m_AssignmentInfo.m_dCurConditionCount / m_QuestData.m_ConditionCount );
     
     return fRate;
   }

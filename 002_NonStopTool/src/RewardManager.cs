@@ -75,7 +75,7 @@ public class RewardManager
 
             // Example: base gold 100, key value 0.5 and row rate 2 gives 100 gold.
             dGoldReward = RewardManager.GetMonsterRewardGold(fLevel, 1) *
-                (double)NonStopDataManager.GetMethod().GetKeyValue("IngameKillCountGoldApplyRate").m_dValue *
+                NonStopDataManager.GetMethod().GetKeyValue("IngameKillCountGoldApplyRate").m_dValue *
                 fGoldApplyRate;
         }
 
@@ -295,7 +295,7 @@ public class RewardManager
     {
         double dGold =
             GlobalFuntion.CalAbility(fLevel,
-            (double)NonStopDataManager.GetMethod().GetKeyValue("MonsterBaseAbiliyDropGoldMinValue").m_dValue,
+            NonStopDataManager.GetMethod().GetKeyValue("MonsterBaseAbiliyDropGoldMinValue").m_dValue,
             NonStopDataManager.GetMethod().GetKeyValue("MonsterBaseAbiliyDropGoldUpValuePerLevel").m_dValue,
             NonStopDataManager.GetMethod().GetKeyValue("MonsterBaseAbiliyDropGoldMinValueUpValueRatePerLevel").m_dValue);
 
@@ -338,13 +338,13 @@ public class RewardManager
 
         double dHp = 
             GlobalFuntion.CalAbility(level,
-            (double)NonStopDataManager.GetMethod().GetKeyValue("MonsterBaseAbiliyHpMinValue").m_dValue,
+            NonStopDataManager.GetMethod().GetKeyValue("MonsterBaseAbiliyHpMinValue").m_dValue,
             NonStopDataManager.GetMethod().GetKeyValue("MonsterBaseAbiliyHpUpValuePerLevel").m_dValue,
             NonStopDataManager.GetMethod().GetKeyValue("MonsterBaseAbiliyHpUpValueRatePerLevel").m_dValue);
 
         double dDefence =
             GlobalFuntion.CalAbility(level,
-            (double)NonStopDataManager.GetMethod().GetKeyValue("MonsterBaseAbiliyDefenceMinValue").m_dValue,
+            NonStopDataManager.GetMethod().GetKeyValue("MonsterBaseAbiliyDefenceMinValue").m_dValue,
             NonStopDataManager.GetMethod().GetKeyValue("MonsterBaseAbiliyDefenceUpValuePerLevel").m_dValue,
             NonStopDataManager.GetMethod().GetKeyValue("MonsterBaseAbiliyDefenceUpValueRatePerLevel").m_dValue);
 
@@ -374,6 +374,6 @@ public class RewardManager
         // Whole kills only; the fractional kill is dropped before gold is applied.
         nHunterMonsterCount = (int)(restRewardTime / hunterTime);
         dReward = nHunterMonsterCount * (double)dReward_Perframe *
-                  (double)NonStopDataManager.GetMethod().GetKeyValue("IngameRestBonusRewardCorrectionValue_1").m_dValue;
+                  NonStopDataManager.GetMethod().GetKeyValue("IngameRestBonusRewardCorrectionValue_1").m_dValue;
     }
 }

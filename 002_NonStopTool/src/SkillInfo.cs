@@ -228,7 +228,7 @@ public class SkillInfo
 
     public List<nonstopCommon.Data.Engine.rtData> GetBuffInfo()
     {
-        return ((nonstopCommon.Data.Engine.rtDataLink)m_rtSkillData.m_linkBuff).GetLinkList();
+        return m_rtSkillData.m_linkBuff.GetLinkList();
     }
 
     public int GetRuneSkillValue()

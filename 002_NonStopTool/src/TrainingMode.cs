@@ -58,7 +58,7 @@ public class TrainingMode : SurvivalMode
 		StageLevelInfo pStageLevelInfo = Singleton<LevelInfoManager>.Instance.GetLevelInfo();
 
 		// Example: a spawn count of 12 gives 10 kills before the boss button shows.
-		m_nTrainingSpawnUnitCount = (int)pStageLevelInfo.GetSpawnUnitCount() - 2;
+		m_nTrainingSpawnUnitCount = pStageLevelInfo.GetSpawnUnitCount() - 2;
 
 		for (int i = 0; i < m_UIAdventureMode.m_tranSkill.Length; ++i)
 		{

@@ -32,7 +32,7 @@ public class UIAlramLevelUp : UIAlram
 		
 		GlobalFuntion.strLocal.Clear();
 		GlobalFuntion.strLocal.Append("Lv. ");
-        GlobalFuntion.strLocal.Append(((int)setData.m_nValue).ToString());
+        GlobalFuntion.strLocal.Append(setData.m_nValue.ToString());
 		RUITools.SetLabelText(m_labelValue, GlobalFuntion.strLocal);
 		
 		RUITools.SetActive(m_objScreenBlock, false);

@@ -62,7 +62,7 @@ public class UIAttendanceRewardItem : MonoBehaviour
 
 			// An equip item gets grade stars only; its grade background is set only by SetItemInfo
 			// through SetEquipGrade.
-			nonstopCommon.Data.rtDataEquip equipItemData = (nonstopCommon.Data.rtDataEquip)itemData as nonstopCommon.Data.rtDataEquip;
+			nonstopCommon.Data.rtDataEquip equipItemData = (nonstopCommon.Data.rtDataEquip)itemData;
 			
 			SetEquipGradeStar( equipItemData.m_Grade );
 		}

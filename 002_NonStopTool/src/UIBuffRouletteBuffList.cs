@@ -21,7 +21,7 @@ public class UIBuffRouletteBuffList : UIListBase
 			for(int n = 0; n<BuffItem.linkBuff.GetCount(); n++)
 			{
 				bool isExist = false;
-				nonstopCommon.Data.rtDataBuff Buff = (nonstopCommon.Data.rtDataBuff)((nonstopCommon.Data.Engine.rtDataLink)BuffItem.linkBuff).GetLinkData(n);
+				nonstopCommon.Data.rtDataBuff Buff = (nonstopCommon.Data.rtDataBuff)BuffItem.linkBuff.GetLinkData(n);
 
 				for(int i=m_listBuffData.Count, j =0 ; j<i; ++j)
 				{

@@ -59,9 +59,9 @@ public class UIChallenge : UIPopUp
 	private void UpdateGuardianBoxGage()
 	{
 		// Gauge fill is count over target, so 3 successes fill the 5-gauge to 0.6.
-		float value = (float)this.m_getPlayerGameInfo.GetCurChallengeSucess5Count() / 5f;
+		float value = this.m_getPlayerGameInfo.GetCurChallengeSucess5Count() / 5f;
 		this.m_progress5.value = value;
-		value = (float)this.m_getPlayerGameInfo.GetCurChallengeSucess10Count() / 10f;
+		value = this.m_getPlayerGameInfo.GetCurChallengeSucess10Count() / 10f;
 		this.m_progress10.value = value;
 		GlobalFuntion.strLocal.Clear();
 		GlobalFuntion.strLocal.Append(this.m_getPlayerGameInfo.GetCurChallengeSucess5Count().ToString());

@@ -5,12 +5,12 @@ public class UIChallengeList : UIQuestList
 {
 	protected override void CalNextItemPosition(ref float fPosGab_X, ref float fPosGab_Y, int nWidth, int nHeight, int nIndex)
 	{
-		fPosGab_X += (float)nWidth;
+		fPosGab_X += nWidth;
 		// With width 100 and 3 columns, the fourth item wraps to x 0 and one row lower.
-		if (fPosGab_X >= (float)(nWidth * this.m_nHorizontalCount))
+		if (fPosGab_X >= nWidth * this.m_nHorizontalCount)
 		{
 			fPosGab_X = 0f;
-			fPosGab_Y -= (float)nHeight;
+			fPosGab_Y -= nHeight;
 		}
 	}
 }

@@ -150,7 +150,7 @@ public class UICredit : UIPopUp
 		uiSecret.OnSecreRewardDone();
 		UnitySingleton<PlayerGameInfo>.Instance.SetSecretReward(nIndex);
 		rtDataSecretReward rtDataSecretReward = (rtDataSecretReward)NonStopDataManager.GetMethod().GetData((rtDataEnum.TABLE)131081, nIndex);
-		UnitySingleton<ContentsManager>.Instance.AddItem(rtDataSecretReward.linkRewardItem.GetData(), (double)rtDataSecretReward.m_RewardItemCount);
+		UnitySingleton<ContentsManager>.Instance.AddItem(rtDataSecretReward.linkRewardItem.GetData(), rtDataSecretReward.m_RewardItemCount);
 		UIBaseReward uIBaseReward = (UIBaseReward)PopUpManager.Instance.OpenPopUpUI(UI_ID.UI_BASE_REWARD, false);
 		uIBaseReward.SetEvent(new NonStopEventListener(this.OnSecretRewardDone));
 		GlobalFuntion.strLocal.Clear();
@@ -159,7 +159,7 @@ public class UICredit : UIPopUp
 			NonStopDataManager.ToLocalize(rtDataSecretReward.linkRewardItem.GetData().m_strName),
 			rtDataSecretReward.m_RewardItemCount
 		});
-		uIBaseReward.SetInfo(rtDataSecretReward.linkRewardItem.GetData(), (double)rtDataSecretReward.m_RewardItemCount, NonStopDataManager.ToLocalize("$strKey_UI_Congratulation"), GlobalFuntion.strLocal.ToString());
+		uIBaseReward.SetInfo(rtDataSecretReward.linkRewardItem.GetData(), rtDataSecretReward.m_RewardItemCount, NonStopDataManager.ToLocalize("$strKey_UI_Congratulation"), GlobalFuntion.strLocal.ToString());
 	}
 
 	/// <summary>
@@ -211,10 +211,10 @@ public class UICredit : UIPopUp
 		pos.x += 8000f;
 		base.SetPosAndDepth(pos, depth);
 		this.m_trans.localPosition = pos;
-		this.m_PopupCamera.depth = (float)depth;
+		this.m_PopupCamera.depth = depth;
 		if (this.m_PopupEffectCamera != null)
 		{
-			this.m_PopupEffectCamera.depth = (float)(++depth);
+			this.m_PopupEffectCamera.depth = ++depth;
 		}
 		return depth;
 	}

@@ -130,70 +130,70 @@ public static class UIFuntion
 		switch (eType)
 		{
 		case CommDefine.AbilityType.AT_CRITICAL_DAMAGE_RATE_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_CRITICAL_DAMAGE_RATE_UP, (double)abilityInfo.m_fCriticalDamageRateUp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_CRITICAL_DAMAGE_RATE_UP, abilityInfo.m_fCriticalDamageRateUp);
 			break;
 		case CommDefine.AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP, (double)abilityInfo.m_fCriticalUsableRateUp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_CRITICAL_DAMAGE_USABLE_RATE_UP, abilityInfo.m_fCriticalUsableRateUp);
 			break;
 		case CommDefine.AbilityType.AT_LONG_DISTANCE_DAMAGE_DOWN:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_LONG_DISTANCE_DAMAGE_DOWN, (double)abilityInfo.m_fLongDistanceDamageDown);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_LONG_DISTANCE_DAMAGE_DOWN, abilityInfo.m_fLongDistanceDamageDown);
 			break;
 		case CommDefine.AbilityType.AT_SHORT_DISTANCE_DAMAGE_DOWN:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SHORT_DISTANCE_DAMAGE_DOWN, (double)abilityInfo.m_fShortDistanceDamageDown);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SHORT_DISTANCE_DAMAGE_DOWN, abilityInfo.m_fShortDistanceDamageDown);
 			break;
 		case CommDefine.AbilityType.AT_BLEEDING_RESIST:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_BLEEDING_RESIST, (double)abilityInfo.m_fBleedingResist);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_BLEEDING_RESIST, abilityInfo.m_fBleedingResist);
 			break;
 		case CommDefine.AbilityType.AT_FREEZING_RESIST:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_FREEZING_RESIST, (double)abilityInfo.m_fFreezingResist);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_FREEZING_RESIST, abilityInfo.m_fFreezingResist);
 			break;
 		case CommDefine.AbilityType.AT_STUN_RESIST:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_STUN_RESIST, (double)abilityInfo.m_fStunResist);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_STUN_RESIST, abilityInfo.m_fStunResist);
 			break;
 		case CommDefine.AbilityType.AT_KNOCK_BACK_RESIST:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_KNOCK_BACK_RESIST, (double)abilityInfo.m_fKnockBackResist);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_KNOCK_BACK_RESIST, abilityInfo.m_fKnockBackResist);
 			break;
 		case CommDefine.AbilityType.AT_MOVE_SPEED_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_MOVE_SPEED_UP, (double)abilityInfo.m_fMoveSpeedUp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_MOVE_SPEED_UP, abilityInfo.m_fMoveSpeedUp);
 			break;
 		case CommDefine.AbilityType.AT_ATTACK_SPEED_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_ATTACK_SPEED_UP, (double)abilityInfo.m_fAttackSpeedUp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_ATTACK_SPEED_UP, abilityInfo.m_fAttackSpeedUp);
 			break;
 		case CommDefine.AbilityType.AT_HIT_GET_HP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_HIT_GET_HP, (double)abilityInfo.m_fHitGetHp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_HIT_GET_HP, abilityInfo.m_fHitGetHp);
 			break;
 		case CommDefine.AbilityType.AT_DEAD_GET_HP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_DEAD_GET_HP, (double)abilityInfo.m_fDeadGetHp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_DEAD_GET_HP, abilityInfo.m_fDeadGetHp);
 			break;
 		case CommDefine.AbilityType.AT_RECOVERY_PER_SECOND:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_RECOVERY_PER_SECOND, (double)abilityInfo.m_fRecoveryPerSecond);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_RECOVERY_PER_SECOND, abilityInfo.m_fRecoveryPerSecond);
 			break;
 		case CommDefine.AbilityType.AT_BOSS_DAMAGE_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_BOSS_DAMAGE_UP, (double)abilityInfo.m_fBossDamageUp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_BOSS_DAMAGE_UP, abilityInfo.m_fBossDamageUp);
 			break;
 		case CommDefine.AbilityType.AT_HOLY_BULLET_DAMAGE_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_HOLY_BULLET_DAMAGE_UP, (double)abilityInfo.m_fHolyBulletDamageUp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_HOLY_BULLET_DAMAGE_UP, abilityInfo.m_fHolyBulletDamageUp);
 			break;
 		case CommDefine.AbilityType.AT_ATTACK_ABILITY_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_ATTACK_ABILITY_UP, (double)abilityInfo.m_fAttackUp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_ATTACK_ABILITY_UP, abilityInfo.m_fAttackUp);
 			break;
 		case CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP, (double)abilityInfo.m_fSkillAttackUp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP, abilityInfo.m_fSkillAttackUp);
 			break;
 		case CommDefine.AbilityType.AT_DEFENCE_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_DEFENCE_UP, (double)abilityInfo.m_fDefenceUp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_DEFENCE_UP, abilityInfo.m_fDefenceUp);
 			break;
 		case CommDefine.AbilityType.AT_HP_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_HP_UP, (double)abilityInfo.m_fHpUp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_HP_UP, abilityInfo.m_fHpUp);
 			break;
 		case CommDefine.AbilityType.AT_SKILL_COOLTIME_DOWN:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SKILL_COOLTIME_DOWN, (double)abilityInfo.m_fSkillCoolTimeDown);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SKILL_COOLTIME_DOWN, abilityInfo.m_fSkillCoolTimeDown);
 			break;
 		case CommDefine.AbilityType.AT_GOLD_GAIN_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_GOLD_GAIN_UP, (double)abilityInfo.m_fGoldGainUp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_GOLD_GAIN_UP, abilityInfo.m_fGoldGainUp);
 			break;
 		case CommDefine.AbilityType.AT_TOKEN_GAIN_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_TOKEN_GAIN_UP, (double)abilityInfo.m_fTokenGainUp);
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_TOKEN_GAIN_UP, abilityInfo.m_fTokenGainUp);
 			break;
 		}
 		if (bPositionalNumber)

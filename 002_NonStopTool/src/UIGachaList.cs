@@ -194,7 +194,7 @@ public class UIGachaList : UIListBase
 		int nCurLineCount = 0;
 		// The first row starts higher with more rows; for 7 cards it is 360 + 2*122 = 604, and
 		// each row sits 240 lower.
-		float fLineStartY = 360 + (int)((GetActiveItemCount() - 1)/3)*122; // 줄 시작위치		
+		float fLineStartY = 360 + (GetActiveItemCount() - 1)/3*122; // 줄 시작위치		
 
 		// Walks from the last item backwards so the rightmost dealt card takes the first slot.
 		for( int i=m_listItem.Count-1;i>=0;i-- )

@@ -114,7 +114,7 @@ public class UIGuardianSpawnListItem : UIListItemBase
 
 	public double GetCost()
 	{
-		return (double)m_dCost;
+		return m_dCost;
 	}
 
 	public void SetEnable(bool bEnable)

@@ -44,7 +44,7 @@ public class UIItemGoldExchange : UIItemBuy
 
 	private void SetLabelCost()
 	{
-		m_dCost = NonStopDataManager.GetMethod().GetKeyValue("IngameGoldExchangeCount").m_dValue + NonStopDataManager.GetMethod().GetKeyValue("IngameGoldExchangeCountGemIncrement").m_dValue * ((double)m_getPlayerGameInfo.GetGoldExchangeCount() * NonStopDataManager.GetMethod().GetKeyValue("IngameGoldExchangeCountAddRate").m_dValue);
+		m_dCost = NonStopDataManager.GetMethod().GetKeyValue("IngameGoldExchangeCount").m_dValue + NonStopDataManager.GetMethod().GetKeyValue("IngameGoldExchangeCountGemIncrement").m_dValue * (m_getPlayerGameInfo.GetGoldExchangeCount() * NonStopDataManager.GetMethod().GetKeyValue("IngameGoldExchangeCountAddRate").m_dValue);
 		RUITools.SetActive(m_objEnable, m_getPlayerGameInfo.GetGoldExchangeCount() < m_nExchangeMaxCount);
 		RUITools.SetActive(m_objDisable, m_getPlayerGameInfo.GetGoldExchangeCount() >= m_nExchangeMaxCount);
 		GlobalFuntion.strLocal.Clear();

@@ -396,7 +396,7 @@ public class UIMiniGameCard : UIMiniGameBase
         if (rtCard.m_ItemType == CardGameItemType.CGIT_Item)
         {
             // Gold cards credit value times base gold, dropping the fraction: 1.5 × 101 gives 151.
-            m_baseInfo.m_dCount = (double)Math.Truncate(rtCard.m_dValue * m_dBaseMonsterRewardGold);
+            m_baseInfo.m_dCount = Math.Truncate(rtCard.m_dValue * m_dBaseMonsterRewardGold);
             info.strArriveSoundName = "FX_getgold";
             info.vEnd = m_labelGoldCount.transform.position;
             m_baseInfo.m_nDataIndex = rtCard.linkRewardItem.GetDataIndex();

@@ -155,7 +155,7 @@ public class UIMiniGameSlot : UIMiniGameBase
 		{
 			// Each reel spins 2 seconds longer than the one to its left (3, 5, 7 s), so they stop
 			// left to right.
-			StartCoroutine(m_listSlotLine[i].StartSlotSpin(3f + (float)i * 2f));
+			StartCoroutine(m_listSlotLine[i].StartSlotSpin(3f + i * 2f));
 		}
 
 		// Set after the coroutines start; Update only evaluates while the phase is SGP_START.
@@ -304,7 +304,7 @@ public class UIMiniGameSlot : UIMiniGameBase
 			{
 				if (j == 0 && m_listTempCombinationData.Count == 0)
 				{
-					var tableItempairs = NonStopDataManager.GetMethod().GetTable((rtDataEnum.TABLE)rtDataEnum.TABLE.SlotGame);
+					var tableItempairs = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.SlotGame);
 					foreach(KeyValuePair<int, rtData> obj in tableItempairs)
 					{
 						rtDataSlotGame dataSlotGame = (rtDataSlotGame)obj.Value;
@@ -365,7 +365,7 @@ public class UIMiniGameSlot : UIMiniGameBase
 				{
 					// 호환되는 유형 체크
 					// 갯수밖에 체크하지 않도록
-					var tableItempairs = NonStopDataManager.GetMethod().GetTable((rtDataEnum.TABLE)rtDataEnum.TABLE.SlotGame);
+					var tableItempairs = NonStopDataManager.GetMethod().GetTable(rtDataEnum.TABLE.SlotGame);
 					foreach(KeyValuePair<int, rtData> obj in tableItempairs)
 					{
 						rtDataSlotGame dataSlotGame = (rtDataSlotGame)obj.Value;

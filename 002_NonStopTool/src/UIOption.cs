@@ -39,7 +39,7 @@ public class UIOption : UIPopUp
         m_labelLocalize[0].text = NonStopDataManager.ToLocalize("$strKey_UI_Option_Name");
         m_labelLocalize[1].text = NonStopDataManager.ToLocalize("$strKey_UI_Option_Credit");
 
-        string version = ((int)NonStopDataManager.g_buildDataVersion.app_type == 0) ? "a" : "i";
+        string version = (NonStopDataManager.g_buildDataVersion.app_type == 0) ? "a" : "i";
         string strVersion = string.Format("{0}.{1:00}.{2:000}.{3:000}.{4:0000}", version,
                 NonStopDataManager.g_dataVersion.season_version > NonStopDataManager.g_buildDataVersion.season_version ? NonStopDataManager.g_dataVersion.season_version : NonStopDataManager.g_buildDataVersion.season_version,
                 NonStopDataManager.g_dataVersion.store_version > NonStopDataManager.g_buildDataVersion.store_version ? NonStopDataManager.g_dataVersion.store_version : NonStopDataManager.g_buildDataVersion.store_version,

@@ -74,7 +74,7 @@ public class UIRebirthWindow : UIMenuInGameWindow
 	public void SetSurvivalLiveDay(int nClearDay)
 	{
 		m_nClearDay = nClearDay;
-		m_bEnable = ((double)nClearDay >= NonStopDataManager.GetMethod().GetKeyValue("SurvivalModeRebirthDay").m_dValue);
+		m_bEnable = (nClearDay >= NonStopDataManager.GetMethod().GetKeyValue("SurvivalModeRebirthDay").m_dValue);
 		m_widgetBtn.alpha = ((!m_bEnable) ? 0.5f : 1f);
 		RUITools.SetLabelText(m_labelClearDay, nClearDay - 1);
 		SetClearDesription();

@@ -42,7 +42,7 @@ public class UISurvivalMode : UIMode
 		}
 
 		// nMaxCount of zero gives a non-finite bar value; callers should pass a positive maximum.
-		m_progressTargetCount.value = (float)nCount / (float)nMaxCount;
+		m_progressTargetCount.value = nCount / (float)nMaxCount;
 		GlobalFuntion.strLocal.Clear();
 		GlobalFuntion.strLocal.AppendFormat(NonStopDataManager.ToLocalize("$strKey_UI_SurvivalMode_TargetCount"), nCount, nMaxCount);
 		RUITools.SetLabelText(m_labelTargetCount, GlobalFuntion.strLocal);

@@ -107,8 +107,8 @@ public class UITrainingMode : UIMode
 
 		// Tutorial cameras get depths 9 and 10 so the effect camera renders over the tutorial
 		// camera.
-		m_cameraTutorial.depth = (float)9;
-		m_cameraUIEffectTutorial.depth = (float)10;
+		m_cameraTutorial.depth = 9;
+		m_cameraUIEffectTutorial.depth = 10;
 
 		int nPhaseCount = m_TutorialPhaseInfo.Length;
 		for(int i = 0; i < nPhaseCount; ++i)

@@ -24,11 +24,11 @@ public class UITutorialLead : UIMode
 		base.Awake();
 
 		// Depths 800 and 801 put the lead above the training cameras (9 and 10).
-		m_cameraTutorialLead.depth = (float)800;
+		m_cameraTutorialLead.depth = 800;
 		
 		if(m_effectcameraTutorialLead != null)
 		{
-			m_effectcameraTutorialLead.depth = (float)801;
+			m_effectcameraTutorialLead.depth = 801;
 		}
 	}
 

@@ -17,7 +17,7 @@ namespace NonStopTool
 
         public void StopAnimation(string strAnimation, float fNormalizedTime)
         {
-            (m_Animator as Animator).Play(strAnimation, 0, fNormalizedTime);
+            m_Animator.Play(strAnimation, 0, fNormalizedTime);
             // Speed 0 freezes the pose, and the manual Update(0.1f) applies it at once, so the
             // chosen frame shows even while paused.
             PlaySpeed(0.0f);
@@ -32,12 +32,12 @@ namespace NonStopTool
 
         public Animator GetAnimator()
         {
-            return (m_Animator as Animator);
+            return m_Animator;
         }
 
         public void RefreshAnimationEvent()
         {
-            AnimatorStateInfo aniStateInfo = (m_Animator as Animator).GetCurrentAnimatorStateInfo(0);
+            AnimatorStateInfo aniStateInfo = m_Animator.GetCurrentAnimatorStateInfo(0);
 
             // The lookup uses the current state's full path hash, so the clip must be registered
             // under that path.

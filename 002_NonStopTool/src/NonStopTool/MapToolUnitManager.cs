@@ -312,7 +312,7 @@ public class MapToolUnitManager
                 vCenter += spawnData.m_vPos;            
             }
             // A group with no spawns divides by zero here and gets a NaN center.
-            vCenter /= (float)(group.m_listSpawn.Count);
+            vCenter /= group.m_listSpawn.Count;
 
             float fMax = float.MinValue;
             foreach(Spawn spawnData in group.m_listSpawn)
@@ -348,7 +348,7 @@ public class MapToolUnitManager
         {
             vCenter += spawnData.m_vPos;
         }
-        vCenter     /= (float)(spawnGroup.m_listSpawn.Count);
+        vCenter     /= spawnGroup.m_listSpawn.Count;
 
         float fMax  = float.MinValue;
         foreach (Spawn spawnData in spawnGroup.m_listSpawn)
