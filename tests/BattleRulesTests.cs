@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static nonstopCommon.CommDefine;
 
-// Issue 12: the rules the battles rest on (damage, hit reactions, cooldowns, buffs, rewards), on the
+// The rules the battles rest on (damage, hit reactions, cooldowns, buffs, rewards), on the
 // hero and monsters the game's unit pools build from the shipped data.
 public class BattleRulesTests
 {

@@ -8,7 +8,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 using Loader = UnityEngine.SceneManagement.SceneManager;
 
-// Jobs 9-14 and 28: the battle modes, started from the loading scene as the game starts them and run
+// The battle modes, started from the loading scene as the game starts them and run
 // by the frame loop, and the rules the battles rest on.
 public class BattleTests
 {

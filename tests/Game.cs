@@ -6,7 +6,7 @@ using nonstopCommon.Data.Engine;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-// The job tests' common start: a fresh engine and an empty save folder, the host's scenes and engine
+// The tests' common start: a fresh engine and an empty save folder, the host's scenes and engine
 // assets, the shipped data loaded as the title loads it, and the player's game info initialised (a new
 // save); and the tests' shared means: frames, scene loads, the console's log and blank objects.
 public static class Game

@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Jobs 1 to 5: the table-data library as the game calls it.
+// The table-data library as the game calls it.
 public class LibraryTests : IDisposable
 {
     readonly string m_strDir = Path.Combine(Path.GetTempPath(), "nonstop-lib-" + Guid.NewGuid().ToString("N"));
@@ -216,7 +216,7 @@ public class LibraryTests : IDisposable
     }
 }
 
-// Job 4: the game's banned-word filter over the shipped string filter table.
+// The game's banned-word filter over the shipped string filter table.
 public class BannedWordTests
 {
 	[Fact]

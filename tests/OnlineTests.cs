@@ -6,7 +6,7 @@ using nonstopCommon.Data.Engine;
 using UnityEngine;
 using Xunit;
 
-// Jobs 24, 25, 27 and 32: coupons and gifts, the online services, options and language, the patch
+// Coupons and gifts, the online services, options and language, the patch
 // check and the debug pieces, with the web downloads read from a temp folder.
 public class OnlineTests : IDisposable
 {

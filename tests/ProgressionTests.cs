@@ -10,7 +10,7 @@ using Xunit;
 using static nonstopCommon.CommDefine;
 using Object = UnityEngine.Object;
 
-// Jobs 7, 14, 16 to 20 and 26: the player's progress, driven through the entries the campsite's
+// The player's progress, driven through the entries the campsite's
 // screens call, on the shipped data.
 public class ProgressionTests
 {

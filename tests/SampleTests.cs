@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 31: the sample scene (003), built by the host as the player starts it, run by the frame loop
+// The sample scene (003), built by the host as the player starts it, run by the frame loop
 // and clicked as the host clicks.
 public class SampleTests
 {

@@ -10,7 +10,7 @@ using Xunit;
 using static nonstopCommon.CommDefine;
 using Object = UnityEngine.Object;
 
-// Jobs 21 to 23: the shop, the mini games, attendance, the rest bonus and the time machine, reached
+// The shop, the mini games, attendance, the rest bonus and the time machine, reached
 // from the campsite on the program's placeholders for the engine's prefabs.
 public class ShopTests : IDisposable
 {

@@ -5,7 +5,7 @@ using Xunit;
 using Loader = UnityEngine.SceneManagement.SceneManager;
 using Object = UnityEngine.Object;
 
-// Jobs 6, 8 and 15: the title, the loading scene and the campsite hub, run by the frame loop from
+// The title, the loading scene and the campsite hub, run by the frame loop from
 // their scene loads as the host runs them.
 public class StartTests
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 29 and 30: the character tool and the map tool, started as the host starts them, save their
+// The character tool and the map tool, started as the host starts them, save their
 // files and read them back, and the game reads what they saved.
 public class ToolTests : IDisposable
 {
