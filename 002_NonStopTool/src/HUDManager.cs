@@ -158,7 +158,8 @@ public class HUDManager : MonoBehaviour
 	public void AddText(Unit unit, string strKey, string strText, Vector3 vTargetPos, HUD_TYPE hudType)
 	{
 		HUDTextDamage text = (HUDTextDamage)CreateText(unit, hudType);
-		text.SetInfo(unit, strText, GetFontData(strKey), vTargetPos, GetFontData(strKey).m_DefaultColor, false);
+		FontData fontData = GetFontData(strKey);
+		text.SetInfo(unit, strText, fontData, vTargetPos, fontData.m_DefaultColor, false);
 	}
 
 	public void AddText(Unit unit, string strKey, string strText, Vector3 vTargetPos, HUD_TYPE hudType, Color color)
