@@ -237,7 +237,7 @@ namespace nonstopCommon.Data.Engine
 
                 if (type.IsEnum == true)
                 {
-                    if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+                    CheckArrayCount(data);
                     Int16 count = data == null ? (short)0 : (short)data.Length;
                     m_dataEncoder.WriteShort(ref count);
                     if (count == 0) return;
@@ -308,6 +308,14 @@ namespace nonstopCommon.Data.Engine
         #region array 지원
 
         /// <summary>
+        /// The count is written as an Int16, so a longer array cannot be encoded.
+        /// </summary>
+        private static void CheckArrayCount(Array data)
+        {
+            if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+        }
+
+        /// <summary>
         /// All array overloads share one layout: an Int16 element count followed by the elements in
         /// order. A null array encodes the same as an empty one.
         /// </summary>
@@ -315,7 +323,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
-                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+                CheckArrayCount(data);
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -348,7 +356,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
-                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+                CheckArrayCount(data);
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -380,7 +388,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
-                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+                CheckArrayCount(data);
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -412,7 +420,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
-                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+                CheckArrayCount(data);
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -444,7 +452,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
-                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+                CheckArrayCount(data);
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -476,7 +484,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
-                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+                CheckArrayCount(data);
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -508,7 +516,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
-                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+                CheckArrayCount(data);
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -540,7 +548,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
-                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+                CheckArrayCount(data);
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -572,7 +580,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
-                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+                CheckArrayCount(data);
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -604,7 +612,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
-                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+                CheckArrayCount(data);
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
@@ -640,7 +648,7 @@ namespace nonstopCommon.Data.Engine
         {
             if (eEncodeDecode == ENCODEDECODE.Encode)
             {
-                if (data != null && data.Length > Int16.MaxValue) throw new InvalidOperationException("Array length exceeds the Int16 count range.");
+                CheckArrayCount(data);
                 Int16 count = data == null ? (short)0 : (short)data.Length;
                 m_dataEncoder.WriteShort(ref count);
                 if (count == 0) return;
