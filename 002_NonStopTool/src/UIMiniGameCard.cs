@@ -53,8 +53,6 @@ public class UIMiniGameCard : UIMiniGameBase
     private double m_dBaseMonsterRewardGold;
     private CardGamePhase m_eCardGamePhase;
 
-    private CItemBaseInfo m_baseInfo = new CItemBaseInfo();
-
     protected override void Awake()
     {
         base.Awake();
@@ -391,23 +389,22 @@ public class UIMiniGameCard : UIMiniGameBase
         info.vEnd = m_labelPickCount.transform.position;
         info.strText = "+" + rtCard.m_dValue;
         // Pick-count cards credit their raw value.
-        m_baseInfo = new CItemBaseInfo();
-        m_baseInfo.m_dCount = rtCard.m_dValue;
+        CItemBaseInfo baseInfo = new CItemBaseInfo();
+        baseInfo.m_dCount = rtCard.m_dValue;
         if (rtCard.m_ItemType == CardGameItemType.CGIT_Item)
         {
             // Gold cards credit value times base gold, dropping the fraction: 1.5 × 101 gives 151.
-            m_baseInfo.m_dCount = Math.Truncate(rtCard.m_dValue * m_dBaseMonsterRewardGold);
+            baseInfo.m_dCount = Math.Truncate(rtCard.m_dValue * m_dBaseMonsterRewardGold);
             info.strArriveSoundName = "FX_getgold";
             info.vEnd = m_labelGoldCount.transform.position;
-            m_baseInfo.m_nDataIndex = rtCard.linkRewardItem.GetDataIndex();
+            baseInfo.m_nDataIndex = rtCard.linkRewardItem.GetDataIndex();
         }
         else
         {
-            m_baseInfo.m_nDataIndex = 0;
+            baseInfo.m_nDataIndex = 0;
         }
-        // m_baseInfo is a fresh object for each effect; the credit reads it when the
-        // effect arrives.
-        info.itemInfo = m_baseInfo;
+        // Each effect holds its own info, which the credit reads when the effect arrives.
+        info.itemInfo = baseInfo;
         info.vStart = cardData.m_Icon.transform.position;
         info.vStart.z = info.vEnd.z;
         info.vStartDir = Vector3.forward;
