@@ -66,7 +66,15 @@ public class BattleTests
 		int nClear = player.GetCurSurvivalModeData().m_ClearPoint;
 		Assert.Contains(" | 0/" + nClear + " | ", Device.Screen());
 		Assert.DoesNotContain("m_objBossBtn", Device.Screen());
-		for (int i = 0; i < nClear; i++)
+		// Four levels' worth of experience, not yet taken: the kill that brings them adds its own
+		// experience once, as the next kill does.
+		double exp = player.GetItemCount(1000) + 1000;
+		player.AddItem((rtDataItem)NonStopDataManager.GetMethod().GetData(nonstopCommon.Data.Engine.rtDataEnum.GROUP.Item, 1000), 1000);
+		KillOne(mode);
+		double dKill = player.GetItemCount(1000) - exp;
+		KillOne(mode);
+		Assert.Equal((5, dKill), (player.GetPlayerLevel(), player.GetItemCount(1000) - exp - dKill));
+		for (int i = 2; i < nClear; i++)
 			KillOne(mode);
 		Assert.True(player.GetPlayerLevel() > 1 || player.GetCurExpRate() > fExp);
 		Assert.Empty(mode.GetUnitManager().GetBoss());
@@ -185,6 +193,10 @@ public class BattleTests
 		Unit boss = Assert.Single(mode.GetUnitManager().GetBoss());
 		Assert.Equal(152, boss.GetUnitInfo().GetUnitIndex());
 		Assert.Equal(3, mode.GetUnitManager().GetMonsters().Count); // the boss and its two troops
+		// The guardian window's items summon their guardian into the fight.
+		Device.Type("OpenGuardian");
+		Assert.Null(Device.Type("OnSpawn Wolf"));
+		Assert.Equal(201, Assert.Single(mode.GetUnitManager().GetGuardians()).GetUnitInfo().GetUnitIndex());
 		Assert.Equal(GameModePhase.GMP_BossSpawn, mode.GetGameModePhase());
 		Game.Frames(150);
 		Assert.Equal(GameModePhase.GMP_Play, mode.GetGameModePhase());

@@ -228,7 +228,8 @@ public class BannedWordTests
 		Assert.Equal(BannedWordManager.eInvalidName.InvalidName_FirstCharNumeric, filter.CheckValidNickName("1Hero"));
 		Assert.Equal(BannedWordManager.eInvalidName.InvalidName_SpecialChar, filter.CheckValidNickName("He ro"));
 		Assert.Equal(BannedWordManager.eInvalidName.InvalidName_None, filter.CheckValidNickName("Hero"));
-		// Slang is masked letter for letter, a banned word is left to the name check.
+		// Slang is masked letter for letter, before or after a banned word, which is left to the name check.
 		Assert.Equal("you *****, admin", filter.ReplaceSlangWord("you idiot, admin", "*"));
+		Assert.Equal("admin, you *****", filter.ReplaceSlangWord("admin, you idiot", "*"));
 	}
 }

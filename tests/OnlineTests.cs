@@ -198,6 +198,15 @@ public class OnlineTests : IDisposable
 		copy.StartJsonDecode(league.StartJsonEncode().ToString());
 		Assert.Equal(LeagueType.League_Goal, copy.leaguType);
 		Assert.Equal(league.endDateTime, copy.endDateTime);
+
+		// A gift for the league's players is kept for one who joined it, where its market flag allows.
+		PlayerGameInfo info = UnitySingleton<PlayerGameInfo>.Instance;
+		info.JoinLeague(league);
+		string ForLeague(string gift) => gift.Replace("}", ", \"strparam\": \"league_L2_0\"}");
+		Serve(GiftManager.NONSTOP_GIFT_URL, $"[{ForLeague(Coupon("G1"))}, {ForLeague(Coupon("G2", google: 0))}]");
+		LeagueManager.Instance.StartCoroutine(info.LoadGiftData());
+		Game.Frames(3);
+		Assert.Equal(new[] { "G1" }, info.GetGiftList().Select(g => g.strCouponNumber));
 	}
 
 	[Fact]

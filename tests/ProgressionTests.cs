@@ -84,6 +84,12 @@ public class ProgressionTests
 		Assert.Contains("Leather Cap | 1/2 | ", Device.Screen());
 		Assert.Null(Device.Type("OnClickShowDetailInfo Iron Helm"));
 		Assert.StartsWith("[UIInventoryDetailInfo] Lv.1 | Iron Helm | 1/2", Device.Screen());
+		// The first helmet has no options to change: the popup says so and stays open to taps.
+		Assert.Null(Device.Type("Close"));
+		Assert.Null(Device.Type("OnClickShowDetailInfo Leather Cap"));
+		Assert.Null(Device.Type("OnClickOptionChange"));
+		Assert.Contains("$strKey_UI_EquipOptionChange_Able_Error".ToLocalize(), Device.Screen());
+		Assert.False(((UIInventoryDetailInfo)PopUpManager.Instance.GetPopUpUI(UI_ID.UI_INVENTORY_DETAIL_INFO)).m_objHoldScreen.activeSelf);
 		Contents.OnItemEquipUnEquip(hero, helmet, true);
 		Assert.Same(helmet, hero.GetEquipItem(EQUIP_DETAIL_TYPE.EDT_HELMET));
 		Assert.False(info.GetItem(4101).GetEquiped());

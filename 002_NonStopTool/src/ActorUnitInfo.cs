@@ -370,6 +370,11 @@ public class ActorUnitInfo : UnitInfo
 		return m_TotalAbilityInfo.m_fAttackUp;
 	}
 
+	public override float GetAbilitySkillAttackUpValue()
+	{
+		return m_TotalAbilityInfo.m_fSkillAttackUp;
+	}
+
 	public override float GetAbilityDefenceUpValue()
 	{
 		return m_TotalAbilityInfo.m_fDefenceUp;

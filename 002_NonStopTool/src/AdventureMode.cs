@@ -673,8 +673,8 @@ public class AdventureMode : GameMode {
 		GoldReward(unit, hitInfo);
 	}
 
-	protected void ExpReward(Unit unit) {
-		bool bLevelUp = UnitySingleton<PlayerGameInfo>.Instance.AddExp(unit.GetUnitInfo().GetUnitRewardExpRate());
+	protected void ExpReward(Unit unit, bool bAddExp = true) {
+		bool bLevelUp = bAddExp ? UnitySingleton<PlayerGameInfo>.Instance.AddExp(unit.GetUnitInfo().GetUnitRewardExpRate()) : UnitySingleton<PlayerGameInfo>.Instance.CheckExpLevelUp();
 		if (bLevelUp) {
 			stAlramData alarmData = AlramData.CreateAlramLevelUpData( UnitySingleton<PlayerGameInfo>.Instance.GetPlayerLevel(), 0, UnitySingleton<ContentsManager>.Instance.OnLevelUpReward );
 			PopUpManager.Instance.OpenAlramUI( alarmData );
@@ -694,12 +694,11 @@ public class AdventureMode : GameMode {
 		UnitySingleton<QuestManager>.Instance.SetLevelUpAchievement(UnitySingleton<PlayerGameInfo>.Instance.GetPlayerLevel() + 1, UnitySingleton<PlayerGameInfo>.Instance.GetCurExpRate());
 		m_UIAdventureMode.UpdateEXP();
 
-		// A single kill can add more than one level's worth of experience. The recursion grants
-		// the same kill's reward again while the experience rate stays above 1, so several
-		// level-ups can come from one kill. This relies on AddExp lowering the rate after each
-		// level-up.
+		// A single kill can add more than one level's worth of experience. The recursion takes
+		// the next level-up without adding the kill's experience again, while the experience rate
+		// stays above 1, so several level-ups can come from one kill.
 		if (UnitySingleton<PlayerGameInfo>.Instance.GetCurExpRate() > 1f) {
-			ExpReward(unit);
+			ExpReward(unit, false);
 		}
 	}
 

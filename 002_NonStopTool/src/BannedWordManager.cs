@@ -85,7 +85,7 @@ public class BannedWordManager : UnitySingleton<BannedWordManager>
 				if(m_TrimdicSlangs.ContainsKey(melted))
 				{
 					if(findSlangOnly==true&&m_TrimdicSlangs[melted]!=nonstopCommon.CommDefine.StringFilter.SlangWord)
-						return string.Empty;
+						continue;
 					else
 						return substring;	// BFT_BANNED || BFT_TOPICAL
 				}				

@@ -81,7 +81,7 @@ public class GiftManager : SerializerJson
                 TelrariaFuntion.ParsingStringSpit(m_listParam, data.strParam, '_');
 
                 if (m_listParam.Count > 0 && m_listParam[0] == "league")
-                    bResult = UnitySingleton<LeagueManager>.Instance.IsAbleLeagueReward(m_listParam);
+                    bResult = bResult && UnitySingleton<LeagueManager>.Instance.IsAbleLeagueReward(m_listParam);
             }
 
             if (data.strLimiteDate != string.Empty)

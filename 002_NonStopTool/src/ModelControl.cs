@@ -704,8 +704,6 @@ public class ModelControl : MonoBehaviour
 		// a fade.
 		color.a = m_fVisibility;
 
-		// Mesh renderers are tinted only when there is no skinned-renderer array; once Init has
-		// run, that array is never null, so this branch does not run after Init.
 		if (m_SkinnedMeshRenderers != null )
         {
 			int nMaxLoop = m_SkinnedMeshRenderers.Length;
@@ -719,7 +717,7 @@ public class ModelControl : MonoBehaviour
 				}
 			}
         }
-        else if (m_MeshRenderers != null )
+        if (m_MeshRenderers != null )
         {
 			int nMaxLoop = m_MeshRenderers.Length;
 			for( int n = 0; n < nMaxLoop; ++n)

@@ -226,6 +226,10 @@ public class QuestManager : UnitySingleton<QuestManager>
             }
 
             QuestInfo curQuest = CreateAssignment(assignment, info, ASSIGNMENT_TYPE.ASST_ACHIEVEMENT);
+            // Quest types with no QuestInfo subclass are skipped.
+            if (curQuest == null)
+                continue;
+
             // Item collection achievements are seeded with the items already owned.
             if(curQuest.GetQuestType() == QuestType.QT_ItemCollection)
             {
@@ -684,7 +688,7 @@ public class QuestManager : UnitySingleton<QuestManager>
         m_listAchievement.Sort((QuestInfo x, QuestInfo y) =>
         {
             if (x.IsDone() && x.IsGetedReward())
-                return 1;
+                return (y.IsDone() && y.IsGetedReward()) ? 0 : 1;
             else if (y.IsDone() && y.IsGetedReward())
                 return -1;
 

@@ -88,7 +88,7 @@ public static class UIFuntion
 			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_ATTACK_ABILITY_UP, (double)unitInfo.GetAbilityAttackAbilityUpValue());
 			break;
 		case CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP:
-			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP, (double)unitInfo.GetSkillAttackValue());
+			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_SKILL_ATTACK_DAMAGE_UP, (double)unitInfo.GetAbilitySkillAttackUpValue());
 			break;
 		case CommDefine.AbilityType.AT_DEFENCE_UP:
 			num = UIFuntion.GetAbilityViewValue(CommDefine.AbilityType.AT_DEFENCE_UP, (double)unitInfo.GetAbilityDefenceUpValue());

@@ -81,7 +81,8 @@ public class UIGuardianSpawnListItem : UIListItemBase
 
 	public void OnDespawnGuardian(int nGuardianIndex)
 	{
-		m_bSpawn = false;
+		if (m_dataGuardian.Index == nGuardianIndex)
+			m_bSpawn = false;
 	}
 
 	public void OnSpawn()

@@ -26,8 +26,8 @@ public class UIGuardianWindow : UIMenuInGameWindow
 	public void Init(PlayerGameInfo gameInfo, PlayerUnitInfo unitInfo, NonStopEventListeneGuardianDataParam spawnGuardianEvent, NonStopEventListenerIntParam despawnGuardianEvent,
 	                 NonStopEventListenerMenuInGameTypeBoolParam alramEvent, NonStopEventListener closeEvent)
 	{
-		// The guardian callbacks are not passed to the base Init.
 		Init(gameInfo, unitInfo, alramEvent, closeEvent);
+		m_GuardianSpawnList.SetInfo(gameInfo, spawnGuardianEvent, despawnGuardianEvent);
 	}
 
 	public void OnDespawnGuardian(int nGuardianIndex)

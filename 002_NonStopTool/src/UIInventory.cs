@@ -306,7 +306,7 @@ public class UIInventory : MonoBehaviour {
 
 	/// <summary>
 	/// Reroll flow. An item whose first sub-ability count is missing or zero gets an error message,
-	/// and the hold screen stays on. If gems are short, or there is no goods check, the hold screen
+	/// and the hold screen is released. If gems are short, or there is no goods check, the hold screen
 	/// is released and nothing happens. Otherwise a yes/no box asks for confirmation.
 	/// </summary>
 	public void OnClickItemOptionChange(UIInventoryDetailInfo item)
@@ -316,6 +316,8 @@ public class UIInventory : MonoBehaviour {
 
 			stMessageData messageData = MessageData.CreateMessageStringData(NonStopDataManager.ToLocalize("$strKey_UI_EquipOptionChange_Able_Error"), false);
 			PopUpManager.Instance.OpenMessageBox(messageData);
+
+			item.DoneHoldScreen();
 
 			return;
 		}

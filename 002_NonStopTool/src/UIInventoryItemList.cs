@@ -310,17 +310,20 @@ public class UIInventoryItemList : UIListBase
             UIInventoryItem xitem = (UIInventoryItem)x;
             UIInventoryItem yitem = (UIInventoryItem)y;
 
-            // Inactive and unowned cells sort last.
+            // Inactive and unowned cells sort last; two of them count as equal.
             if (!RUITools.GetActive (xitem) || xitem.GetItemInfo () == null)
-                return 1;
+                return (!RUITools.GetActive (yitem) || yitem.GetItemInfo () == null) ? 0 : 1;
 
             if (!RUITools.GetActive (yitem) || yitem.GetItemInfo () == null)
                 return -1;
 
-            // Only two non-equipment items count as equal; a pair with just one equipment item
-            // falls through to the cast below.
+            // Two non-equipment items count as equal; an equipment item sorts before a
+            // non-equipment one.
             if (xitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP && yitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP)
                 return 0;
+
+            if (xitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP || yitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP)
+                return xitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP ? 1 : -1;
 
             EquipItemInfo equipItemInfo1 = (EquipItemInfo)xitem.GetItemInfo ();
             EquipItemInfo equipItemInfo2 = (EquipItemInfo)yitem.GetItemInfo ();

@@ -223,6 +223,11 @@ public class UnitInfo
         return 0;
     }
 
+    public virtual float GetAbilitySkillAttackUpValue()
+    {
+        return 0;
+    }
+
     public virtual float GetAbilityDefenceUpValue()
     {
         return 0;
