@@ -319,11 +319,13 @@ public class UIInventoryItemList : UIListBase
 
             // Two non-equipment items count as equal; an equipment item sorts before a
             // non-equipment one.
-            if (xitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP && yitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP)
+            bool bXEquip = xitem.GetItemInfo ().GetItemType () == nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP;
+            bool bYEquip = yitem.GetItemInfo ().GetItemType () == nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP;
+            if (!bXEquip && !bYEquip)
                 return 0;
 
-            if (xitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP || yitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP)
-                return xitem.GetItemInfo ().GetItemType () != nonstopCommon.CommDefine.ITEM_TYPE.IT_EQUIP ? 1 : -1;
+            if (!bXEquip || !bYEquip)
+                return bXEquip ? -1 : 1;
 
             EquipItemInfo equipItemInfo1 = (EquipItemInfo)xitem.GetItemInfo ();
             EquipItemInfo equipItemInfo2 = (EquipItemInfo)yitem.GetItemInfo ();
